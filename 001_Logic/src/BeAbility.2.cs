@@ -1,0 +1,18 @@
+namespace Logic
+{
+    /// <summary>
+    /// Active abilities are cast; passive ones are not.
+    /// </summary>
+    public enum AbilityStyle
+    {
+        Active,
+        Passive,
+    }
+
+    public enum AbilityState
+    {
+        READY,
+        CASTING,
+        COOLDOWN,
+    }
+}

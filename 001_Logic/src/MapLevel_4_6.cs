@@ -1,0 +1,110 @@
+using Logic;
+using Data.Base;
+
+namespace Logic
+{
+    /// <summary>
+    /// Stage map for level 406: both bases, their defensive buildings, timed speech bubbles, a
+    /// start banner, and stars scored from friendly troop deaths.
+    /// </summary>
+    public class MapLevel_4_6 : BeFbBaseMap
+    {
+        private int iOwnDeadUnitCount = 0;
+        public override void OnGameBegin()
+        {
+            this.iGtime = 0;
+            this.m_iLevel = 1;
+            this.InitEmenyDic(406);
+            this.SetBasePos(1700, 3700, 7500, 3800);
+            // The left base is invincible, so the stage cannot be lost by its destruction through
+            // ordinary damage.
+            this.m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", this.m_iLeftBasePosX, this.m_iLeftBasePosZ, 0d, 0, this.m_iLevel, -1, 1);
+            this.m_LeftBase.ActSetUnitInvincible(true);
+            this.m_LeftBase.ActSetUnitBaseBuilding(true);
+
+            this.m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U007", this.m_iLeftBasePosX + 500, this.m_iLeftBasePosZ + 300, 0d, 0, this.m_iLevel, -1, 1).ActGetUnitID());
+            this.m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U007", this.m_iLeftBasePosX + 500, this.m_iLeftBasePosZ - 300, 0d, 0, this.m_iLevel, -1, 1).ActGetUnitID());
+            // The right base faces the left side (rotation pi) and is invincible as well.
+            this.m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", this.m_iRightBaseX, this.m_iRightBaseZ, 3.1415926535897931d, 1, this.m_iLevel, -1, 1);
+            this.m_RightBase.ActSetUnitBaseBuilding(true);
+            this.m_RightBase.ActSetUnitInvincible(true);
+            this.m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U007", this.m_iRightBaseX - 500, this.m_iRightBaseZ + 400, 3.1415926535897931d, 1, this.m_iLevel, -1, 1).ActGetUnitID());
+            this.m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U007", this.m_iRightBaseX - 500, this.m_iRightBaseZ - 400, 3.1415926535897931d, 1, this.m_iLevel, -1, 1).ActGetUnitID());
+            this.m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U008", this.m_iRightBaseX - 1000, this.m_iRightBaseZ + 600, 3.1415926535897931d, 1, this.m_iLevel, -1, 1).ActGetUnitID());
+            this.m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U008", this.m_iRightBaseX - 1000, this.m_iRightBaseZ - 600, 3.1415926535897931d, 1, this.m_iLevel, -1, 1).ActGetUnitID());
+            this.m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", this.m_iRightBaseX - 1500, this.m_iRightBaseZ + 800, 3.1415926535897931d, 1, this.m_iLevel, -1, 1).ActGetUnitID());
+            this.m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", this.m_iRightBaseX - 1500, this.m_iRightBaseZ - 800, 3.1415926535897931d, 1, this.m_iLevel, -1, 1).ActGetUnitID());
+            // Troop spawn points sit 300 units in front of each base; with these positions that is
+            // (2000, 3700) and (7200, 3800).
+            BeMain.KLogicMain.SetSoliderPos(this.m_iLeftBasePosX + 300, this.m_iLeftBasePosZ, this.m_iRightBaseX - 300, this.m_iRightBaseZ, true);
+            BarrierPubFunc.SetBarrierInfo(this.m_iWaveTime, this.m_iWaitTime, this.m_iMaxTurn, this.m_bFinalTurn, this.m_iSecondMoney);
+            // Initial star display with the same thresholds that SetStart checks against at
+            // victory.
+            BeMain.KLogicMain.ActSetStarActive(0, 0, -1);
+            BeMain.KLogicMain.ActSetStarActive(1, 0, 30);
+            BeMain.KLogicMain.ActSetStarActive(2, 0, 15);
+            BeMain.KLogicMain.AddHeroOnStart(-300);
+           
+             Log.Debug("Level_1_2");
+        }
+       
+        public override void OnUnitDead(BeUnit kDeadUnit, BeUnit kKillerUnit, int iSkillTypeID)
+        {
+            // Only camp 0 non-building deaths count, so losing the two U007 buildings or the base
+            // never costs a star.
+            if (kDeadUnit.KAttr.ICamp == 0 && kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building)
+            {
+                this.iOwnDeadUnitCount++;
+                
+            }
+            base.OnUnitDead(kDeadUnit, kKillerUnit, iSkillTypeID);
+        }
+
+        /// <summary>
+        /// Stars are settled before base.WinGame so the base win handling sees the final star
+        /// state.
+        /// </summary>
+        protected override void WinGame()
+        {
+            this.SetStart();
+            base.WinGame();
+        }
+
+        private void SetStart()
+        {
+            BeMain.KLogicMain.ActSetStarActive(0, -1, -1);
+            // At win time, 15 or fewer friendly troop deaths keep stars 1 and 2 (thresholds 30 and
+            // 15); 16 to 30 keep only star 1; more than 30 leaves just star 0.
+            if (this.iOwnDeadUnitCount <= 15)
+            {
+                BeMain.KLogicMain.ActSetStarActive(1, -1, 30);
+                BeMain.KLogicMain.ActSetStarActive(2, -1, 15);
+            }
+            else if (this.iOwnDeadUnitCount > 15 && this.iOwnDeadUnitCount <= 30)
+            {
+                BeMain.KLogicMain.ActSetStarActive(1, -1, 30);
+            }
+        }
+
+       
+
+        public override void OnSecondEvent()
+        {
+            base.OnSecondEvent();
+            // Bubbles appear one second in and last 60000, so they stay up through the opening of
+            // the fight.
+            if (this.iGtime == 1)
+            {
+                BeMain.KIClientMain.AddUnitPop(this.m_LeftBase.ActGetUnitID(), "守卫！", "OverHead Ref", 0.15f, 60000);
+                BeMain.KIClientMain.AddUnitPop(this.m_RightBase.ActGetUnitID(), "摧毁！", "OverHead Ref", 0.15f, 60000);
+            }
+            // The banner shows on the tick iGtime reaches m_iWaitTime; an equality test means it
+            // fires once if iGtime steps by one.
+            if (this.iGtime == this.m_iWaitTime)
+            {
+                base.ShowBanner(5);
+            }
+            
+        }
+    }
+}

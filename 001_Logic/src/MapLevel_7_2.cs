@@ -1,0 +1,116 @@
+using System;
+
+namespace Logic
+{
+    /// <summary>
+    /// Stage 7-2 has the same flow as 7-3, but the enemy defences are U005.
+    /// </summary>
+    public class MapLevel_7_2 : BeFbBaseMap
+    {
+        /// <summary>
+        /// SetBasePos must precede unit creation, because all positions derive from it.
+        /// </summary>
+        public override void OnGameBegin()
+        {
+            iGtime = 0;
+            m_iLevel = 1;
+            InitEmenyDic(702); //设置怪物波数
+            SetBasePos(3000, 6100, 8000, 5000);
+            m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", m_iLeftBasePosX, m_iLeftBasePosZ, 0, 0, m_iLevel, -1, 1);
+            m_LeftBase.ActSetUnitInvincible(true);
+            m_LeftBase.ActSetUnitBaseBuilding(true);
+            // Player defences at (3500, 6400) and (3500, 5800) for a base at (3000, 6100).
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500, m_iLeftBasePosZ + 300, 0, 0, m_iLevel,
+                        -1, 1).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500, m_iLeftBasePosZ - 300, 0, 0, m_iLevel,
+                        -1, 1).ActGetUnitID());
+
+            m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, Math.PI, (int)MapCampType.Enemy, m_iLevel,
+                        -1, 1);
+            m_RightBase.ActSetUnitBaseBuilding(true);
+            m_RightBase.ActSetUnitInvincible(true);
+            // Enemy defences at (7500, 5400) and (7500, 4600), 400 either side of the enemy base
+            // Z.
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500, m_iRightBaseZ + 400, Math.PI,
+                        (int)MapCampType.Enemy, m_iLevel, -1, 1).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500, m_iRightBaseZ - 400, Math.PI,
+                        (int)MapCampType.Enemy, m_iLevel, -1, 1).ActGetUnitID());
+            // Rally points sit 300 in front of each base: (3300, 6100) and (7700, 5000).
+            BeMain.KLogicMain.SetSoliderPos(m_iLeftBasePosX + 300, m_iLeftBasePosZ, m_iRightBaseX - 300, m_iRightBaseZ, true);
+            //设置波数信息 
+            BarrierPubFunc.SetBarrierInfo(m_iWaveTime, m_iWaitTime, m_iMaxTurn, m_bFinalTurn, m_iSecondMoney);
+            //关卡星星初始化:0:关卡进度;1:关卡死亡;2:防守基地血量
+            BeMain.KLogicMain.ActSetStarActive(0, 0, -1);
+            // The limits of 30 and 15 deaths mirror the thresholds in SetStart; change them
+            // together.
+            BeMain.KLogicMain.ActSetStarActive(1, 0, 30);
+            BeMain.KLogicMain.ActSetStarActive(2, 0, 15);
+            BeMain.KLogicMain.AddHeroOnStart(-300);
+
+
+            global::Log.Debug("Level_1_2");
+        }
+
+        public override void OnUnitDead(BeUnit kDeadUnit, BeUnit kKillerUnit, int iSkillTypeID)
+        {
+            // Only the player's non-building deaths are counted.
+            if (kDeadUnit.KAttr.ICamp == (int)MapCampType.Self && kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building)
+            {
+                iOwnDeadUnitCount++;
+            }
+            base.OnUnitDead(kDeadUnit, kKillerUnit, iSkillTypeID);
+        }
+
+        protected override void WinGame()
+        {
+            // Stars are settled before base.WinGame runs.
+            SetStart();
+            base.WinGame();
+        }
+
+
+        private void SetStart()
+        {
+            BeMain.KLogicMain.ActSetStarActive(0, -1, -1);
+            // 15 or fewer deaths gives stars 1 and 2; 16 to 30 gives star 1 only; more gives only
+            // star 0.
+            if (iOwnDeadUnitCount <= 15)
+            {
+                BeMain.KLogicMain.ActSetStarActive(1, -1, 30);
+                BeMain.KLogicMain.ActSetStarActive(2, -1, 15);
+            }
+            else if (iOwnDeadUnitCount > 15 && iOwnDeadUnitCount <= 30)
+            {
+                BeMain.KLogicMain.ActSetStarActive(1, -1, 30);
+            }
+        }
+
+        int m_iMiddleX = 1000;
+        int m_iMiddleZ = 4000;
+        BeUnit kMan_1 = null;
+
+
+        public override void OnSecondEvent()
+        {
+            base.OnSecondEvent();
+
+            // Each block fires on one exact second only.
+            if (iGtime == 1)
+            {
+                BeMain.KIClientMain.AddUnitPop(m_LeftBase.ActGetUnitID(), "守卫！", "OverHead Ref", 0.15f, 60000);
+                BeMain.KIClientMain.AddUnitPop(m_RightBase.ActGetUnitID(), "摧毁！", "OverHead Ref", 0.15f, 60000);
+            }
+            if (iGtime == m_iWaitTime)
+            {
+                // One attacker spawns from (1000, 4000) and marches on the player base.
+                kMan_1 = BeMain.KLogicMain.ActCreateUnit("U301", m_iMiddleX, m_iMiddleZ, 0, (int)MapCampType.Enemy, m_iLevel, -1, 1);
+                kMan_1.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
+            }
+            if (iGtime == m_iWaitTime)
+            {
+                ShowBanner(5);
+            }
+        }
+        int iOwnDeadUnitCount = 0;//己方英雄死亡个数
+    }
+}

@@ -1,0 +1,155 @@
+namespace Logic
+{
+    /// <summary>
+    /// Same layout as the other level 5 maps, plus a U502 kept beside the right base that joins the
+    /// attack 19 seconds after the wait ends.
+    /// </summary>
+    public class MapLevel_L2_5_2: BeFbBaseMap
+    {
+
+        private BeUnit kMan = null;
+        private BeUnit kMan_1 = null;
+        private long iArmBase = 0;
+        private int iOwnDeadUnitCount = 0;
+
+        public override void OnGameBegin()
+        {
+            iGtime = 0;
+
+            m_iLevel = 1;
+
+            InitEmenyDic(1502);
+                               
+            SetBasePos(1500, 5000, 7500, 5000);
+          
+
+            //左方
+            m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", m_iLeftBasePosX, m_iLeftBasePosZ, 0, 0, m_iLevel);
+            m_LeftBase.ActSetUnitInvincible(true);
+            m_LeftBase.ActSetUnitBaseBuilding(true);  
+
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500, m_iLeftBasePosZ + 300, 0, 0, m_iLevel).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500, m_iLeftBasePosZ - 300, 0, 0, m_iLevel).ActGetUnitID());
+                
+            //右方
+            m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, Framework.Mathf.PI, 1, m_iLevel);
+            m_RightBase.ActSetUnitBaseBuilding(true);
+            m_RightBase.ActSetUnitInvincible(true);    
+
+            // iArmBase is kept apart from the list because OnUnitDead matches on it.
+            iArmBase = BeMain.KLogicMain.ActCreateUnit("U004", m_iRightBaseX - 1500, m_iRightBaseZ, Framework.Mathf.PI, 1, m_iLevel).ActGetUnitID();
+            m_RightBaseID.Add(iArmBase);
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500, m_iRightBaseZ + 300, Framework.Mathf.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500, m_iRightBaseZ - 300, Framework.Mathf.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 2000, m_iRightBaseZ + 300, Framework.Mathf.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 2000, m_iRightBaseZ - 300, Framework.Mathf.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 3000, m_iRightBaseZ + 300, Framework.Mathf.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 3000, m_iRightBaseZ - 300, Framework.Mathf.PI, 1, m_iLevel).ActGetUnitID());
+            
+            // Spawned 400 in front of the right base (7100) and held there until OnSecondEvent
+            // frees it.
+            kMan_1 = BeMain.KLogicMain.ActCreateUnit("U502", m_iRightBaseX - 400, m_iRightBaseZ, Framework.Mathf.PI, 1, m_iLevel);
+            kMan_1.ActSetUnitCanNotMove(true);      
+
+            // Soldiers spawn 300 from each base, e.g. left at 1800 and right at 7200, and stay
+            // there all game.
+            BeMain.KLogicMain.SetSoliderPos(m_iLeftBasePosX + 300, m_iLeftBasePosZ, m_iRightBaseX - 300, m_iRightBaseZ, true);
+            BarrierPubFunc.SetBarrierInfo(m_iWaveTime, m_iWaitTime, m_iMaxTurn, m_bFinalTurn, m_iSecondMoney);
+            
+            BeMain.KLogicMain.ActSetStarActive(0, 0);
+            BeMain.KLogicMain.ActSetStarActive(1, 0, 30);
+            BeMain.KLogicMain.ActSetStarActive(2, 0, 15);
+
+            BeMain.KLogicMain.AddHeroOnStart(-300);
+
+            Log.Debug("Level_1_2");
+        }
+
+        public override void OnUnitDead(BeUnit kDeadUnit, BeUnit kKillerUnit, int iSkillTypeID)
+        {
+            // Only camp-0 non-building deaths count toward the star grade.
+            if (kDeadUnit.KAttr.ICamp == 0 && kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building)
+            {
+                iOwnDeadUnitCount++;
+            }
+
+
+            base.OnUnitDead(kDeadUnit, kKillerUnit, iSkillTypeID);
+
+            // Both checks on iArmBase fire for the same death: the game assist first, then the
+            // UY04 spawn.
+            if (iArmBase == kDeadUnit.ActGetUnitID())
+            {
+
+                BeMain.KIClientMain.AddGameAssist(6);           
+
+            }        
+
+            if (kDeadUnit.ActGetUnitID() == iArmBase)
+            {
+                // The UY04 appears where the U004 stood (7500 - 1500 = 6000).
+                kMan = BeMain.KLogicMain.ActCreateUnit("UY04", m_iRightBaseX - 1500, m_iRightBaseZ, Framework.Mathf.PI, 1, m_iLevel);
+                kMan.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
+            }
+
+            
+            // Runs the base handler a second time for the same death, so whatever it does happens
+            // twice per unit.
+            base.OnUnitDead(kDeadUnit, kKillerUnit, iSkillTypeID);
+        }
+
+        protected override void WinGame()
+        {
+            SetStart();
+            base.WinGame();
+        }
+
+        /// <summary>
+        /// At most 15 own deaths gives stars 1 and 2, 16 to 30 gives star 1 only, above 30 neither;
+        /// star 0 is always granted.
+        /// </summary>
+        private void SetStart()
+        {
+            BeMain.KLogicMain.ActSetStarActive(0);
+            if (iOwnDeadUnitCount <= 15)
+            {
+                BeMain.KLogicMain.ActSetStarActive(1, -1, 30);
+                BeMain.KLogicMain.ActSetStarActive(2, -1, 15);
+
+            }
+            else if (iOwnDeadUnitCount > 15 && iOwnDeadUnitCount <= 30)
+            {
+                BeMain.KLogicMain.ActSetStarActive(1, -1, 30);
+            }
+        }
+
+        public override void OnSecondEvent()
+        {
+            base.OnSecondEvent();
+
+            // The bubbles show once, on the first tick after iGtime is reset in OnGameBegin.
+            if (iGtime == 1)
+            {
+                BeMain.KIClientMain.AddUnitPop(m_LeftBase.ActGetUnitID(), "守卫基地", "OverHead Ref", 0.1f, 60000);
+                BeMain.KIClientMain.AddUnitPop(m_RightBase.ActGetUnitID(), "摧毁基地", "OverHead Ref", 0.1f, 60000);
+            }
+
+            if (iGtime == m_iWaitTime)
+            {
+                ShowBanner(5);
+            }
+
+            // Exact match, so the release fires once, e.g. at 49 when m_iWaitTime is 30; if kMan_1
+            // has died by then it is still told to move.
+            if (iGtime == m_iWaitTime + 19)
+            {
+                kMan_1.ActSetUnitCanNotMove(false);
+                kMan_1.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
+                BeMain.KIClientMain.AddUnitPop(kMan_1.ActGetUnitID(), "全军出击！", "OverHead Ref", 0.1f, 6000);
+            }
+
+        }
+
+
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+/// <summary>
+/// UP难度九关地图
+/// </summary>
+/// 
+namespace Logic
+{
+    public class Map_Up_9 : BeFbBaseMap
+    {
+        private int iNum = UnityEngine.Random.Range(50001, 50015);
+        private long iCount = 0;
+        public override void OnGameBegin()
+        {
+            iGtime = 0;
+            m_iLevel = BeMain.KLogicMain.IPlayerRank;
+            m_iLevel -= 3;
+            InitEmenyDic(iNum);    
+            
+            SetBasePos(2500, 4800, 9000, 4800);
+            //创建左边塔
+            m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", m_iLeftBasePosX, m_iLeftBasePosZ, 0, 0, m_iLevel);
+            m_LeftBase.ActSetUnitInvincible(true);
+            m_LeftBase.ActSetUnitBaseBuilding(true);
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500, m_iLeftBasePosZ, 0, 0, m_iLevel).ActGetUnitID());
+            //创建右边主城  
+            m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, Math.PI, 1, m_iLevel);
+            m_RightBase.ActSetUnitInvincible(true);
+            m_RightBase.ActSetUnitBaseBuilding(true);
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500, m_iRightBaseZ + 300, Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500, m_iRightBaseZ - 300, Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 1000, m_iRightBaseZ + 400, Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 1000, m_iRightBaseZ - 400, Math.PI, 1, m_iLevel).ActGetUnitID());
+            // Nine has the most towers: two pairs of U005 near the base, then the forward U004
+            // with its own pair. Only the U004's id is stored, for the spawn move.
+            iCount = BeMain.KLogicMain.ActCreateUnit("U004", m_iRightBaseX - 2000, m_iRightBaseZ, Math.PI, 1, m_iLevel).ActGetUnitID();
+            m_RightBaseID.Add(iCount);
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 2500, m_iRightBaseZ + 300, Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 2500, m_iRightBaseZ - 300, Math.PI, 1, m_iLevel).ActGetUnitID());
+            //设置左右路兵营地
+            BeMain.KLogicMain.SetSoliderPos(m_iLeftBasePosX + 300, m_iLeftBasePosZ, m_iRightBaseX - 2300, m_iRightBaseZ, true); 
+            //创建英雄卡牌
+            BeMain.KLogicMain.AddHeroOnStart(-300);
+            //设置波的信息
+            BarrierPubFunc.SetBarrierInfo(m_iWaveTime, m_iWaitTime, m_iMaxTurn, m_bFinalTurn, m_iSecondMoney);
+        }
+        public override void OnUnitDead(BeUnit kDeadUnit, BeUnit kKillerUnit, int iSkillTypeID)
+        {
+            // Only the forward tower's death moves the enemy spawn, from 2300 back to 300 in front
+            // of the main base; the U005 losses do not.
+            if (kDeadUnit.ActGetUnitID() == iCount)
+            { BeMain.KLogicMain.SetSoliderPos(m_iLeftBasePosX + 300, m_iLeftBasePosZ, m_iRightBaseX - 300, m_iRightBaseZ, true); }
+            // The base class handles the death after the spawn point has been moved.
+            base.OnUnitDead(kDeadUnit, kKillerUnit, iSkillTypeID);
+        }
+        /// <summary>
+        /// 秒事件
+        /// </summary>
+        public override void OnSecondEvent()
+        {
+            // The base update ticks iGtime, so this fires once, one second in.
+            base.OnSecondEvent();
+            if (iGtime == 1)
+            {
+                BeMain.KIClientMain.AddUnitPop(m_LeftBase.ActGetUnitID(), "守卫！", "OverHead Ref", 0.25f, 60000);
+                BeMain.KIClientMain.AddUnitPop(m_RightBase.ActGetUnitID(), "摧毁！", "OverHead Ref", 0.25f, 60000);
+            }
+        }
+    }
+}

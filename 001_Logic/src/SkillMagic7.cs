@@ -1,0 +1,9 @@
+namespace Logic
+{
+    /// <summary>
+    /// 治疗球
+    /// </summary>
+    class SkillMagic7 : BeSkill
+    {
+    }
+}

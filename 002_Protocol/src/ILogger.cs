@@ -1,0 +1,8 @@
+/// <summary>
+/// Init runs before OutPut writes each line.
+/// </summary>
+public interface ILogger
+{
+    void Init();
+    void OutPut(string s);
+}

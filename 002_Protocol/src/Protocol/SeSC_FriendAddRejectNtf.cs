@@ -1,0 +1,31 @@
+using System;
+using System.IO;
+namespace Protocol
+{
+	public class SeSC_FriendAddRejectNtf : IProtocol
+    {
+		public UInt32 uAccountID;
+		public String acPlayerName = String.Empty;
+
+		public SeSC_FriendAddRejectNtf()
+        {
+			this.kHeader = new ProtocolHeader((UInt16)EServerProtocol.SC_FRIEND_ADD_REJECT_NTF);
+        }
+
+		public override void ToStream(ProtocolWriter w)
+		{
+            w.Write(kHeader.ID);
+            w.Write(kHeader.Flag);
+            w.Write(uAccountID);
+            w.WriteString(acPlayerName, 64);
+		}
+
+		public override void FromStream(ProtocolReader r)
+		{
+			// Offset: Protocol ID and Protocol Flag
+			r.BaseStream.Seek(sizeof(UInt16) + sizeof(UInt16), SeekOrigin.Begin);
+		  	uAccountID = (UInt32)r.ReadUInt32();
+		  	acPlayerName = (String)r.ReadString(64);
+		}
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class FighterSoundGORootWrap : UnityObjectRoot
+{
+    public AudioSource[] m_kAudioSource;
+
+    void Awake()
+    {
+        m_kAudioSource = gameObject.GetComponents<AudioSource>();
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using ClientUI;
+using GameUI;
+using Logic;
+using Logic.BeMain;
+using DG.Tweening;
+
+/// <summary>
+/// Reuses MagicalID1's behaviour unchanged.
+/// </summary>
+public class MagicalID6 : MagicalID1
+{
+
+    public MagicalID6()
+    {
+
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using ClientUI;
+using Logic;
+using Logic.BeMain;
+using DG.Tweening;
+
+/// <summary>
+/// Reuses MagicalID3's instant cast unchanged.
+/// </summary>
+public class MagicalID7 : MagicalID3
+{
+
+    public MagicalID7()
+    {
+
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using ClientUI;
+using GameUI;
+using Logic;
+using Logic.BeMain;
+using DG.Tweening;
+
+/// <summary>
+/// Reuses MagicalID4's drag-to-aim spell unchanged.
+/// </summary>
+public class MagicalID9 : MagicalID4
+{
+
+    public MagicalID9()
+    {
+
+    }
+}

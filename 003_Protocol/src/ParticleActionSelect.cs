@@ -1,0 +1,11 @@
+using UnityEngine;
+using AssetPipeline;
+using Logic;
+
+/// <summary>
+/// Action types this particle is chosen for, set in the editor.
+/// </summary>
+public class ParticleActionSelect : MonoBehaviour
+{
+    public UnitActionType[] m_ActionSelectArray;
+}
