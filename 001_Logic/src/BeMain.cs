@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Table;
 using Protocol;
-using Common;
 
 namespace Logic
 {

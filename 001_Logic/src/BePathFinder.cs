@@ -1,5 +1,4 @@
-using BeMain;
-using BeUtilities;
+using static Logic.BeMain;
 using System;
 using System.Linq;
 

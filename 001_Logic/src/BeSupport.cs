@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using FreeTime;
 
 /// <summary>
 /// Be支持类

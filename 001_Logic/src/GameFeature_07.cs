@@ -1,5 +1,4 @@
 using Table;
-using ProtoBuf;
 namespace Logic
 {
     /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Table;
-using ProtoBuf;
 namespace Logic
 {
     /// <summary>

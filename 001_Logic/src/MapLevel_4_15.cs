@@ -1,6 +1,4 @@
 namespace Logic {
-    using GameData;
-    using KH.DataTable;
 
     /// <summary>
     /// Stage 4-15 holds five extra enemy units in place at the right base and releases them in two

@@ -1,6 +1,4 @@
 namespace Logic {
-    using GameData;
-    using KH.DataTable;
 
     /// <summary>
     /// Stage 4-2 has the same base layout and star rules as the other chapter four stages, with

@@ -1,6 +1,4 @@
 namespace Logic {
-    using GameData;
-    using KH.DataTable;
 
     /// <summary>
     /// Stage 4-3 matches 4-2 except for two more enemy defenders placed further forward.

@@ -1,6 +1,4 @@
 namespace Logic {
-    using GameData;
-    using KH.DataTable;
 
     /// <summary>
     /// Stage 4-4 places three staggered pairs of enemy defenders in front of the right base.

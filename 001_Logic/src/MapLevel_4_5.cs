@@ -1,6 +1,4 @@
 namespace Logic {
-    using GameData;
-    using KH.DataTable;
 
     /// <summary>
     /// Stage 4-5 uses the 4-4 layout, but its closest enemy pair uses U007 instead of U005.

@@ -1,5 +1,4 @@
 using Logic;
-using Data.Base;
 
 namespace Logic
 {

@@ -1,8 +1,5 @@
 using System;
 using UnityEngine;
-using GameFramework;
-using GameData;
-using FormulaData;
 namespace Logic
 {
     /// <summary>

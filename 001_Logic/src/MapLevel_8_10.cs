@@ -1,9 +1,4 @@
 using System;
-using Common;
-using Logic.BehaviorTree;
-using ScorpionNetLib;
-using Logic.Helper;
-using LogicProto;
 
 namespace Logic
 {

@@ -1,8 +1,5 @@
 using System;
 
-using ElvarixLogic;
-using ProtoBuf;
-
 namespace Logic {
   /// <summary>
   ///关卡逻辑定义

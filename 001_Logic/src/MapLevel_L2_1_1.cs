@@ -1,7 +1,5 @@
-using GameDefine;
-using Data;
+using static GameDefine;
 using System.Collections.Generic;
-using CrazyUnion;
 namespace Logic
 {
     /// <summary>

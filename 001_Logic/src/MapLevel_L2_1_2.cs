@@ -1,6 +1,4 @@
-using GameDefine;
-using Data;
-using CrazyUnion;
+using static GameDefine;
 namespace Logic
 {
     /// <summary>

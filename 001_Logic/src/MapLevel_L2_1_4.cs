@@ -1,5 +1,4 @@
-using GameDefine;
-using Data;
+using static GameDefine;
 namespace Logic
 {
     /// <summary>

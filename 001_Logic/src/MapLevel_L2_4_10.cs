@@ -1,12 +1,4 @@
 using System;
-
-using ProtoBuf;
-using ScorpionNetLib;
-
-using Games.GlobeDefine;
-using GameData;
-using DataTable;
-using libNetwork;
 #region 武侠地图
 
 namespace Logic

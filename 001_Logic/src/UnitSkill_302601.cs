@@ -1,5 +1,3 @@
-using BehaviorDesigner.Runtime.Tasks;
-using BehaviorDesigner.Runtime;
 using LitJson;
 namespace Logic
 {

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using BehaviorDesigner.Runtime.Tasks;
-using BehaviorDesigner.Runtime;
 using LitJson;
 
 namespace Logic

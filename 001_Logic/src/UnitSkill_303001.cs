@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BehaviorDesigner.Runtime.Tasks;
-using BehaviorDesigner.Runtime;
 using LitJson;
 namespace Logic
 {

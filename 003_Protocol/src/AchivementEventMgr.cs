@@ -1,4 +1,4 @@
-using GameUI;
+using static GameUI;
 using UnityEngine;
 /// <summary>
 /// Each handler completes the current step of guide 25 or 26 and forces the next one. The step

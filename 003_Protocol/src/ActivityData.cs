@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using LuaInterface;
 using Client;
-using Guide;
 using Logic;
-using GameNetwork;
 
 /// <summary>
 /// Single instance created when the type loads. The getters read the other managers on every call,

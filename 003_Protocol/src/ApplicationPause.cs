@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ASpeedGame.Data.GameSettingTable;
 using Logic;
-using ResData;
 
 public class ApplicationPause : MonoBehaviour
 {

@@ -1,13 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
-using Logic.GameTypeDefine;
-using Logic.ComponentCode;
 using UnityEngine;
-using Logic.Skill;
-using Logic.Skill.BeRunSkill;
 using Logic;
-using Logic.BeMain;
-using Utility;
+using static Logic.BeMain;
 
 /// <summary>
 /// Battle card that spawns the unit in slot m_Index once the wait time, population, turn limit,

@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Client;
-using Logic.UserInput;
 using Logic;
-using Logic.Core;
-using ResData;
-using GameNetwork;
 
 /// <summary>
 /// Unit card state. m_ArmsTable holds every player-ownable id, split into locked and unlocked

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using LuaFramework;
 using LuaInterface;
-using LuaClassLib;
 /// <summary>
 /// One scrolling announcement label. It computes its corners for the tween and removes itself when
 /// the tween finishes.

@@ -1,10 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using Client;
-using DataTable;
 using Logic;
 using UnityEngine;
-using Logic.GuideParser;
 
 /// <summary>
 /// Result screen for a single-player level: a first part with result effect and stars, then a

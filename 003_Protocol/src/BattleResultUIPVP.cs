@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Client;
 using Logic;
-using Logic.BeMain;
+using static Logic.BeMain;
 using UnityEngine;
 
 public class BattleResultUIPVP : UIBase {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using Logic;
-using Logic.BeMain;
+using static Logic.BeMain;
 using System.Collections.Generic;
 
 /// <summary>

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Client;
 using Protocol;
 using Logic;
-using Logic.StaticData;
+using static Logic.StaticData;
 /// <summary>
 /// Friends panel: a top tab set (Friends, Add, search, union, near) and a two-way bottom toggle
 /// whose meaning depends on the tab. Cards are built in pages of UPdateNum as the list is scrolled.

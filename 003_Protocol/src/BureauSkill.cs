@@ -1,11 +1,8 @@
 using System;
 using Logic;
-using DataTable;
-using Logic.BeMain;
-using Logic.Cache;
+using static Logic.BeMain;
 using ClientUI;
 using UnityEngine;
-using Logic.GePlayerCache;
 
 /// <summary>
 /// Battle-screen commander skill button: drives cooldown fill, duration bar and uses-left label

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Protocol;
-using Logic.Core;
 using Logic;
 
 /// <summary>

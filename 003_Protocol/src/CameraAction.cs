@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Logic;
-using Logic.BeMain;
+using static Logic.BeMain;
 
 /// <summary>
 /// Single lazily created instance; holds the step index of the level-opening camera move.

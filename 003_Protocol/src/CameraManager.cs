@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityConfig;
 using Logic;
 /// <summary>
 /// 相机管理器(管理相机位置角度，UI相机，场景相机)

@@ -1,5 +1,4 @@
 using System;
-using Mosframe;
 
 /// <summary>
 /// 角色数据管理类

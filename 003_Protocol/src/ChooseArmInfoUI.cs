@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Table;
 using Logic;
-using Logic.StaticData;
+using static Logic.StaticData;
 using Client;
 using Protocol;
 using DG.Tweening;

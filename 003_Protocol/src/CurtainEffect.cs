@@ -1,7 +1,7 @@
 using UnityEngine;
 using ClientUI;
 using Logic;
-using GameUI;
+using static GameUI;
 
 /// <summary>
 /// End-of-game curtain; once it finishes playing it opens the results screen exactly once.

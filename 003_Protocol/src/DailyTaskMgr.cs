@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataTable;
 using Logic;
 /// <summary>
 /// Amount and sprite name for one reward slot.

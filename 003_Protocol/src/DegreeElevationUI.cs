@@ -1,12 +1,10 @@
 using UnityEngine;
 using System;
-using SPG;
 using Logic;
-using Logic.StaticData;
+using static Logic.StaticData;
 using Protocol;
 using System.Collections.Generic;
 using Table;
-using DBDef;
 using Client;
 
 /// <summary>

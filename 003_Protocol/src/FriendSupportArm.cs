@@ -1,8 +1,7 @@
 using UnityEngine;
 using Logic;
 using ClientUI;
-using DataTable;
-using Logic.StaticData;
+using static Logic.StaticData;
 
 /// <summary>
 /// Friend reinforcement button with a remaining/total uses label.

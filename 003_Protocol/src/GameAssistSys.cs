@@ -2,7 +2,6 @@ using UnityEngine;
 using Logic;
 
 using System.Collections;
-using GameSys.Data;
 
 // 辅导系统比较恶心，里面逻辑判断与显示判断都放在同一个类中
 

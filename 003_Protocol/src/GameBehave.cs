@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GameSys.Data;
 using Logic;
 using UnityEngine;
 

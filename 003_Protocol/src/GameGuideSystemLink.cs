@@ -1,5 +1,4 @@
 using UnityEngine;
-using Ghost.Utils;
 
 /// <summary>
 /// 指引链接脚本

@@ -1,12 +1,5 @@
-using Engine.Utility;
 using Logic;
-using Logic.BeSkill;
-using Logic.BuffModifier;
-using Logic.ComponentCode;
-using Logic.GameTypeDefine;
-using Logic.Skill;
-using Logic.UnitComponent;
-using Logic.WarUnit;
+using static Logic.BeSkill;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameSys.Data;
 
 /// <summary>
 /// The list order must match the Enum_GuideBG values. SetBgName selects by the enum's int as the

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameSys.Data;
 using Logic;
 
 /// <summary>

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Data;
-using GameSys.Data;
 using Logic;
 
 public class GamePlayerInfo : MonoBehaviour

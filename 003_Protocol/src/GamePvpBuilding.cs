@@ -1,4 +1,3 @@
-using RenneFen;
 using Logic;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Logic;
-using RenneFen;
 /// <summary>
 /// Shows the research button and its cooldown overlay. The state and times are static, so every
 /// instance shares one cooldown.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using Logic;
-using Logic.Data;
 
 public class GameUI : UIBase,Logic.IClientUIComponents{
     private FinalTurnInfo m_FinalTurnUI;    //最终回合UI

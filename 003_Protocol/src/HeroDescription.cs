@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using Logic;
-using Logic.Formula;
 
 /// <summary>
 /// Hero detail panel that reads the selected hero from HeroSystemUI.HeroData and fills labels,

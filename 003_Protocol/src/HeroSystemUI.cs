@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Client;
 using Logic;
 using Table;
-using Data_Pb;
 
 /// <summary>
 /// Hero screen root: builds one card per hero table row into three type grids and switches between

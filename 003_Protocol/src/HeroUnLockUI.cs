@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Client;
 using Table;
-using Data_Pb;
 using Logic;
 
 

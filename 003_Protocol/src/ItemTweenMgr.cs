@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using DG.Tweening;
-using Logic.StaticData;
+using static Logic.StaticData;
 
 using Table;
 

@@ -1,5 +1,5 @@
 using DG.Tweening;
-using Logic.StaticData;
+using static Logic.StaticData;
 using UnityEngine;
 
 /// <summary>

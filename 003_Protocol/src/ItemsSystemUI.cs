@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using Logic.StaticData;
+using static Logic.StaticData;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Logic.BeMain;
-using ScLogic;
+using static Logic.BeMain;
 using System.Collections.Generic;
 using Logic;
 

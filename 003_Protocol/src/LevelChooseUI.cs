@@ -1,6 +1,3 @@
-using Starlight;
-using Starlight.Extension;
-using Starlight.Assets;
 using UnityEngine;
 using Logic;
 

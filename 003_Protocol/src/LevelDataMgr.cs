@@ -4,7 +4,7 @@ using Logic;
 using Protocol;
 using UnityEngine;
 using Table;
-using Logic.BeMain;
+using static Logic.BeMain;
 
 /// <summary>
 /// Holds campaign progress, including barrier records, stars, camera positions for the normal and

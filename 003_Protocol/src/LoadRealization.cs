@@ -3,8 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using LitJson;
-using GameDefine;
-using AssetPipeline;
+using static GameDefine;
 using System;
 using Logic;
 

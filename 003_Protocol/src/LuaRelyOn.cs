@@ -1,5 +1,4 @@
 using UnityEngine;
-using AssetPipeline;
 
 /// <summary>
 /// Ten slots of an object and a description, set in the editor; the number of slots is fixed.

@@ -1,8 +1,8 @@
 using UnityEngine;
 using ClientUI;
-using GameUI;
+using static GameUI;
 using Logic;
-using Logic.BeMain;
+using static Logic.BeMain;
 using System.Collections.Generic;
 using DG.Tweening;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using ClientUI;
-using Logic.BeMain;
+using static Logic.BeMain;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Protocol;
-using TableConfig;
 using UnityEngine;
 
 public class MopUpRewardUI : UIBase

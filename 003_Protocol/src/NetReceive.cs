@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Client;
 using Logic;
-using Logic.StaticData;
+using static Logic.StaticData;
 using Protocol;
 using Table;
 using UnityEngine;

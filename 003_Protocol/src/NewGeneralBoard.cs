@@ -2,12 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
-
-using Logic.Cache_Relate;
 using Logic;
-using Logic.StaticData;
-using Logic.Database;
-using Logic.TableStruct;
+using static Logic.StaticData;
 
 /// <summary>
 /// Per-unit handle on a pooled health bar. It holds the wrapper until Destory returns it to the

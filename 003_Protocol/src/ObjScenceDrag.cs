@@ -1,5 +1,4 @@
 using UnityEngine;
-using AssetPipeline;
 /// <summary>
 /// Keeps drag state only; no methods here use these fields.
 /// </summary>

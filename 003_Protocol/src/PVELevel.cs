@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Logic.StaticData;
+using static Logic.StaticData;
 
 /// <summary>
 /// PVELevel每做一个Level，就是个View

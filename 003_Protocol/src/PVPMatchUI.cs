@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Logic.StaticData;
-using PVPCommon;
+using static Logic.StaticData;
 using UnityEngine;
 
 public class PVPMatchUI : UIBase

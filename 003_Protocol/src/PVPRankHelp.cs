@@ -2,10 +2,6 @@ using System;
 using UnityEngine;
 using Client;
 using Logic;
-using GladiatorLoveStory.Protocol;
-using LoveStoryProtocol;
-using DataDefine;
-using LoaclTime;
 
 public class PVPRankHelp : UIBase
 {

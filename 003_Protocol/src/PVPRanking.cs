@@ -1,7 +1,6 @@
 using UnityEngine;
 using Client;
 using Logic;
-using GladiatorLoveStory.Protocol;
 
 /// <summary>
 /// One leaderboard row. Init must run before HideLine, because HideLine uses the reference that

@@ -2,10 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Client;
 using Logic;
-using GladiatorLoveStory.Protocol;
-using LoveStoryProtocol;
-using DataDefine;
-using Randoms;
 
 /// <summary>
 /// The pause screen during a match also works as the loading screen. SetLoadingVisiable and

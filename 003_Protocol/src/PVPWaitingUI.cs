@@ -1,7 +1,5 @@
 using UnityEngine;
 using Client;
-using DataDefine;
-using Randoms;
 using Protocol;
 
 public class PVPWaitingUI : UIBase 

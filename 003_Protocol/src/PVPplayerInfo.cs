@@ -1,6 +1,5 @@
 using UnityEngine;
 using Client;
-using GladiatorLoveStory.Protocol;
 
 
 /// <summary>

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameUI;
+using static GameUI;
 
 /// <summary>
 /// Shows two player scroll panels and the name of the player whose state changed.

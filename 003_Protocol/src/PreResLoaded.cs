@@ -1,10 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using GameDefine;
+using static GameDefine;
 using System.IO;
 using Logic;
-using AssetPipeline;
 
 /// <summary>
 /// Preloads every UI that is not in the late-load list at startup and puts the prefabs into

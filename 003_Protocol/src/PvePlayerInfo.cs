@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameUI;
+using static GameUI;
 
 /// <summary>
 /// Portrait and name panel; setters ignore labels or sprites that were not found.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LC.NetProtocol;
 
 /// <summary>
 /// Process-wide state for online matching: elapsed wait, player count, current type and whether a

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameUI;
+using static GameUI;
 
 /// <summary>
 /// Latency label refreshed once per second, visible only in PvP.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Logic.StaticData;
+using static Logic.StaticData;
 using System.Collections;
 
 public class PvpRewardInfo : MonoBehaviour {

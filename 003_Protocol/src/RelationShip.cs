@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using DBDef;
 using Logic;
-using Logic.StaticData;
+using static Logic.StaticData;
 using Table;
  
 /// <summary>

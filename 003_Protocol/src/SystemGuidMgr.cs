@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using LC.NetProtocol;
 using Logic;
 
 public class SystemGuidMgr : Singleton<SystemGuidMgr>

@@ -4,7 +4,7 @@ using System.Collections;
 using UnityEngine;
 using Protocol;
 using Logic;
-using Logic.BeMain;
+using static Logic.BeMain;
 
 /// <summary>
 /// Treasure-hunt screen: checks stamina, daily attempts and a full squad, spins a reel of opponent

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Client;
 using Logic;
-using DDD;
 using Protocol;
 
 public class UIData : Singleton<UIData>

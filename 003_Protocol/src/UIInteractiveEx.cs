@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Logic;
 using Table;
-using Logic.StaticData;
+using static Logic.StaticData;
 
     /// <summary>
     /// Lazily created singleton through which game logic drives the battle UI.

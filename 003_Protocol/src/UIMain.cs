@@ -1,7 +1,7 @@
 using UnityEngine;
-using Logic.StaticData;
+using static Logic.StaticData;
 using Logic;
-using Logic.BeMain;
+using static Logic.BeMain;
 using System.Collections.Generic;
 using Table;
 using Client;

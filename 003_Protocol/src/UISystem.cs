@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using LuaFramework;
 
 /// <summary>
 /// Draw depth and render queue given to one registered screen.

@@ -1,11 +1,7 @@
 using Logic;
 using UnityEngine;
 using System.Collections.Generic;
-
-using Logic.Cache_Relate;
-using Logic.TableStruct;
 using System;
-using Logic.BeEntity.MessageEntity;
 
     public class DropInfo
     {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Game;
 using Logic;
 
 public class UnitSkillIntroduceUI : UIBase

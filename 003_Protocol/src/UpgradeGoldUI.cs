@@ -1,6 +1,5 @@
 using UnityEngine;
 using Logic;
-using Logic.Cache_Relate;
 
 /// <summary>
 /// 升级金币的UI

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Logic.Cache_Relate;
-using Logic.StaticData;
-using Logic.TableStruct;
+using static Logic.StaticData;
 using UnityEngine;
 
 /// <summary>

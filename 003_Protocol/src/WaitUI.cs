@@ -1,8 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using System.Collections.Generic;
-using DataCenter;
-using UI.Dialog;
 
 /// <summary>
 /// Full-screen wait overlay keyed by a set of WaitType reasons; it stays shown until every reason

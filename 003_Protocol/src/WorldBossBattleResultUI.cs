@@ -1,6 +1,5 @@
 using Client;
 using Logic;
-using LoaclTime.LoaclTimeControl;
 using System;
 using System.Collections;
 using System.Collections.Generic;

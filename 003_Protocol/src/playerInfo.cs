@@ -1,5 +1,5 @@
 using UnityEngine;
-using Logic.StaticData;
+using static Logic.StaticData;
 
 public class playerInfo : MonoBehaviour {
     //头像

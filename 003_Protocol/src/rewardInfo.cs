@@ -1,5 +1,4 @@
 using Protocol;
-using Mosframe;
 using Logic;
 
 /// <summary>

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Table;
-using Data_Pb;
 using Logic;
-using ProtoBuf;
 
 namespace Client
 {

@@ -1,9 +1,9 @@
 using System;
 using UnityEngine;
 using Logic;
-using GameUI;
+using static GameUI;
 using ClientUI;
-using Logic.BeMain;
+using static Logic.BeMain;
 using DG.Tweening;
 
 namespace ClientUI

@@ -1,10 +1,9 @@
-using GameDefine;
-using BeMain;
+using static GameDefine;
+using static Logic.BeMain;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Protocol;
-using ProtoObject;
 
 namespace Logic
 {

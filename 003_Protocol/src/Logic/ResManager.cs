@@ -1,12 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ProtoObject;
-using Module.Log;
-using GCGame;
-using GCGame.Table;
-using GCGame.Ini;
-using GameDefine;
+using static GameDefine;
 
 
 namespace Logic

@@ -1,8 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using GameDefine;
-using ProtoObject;
+using static GameDefine;
 
 namespace Logic
 {

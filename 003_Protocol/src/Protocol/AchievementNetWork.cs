@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Logic;
-using ProtoBuf;
-using SPacket;
 
 namespace Protocol
 {

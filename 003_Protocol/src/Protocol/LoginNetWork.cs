@@ -3,7 +3,6 @@
 #region 系统命名空间
 
 using System;
-using Client.CharacterBackpack;
 using Logic;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Object = UnityEngine.Object;
 using Logic;
-using Logic.Message;
 using Protocol;
 using Client;
 

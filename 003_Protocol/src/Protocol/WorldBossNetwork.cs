@@ -11,7 +11,6 @@ using Client;
 using Table;
 using Logic;
 using Protocol;
-using LoaclTime.LoaclTimeControl;
 
 namespace Protocol
 {
