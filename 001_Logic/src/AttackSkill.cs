@@ -42,7 +42,7 @@ namespace Logic
 
                     if (iReCal < iBlindAdd)
                     {
-                        BeMain.KLogicMain.ActAddUnitAttach(kTarUnit.ActGetUnitID(), "OverHead Ref", KDodgeEffect);
+                        BeMain.KLogicMain.ActAddUnitAttach(kTarUnit.ActGetUnitID(), "OverHead Ref", KDodgeEffect, 1000);
 
                         return;
                     }
@@ -56,7 +56,7 @@ namespace Logic
                     // The dodge delegate is invoked without a null check, so a handler must be
                     // registered.
                     DelegateMethod.kDelegateOnUnitDodge(kSrcUnit, kTarUnit, iDamage, iSkillId);
-                    BeMain.KLogicMain.ActAddUnitAttach(kTarUnit.ActGetUnitID(), "OverHead Ref", KDodgeEffect);
+                    BeMain.KLogicMain.ActAddUnitAttach(kTarUnit.ActGetUnitID(), "OverHead Ref", KDodgeEffect, 1000);
 
                     return;
                 }

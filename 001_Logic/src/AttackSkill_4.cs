@@ -320,7 +320,7 @@ namespace Logic
             // play hit effect
             if (m_kBaseUnit != null && m_kBaseUnit.KAttr.kUnitRes.sUnitHit != null)
             {
-                BeMain.KLogicMain.KEffectMgr.AddHangingEffect(m_kBaseUnit, m_kBaseUnit.KAttr.kUnitRes.sUnitHit, "Throw Ref");
+                BeMain.KLogicMain.KEffectMgr.AddHangingEffect(m_kBaseUnit, m_kBaseUnit.KAttr.kUnitRes.sUnitHit, "Throw Ref", 1000);
             }
         }
     }

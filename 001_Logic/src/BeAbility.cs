@@ -44,7 +44,7 @@ namespace Logic
         protected int m_iLastSearch;
 
         /*-------------------------------------------------------------------*/
-        public BeAbility(int iID, BeTimeInfo kTimeInfo, BeTriggerInfo kTriggerInfo, BeTargetInfo kTargetInfo, BeBehavior[] kBehaviors)
+        public BeAbility(int iID, BeTimeInfo kTimeInfo, BeTriggerInfo kTriggerInfo, BeTargetInfo kTargetInfo, params BeBehavior[] kBehaviors)
         {
             m_eStyle = AbilityStyle.Passive;
             m_iID = iID;
@@ -344,12 +344,12 @@ namespace Logic
 
                 // Race is a bit mask; unknown unit races count as SOLDIER.
                 if ((kTargetInfo.race & ConvertRaceToType(kUnit.KAttr.uUnitRace)) == 0) continue;
-                // MISSHP keeps only units below full HP; MELEE keeps only units whose iIsRange is
-                // not 1; RANGE keeps only iIsRange 1. Setting both MELEE and RANGE rejects every
+                // Damaged keeps only units below full HP; Melee keeps only units whose iIsRange is
+                // not 1; Ranged keeps only iIsRange 1. Setting both Melee and Ranged rejects every
                 // unit.
-                if (((int)kTargetInfo.flag & (int)BeTargetFlag.MISSHP) > 0 && kUnit.CurHp == kUnit.MaxHp) continue;
-                if (((int)kTargetInfo.flag & (int)BeTargetFlag.MELEE) > 0 && kUnit.KAttr.kUnitRes.iIsRange != 1) continue;
-                if (((int)kTargetInfo.flag & (int)BeTargetFlag.RANGE) > 0 && kUnit.KAttr.kUnitRes.iIsRange == 1) continue;
+                if (((int)kTargetInfo.flag & (int)BeTargetFlag.Damaged) > 0 && kUnit.CurHp == kUnit.MaxHp) continue;
+                if (((int)kTargetInfo.flag & (int)BeTargetFlag.Melee) > 0 && kUnit.KAttr.kUnitRes.iIsRange == 1) continue;
+                if (((int)kTargetInfo.flag & (int)BeTargetFlag.Ranged) > 0 && kUnit.KAttr.kUnitRes.iIsRange != 1) continue;
 
                 kResult.Add(kUnit);
             }

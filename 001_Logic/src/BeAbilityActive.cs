@@ -17,7 +17,7 @@ namespace Logic
         private BitArray m_kFinishedBehaviors;
         private int m_iFinishedNumber;
 
-		public BeAbilityActive(int iID, BeTimeInfo kTimeInfo, BeTriggerInfo kTriggerInfo, BeTargetInfo kTargetInfo, UnitActionType kCastAction, BeBehavior[] kBehaviors)
+		public BeAbilityActive(int iID, BeTimeInfo kTimeInfo, BeTriggerInfo kTriggerInfo, BeTargetInfo kTargetInfo, UnitActionType kCastAction, params BeBehavior[] kBehaviors)
 		{
             m_eStyle = AbilityStyle.Active;
 			m_iID = iID;

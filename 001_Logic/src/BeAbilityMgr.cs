@@ -37,7 +37,7 @@ namespace Logic
         /*-------------------------------------------------------------------
          * 初始化
          --------------------------------------------------------------------*/
-        public void SetAbilityList(BeUnit kCaster, BeAbility[] kAbilities)
+        public void SetAbilityList(BeUnit kCaster, params BeAbility[] kAbilities)
         {
             m_kCaster = kCaster;
             // SetAbilityList must run before AddAbility so that each ability gets this caster.
@@ -67,7 +67,7 @@ namespace Logic
         }
 
         // 插入预定义Ability中的某个行为
-        public void AddBehavior(BeBehavior kBehavior, AbilityStyle eStyle, int iIndex)
+        public void AddBehavior(BeBehavior kBehavior, AbilityStyle eStyle, int iIndex = 0)
         {
             switch (eStyle)
             {

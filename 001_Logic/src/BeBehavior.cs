@@ -329,7 +329,7 @@ namespace Logic
 		protected BeBaseMap m_kMap;
 		protected BeAbility m_kAbility;
 
-		public BeBehavior(BeEffectInfo kEffectInfo, BeTargetInfo kTargetInfo, BeResult[] kResults)
+		public BeBehavior(BeEffectInfo kEffectInfo, BeTargetInfo kTargetInfo, params BeResult[] kResults)
 		{
 			m_kEffectInfo = kEffectInfo;
 			m_kTargetInfo = kTargetInfo;
@@ -717,7 +717,7 @@ namespace Logic
 		protected readonly BitArray m_iFinishedResults;
 		protected int m_iFinishedNumber;
 
-		public BeBehaviorContinuous(int iTriggerPoint, BeEffectInfo kEffectInfo, BeTargetInfo kTargetInfo, BeResult[] kResults)
+		public BeBehaviorContinuous(int iTriggerPoint, BeEffectInfo kEffectInfo, BeTargetInfo kTargetInfo, params BeResult[] kResults)
 		{
 			m_iTriggerPoint = iTriggerPoint;
 			m_kEffectInfo = kEffectInfo;

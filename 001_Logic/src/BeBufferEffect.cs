@@ -6,8 +6,8 @@ namespace Logic
 		/// <summary>
 		///存储各个BUFF状态
 		/// </summary>
-		public bool[] BufferStatus = new bool[(int)BeBufferStatus.BBS_MAX];
-		public BeBufferProp[] BufferProps = new BeBufferProp[(int)BeBufferPropType.BBA_MAX];//个数根据字段BeBufferPropType变化而变化
+		public bool[] BufferStatus = new bool[(int)BeBufferStatus.BBS_MAX_STATUS];
+		public BeBufferProp[] BufferProps = new BeBufferProp[(int)BeBufferPropType.BBA_MAX_PROPTYPE];//个数根据字段BeBufferPropType变化而变化
 
         public BeBufferEffect()
         {

@@ -100,15 +100,15 @@ namespace Logic
         {
             m_kUnitSelf = kSelf;
 
-            bHasBufferStatus = new bool[(int)BeBufferStatus.BBS_COUNT];
-            iStatusAddTime = new int[(int)BeBufferStatus.BBS_COUNT];
-            iStatusPersistentTime = new int[(int) BeBufferStatus.BBS_COUNT];
-            iStatusTime = new int[(int) BeBufferStatus.BBS_COUNT];
+            bHasBufferStatus = new bool[(int)BeBufferStatus.BBS_MAX_STATUS];
+            iStatusAddTime = new int[(int)BeBufferStatus.BBS_MAX_STATUS];
+            iStatusPersistentTime = new int[(int) BeBufferStatus.BBS_MAX_STATUS];
+            iStatusTime = new int[(int) BeBufferStatus.BBS_MAX_STATUS];
 
-            iAppendAddTime = new int[(int)BeBufferPropType.BBA_COUNT];
-            iAppendPersistentTime = new int[(int) BeBufferPropType.BBA_COUNT];
-            iAppendTime = new int[(int) BeBufferPropType.BBA_COUNT];
-            iAppendEffectNum = new int[(int)BeBufferPropType.BBA_COUNT];
+            iAppendAddTime = new int[(int)BeBufferPropType.BBA_MAX_PROPTYPE];
+            iAppendPersistentTime = new int[(int) BeBufferPropType.BBA_MAX_PROPTYPE];
+            iAppendTime = new int[(int) BeBufferPropType.BBA_MAX_PROPTYPE];
+            iAppendEffectNum = new int[(int)BeBufferPropType.BBA_MAX_PROPTYPE];
         }
 
         /// <summary>
@@ -459,7 +459,7 @@ namespace Logic
         #region old
         public void UpdateBuffer(int iDeltaTime)
         {
-            for (int i = 0; i < (int)BeBufferStatus.BBS_COUNT; i++)
+            for (int i = 0; i < (int)BeBufferStatus.BBS_MAX_STATUS; i++)
             {
                 if (bHasBufferStatus[i])
                 {
@@ -471,7 +471,7 @@ namespace Logic
                     iStatusTime[i] += iDeltaTime;
                 }
             }
-            for (int i = 0; i < (int)BeBufferPropType.BBA_COUNT; i++)
+            for (int i = 0; i < (int)BeBufferPropType.BBA_MAX_PROPTYPE; i++)
             {
                 // A value of 0 marks the slot inactive. A property set with effect 0 is therefore
                 // never timed, and expiry clears it back to 0.

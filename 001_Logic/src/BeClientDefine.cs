@@ -56,7 +56,7 @@ namespace Logic
         /// <summary>
         /// 显示一个文字悬浮
         /// </summary>
-        void AddUnitPop(long iUnitID, string text, string position, float yOff, int time);
+        void AddUnitPop(long iUnitID, string text, string position, float yOff = 0.15f, int time = 60000);
 
         /// <summary>
         /// Takes no arguments, so it removes every pop-up added by AddUnitPop, not one unit's.
@@ -410,8 +410,9 @@ namespace Logic
     public enum UnitRaceType
     {
         /// <summary>
-        /// Values start at 1, so a zero race value is not a member of this enum.
+        /// Zero: no race set yet; the table's races start at 1.
         /// </summary>
+        U_Other = 0,
         U_Ani = 1,
         U_Human = 2,
         U_Building = 3,

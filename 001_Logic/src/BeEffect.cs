@@ -131,7 +131,7 @@ namespace Logic
                 {
                     // A normal attack passes the hit trigger, while skills pass -1.
                     AttackSkill.TakeAreaDamage(kTargetUnit, iDamage, kOwenUnit,
-                        kEffectAttackType == BeEffectAttackType.BET_ATTACK ? (int) N_BuffTrigger.NBT_ATTACK_HIT : -1);
+                        kEffectAttackType == BeEffectAttackType.BET_ATTACK ? AttackSkill.KTargetAttackID : -1);
                     DelegateMethod.kDelegateOnMissileHitTarget(kOwenUnit, kTargetUnit);
                 }
             }
@@ -217,7 +217,7 @@ namespace Logic
                 if (iDamage > 0)
                 {
                     AttackSkill.TakeAreaDamage(iBasePosX, iBasePosY, iDamage, kOwenUnit,
-                        kEffectAttackType == BeEffectAttackType.BET_ATTACK ? (int) N_BuffTrigger.NBT_ATTACK_MISSILE : -1);
+                        kEffectAttackType == BeEffectAttackType.BET_ATTACK ? AttackSkill.KPositionAttackID : -1);
                 }
                 DelegateMethod.kDelegateOnMissileHitPosition(kOwenUnit, iTargetPositionXPos, iTargetPositionYPos);
             }

@@ -305,10 +305,10 @@ namespace Logic
 		protected void RobotCreateUnit( int iSummonCount,int iUnitTypeID,int iLevel )
 		{
 			// Table waves always spawn for the right camp.
-			BeCampData KRightCamp = BeMain.KLogicMain.GetBeCampData(Def.RIGHTCAMP);
+			BeCampData KRightCamp = BeMain.KLogicMain.GetBeCampData((int)BeCampType.BCT_RIGHT);
 			List<CreateUnitData> kSortUnitLt = new List<CreateUnitData>();
 			SetUnitData(iSummonCount,iUnitTypeID, ref kSortUnitLt);
-			CreateUnit(KRightCamp,Def.RIGHTCAMP,iLevel, kSortUnitLt);
+			CreateUnit(KRightCamp,(int)BeCampType.BCT_RIGHT,iLevel, kSortUnitLt);
 		}
 
         private void SetUnitData(int iCreateCount, int iUnitTypeID,ref List<CreateUnitData> kSortUnitLt)

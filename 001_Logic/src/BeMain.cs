@@ -253,7 +253,7 @@ namespace Logic
             for (int i=0;i<m_kPlayers.Count;i++)
             {
                 BePlayerData data = m_kPlayers[i];
-                if (data.iPlayerType == (int)PlayerType.PT_Robot) continue;
+                if (data.iPlayerType == (int)SeGamePlayerType.SGPT_ROBOT) continue;
                 data.iSecondMoney = value;
             }
         }
@@ -573,6 +573,7 @@ namespace Logic
             return kObject;
         }
 
+#if BEMAIN_OWN_CREATEUNITDATA // repeats CreateUnitData of BeCampData.cs, the one built
         public struct CreateUnitData : IComparable<CreateUnitData>
         {
             public int iIndex;
@@ -587,6 +588,7 @@ namespace Logic
                 return other.iMoveSpeed - this.iMoveSpeed;
             }
         }
+#endif
 
         //最后的派兵，由玩家决定
         public class IPlayerAI
@@ -850,16 +852,16 @@ namespace Logic
         {
             switch (StaticData.KMapTableInfo.Get(iMap).iCorrectStyle)
             {
-                case (int)Enum_CorrectStyle.CSE_None:
+                case (int)MapCorrectType.NoCorrect:
                     m_kBaseMap.eMapCorrectType = MapCorrectType.NoCorrect;
                     break;
-                case (int)Enum_CorrectStyle.CSE_ByBarrier:
+                case (int)MapCorrectType.CorrectNoLevel:
                     {
                         BarrierCorrect kBarrierCorrect = StaticData.KBarrierCorrect.Get(uBarrierID, 1);
                         SetBaseMapCorrectState(kBarrierCorrect, MapCorrectType.CorrectNoLevel);
                     }
                     break;
-                case (int)Enum_CorrectStyle.CSE_ByLevel:
+                case (int)MapCorrectType.CorrectByLevel:
                     {
                         // Level correction reads the barrier row for the player's rank; the
                         // barrier style always reads row 1.
@@ -912,7 +914,7 @@ namespace Logic
             for (int i = 0; i < m_kPlayers.Count; i++)
             {
                 BePlayerData data = m_kPlayers[i];
-                if (data.iPlayerType == (int)PlayerType.PT_Robot) continue;
+                if (data.iPlayerType == (int)SeGamePlayerType.SGPT_ROBOT) continue;
                 data.kEconomicInfo.iMaxMoney = value;
             }
         }
@@ -923,7 +925,7 @@ namespace Logic
             for (int i = 0; i < m_kPlayers.Count; i++)
             {
                 BePlayerData data = m_kPlayers[i];
-                if (data.iPlayerType == (int)PlayerType.PT_Robot) continue;
+                if (data.iPlayerType == (int)SeGamePlayerType.SGPT_ROBOT) continue;
                 data.kEconomicInfo.bAutoUpgradeMoney = bState;
             }
         }
@@ -1179,7 +1181,7 @@ namespace Logic
 
         bool m_bAddHeroOnStart = false;//可能是新手剧情原因增加英雄的标记
         int m_iAddHeroOnStartOffset = 0;
-        public void AddHeroOnStart(int iOffset)
+        public void AddHeroOnStart(int iOffset = 0)
         {
             m_bAddHeroOnStart = true;
             m_iAddHeroOnStartOffset = iOffset;
@@ -1398,7 +1400,7 @@ namespace Logic
 
             int playerCamp = m_kBaseMap.GetPlayerCamp(iPlayerIndex);
 
-            if (playerCamp == (int)BeCampType.CT_LEFT_PLAYER)
+            if (playerCamp == (int)BeCampType.BCT_LEFT)
                 AddHero(m_kCamps[playerCamp].iBornX - iOffset, m_kCamps[playerCamp].iBornY, iPlayerIndex);
             else
                 AddHero(m_kCamps[playerCamp].iBornX + iOffset, m_kCamps[playerCamp].iBornY, iPlayerIndex);
@@ -2006,38 +2008,38 @@ namespace Logic
         //设置战场的两方出生点
         public void SetSoliderPos(int iLeftX, int iLeftY, int iRightX, int iRightY, bool bSetAttackPos = true)
         {
-            m_kCamps[(int)BeCampType.CT_LEFT_PLAYER].iBornX = iLeftX;
-            m_kCamps[(int)BeCampType.CT_LEFT_PLAYER].iBornY = iLeftY;
-            m_kCamps[(int)BeCampType.CT_RIGHT_PLAYER].iBornX = iRightX;
-            m_kCamps[(int)BeCampType.CT_RIGHT_PLAYER].iBornY = iRightY;
+            m_kCamps[(int)BeCampType.BCT_LEFT].iBornX = iLeftX;
+            m_kCamps[(int)BeCampType.BCT_LEFT].iBornY = iLeftY;
+            m_kCamps[(int)BeCampType.BCT_RIGHT].iBornX = iRightX;
+            m_kCamps[(int)BeCampType.BCT_RIGHT].iBornY = iRightY;
 
             if (bSetAttackPos)
                 SetSoliderAttackPos(m_kBaseMap.iLeftBasePosX, m_kBaseMap.iLeftBasePosZ, m_kBaseMap.iRightBaseX, m_kBaseMap.iRightBaseZ);
             else
             {
-                m_kCamps[(int)BeCampType.CT_LEFT_PLAYER].iAttackX = iRightX;
-                m_kCamps[(int)BeCampType.CT_LEFT_PLAYER].iAttackY = iRightY;
-                m_kCamps[(int)BeCampType.CT_RIGHT_PLAYER].iAttackX = iLeftX;
-                m_kCamps[(int)BeCampType.CT_RIGHT_PLAYER].iAttackY = iLeftY;
+                m_kCamps[(int)BeCampType.BCT_LEFT].iAttackX = iRightX;
+                m_kCamps[(int)BeCampType.BCT_LEFT].iAttackY = iRightY;
+                m_kCamps[(int)BeCampType.BCT_RIGHT].iAttackX = iLeftX;
+                m_kCamps[(int)BeCampType.BCT_RIGHT].iAttackY = iLeftY;
             }
         }
 
         public void SetSoliderBornPos(int iLeftX, int iLeftY, int iRightX, int iRightY)
         {
-            m_kCamps[(int)BeCampType.CT_LEFT_PLAYER].iBornX = iLeftX;
-            m_kCamps[(int)BeCampType.CT_LEFT_PLAYER].iBornY = iLeftY;
-            m_kCamps[(int)BeCampType.CT_RIGHT_PLAYER].iBornX = iRightX;
-            m_kCamps[(int)BeCampType.CT_RIGHT_PLAYER].iBornY = iRightY;
+            m_kCamps[(int)BeCampType.BCT_LEFT].iBornX = iLeftX;
+            m_kCamps[(int)BeCampType.BCT_LEFT].iBornY = iLeftY;
+            m_kCamps[(int)BeCampType.BCT_RIGHT].iBornX = iRightX;
+            m_kCamps[(int)BeCampType.BCT_RIGHT].iBornY = iRightY;
         }
 
 
         //设置战场的两方的攻击点
         public void SetSoliderAttackPos(int iLeftX, int iLeftY, int iRightX, int iRightY)
         {
-            m_kCamps[(int)BeCampType.CT_LEFT_PLAYER].iAttackX = iRightX;
-            m_kCamps[(int)BeCampType.CT_LEFT_PLAYER].iAttackY = iRightY;
-            m_kCamps[(int)BeCampType.CT_RIGHT_PLAYER].iAttackX = iLeftX;
-            m_kCamps[(int)BeCampType.CT_RIGHT_PLAYER].iAttackY = iLeftY;
+            m_kCamps[(int)BeCampType.BCT_LEFT].iAttackX = iRightX;
+            m_kCamps[(int)BeCampType.BCT_LEFT].iAttackY = iRightY;
+            m_kCamps[(int)BeCampType.BCT_RIGHT].iAttackX = iLeftX;
+            m_kCamps[(int)BeCampType.BCT_RIGHT].iAttackY = iLeftY;
         }
 
         public void GetSoliderBornPos(BeCampType eCamp, ref int iBornX, ref int iBornY)
@@ -2138,8 +2140,7 @@ namespace Logic
                         } while (iCurUnitNum > 0);
                 }
 
-                // This uses CreateUnitData.CompareTo, which puts higher iMoveSpeed first. The
-                // subtraction is safe as long as speeds stay far below int range.
+                // This uses CreateUnitData.CompareTo, which puts higher iMoveSpeed first.
                 campData.kSortUnitTypeIDList.Sort();
             }
         }
@@ -2608,7 +2609,7 @@ namespace Logic
             if (m_kBaseMap == null)
             {
                 // Without a map every player is treated as the left camp.
-                return (int)BeCampType.CT_LEFT_PLAYER;
+                return (int)BeCampType.BCT_LEFT;
             }
             return m_kBaseMap.GetPlayerCamp(iPlayerIndex);
         }

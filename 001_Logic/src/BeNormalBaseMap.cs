@@ -13,11 +13,11 @@ namespace Logic
 			List<BuildCreat> BuildLt = null;
 			switch (iCamp)
 			{
-				case Def.LEFTCAMP:
+				case (int)BeCampType.BCT_LEFT:
 					LeftBuildAdd();
 					BuildLt = m_LeftBuildLt;
 					break;
-				case Def.RIGHTCAMP:
+				case (int)BeCampType.BCT_RIGHT:
 					RightBuildAdd();
 					BuildLt = m_RightBuildLt;
 					break;

@@ -104,13 +104,13 @@ namespace Logic
             List<BuildCreat> BuildLt = null;
             switch (iCamp)
             {
-                case Def.LEFTCAMP:
+                case (int)BeCampType.BCT_LEFT:
 					// The Add hook fills the list before it is read, so the list must be created
 					// inside the hook.
 					LeftBuildAdd();
                     BuildLt = m_LeftBuildLt;
                     break;
-                case Def.RIGHTCAMP:
+                case (int)BeCampType.BCT_RIGHT:
 					RightBuildAdd();
                     BuildLt = m_RightBuildLt;
                     break;

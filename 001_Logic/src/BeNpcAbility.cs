@@ -13,7 +13,7 @@ namespace Logic
 
 		public override void SetBaseUnit(BeUnit kUnit)
 		{
-			this.InitSkill(kUnit, (int)HeroSkillType.HST_300801);
+			this.InitSkill(kUnit, 300801);
 			// This subscription is removed in Destroy. Without that, the handler would keep firing
 			// after the skill is gone.
 			DelegateMethod.kDelegateUnitDead += this.OnUnitDead;
@@ -100,7 +100,7 @@ namespace Logic
     {
         public override void SetBaseUnit(BeUnit kUnit)
         {
-            this.InitSkill(kUnit, (int)HeroSkillType.HST_300802);
+            this.InitSkill(kUnit, 300802);
             DelegateMethod.kDelegateUnitDead += this.OnUnitDead;
 
             // This summons two dogs per cast instead of one.
@@ -116,7 +116,7 @@ namespace Logic
 
         public override void SetBaseUnit(BeUnit kUnit)
         {
-            this.InitSkill(kUnit, (int)HeroSkillType.HST_300803);
+            this.InitSkill(kUnit, 300803);
             DelegateMethod.kDelegateUnitDead += this.OnUnitDead;
 
             this.m_iSummonNumber = 2;
@@ -138,7 +138,7 @@ namespace Logic
     {
         public override void SetBaseUnit(BeUnit kUnit)
         {
-            this.InitSkill(kUnit, (int)HeroSkillType.HST_300804);
+            this.InitSkill(kUnit, 300804);
             DelegateMethod.kDelegateUnitDead += this.OnUnitDead;
 
             this.m_iSummonNumber = 2;
@@ -152,7 +152,7 @@ namespace Logic
 
         public override void SetBaseUnit(BeUnit kUnit)
         {
-            this.InitSkill(kUnit, (int)HeroSkillType.HST_300901);
+            this.InitSkill(kUnit, 300901);
             // This is a passive buff, applied once when the skill is attached.
             this.m_kBaseUnit.AddUnitBuff(m_kBaseUnit, KAttackNumberBuff);
         }
@@ -165,7 +165,7 @@ namespace Logic
 
         public override void SetBaseUnit(BeUnit kUnit)
         {
-            this.InitSkill(kUnit, (int)HeroSkillType.HST_300902);
+            this.InitSkill(kUnit, 300902);
             this.m_kBaseUnit.AddUnitBuff(m_kBaseUnit, KAttackNumberBuff);
 			DelegateMethod.kDelegateOnMissileCreate += this.OnMissileCreate;
         }
@@ -213,7 +213,7 @@ namespace Logic
 
         public override void SetBaseUnit(BeUnit kUnit)
         {
-            this.InitSkill(kUnit, (int)HeroSkillType.HST_300903);
+            this.InitSkill(kUnit, 300903);
             this.m_kBaseUnit.AddUnitBuff(m_kBaseUnit, KAttackNumberBuff);
             this.m_kBaseUnit.AddUnitBuff(m_kBaseUnit, BUFF_ATTACK_RANGE);
             DelegateMethod.kDelegateOnMissileCreate += this.OnMissileCreate;
@@ -224,7 +224,7 @@ namespace Logic
     {
         public override void SetBaseUnit(BeUnit kUnit)
         {
-            this.InitSkill(kUnit, (int)HeroSkillType.HST_300904);
+            this.InitSkill(kUnit, 300904);
             // This fires up to two extra arrows per triggering missile instead of one.
             this.m_iArrowNumber = 2;
 
@@ -243,7 +243,7 @@ namespace Logic
         {
             BeAbility[] abilitys = new BeAbility[1];
 
-            abilitys[0] = new BeAbilityActive((int)HeroSkillType.HST_301001,
+            abilitys[0] = new BeAbilityActive(301001,
                                                   new BeTimeInfo(7000, 2000, 666), // Cool Down
                                                   new BeTriggerInfo(120),
                                                   new BeTargetInfoSingle(400,
@@ -371,7 +371,7 @@ namespace Logic
 
         public override void SetBaseUnit(BeUnit kUnit)
         {
-            this.InitSkill(kUnit, (int)HeroSkillType.HST_301001);
+            this.InitSkill(kUnit, 301001);
 
             SkillInfo attackbuff = new SkillInfo(1500, ShouldAttackBuff, BeginAttackBuff, CastAttackBuff);
             this.kSkillDect.Add(WindWizardSkill.AttackBuff, attackbuff);
@@ -440,7 +440,7 @@ namespace Logic
             // list.
             base.SetBaseUnit(kUnit);
 
-            this.AddAbility(new BeAbilityActive((int)HeroSkillType.HST_301002,
+            this.AddAbility(new BeAbilityActive(301002,
                                                   new BeTimeInfo(7000, 2000, 666), // Cool Down
                                                   new BeTriggerInfo(120),
                                                   new BeTargetInfoSingle(400,
@@ -472,7 +472,7 @@ namespace Logic
 
         public override void SetBaseUnit(BeUnit kUnit)
         {
-            this.InitSkill(kUnit, (int)HeroSkillType.HST_301002);
+            this.InitSkill(kUnit, 301002);
 
             SkillInfo attackbuff = new SkillInfo(1500, ShouldAttackBuff, BeginAttackBuff, CastAttackBuff);
             this.kSkillDect.Add( WindWizardSkill.AttackBuff, attackbuff);
@@ -540,7 +540,7 @@ namespace Logic
         {
             base.SetBaseUnit(kUnit);
 
-            this.AddAbility(new BeAbilityActive((int)HeroSkillType.HST_301003,
+            this.AddAbility(new BeAbilityActive(301003,
                                                   new BeTimeInfo(10000, 2000, 666), // Cool Down
                                                   new BeTriggerInfo(120),
                                                   new BeTargetInfoSingle(  0,
@@ -593,7 +593,7 @@ namespace Logic
 
         public override void SetBaseUnit(BeUnit kUnit)
         {
-            this.InitSkill(kUnit, (int)HeroSkillType.HST_301003);
+            this.InitSkill(kUnit, 301003);
 
             SkillInfo attackbuff = new SkillInfo(1500, ShouldAttackBuff, BeginAttackBuff, CastAttackBuff);
             this.kSkillDect.Add(WindWizardSkill.AttackBuff, attackbuff);
@@ -663,7 +663,7 @@ namespace Logic
     {
         public override void SetBaseUnit(BeUnit kUnit)
         {
-            this.InitSkill(kUnit, (int)HeroSkillType.HST_301004);
+            this.InitSkill(kUnit, 301004);
 
             this.KAttackSpeedBuff = 3010041;
             this.KDamageDecreaseBuff = 3010042;
@@ -691,7 +691,7 @@ namespace Logic
 
         public override void SetBaseUnit(BeUnit kUnit)
         {
-            this.InitSkill(kUnit, (int)HeroSkillType.HST_301101);
+            this.InitSkill(kUnit, 301101);
 
             // This is a passive buff, applied once when the skill is attached.
             this.m_kBaseUnit.AddUnitBuff(m_kBaseUnit, KHealthIncreaseBuff);
@@ -706,7 +706,7 @@ namespace Logic
 
         public override void SetBaseUnit(BeUnit kUnit)
         {
-            this.InitSkill(kUnit, (int)HeroSkillType.HST_301102);
+            this.InitSkill(kUnit, 301102);
 
             this.m_kBaseUnit.AddUnitBuff(m_kBaseUnit, KHealthIncreaseBuff);
             this.m_kBaseUnit.AddUnitBuff(m_kBaseUnit, KLifeStealBuff);
@@ -720,7 +720,7 @@ namespace Logic
         protected const int KAttackFastBuff = 3011031;
         public override void SetBaseUnit(BeUnit kUnit)
         {
-            this.InitSkill(kUnit, (int)HeroSkillType.HST_301103);
+            this.InitSkill(kUnit, 301103);
 
             this.m_kBaseUnit.AddUnitBuff(m_kBaseUnit, KHealthIncreaseBuff);
             this.m_kBaseUnit.AddUnitBuff(m_kBaseUnit, KLifeStealBuff);
@@ -736,7 +736,7 @@ namespace Logic
 
         public override void SetBaseUnit(BeUnit kUnit)
         {
-            this.InitSkill(kUnit, (int)HeroSkillType.HST_301104);
+            this.InitSkill(kUnit, 301104);
 
             this.m_kBaseUnit.AddUnitBuff(m_kBaseUnit, KHealthIncreaseBuff);
             this.m_kBaseUnit.AddUnitBuff(m_kBaseUnit, KLifeStealBuff);
@@ -769,7 +769,7 @@ namespace Logic
 
         public override void SetBaseUnit(BeUnit kUnit)
         {
-            this.InitSkill(kUnit, (int)HeroSkillType.HST_301201);
+            this.InitSkill(kUnit, 301201);
 
             this.m_kBaseUnit.AddUnitBuff(m_kBaseUnit, KHealthIncreaseBuff);
         }
@@ -783,7 +783,7 @@ namespace Logic
 
         public override void SetBaseUnit(BeUnit kUnit)
         {
-            this.InitSkill(kUnit, (int)HeroSkillType.HST_301202);
+            this.InitSkill(kUnit, 301202);
 
             this.m_kBaseUnit.AddUnitBuff(m_kBaseUnit, KHealthIncreaseBuff);
 
@@ -819,7 +819,7 @@ namespace Logic
 
         public override void SetBaseUnit(BeUnit kUnit)
         {
-            this.InitSkill(kUnit, (int)HeroSkillType.HST_301205);
+            this.InitSkill(kUnit, 301205);
 
             this.m_kBaseUnit.AddUnitBuff(m_kBaseUnit, KHealthIncreaseBuff);
 
@@ -862,7 +862,7 @@ namespace Logic
 
         public override void SetBaseUnit(BeUnit kUnit)
         {
-            this.InitSkill(kUnit, (int)HeroSkillType.HST_301206);
+            this.InitSkill(kUnit, 301206);
 
             this.m_kBaseUnit.AddUnitBuff(m_kBaseUnit, KHealthIncreaseBuff);
 
@@ -888,7 +888,7 @@ namespace Logic
 
         public override void SetBaseUnit(BeUnit kUnit)
         {
-            this.InitSkill(kUnit, (int)HeroSkillType.HST_301203);
+            this.InitSkill(kUnit, 301203);
 
             this.m_kBaseUnit.AddUnitBuff(m_kBaseUnit, KHealthIncreaseBuff);
 
@@ -918,7 +918,7 @@ namespace Logic
 
         public override void SetBaseUnit(BeUnit kUnit)
         {
-            this.InitSkill(kUnit, (int)HeroSkillType.HST_301204);
+            this.InitSkill(kUnit, 301204);
 
             this.m_kBaseUnit.AddUnitBuff(m_kBaseUnit, KHealthIncreaseBuff);
             this.m_kBaseUnit.AddUnitBuff(m_kBaseUnit, KMagicImmuneBuff);

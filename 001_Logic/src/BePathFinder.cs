@@ -6,8 +6,8 @@ using System.Linq;
 namespace Logic
 {
     /// <summary>
-    /// Movement runs here each tick. Query, agent and path hooks are stubs that return zero, false
-    /// or true.
+    /// Movement and the unit queries run here on the logic's own unit list. Agent and path hooks
+    /// keep no state and return zero, false or true.
     /// </summary>
     public class BePathFinder : IPathFinder
     {
@@ -17,8 +17,68 @@ namespace Logic
         public IntPtr AddAgent(int iUnitIdx, int iUnitTypeId, int iMoveSpeed, int iObsFlag, int iCollision, int iCamp, int iUnitRace) { return IntPtr.Zero; }
         public void DelAgent(int iUnitIdx, IntPtr pkAgent) { }
         public void SetUnitCamp(int iUnitIdx, IntPtr pkAgent, int iCamp) { }
-        public int FindUnitInRect(int[] kFindUnitArray, int kFindUnitArraySize, int iCenterX, int iCenterZ, int iWidth, int iHeight, int iUnitBelong, int iCamp, int iUnitInclude) { return 0; }
-        public int FindUnitInRange(int[] kFindUnitArray, int kFindUnitArraySize, int iPosX, int iPosZ, int iDis, int iBaseCol, int iUnitBelong, int iCamp, int iUnitInclude) { return 0; }
+        public int FindUnitInRect(int[] kFindUnitArray, int kFindUnitArraySize, int iCenterX, int iCenterZ, int iWidth, int iHeight, int iUnitBelong, int iCamp, int iUnitInclude)
+        {
+            int iFindCount = 0;
+            FreeList akListSlot = KLogicMain.GetAllUnitList();
+            for (int i = 0; i < akListSlot.Count && iFindCount < kFindUnitArraySize; ++i)
+            {
+                BeUnit kUnit = (BeUnit)akListSlot[i].v;
+                if (!IsUnitMatch(kUnit, iUnitBelong, iCamp, iUnitInclude))
+                    continue;
+
+                // The rect is centred on the point; a unit counts when its centre lies inside.
+                if (Math.Abs(kUnit.PosX - iCenterX) <= iWidth / 2 && Math.Abs(kUnit.PosZ - iCenterZ) <= iHeight / 2)
+                    kFindUnitArray[iFindCount++] = kUnit.KAttr.iIdx;
+            }
+            return iFindCount;
+        }
+
+        public int FindUnitInRange(int[] kFindUnitArray, int kFindUnitArraySize, int iPosX, int iPosZ, int iDis, int iBaseCol, int iUnitBelong, int iCamp, int iUnitInclude)
+        {
+            int iFindCount = 0;
+            FreeList akListSlot = KLogicMain.GetAllUnitList();
+            for (int i = 0; i < akListSlot.Count && iFindCount < kFindUnitArraySize; ++i)
+            {
+                BeUnit kUnit = (BeUnit)akListSlot[i].v;
+                if (!IsUnitMatch(kUnit, iUnitBelong, iCamp, iUnitInclude))
+                    continue;
+
+                // Edge to edge, as BeUnit.GetUnitDistance: the centre distance less half of the
+                // base collision and half of the unit's own.
+                int iEdgeDis = BeSupport.GetDis(iPosX, iPosZ, kUnit.PosX, kUnit.PosZ) - iBaseCol / 2 - kUnit.KAttr.kUnitRes.iCollision / 2;
+                if (iEdgeDis <= iDis)
+                    kFindUnitArray[iFindCount++] = kUnit.KAttr.iIdx;
+            }
+            return iFindCount;
+        }
+
+        /// <summary>
+        /// iUnitBelong holds BeSkill.UnitBelong bits (enemy: another camp, friend: iCamp);
+        /// heroes, buildings and bosses count only when iUnitInclude holds their BeSkill.UnitInclude bit.
+        /// </summary>
+        private static bool IsUnitMatch(BeUnit kUnit, int iUnitBelong, int iCamp, int iUnitInclude)
+        {
+            if (kUnit == null || kUnit.IsDead())
+                return false;
+
+            bool bFriend = kUnit.KAttr.ICamp == iCamp;
+            if (bFriend && (iUnitBelong & (int)BeSkill.UnitBelong.UB_FRIEND) == 0)
+                return false;
+            if (!bFriend && (iUnitBelong & (int)BeSkill.UnitBelong.UB_ENEMY) == 0)
+                return false;
+
+            switch (kUnit.KAttr.uUnitRace)
+            {
+                case UnitRaceType.U_Hero:
+                    return (iUnitInclude & (int)BeSkill.UnitInclude.UI_IncludeHero) != 0;
+                case UnitRaceType.U_Building:
+                    return (iUnitInclude & (int)BeSkill.UnitInclude.UI_IncludeBuilding) != 0;
+                case UnitRaceType.U_Boss:
+                    return (iUnitInclude & (int)BeSkill.UnitInclude.UI_IncludeBoss) != 0;
+            }
+            return true;
+        }
         public void UpdateMove(int iDeltaTime)
         {
             FreeList akListSlot = KLogicMain.GetAllUnitList();

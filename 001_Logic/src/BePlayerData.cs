@@ -69,7 +69,7 @@ namespace Logic
                 uPlayerID = kPlayerInfo.uPlayerID;
 
                
-                    if (iPlayerType == (int) PlayerType.E_PT_ROBOT)
+                    if (iPlayerType == (int)SeGamePlayerType.SGPT_ROBOT)
                     {
                         var robotInfo = StaticData.KRobotInfo.Get((int)uPlayerID);
                         if (robotInfo != null)
@@ -79,7 +79,7 @@ namespace Logic
             }
 
             // Every card slot is filled so that kCards never holds null entries.
-            for (int i = 0; i < (int) BeDef.FRIEND_MONSTER_COUNT; ++i)
+            for (int i = 0; i < BeDefine.MAX_CARD_NUM; ++i)
             {
                 kCards[i] = new BeCard();
             }
@@ -176,7 +176,7 @@ namespace Logic
         public int iUnitScienceCanChosenCount = 0;
 
         // 死亡兽数据（好友兵）
-        public BeCard[] kCards = new BeCard[(int) BeDef.FRIEND_MONSTER_COUNT];
+        public BeCard[] kCards = new BeCard[BeDefine.MAX_CARD_NUM];
 
         // 死亡兽兵种ID和对应的list中的索引
         public Dictionary<int, int> kCardFeatureRef = new Dictionary<int, int>();

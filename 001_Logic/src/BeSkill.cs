@@ -33,6 +33,11 @@ namespace Logic
             UI_IncludeBoss = 4,
         };
 
+        public enum UnitBelongColor
+        {
+            UC_ALL = UnitInclude.UI_IncludeHero | UnitInclude.UI_IncludeBuilding | UnitInclude.UI_IncludeBoss,
+        };
+
         private const int BUFID_BBS_USE_SKILL = 6;
 
         //data

@@ -7,6 +7,14 @@ namespace Logic
     {
         public const int BufferCDUpdateTime = 1000;//ms
 
+        /// <summary>
+        /// Buff ids the logic adds itself; each equals the status its buff row sets.
+        /// </summary>
+        public static class BuildInBuff
+        {
+            public const int BIB_ATTACKING = (int)BeBufferStatus.BBS_USE_ATTACK;
+        }
+
         private BeUnitAttr m_kAttr = new BeUnitAttr();
         private BeUnitState m_eUnitState = BeUnitState.US_Stand;
         private bool m_bIdle = false;//单位是否发呆状态 强制待机

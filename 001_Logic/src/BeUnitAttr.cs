@@ -68,7 +68,7 @@ namespace Logic
 
         public int iPlayerIndex = -1;                   //属于哪个玩家
 
-        public UnitActionType uUnitAction = UnitActionType.ACT_STAND;        // 单位当前动作类型 ( 用于客户端表现的，服务器逻辑层不用理会）
+        public UnitActionType uUnitAction = UnitActionType.Stand;        // 单位当前动作类型 ( 用于客户端表现的，服务器逻辑层不用理会）
 
         // 单位扩展属性    //////////////////////////////////////////////////////////////////
         public int iUnitMaxHp = 0;   //单位最大的HP

@@ -33,7 +33,7 @@ namespace Logic
                        new BeTimeInfo(600 * 1000, 0, 0),
                        new BeTriggerInfo(30),
                        new BeTargetInfoSingle(0, BeTargetCenter.CASTER, BeTargetTeam.FRIENDLY, BeTargetFlag.None, BeTargetRace.SOLDIER),
-                       UnitActionType.Custom3,
+                       UnitActionType.Skill_C,
                        new BeBehavior(null,
                                     new BeTargetInfo(kSkillRes.iSkillScope, BeTargetCenter.CASTER, BeTargetTeam.ENEMY, BeTargetFlag.None,  BeTargetRace.SOLDIER|BeTargetRace.HERO|BeTargetRace.BOSS|BeTargetRace.BUILDING),
                                     new BeResultBuff(KStunBuff)
@@ -45,9 +45,9 @@ namespace Logic
                        new BeTriggerInfo(30),
                        new BeTargetInfoSingle(kSkillRes.iSkillSpellDis, BeTargetCenter.CASTER, BeTargetTeam.ENEMY, BeTargetFlag.None
                         , BeTargetRace.SOLDIER | BeTargetRace.HERO | BeTargetRace.BOSS | BeTargetRace.BUILDING),
-                       UnitActionType.Custom3,
+                       UnitActionType.Skill_C,
                        new BeBehavior(
-                           new BeEffectInfo("UE03_skill04"),
+                           new BeEffectInfo("UE03_skill04", 1000, EffectPosition.EP_ORIGIN),
                            new BeTargetInfoSingle(0, BeTargetCenter.CASTER, BeTargetTeam.FRIENDLY, BeTargetFlag.None,  BeTargetRace.SOLDIER),
                         new BeResult[] { }),
                        new BeBehaviorContinuous(kSkillRes.iCastPoint,

@@ -68,7 +68,7 @@ namespace Logic
                     int iActPosX = BeMain.KLogicMain.ActGetRandNum(iActLeftPos, iActRightPos);
                     int iActPosY = BeMain.KLogicMain.ActGetRandNum(iActBottomPos, iActTopPos);
                     BeUnit pkMapUnit;
-                    pkMapUnit=BeMain.KLogicMain.ActCreateUnit(_UnitListTemp.Key, iActPosX, iActPosY);
+                    pkMapUnit=BeMain.KLogicMain.ActCreateUnit(_UnitListTemp.Key, iActPosX, iActPosY, Math.PI, (int)BeCampType.BCT_RIGHT);
                     BeMain.KLogicMain.KEffectMgr.AddEffect(iActPosX, iActPosY, 100, null, "UB09_hit01", 1500, 0, false, "");
                     SetRandomTarPos(pkMapUnit, iActLeftPos, iActRightPos, iActBottomPos, iActTopPos);
                     // Only the UK03 unit shows the taunt bubble.

@@ -97,14 +97,14 @@ namespace Logic
             // on the second call.
             if (iClledTimes < 2)
             {
-                FreeList<BeUnit> allUnit = BeMain.KLogicMain.GetAllUnitList();
+                FreeList allUnit = BeMain.KLogicMain.GetAllUnitList();
                 int iListCount = allUnit.Count;
                 for (int i = 0; i < iListCount; i++)
                 {
                     // kHero is overwritten on every pass. If no camp-0 hero is found, it keeps
                     // whatever entry was examined last, and that value is what OnUnitDead later
                     // compares against.
-                    kHero = allUnit[i].v;
+                    kHero = (BeUnit)allUnit[i].v;
                     if (kHero == null)
                         continue;
                     if (kHero.KAttr.uUnitRace == UnitRaceType.U_Hero && kHero.KAttr.ICamp == 0)

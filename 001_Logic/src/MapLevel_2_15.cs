@@ -35,55 +35,55 @@ namespace Logic
 
             // The player's base faces angle 0 (towards the enemy); it is made invincible, so
             // losing it cannot end the match through damage.
-            m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", m_iLeftBasePosX, m_iLeftBasePosZ, 0, UnitCampType.E_CampType_OWN, m_iLevel);
+            m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", m_iLeftBasePosX, m_iLeftBasePosZ, 0, (int)BeCampType.BCT_LEFT, m_iLevel);
             m_LeftBase.ActSetUnitInvincible(true);
             m_LeftBase.ActSetUnitBaseBuilding(true);
 
             // Four player barracks sit 500 and 1500 ahead of the base, each 400 to either side,
             // for example (2000, 5200) and (3000, 4400) for a base at (1500, 4800).
-            int kLeftBaseID = BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500, m_iLeftBasePosZ + 400, 0, UnitCampType.E_CampType_OWN, m_iLevel).ActGetUnitID();
+            long kLeftBaseID = BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500, m_iLeftBasePosZ + 400, 0, (int)BeCampType.BCT_LEFT, m_iLevel).ActGetUnitID();
             m_LeftBaseID.Add(kLeftBaseID);
 
-            int kLeftBaseID1 = BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500, m_iLeftBasePosZ - 400, 0, UnitCampType.E_CampType_OWN, m_iLevel).ActGetUnitID();
+            long kLeftBaseID1 = BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500, m_iLeftBasePosZ - 400, 0, (int)BeCampType.BCT_LEFT, m_iLevel).ActGetUnitID();
             m_LeftBaseID.Add(kLeftBaseID1);
 
-            int kLeftBaseID2 = BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 1500, m_iLeftBasePosZ + 400, 0, UnitCampType.E_CampType_OWN, m_iLevel).ActGetUnitID();
+            long kLeftBaseID2 = BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 1500, m_iLeftBasePosZ + 400, 0, (int)BeCampType.BCT_LEFT, m_iLevel).ActGetUnitID();
             m_LeftBaseID.Add(kLeftBaseID2);
 
-            int kLeftBaseID3 = BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 1500, m_iLeftBasePosZ - 400, 0, UnitCampType.E_CampType_OWN, m_iLevel).ActGetUnitID();
+            long kLeftBaseID3 = BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 1500, m_iLeftBasePosZ - 400, 0, (int)BeCampType.BCT_LEFT, m_iLevel).ActGetUnitID();
             m_LeftBaseID.Add(kLeftBaseID3);
 
 
             // The enemy base faces Math.PI, turned round towards the player's side.
-            m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, Math.PI, UnitCampType.E_CampType_ENEMY, m_iLevel);
+            m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel);
             m_RightBase.ActSetUnitBaseBuilding(true);
             m_RightBase.ActSetUnitInvincible(true);
 
 
             // The commander stands 500 in front of the enemy base and is held in place until the
             // wait time ends in OnSecondEvent.
-            kMan_1 = BeMain.KLogicMain.ActCreateUnit("U201", m_iRightBaseX - 500, m_iRightBaseZ, Math.PI, UnitCampType.E_CampType_ENEMY, m_iLevel);
+            kMan_1 = BeMain.KLogicMain.ActCreateUnit("U201", m_iRightBaseX - 500, m_iRightBaseZ, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel);
             kMan_1.ActSetUnitCanNotMove(true);
 
 
             // Enemy barracks come in pairs 400 either side of the lane at 500, 1000 and 1500 in
             // front of the base; only the IDs are kept.
-            int kRightBaseID = BeMain.KLogicMain.ActCreateUnit("U007", m_iRightBaseX - 500, m_iRightBaseZ + 400, Math.PI, UnitCampType.E_CampType_ENEMY, m_iLevel).ActGetUnitID();
+            long kRightBaseID = BeMain.KLogicMain.ActCreateUnit("U007", m_iRightBaseX - 500, m_iRightBaseZ + 400, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel).ActGetUnitID();
             m_RightBaseID.Add(kRightBaseID);
 
-            int kRightBaseID1 = BeMain.KLogicMain.ActCreateUnit("U007", m_iRightBaseX - 500, m_iRightBaseZ - 400, Math.PI, UnitCampType.E_CampType_ENEMY, m_iLevel).ActGetUnitID();
+            long kRightBaseID1 = BeMain.KLogicMain.ActCreateUnit("U007", m_iRightBaseX - 500, m_iRightBaseZ - 400, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel).ActGetUnitID();
             m_RightBaseID.Add(kRightBaseID1);
 
-            int kRightBaseID2 = BeMain.KLogicMain.ActCreateUnit("U008", m_iRightBaseX - 1000, m_iRightBaseZ + 400, Math.PI, UnitCampType.E_CampType_ENEMY, m_iLevel).ActGetUnitID();
+            long kRightBaseID2 = BeMain.KLogicMain.ActCreateUnit("U008", m_iRightBaseX - 1000, m_iRightBaseZ + 400, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel).ActGetUnitID();
             m_RightBaseID.Add(kRightBaseID2);
 
-            int kRightBaseID3 = BeMain.KLogicMain.ActCreateUnit("U008", m_iRightBaseX - 1000, m_iRightBaseZ - 400, Math.PI, UnitCampType.E_CampType_ENEMY, m_iLevel).ActGetUnitID();
+            long kRightBaseID3 = BeMain.KLogicMain.ActCreateUnit("U008", m_iRightBaseX - 1000, m_iRightBaseZ - 400, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel).ActGetUnitID();
             m_RightBaseID.Add(kRightBaseID3);
 
-            int kRightBaseID4 = BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 1500, m_iRightBaseZ + 400, Math.PI, UnitCampType.E_CampType_ENEMY, m_iLevel).ActGetUnitID();
+            long kRightBaseID4 = BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 1500, m_iRightBaseZ + 400, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel).ActGetUnitID();
             m_RightBaseID.Add(kRightBaseID4);
 
-            int kRightBaseID5 = BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 1500, m_iRightBaseZ - 400, Math.PI, UnitCampType.E_CampType_ENEMY, m_iLevel).ActGetUnitID();
+            long kRightBaseID5 = BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 1500, m_iRightBaseZ - 400, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel).ActGetUnitID();
             m_RightBaseID.Add(kRightBaseID5);
 
             // Soldiers spawn 300 in front of each base, at x 1800 for the player and x 7200 for
@@ -95,9 +95,9 @@ namespace Logic
 
             // The three stars start with limits of -1, 30 and 15; SetStart repeats these numbers,
             // so change both places together.
-            BeMain.KLogicMain.ActSetStarActive((int)StarIndex.INDEX_0, (int)StarIndex.INDEX_0, -1);
-            BeMain.KLogicMain.ActSetStarActive((int)StarIndex.INDEX_1, (int)StarIndex.INDEX_0, 30);
-            BeMain.KLogicMain.ActSetStarActive((int)StarIndex.INDEX_2, (int)StarIndex.INDEX_0, 15);
+            BeMain.KLogicMain.ActSetStarActive(0, 0, -1);
+            BeMain.KLogicMain.ActSetStarActive(1, 0, 30);
+            BeMain.KLogicMain.ActSetStarActive(2, 0, 15);
 
             BeMain.KLogicMain.AddHeroOnStart(-300);
             Log.Debug("Level_1_2");
@@ -109,7 +109,7 @@ namespace Logic
         /// </summary>
         public override void OnUnitDead(BeUnit kDeadUnit, BeUnit kKillerUnit, int iSkillTypeID)
         {
-            if (kDeadUnit.KAttr.ICamp == (int)UnitCampType.E_CampType_OWN && kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building)
+            if (kDeadUnit.KAttr.ICamp == (int)BeCampType.BCT_LEFT && kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building)
             {
                 iOwnDeadUnitCount++;
             }
@@ -132,15 +132,15 @@ namespace Logic
         /// </summary>
         private void SetStart()
         {
-            BeMain.KLogicMain.ActSetStarActive((int)StarIndex.INDEX_0, -1, -1);
+            BeMain.KLogicMain.ActSetStarActive(0, -1, -1);
             if (iOwnDeadUnitCount <= 15)
             {
-                BeMain.KLogicMain.ActSetStarActive((int)StarIndex.INDEX_1, -1, 30);
-                BeMain.KLogicMain.ActSetStarActive((int)StarIndex.INDEX_2, -1, 15);
+                BeMain.KLogicMain.ActSetStarActive(1, -1, 30);
+                BeMain.KLogicMain.ActSetStarActive(2, -1, 15);
             }
             else if (iOwnDeadUnitCount > 15 && iOwnDeadUnitCount <= 30)
             {
-                BeMain.KLogicMain.ActSetStarActive((int)StarIndex.INDEX_1, -1, 30);
+                BeMain.KLogicMain.ActSetStarActive(1, -1, 30);
             }
         }
 

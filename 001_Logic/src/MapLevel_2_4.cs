@@ -32,42 +32,42 @@ namespace Logic
             //设置英雄点
             SetBasePos(1500, 4800, 7500, 4800); //己方和敌方基地坐标
 
-            m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", m_iLeftBasePosX, m_iLeftBasePosZ, 0, UnitCampType.E_CampType_OWN, m_iLevel);
+            m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", m_iLeftBasePosX, m_iLeftBasePosZ, 0, (int)BeCampType.BCT_LEFT, m_iLevel);
             m_LeftBase.ActSetUnitInvincible(true);
             m_LeftBase.ActSetUnitBaseBuilding(true);
 
-            int kLeftBaseID = BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500, m_iLeftBasePosZ + 400, 0, UnitCampType.E_CampType_OWN, m_iLevel).ActGetUnitID();
+            long kLeftBaseID = BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500, m_iLeftBasePosZ + 400, 0, (int)BeCampType.BCT_LEFT, m_iLevel).ActGetUnitID();
             m_LeftBaseID.Add(kLeftBaseID);
 
-            int kLeftBaseID1 = BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500, m_iLeftBasePosZ - 400, 0, UnitCampType.E_CampType_OWN, m_iLevel).ActGetUnitID();
+            long kLeftBaseID1 = BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500, m_iLeftBasePosZ - 400, 0, (int)BeCampType.BCT_LEFT, m_iLevel).ActGetUnitID();
             m_LeftBaseID.Add(kLeftBaseID1);
 
-            int kLeftBaseID2 = BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 1500, m_iLeftBasePosZ + 400, 0, UnitCampType.E_CampType_OWN, m_iLevel).ActGetUnitID();
+            long kLeftBaseID2 = BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 1500, m_iLeftBasePosZ + 400, 0, (int)BeCampType.BCT_LEFT, m_iLevel).ActGetUnitID();
             m_LeftBaseID.Add(kLeftBaseID2);
 
-            int kLeftBaseID3 = BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 1500, m_iLeftBasePosZ - 400, 0, UnitCampType.E_CampType_OWN, m_iLevel).ActGetUnitID();
+            long kLeftBaseID3 = BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 1500, m_iLeftBasePosZ - 400, 0, (int)BeCampType.BCT_LEFT, m_iLevel).ActGetUnitID();
             m_LeftBaseID.Add(kLeftBaseID3);
 
             // The friendly unit stands 500 ahead of the player's base, between the barracks, and
             // is held until the wait time ends.
-            kMan = BeMain.KLogicMain.ActCreateUnit("U204", m_iLeftBasePosX + 500, m_iLeftBasePosZ, 0, UnitCampType.E_CampType_OWN, m_iLevel);
+            kMan = BeMain.KLogicMain.ActCreateUnit("U204", m_iLeftBasePosX + 500, m_iLeftBasePosZ, 0, (int)BeCampType.BCT_LEFT, m_iLevel);
             kMan.ActSetUnitCanNotMove(true);
 
 
-            m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, Math.PI, UnitCampType.E_CampType_ENEMY, m_iLevel);
+            m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel);
             m_RightBase.ActSetUnitBaseBuilding(true);
             m_RightBase.ActSetUnitInvincible(true);
 
-            int kRightBaseID = BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500, m_iRightBaseZ + 400, Math.PI, UnitCampType.E_CampType_ENEMY, m_iLevel).ActGetUnitID();
+            long kRightBaseID = BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500, m_iRightBaseZ + 400, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel).ActGetUnitID();
             m_RightBaseID.Add(kRightBaseID);
 
-            int kRightBaseID1 = BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500, m_iRightBaseZ - 400, Math.PI, UnitCampType.E_CampType_ENEMY, m_iLevel).ActGetUnitID();
+            long kRightBaseID1 = BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500, m_iRightBaseZ - 400, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel).ActGetUnitID();
             m_RightBaseID.Add(kRightBaseID1);
 
-            int kRightBaseID2 = BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 1500, m_iRightBaseZ + 400, Math.PI, UnitCampType.E_CampType_ENEMY, m_iLevel).ActGetUnitID();
+            long kRightBaseID2 = BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 1500, m_iRightBaseZ + 400, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel).ActGetUnitID();
             m_RightBaseID.Add(kRightBaseID2);
 
-            int kRightBaseID3 = BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 1500, m_iRightBaseZ - 400, Math.PI, UnitCampType.E_CampType_ENEMY, m_iLevel).ActGetUnitID();
+            long kRightBaseID3 = BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 1500, m_iRightBaseZ - 400, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel).ActGetUnitID();
             m_RightBaseID.Add(kRightBaseID3);
 
 
@@ -76,9 +76,9 @@ namespace Logic
             BarrierPubFunc.SetBarrierInfo(m_iWaveTime, m_iWaitTime, m_iMaxTurn, m_bFinalTurn, m_iSecondMoney);
 
             // Star limits of 30 and 15, which SetStart must match.
-            BeMain.KLogicMain.ActSetStarActive((int)StarIndex.INDEX_0, (int)StarIndex.INDEX_0, -1);
-            BeMain.KLogicMain.ActSetStarActive((int)StarIndex.INDEX_1, (int)StarIndex.INDEX_0, 30);
-            BeMain.KLogicMain.ActSetStarActive((int)StarIndex.INDEX_2, (int)StarIndex.INDEX_0, 15);
+            BeMain.KLogicMain.ActSetStarActive(0, 0, -1);
+            BeMain.KLogicMain.ActSetStarActive(1, 0, 30);
+            BeMain.KLogicMain.ActSetStarActive(2, 0, 15);
 
             BeMain.KLogicMain.AddHeroOnStart(-300);
             Log.Debug("Level_1_2");
@@ -87,7 +87,7 @@ namespace Logic
         public override void OnUnitDead(BeUnit kDeadUnit, BeUnit kKillerUnit, int iSkillTypeID)
         {
             // Counted before the base handler, which may end the game.
-            if (kDeadUnit.KAttr.ICamp == (int)UnitCampType.E_CampType_OWN && kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building)
+            if (kDeadUnit.KAttr.ICamp == (int)BeCampType.BCT_LEFT && kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building)
             {
                 iOwnDeadUnitCount++;
             }
@@ -107,15 +107,15 @@ namespace Logic
 
         private void SetStart()
         {
-            BeMain.KLogicMain.ActSetStarActive((int)StarIndex.INDEX_0, -1, -1);
+            BeMain.KLogicMain.ActSetStarActive(0, -1, -1);
             if (iOwnDeadUnitCount <= 15)
             {
-                BeMain.KLogicMain.ActSetStarActive((int)StarIndex.INDEX_1, -1, 30);
-                BeMain.KLogicMain.ActSetStarActive((int)StarIndex.INDEX_2, -1, 15);
+                BeMain.KLogicMain.ActSetStarActive(1, -1, 30);
+                BeMain.KLogicMain.ActSetStarActive(2, -1, 15);
             }
             else if (iOwnDeadUnitCount > 15 && iOwnDeadUnitCount <= 30)
             {
-                BeMain.KLogicMain.ActSetStarActive((int)StarIndex.INDEX_1, -1, 30);
+                BeMain.KLogicMain.ActSetStarActive(1, -1, 30);
             }
         }
 

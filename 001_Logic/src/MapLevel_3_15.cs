@@ -23,7 +23,7 @@ namespace Logic
 
             // 根据基地名称创建基地
             m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", m_iLeftBasePosX,
-                m_iLeftBasePosZ, 0, (int)CampEnum.Camp_Ally, m_iLevel, -1, 1);
+                m_iLeftBasePosZ, 0, (int)BeCampType.BCT_LEFT, m_iLevel, -1, 1);
 
             // Both bases are made invincible here, so the base-building flag only ends the game if
             // something later lifts invincibility.
@@ -33,31 +33,31 @@ namespace Logic
 
             //创建左侧基地的两个塔
             m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500,
-                m_iLeftBasePosZ + 300, 0, (int)CampEnum.Camp_Ally, m_iLevel, -1, 1).ActGetUnitID());
+                m_iLeftBasePosZ + 300, 0, (int)BeCampType.BCT_LEFT, m_iLevel, -1, 1).ActGetUnitID());
             m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500,
-                m_iLeftBasePosZ - 300, 0, (int)CampEnum.Camp_Ally, m_iLevel, -1, 1).ActGetUnitID());
+                m_iLeftBasePosZ - 300, 0, (int)BeCampType.BCT_LEFT, m_iLevel, -1, 1).ActGetUnitID());
 
             // The right base and its towers face Math.PI, the opposite way to the ally side, which
             // faces 0.
             m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX,
-                m_iRightBaseZ, Math.PI, (int)CampEnum.Camp_Enemy, m_iLevel, -1, 1);
+                m_iRightBaseZ, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1);
             m_RightBase.ActSetUnitBaseBuilding(true);
             m_RightBase.ActSetUnitInvincible(true);
             //创建右侧基地的防御塔
             m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U007", m_iRightBaseX - 500,
-                m_iRightBaseZ + 400, Math.PI, (int)CampEnum.Camp_Enemy, m_iLevel, -1, 1).ActGetUnitID());
+                m_iRightBaseZ + 400, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1).ActGetUnitID());
             m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U007", m_iRightBaseX - 500,
-                m_iRightBaseZ - 400, Math.PI, (int)CampEnum.Camp_Enemy, m_iLevel, -1, 1).ActGetUnitID());
+                m_iRightBaseZ - 400, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1).ActGetUnitID());
             // The right side has three tower pairs, 500, 1000 and 1500 units in front of the base,
             // each pair 400 above and below the base line.
             m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U008", m_iRightBaseX - 1000,
-                m_iRightBaseZ + 400, Math.PI, (int)CampEnum.Camp_Enemy, m_iLevel, -1, 1).ActGetUnitID());
+                m_iRightBaseZ + 400, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1).ActGetUnitID());
             m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U008", m_iRightBaseX - 1000,
-                m_iRightBaseZ - 400, Math.PI, (int)CampEnum.Camp_Enemy, m_iLevel, -1, 1).ActGetUnitID());
+                m_iRightBaseZ - 400, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1).ActGetUnitID());
             m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 1500,
-                m_iRightBaseZ + 400, Math.PI, (int)CampEnum.Camp_Enemy, m_iLevel, -1, 1).ActGetUnitID());
+                m_iRightBaseZ + 400, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1).ActGetUnitID());
             m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 1500,
-                m_iRightBaseZ - 400, Math.PI, (int)CampEnum.Camp_Enemy, m_iLevel, -1, 1).ActGetUnitID());
+                m_iRightBaseZ - 400, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1).ActGetUnitID());
 
             //设置出兵位置
             BeMain.KLogicMain.SetSoliderPos(m_iLeftBasePosX + 300, m_iLeftBasePosZ, m_iRightBaseX - 300, m_iRightBaseZ, true);
@@ -77,7 +77,7 @@ namespace Logic
         {
             // Only ally non-buildings are counted; towers and bases dying never lower the star
             // grade.
-            if (kDeadUnit.KAttr.ICamp == (int)CampEnum.Camp_Ally && kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building)
+            if (kDeadUnit.KAttr.ICamp == (int)BeCampType.BCT_LEFT && kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building)
             {
                 iOwnDeadUnitCount++;
             }
@@ -130,29 +130,29 @@ namespace Logic
             {
                 // kMan_1 is overwritten by each spawn and only holds the latest unit; every spawn
                 // is sent to the left base.
-                kMan_1 = BeMain.KLogicMain.ActCreateUnit("U301", m_iMiddleX, m_iMiddleZ, 0, (int)CampEnum.Camp_Enemy, m_iLevel, -1, 1);
+                kMan_1 = BeMain.KLogicMain.ActCreateUnit("U301", m_iMiddleX, m_iMiddleZ, 0, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1);
                 kMan_1.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
             }
             // Second unit one second later; with m_iWaitTime = 10, the spawns fall at 10, 11, 70,
             // 71 and 110.
             if (iGtime == m_iWaitTime + 1)
             {
-                kMan_1 = BeMain.KLogicMain.ActCreateUnit("U301", m_iMiddleX, m_iMiddleZ + 0, 0, (int)CampEnum.Camp_Enemy, m_iLevel, -1, 1);
+                kMan_1 = BeMain.KLogicMain.ActCreateUnit("U301", m_iMiddleX, m_iMiddleZ + 0, 0, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1);
                 kMan_1.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
             }
             if (iGtime == m_iWaitTime + 60)
             {
-                kMan_1 = BeMain.KLogicMain.ActCreateUnit("U309", m_iMiddleX, m_iMiddleZ, 0, (int)CampEnum.Camp_Enemy, m_iLevel, -1, 1);
+                kMan_1 = BeMain.KLogicMain.ActCreateUnit("U309", m_iMiddleX, m_iMiddleZ, 0, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1);
                 kMan_1.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
             }
             if (iGtime == m_iWaitTime + 61)
             {
-                kMan_1 = BeMain.KLogicMain.ActCreateUnit("U309", m_iMiddleX, m_iMiddleZ + 0, 0, (int)CampEnum.Camp_Enemy, m_iLevel, -1, 1);
+                kMan_1 = BeMain.KLogicMain.ActCreateUnit("U309", m_iMiddleX, m_iMiddleZ + 0, 0, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1);
                 kMan_1.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
             }
             if (iGtime == m_iWaitTime + 100)
             {
-                kMan_1 = BeMain.KLogicMain.ActCreateUnit("U316", m_iMiddleX, m_iMiddleZ + 0, 0, (int)CampEnum.Camp_Enemy, m_iLevel, -1, 1);
+                kMan_1 = BeMain.KLogicMain.ActCreateUnit("U316", m_iMiddleX, m_iMiddleZ + 0, 0, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1);
                 kMan_1.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
             }
             // The banner is called twice in the same second because of the two identical blocks

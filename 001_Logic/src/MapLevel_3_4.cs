@@ -21,7 +21,7 @@ namespace Logic
 
             // 根据基地名称创建基地
             m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", m_iLeftBasePosX,
-                m_iLeftBasePosZ, 0, (int)CampEnum.Camp_Ally, m_iLevel, -1, 1);
+                m_iLeftBasePosZ, 0, (int)BeCampType.BCT_LEFT, m_iLevel, -1, 1);
 
             m_LeftBase.ActSetUnitInvincible(true);
             // 设置为基地类型建筑物（被敌人消灭后，系统判断为 敌方判负)
@@ -29,19 +29,19 @@ namespace Logic
 
             //创建左侧基地的两个塔
             m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500,
-                m_iLeftBasePosZ + 300, 0, (int)CampEnum.Camp_Ally, m_iLevel, -1, 1).ActGetUnitID());
+                m_iLeftBasePosZ + 300, 0, (int)BeCampType.BCT_LEFT, m_iLevel, -1, 1).ActGetUnitID());
             m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500,
-                m_iLeftBasePosZ - 300, 0, (int)CampEnum.Camp_Ally, m_iLevel, -1, 1).ActGetUnitID());
+                m_iLeftBasePosZ - 300, 0, (int)BeCampType.BCT_LEFT, m_iLevel, -1, 1).ActGetUnitID());
 
             m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX,
-                m_iRightBaseZ, Math.PI, (int)CampEnum.Camp_Enemy, m_iLevel, -1, 1);
+                m_iRightBaseZ, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1);
             m_RightBase.ActSetUnitBaseBuilding(true);
             m_RightBase.ActSetUnitInvincible(true);
             //创建右侧基地的防御塔
             m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U008", m_iRightBaseX - 500,
-                m_iRightBaseZ + 400, Math.PI, (int)CampEnum.Camp_Enemy, m_iLevel, -1, 1).ActGetUnitID());
+                m_iRightBaseZ + 400, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1).ActGetUnitID());
             m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U008", m_iRightBaseX - 500,
-                m_iRightBaseZ - 400, Math.PI, (int)CampEnum.Camp_Enemy, m_iLevel, -1, 1).ActGetUnitID());
+                m_iRightBaseZ - 400, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1).ActGetUnitID());
 
             //设置出兵位置
             BeMain.KLogicMain.SetSoliderPos(m_iLeftBasePosX + 300, m_iLeftBasePosZ, m_iRightBaseX - 300, m_iRightBaseZ, true);
@@ -58,7 +58,7 @@ namespace Logic
         public override void OnUnitDead(BeUnit kDeadUnit, BeUnit kKillerUnit, int iSkillTypeID)
         {
             // Only ally non-buildings are counted.
-            if (kDeadUnit.KAttr.ICamp == (int)CampEnum.Camp_Ally && kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building)
+            if (kDeadUnit.KAttr.ICamp == (int)BeCampType.BCT_LEFT && kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building)
             {
                 iOwnDeadUnitCount++;
             }
@@ -106,14 +106,14 @@ namespace Logic
             }
             if (iGtime == m_iWaitTime)
             {
-                kMan_1 = BeMain.KLogicMain.ActCreateUnit("U301", m_iMiddleX , m_iMiddleZ, 0, (int)CampEnum.Camp_Enemy, m_iLevel, -1, 1);
+                kMan_1 = BeMain.KLogicMain.ActCreateUnit("U301", m_iMiddleX , m_iMiddleZ, 0, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1);
                 kMan_1.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
             }
             // With m_iWaitTime = 10, the second unit appears at second 36; both units spawn at the
             // same point.
             if (iGtime == m_iWaitTime + 26)
             {
-                kMan_1 = BeMain.KLogicMain.ActCreateUnit("U301", m_iMiddleX + 0, m_iMiddleZ, 0, (int)CampEnum.Camp_Enemy, m_iLevel, -1, 1);
+                kMan_1 = BeMain.KLogicMain.ActCreateUnit("U301", m_iMiddleX + 0, m_iMiddleZ, 0, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1);
                 kMan_1.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
             }
             if (iGtime == m_iWaitTime)

@@ -148,7 +148,7 @@ namespace Logic
             //大脚广告
             if (iGtime == m_iWaitTime)
             {
-                ShowBanner(TaobaoBanner.TaobaoBanner_5);
+                ShowBanner(5);
             }
 
         }

@@ -67,7 +67,7 @@ namespace Logic
             // The alert and the U010 spawn both key on the same building's death.
             if (iArmBase == kDeadUnit.ActGetUnitID())
             {
-                BeMain.KIClientMain.AddGameAssist((int)AssitType.A_Alert);
+                BeMain.KIClientMain.AddGameAssist(6);
             }
 
             if (kDeadUnit.ActGetUnitID() == iArmBase)

@@ -76,7 +76,7 @@ namespace Logic
             // the same spot, 1500 in front of the enemy base.
             if (iArmBase == kDeadUnit.ActGetUnitID())
             {
-                BeMain.KIClientMain.AddGameAssist((int)AssitType.A_Alert);
+                BeMain.KIClientMain.AddGameAssist(6);
             }
 
             if (kDeadUnit.ActGetUnitID() == iArmBase)

@@ -117,8 +117,8 @@ namespace Logic
             // These checks use equality, so each fires only on the matching second.
             if (iGtime == 1)
             {
-                BeMain.KIClientMain.AddUnitPop(m_LeftBase.ActGetUnitID(), "守卫基地", OverHeadType.OverHead_Ref, 0.1f, 60000);
-                BeMain.KIClientMain.AddUnitPop(m_RightBase.ActGetUnitID(), "摧毁基地", OverHeadType.OverHead_Ref, 0.1f, 60000);
+                BeMain.KIClientMain.AddUnitPop(m_LeftBase.ActGetUnitID(), "守卫基地", "OverHead Ref", 0.1f, 60000);
+                BeMain.KIClientMain.AddUnitPop(m_RightBase.ActGetUnitID(), "摧毁基地", "OverHead Ref", 0.1f, 60000);
             }
 
             if (iGtime == m_iWaitTime)
@@ -131,7 +131,7 @@ namespace Logic
             {
                 kMan_1.ActSetUnitCanNotMove(false);
                 kMan_1.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
-                BeMain.KIClientMain.AddUnitPop(kMan_1.ActGetUnitID(), "全军出击！", OverHeadType.OverHead_Ref, 0.1f, 6000);
+                BeMain.KIClientMain.AddUnitPop(kMan_1.ActGetUnitID(), "全军出击！", "OverHead Ref", 0.1f, 6000);
             }
         }
 

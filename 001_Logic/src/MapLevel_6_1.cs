@@ -56,26 +56,26 @@ namespace Logic
             m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 3200, m_iLeftBasePosZ - 400, 0, 0, m_iLevel).ActGetUnitID());
 
             //右方
-            m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, Framework.Mathf.PI, 1, m_iLevel);
+            m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, System.Math.PI, 1, m_iLevel);
             m_RightBase.ActSetUnitBaseBuilding(true);
             m_RightBase.ActSetUnitInvincible(true);
 
-          m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U007", m_iRightBaseX - 500, m_iRightBaseZ + 400, Framework.Mathf.PI, 1, m_iLevel).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U007", m_iRightBaseX - 500, m_iRightBaseZ - 400, Framework.Mathf.PI, 1, m_iLevel).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 1400, m_iRightBaseZ + 400, Framework.Mathf.PI, 1, m_iLevel).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 1400, m_iRightBaseZ - 400, Framework.Mathf.PI, 1, m_iLevel).ActGetUnitID());
+          m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U007", m_iRightBaseX - 500, m_iRightBaseZ + 400, System.Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U007", m_iRightBaseX - 500, m_iRightBaseZ - 400, System.Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 1400, m_iRightBaseZ + 400, System.Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 1400, m_iRightBaseZ - 400, System.Math.PI, 1, m_iLevel).ActGetUnitID());
             // Num2 is added to the list only after all the U005 towers, so it is the last
             // right-side ID; OnUnitDead matches on it.
-            Num2 = BeMain.KLogicMain.ActCreateUnit("U004", m_iRightBaseX - 2300, m_iRightBaseZ, Framework.Mathf.PI, 1, m_iLevel).ActGetUnitID();
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 2300, m_iRightBaseZ + 400, Framework.Mathf.PI, 1, m_iLevel).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 2300, m_iRightBaseZ - 400, Framework.Mathf.PI, 1, m_iLevel).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 3200, m_iRightBaseZ + 400, Framework.Mathf.PI, 1, m_iLevel).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 3200, m_iRightBaseZ - 400, Framework.Mathf.PI, 1, m_iLevel).ActGetUnitID());
+            Num2 = BeMain.KLogicMain.ActCreateUnit("U004", m_iRightBaseX - 2300, m_iRightBaseZ, System.Math.PI, 1, m_iLevel).ActGetUnitID();
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 2300, m_iRightBaseZ + 400, System.Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 2300, m_iRightBaseZ - 400, System.Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 3200, m_iRightBaseZ + 400, System.Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 3200, m_iRightBaseZ - 400, System.Math.PI, 1, m_iLevel).ActGetUnitID());
             m_RightBaseID.Add(Num2);
 
             // The hero is held in place until Num2 dies; OnUnitDead releases it and assumes kHero
             // is non-null by then.
-            kHero = BeMain.KLogicMain.ActCreateUnit("U601", m_iRightBaseX - 700, m_iRightBaseZ, Framework.Mathf.PI, 1, m_iLevel, 0);
+            kHero = BeMain.KLogicMain.ActCreateUnit("U601", m_iRightBaseX - 700, m_iRightBaseZ, System.Math.PI, 1, m_iLevel, 0);
             kHero.ActSetUnitCanNotMove(true);
             // These positions (2600 in from each base) are replaced in OnUnitDead once Num1 or
             // Num2 falls.
@@ -122,7 +122,7 @@ namespace Logic
             // base.
             if (kDeadUnit.ActGetUnitID() == Num2)
             {
-                Monster = BeMain.KLogicMain.ActCreateUnit("U010", m_iRightBaseX - 2200, m_iRightBaseZ, Framework.Mathf.PI, 1, m_iLevel);
+                Monster = BeMain.KLogicMain.ActCreateUnit("U010", m_iRightBaseX - 2200, m_iRightBaseZ, System.Math.PI, 1, m_iLevel);
                 Monster.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
                 m_iRightBornPosX = m_iRightBaseX - 300;
                 m_iRightBornPosZ = m_iRightBaseZ;

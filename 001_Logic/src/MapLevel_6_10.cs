@@ -155,8 +155,8 @@ namespace Logic
             if (iGtime == 1)
             {
 
-                BeMain.KIClientMain.AddUnitPop(m_LeftBase.ActGetUnitID(), "守卫！", Logic.PopMessageType.OverHead, 0.15f, 60000);
-                BeMain.KIClientMain.AddUnitPop(m_RightBase.ActGetUnitID(), "摧毁！", Logic.PopMessageType.OverHead, 0.15f, 60000);
+                BeMain.KIClientMain.AddUnitPop(m_LeftBase.ActGetUnitID(), "守卫！", "OverHead Ref", 0.15f, 60000);
+                BeMain.KIClientMain.AddUnitPop(m_RightBase.ActGetUnitID(), "摧毁！", "OverHead Ref", 0.15f, 60000);
             }
             // The banner is shown when the clock equals m_iWaitTime.
             if (iGtime == m_iWaitTime)

@@ -131,7 +131,7 @@ namespace Logic
                 BeMain.KLogicMain.SetSoliderPos(m_iLeftBornPosX, m_iLeftBornPosZ, m_iRightBornPosX, m_iRightBornPosZ);
                 kHero.ActSetUnitCanNotMove(false);
                 kHero.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
-                BeMain.KIClientMain.AddUnitPop(kHero.ActGetUnitID(), "冲啊！", Logic.PopMessageType.OverHead, 0.15f, 6000);
+                BeMain.KIClientMain.AddUnitPop(kHero.ActGetUnitID(), "冲啊！", "OverHead Ref", 0.15f, 6000);
             }
 
         }
@@ -167,8 +167,8 @@ namespace Logic
             if (iGtime == 1)
             {
 
-                BeMain.KIClientMain.AddUnitPop(m_LeftBase.ActGetUnitID(), "守卫！", Logic.PopMessageType.OverHead, 0.15f, 60000);
-                BeMain.KIClientMain.AddUnitPop(m_RightBase.ActGetUnitID(), "摧毁！", Logic.PopMessageType.OverHead, 0.15f, 60000);
+                BeMain.KIClientMain.AddUnitPop(m_LeftBase.ActGetUnitID(), "守卫！", "OverHead Ref", 0.15f, 60000);
+                BeMain.KIClientMain.AddUnitPop(m_RightBase.ActGetUnitID(), "摧毁！", "OverHead Ref", 0.15f, 60000);
             }
             // The banner is shown when the clock reaches m_iWaitTime.
             if (iGtime == m_iWaitTime)

@@ -64,11 +64,11 @@ namespace Logic
             // born fields only take effect once a key tower falls.
             BeMain.KLogicMain.SetSoliderPos(m_iLeftBasePosX + 2600, m_iLeftBasePosZ, m_iRightBaseX - 2600, m_iRightBaseZ, true);
             BarrierPubFunc.SetBarrierInfo(m_iWaveTime, m_iWaitTime, m_iMaxTurn, m_bFinalTurn, m_iSecondMoney);
-            BeMain.KLogicMain.ActSetStarActive((int)StarType.S_WIN, 0, -1);
+            BeMain.KLogicMain.ActSetStarActive(0, 0, -1);
             // The last argument is the death threshold shown at start. SetStart must use the same
             // 30 and 15, or the displayed goals and the awarded stars disagree.
-            BeMain.KLogicMain.ActSetStarActive((int)StarType.S_LIFE, 0, 30);
-            BeMain.KLogicMain.ActSetStarActive((int)StarType.S_Time, 0, 15);
+            BeMain.KLogicMain.ActSetStarActive(1, 0, 30);
+            BeMain.KLogicMain.ActSetStarActive(2, 0, 15);
             BeMain.KLogicMain.AddHeroOnStart(-300);
             Log.Debug("Level_1_2");
         }
@@ -118,17 +118,17 @@ namespace Logic
 
         private void SetStart()
         {
-            BeMain.KLogicMain.ActSetStarActive((int)StarType.S_WIN, -1, -1);
+            BeMain.KLogicMain.ActSetStarActive(0, -1, -1);
             // Stars by camp-0 deaths: 0–15 earns life and time, 16–30 earns life only, and above
             // 30 earns only the win star.
             if (iOwnDeadUnitCount <= 15)
             {
-                BeMain.KLogicMain.ActSetStarActive((int)StarType.S_LIFE, -1, 30);
-                BeMain.KLogicMain.ActSetStarActive((int)StarType.S_Time, -1, 15);
+                BeMain.KLogicMain.ActSetStarActive(1, -1, 30);
+                BeMain.KLogicMain.ActSetStarActive(2, -1, 15);
             }
             else if (iOwnDeadUnitCount > 15 && iOwnDeadUnitCount <= 30)
             {
-                BeMain.KLogicMain.ActSetStarActive((int)StarType.S_LIFE, -1, 30);
+                BeMain.KLogicMain.ActSetStarActive(1, -1, 30);
             }
         }
 

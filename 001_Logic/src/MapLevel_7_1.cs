@@ -26,13 +26,13 @@ namespace Logic
             m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500, m_iLeftBasePosZ - 300, 0, 0, m_iLevel,
                         -1, 1).ActGetUnitID());
 
-            m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, Math.PI, (int)MapCampType.Enemy, m_iLevel,
+            m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel,
                         -1, 1);
             m_RightBase.ActSetUnitBaseBuilding(true);
             m_RightBase.ActSetUnitInvincible(true);
             // A single enemy defence on the base Z line at (7500, 5000).
             m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500, m_iRightBaseZ, Math.PI,
-                        (int)MapCampType.Enemy, m_iLevel, -1, 1).ActGetUnitID());
+                        (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1).ActGetUnitID());
             // Rally points are (3300, 6100) for the player and (7700, 5000) for the enemy.
             BeMain.KLogicMain.SetSoliderPos(m_iLeftBasePosX + 300, m_iLeftBasePosZ, m_iRightBaseX - 300, m_iRightBaseZ, true);
 
@@ -53,7 +53,7 @@ namespace Logic
         public override void OnUnitDead(BeUnit kDeadUnit, BeUnit kKillerUnit, int iSkillTypeID)
         {
             // Tower losses never count; only the player's non-building units do.
-            if (kDeadUnit.KAttr.ICamp == (int)MapCampType.Self && kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building)
+            if (kDeadUnit.KAttr.ICamp == (int)BeCampType.BCT_LEFT && kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building)
             {
                 iOwnDeadUnitCount++;
             }
@@ -102,7 +102,7 @@ namespace Logic
             if (iGtime == m_iWaitTime)
             {
                 // One attacker spawns from (1000, 4000) toward the player base.
-                kMan_1 = BeMain.KLogicMain.ActCreateUnit("U301", m_iMiddleX, m_iMiddleZ, 0, (int)MapCampType.Enemy, m_iLevel, -1, 1);
+                kMan_1 = BeMain.KLogicMain.ActCreateUnit("U301", m_iMiddleX, m_iMiddleZ, 0, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1);
                 kMan_1.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
             }
             if (iGtime == m_iWaitTime)

@@ -28,14 +28,14 @@ namespace Logic
 
             // The enemy base faces the player (Math.PI); its defences stand at (7500, 5400) and
             // (7500, 4600).
-            m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, Math.PI, (int)MapCampType.Enemy, m_iLevel,
+            m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel,
                         -1, 1);
             m_RightBase.ActSetUnitBaseBuilding(true);
             m_RightBase.ActSetUnitInvincible(true);
             m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U008", m_iRightBaseX - 500, m_iRightBaseZ + 400, Math.PI,
-                        (int)MapCampType.Enemy, m_iLevel, -1, 1).ActGetUnitID());
+                        (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1).ActGetUnitID());
             m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U008", m_iRightBaseX - 500, m_iRightBaseZ - 400, Math.PI,
-                        (int)MapCampType.Enemy, m_iLevel, -1, 1).ActGetUnitID());
+                        (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1).ActGetUnitID());
             // Rally points are 300 in front of each base: (3300, 6100) and (7700, 5000).
             BeMain.KLogicMain.SetSoliderPos(m_iLeftBasePosX + 300, m_iLeftBasePosZ, m_iRightBaseX - 300, m_iRightBaseZ, true);
             //设置波数信息 
@@ -54,7 +54,7 @@ namespace Logic
         public override void OnUnitDead(BeUnit kDeadUnit, BeUnit kKillerUnit, int iSkillTypeID)
         {
             // Buildings are excluded, so only the player's fallen units affect the star grade.
-            if (kDeadUnit.KAttr.ICamp == (int)MapCampType.Self && kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building)
+            if (kDeadUnit.KAttr.ICamp == (int)BeCampType.BCT_LEFT && kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building)
             {
                 iOwnDeadUnitCount++;
             }
@@ -104,7 +104,7 @@ namespace Logic
             if (iGtime == m_iWaitTime)
             {
                 // One attacker spawns at the midpoint (1000, 4000) and is sent to the player base.
-                kMan_1 = BeMain.KLogicMain.ActCreateUnit("U301", m_iMiddleX, m_iMiddleZ, 0, (int)MapCampType.Enemy, m_iLevel, -1, 1);
+                kMan_1 = BeMain.KLogicMain.ActCreateUnit("U301", m_iMiddleX, m_iMiddleZ, 0, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1);
                 kMan_1.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
             }
             if (iGtime == m_iWaitTime)

@@ -32,14 +32,14 @@ namespace Logic
 
             // Rotated by Math.PI to face the player; its defences sit 500 toward the player and
             // 400 either side, at (7500, 5400) and (7500, 4600).
-            m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, Math.PI, (int)MapCampType.Enemy, m_iLevel,
+            m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel,
                         -1, 1);
             m_RightBase.ActSetUnitBaseBuilding(true);
             m_RightBase.ActSetUnitInvincible(true);
             m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U008", m_iRightBaseX - 500, m_iRightBaseZ + 400, Math.PI,
-                        (int)MapCampType.Enemy, m_iLevel, -1, 1).ActGetUnitID());
+                        (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1).ActGetUnitID());
             m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U008", m_iRightBaseX - 500, m_iRightBaseZ - 400, Math.PI,
-                        (int)MapCampType.Enemy, m_iLevel, -1, 1).ActGetUnitID());
+                        (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1).ActGetUnitID());
             // Each rally point is 300 in front of its base: (3300, 6100) for the player and (7700,
             // 5000) for the enemy.
             BeMain.KLogicMain.SetSoliderPos(m_iLeftBasePosX + 300, m_iLeftBasePosZ, m_iRightBaseX - 300, m_iRightBaseZ, true);
@@ -61,7 +61,7 @@ namespace Logic
         {
             // Only the player's non-building deaths count, so losing a defence tower never costs a
             // star.
-            if (kDeadUnit.KAttr.ICamp == (int)MapCampType.Self && kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building)
+            if (kDeadUnit.KAttr.ICamp == (int)BeCampType.BCT_LEFT && kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building)
             {
                 iOwnDeadUnitCount++;
             }
@@ -114,14 +114,14 @@ namespace Logic
             }
             if (iGtime == m_iWaitTime)
             {
-                kMan_1 = BeMain.KLogicMain.ActCreateUnit("U301", m_iMiddleX, m_iMiddleZ, 0, (int)MapCampType.Enemy, m_iLevel, -1, 1);
+                kMan_1 = BeMain.KLogicMain.ActCreateUnit("U301", m_iMiddleX, m_iMiddleZ, 0, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1);
                 kMan_1.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
             }
             // A second attacker follows 26 seconds after the first, from the same midpoint, and
             // heads for the player base.
             if (iGtime == (m_iWaitTime + 26))
             {
-                kMan_1 = BeMain.KLogicMain.ActCreateUnit("U301", m_iMiddleX, m_iMiddleZ, 0, (int)MapCampType.Enemy, m_iLevel, -1, 1);
+                kMan_1 = BeMain.KLogicMain.ActCreateUnit("U301", m_iMiddleX, m_iMiddleZ, 0, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1);
                 kMan_1.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
             }
             if (iGtime == m_iWaitTime)

@@ -14,24 +14,24 @@ namespace Logic
             InitEmenyDic(814);
 
             SetBasePos(1700, 3700, 7500, 3800);
-            m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", m_iLeftBasePosX, m_iLeftBasePosZ, 0, BeMain.enCampType.CT_MYSELF, m_iLevel);
+            m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", m_iLeftBasePosX, m_iLeftBasePosZ, 0, (int)BeCampType.BCT_LEFT, m_iLevel);
             m_LeftBase.ActSetUnitInvincible(true);
             m_LeftBase.ActSetUnitBaseBuilding(true);
             // Defenders are mirrored in Z around the base. With base X 1700 they stand in columns
             // at X 2200, 2700, 3200 and 3700.
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U007", m_iLeftBasePosX + 500, m_iLeftBasePosZ + 300, 0, BeMain.enCampType.CT_MYSELF, m_iLevel).ActGetUnitID());
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U007", m_iLeftBasePosX + 500, m_iLeftBasePosZ - 300, 0, BeMain.enCampType.CT_MYSELF, m_iLevel).ActGetUnitID());
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 1000, m_iLeftBasePosZ + 500, 0, BeMain.enCampType.CT_MYSELF, m_iLevel).ActGetUnitID());
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 1000, m_iLeftBasePosZ - 500, 0, BeMain.enCampType.CT_MYSELF, m_iLevel).ActGetUnitID());
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 1500, m_iLeftBasePosZ + 700, 0, BeMain.enCampType.CT_MYSELF, m_iLevel).ActGetUnitID());
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 1500, m_iLeftBasePosZ - 700, 0, BeMain.enCampType.CT_MYSELF, m_iLevel).ActGetUnitID());
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 2000, m_iLeftBasePosZ + 1000, 0, BeMain.enCampType.CT_MYSELF, m_iLevel).ActGetUnitID());
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 2000, m_iLeftBasePosZ - 1000, 0, BeMain.enCampType.CT_MYSELF, m_iLevel).ActGetUnitID());
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 2000, m_iLeftBasePosZ + 300, 0, BeMain.enCampType.CT_MYSELF, m_iLevel).ActGetUnitID());
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 2000, m_iLeftBasePosZ - 300, 0, BeMain.enCampType.CT_MYSELF, m_iLevel).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U007", m_iLeftBasePosX + 500, m_iLeftBasePosZ + 300, 0, (int)BeCampType.BCT_LEFT, m_iLevel).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U007", m_iLeftBasePosX + 500, m_iLeftBasePosZ - 300, 0, (int)BeCampType.BCT_LEFT, m_iLevel).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 1000, m_iLeftBasePosZ + 500, 0, (int)BeCampType.BCT_LEFT, m_iLevel).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 1000, m_iLeftBasePosZ - 500, 0, (int)BeCampType.BCT_LEFT, m_iLevel).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 1500, m_iLeftBasePosZ + 700, 0, (int)BeCampType.BCT_LEFT, m_iLevel).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 1500, m_iLeftBasePosZ - 700, 0, (int)BeCampType.BCT_LEFT, m_iLevel).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 2000, m_iLeftBasePosZ + 1000, 0, (int)BeCampType.BCT_LEFT, m_iLevel).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 2000, m_iLeftBasePosZ - 1000, 0, (int)BeCampType.BCT_LEFT, m_iLevel).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 2000, m_iLeftBasePosZ + 300, 0, (int)BeCampType.BCT_LEFT, m_iLevel).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 2000, m_iLeftBasePosZ - 300, 0, (int)BeCampType.BCT_LEFT, m_iLevel).ActGetUnitID());
 
             // The angle is PI, so the enemy base faces back toward the player's side.
-            m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, System.Math.PI, BeMain.enCampType.CT_ENEMY, m_iLevel);
+            m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, System.Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel);
             m_RightBase.ActSetUnitBaseBuilding(true);
             m_RightBase.ActSetUnitInvincible(false);
             // Wave spawn points sit 300 units in front of each base. With bases at 1700 and 7500

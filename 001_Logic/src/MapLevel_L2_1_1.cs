@@ -79,7 +79,7 @@ namespace Logic
                 bool bAlive = true;
                 // Scans the dead unit's camp. WinGame is reached only when no living unit is found
                 // in it.
-                List<BeUnit> kAllUnitList = GameDefine.BeMain.KLogicMain.GetSameCampAllUnit(kDeadUnit.KAttr.ICamp);
+                List<BeUnit> kAllUnitList = BeMain.KLogicMain.GetSameCampAllUnit(kDeadUnit.KAttr.ICamp);
                 for (int i = 0; i < kAllUnitList.Count; i++)
                 {
                     BeUnit kCurUnit = kAllUnitList[i];

@@ -11,7 +11,7 @@ namespace Logic
         {
             iGtime = 0;
             m_iLevel = 1;
-            InitEmenyDic((int)FubenID.FBID_2_2_6);
+            InitEmenyDic(1206);
             // Integer arithmetic gives 4760 * 12 / 1000 = 57120 / 1000 = 57, so the drag area
             // width is 57, not 57.12.
             BeMain.KIClientMain.SetMapDragArea(4760 * 12 / 1000, 26);
@@ -20,24 +20,24 @@ namespace Logic
             SetBasePos(1500, 4800, 7500, 4800);
             // The player's base is both invincible and a base building. Base buildings are not
             // counted in OnUnitDead, so they never affect the star count.
-            m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", m_iLeftBasePosX, m_iLeftBasePosZ, 0, (int)BeCampType.NATURAL, m_iLevel, -1, 1);
+            m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", m_iLeftBasePosX, m_iLeftBasePosZ, 0, (int)BeCampType.BCT_LEFT, m_iLevel, -1, 1);
             m_LeftBase.ActSetUnitInvincible(true);
             m_LeftBase.ActSetUnitBaseBuilding(true);
             // The four player barracks form a 2x2 block in front of the base, at +500 and +1500 on
             // X and ±400 on Z.
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500, m_iLeftBasePosZ + 400, 0, (int)BeCampType.NATURAL, m_iLevel, -1, 1).ActGetUnitID());
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500, m_iLeftBasePosZ - 400, 0, (int)BeCampType.NATURAL, m_iLevel, -1, 1).ActGetUnitID());
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 1500, m_iLeftBasePosZ + 400, 0, (int)BeCampType.NATURAL, m_iLevel, -1, 1).ActGetUnitID());
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 1500, m_iLeftBasePosZ - 400, 0, (int)BeCampType.NATURAL, m_iLevel, -1, 1).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500, m_iLeftBasePosZ + 400, 0, (int)BeCampType.BCT_LEFT, m_iLevel, -1, 1).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500, m_iLeftBasePosZ - 400, 0, (int)BeCampType.BCT_LEFT, m_iLevel, -1, 1).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 1500, m_iLeftBasePosZ + 400, 0, (int)BeCampType.BCT_LEFT, m_iLevel, -1, 1).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 1500, m_iLeftBasePosZ - 400, 0, (int)BeCampType.BCT_LEFT, m_iLevel, -1, 1).ActGetUnitID());
             // The enemy side faces the other way, rotated by Math.PI, and mirrors the same
             // barracks layout towards negative X.
-            m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, Math.PI, (int)BeCampType.ENEMY, m_iLevel, -1, 1);
+            m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1);
             m_RightBase.ActSetUnitBaseBuilding(true);
             m_RightBase.ActSetUnitInvincible(true);
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500, m_iRightBaseZ + 400, Math.PI, (int)BeCampType.ENEMY, m_iLevel, -1, 1).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500, m_iRightBaseZ - 400, Math.PI, (int)BeCampType.ENEMY, m_iLevel, -1, 1).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 1500, m_iRightBaseZ + 400, Math.PI, (int)BeCampType.ENEMY, m_iLevel, -1, 1).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 1500, m_iRightBaseZ - 400, Math.PI, (int)BeCampType.ENEMY, m_iLevel, -1, 1).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500, m_iRightBaseZ + 400, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500, m_iRightBaseZ - 400, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 1500, m_iRightBaseZ + 400, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 1500, m_iRightBaseZ - 400, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1).ActGetUnitID());
             BeMain.KLogicMain.SetSoliderPos(m_iLeftBasePosX + 300, m_iLeftBasePosZ, m_iRightBaseX - 300, m_iRightBaseZ, true);
             BarrierPubFunc.SetBarrierInfo(m_iWaveTime, m_iWaitTime, m_iMaxTurn, m_bFinalTurn, m_iSecondMoney);
             // These star thresholds, 30 and 15 lost units, must match the limits checked in
@@ -65,7 +65,7 @@ namespace Logic
         /// </summary>
         public override void OnUnitDead(BeUnit kDeadUnit, BeUnit kKillerUnit, int iSkillTypeID)
         {
-            if (kDeadUnit.KAttr.ICamp == (int)BeCampType.NATURAL && kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building)
+            if (kDeadUnit.KAttr.ICamp == (int)BeCampType.BCT_LEFT && kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building)
             {
                 iOwnDeadUnitCount++;
             }
@@ -120,7 +120,7 @@ namespace Logic
                 {
                     // The cart is an enemy unit. It starts 3000 ahead of the player base and 600
                     // below its lane.
-                    kCar = BeMain.KLogicMain.ActCreateUnit("U206", m_iLeftBasePosX + 3000, m_iLeftBasePosZ - 600, Math.PI, (int)BeCampType.ENEMY, m_iLevel, -1, 1);
+                    kCar = BeMain.KLogicMain.ActCreateUnit("U206", m_iLeftBasePosX + 3000, m_iLeftBasePosZ - 600, Math.PI, (int)BeCampType.BCT_RIGHT, m_iLevel, -1, 1);
 
                     BeMain.KIClientMain.AddUnitPop(kCar.ActGetUnitID(), "我是运钱的,不要打我啊", "OverHead Ref", 0.15f, 8000);
                     // The cart cannot attack for this duration, so it only travels to its end

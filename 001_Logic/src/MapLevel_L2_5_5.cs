@@ -28,22 +28,22 @@ namespace Logic
             m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500, m_iLeftBasePosZ + 300, 0, 0, m_iLevel, -1, 1).ActGetUnitID());
             m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500, m_iLeftBasePosZ - 300, 0, 0, m_iLevel, -1, 1).ActGetUnitID());
 
-            m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, 180 * BeConstants.DegToRad, 1, m_iLevel, -1, 1);
+            m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, System.Math.PI, 1, m_iLevel, -1, 1);
             m_RightBase.ActSetUnitBaseBuilding(true);
             m_RightBase.ActSetUnitInvincible(true);
             // Placed 1500 in front of the enemy base, where UY04 spawns after it falls.
-            iArmBase = BeMain.KLogicMain.ActCreateUnit("U004", m_iRightBaseX - 500 * 3, m_iRightBaseZ, 180 * BeConstants.DegToRad, 1, m_iLevel, -1, 1).ActGetUnitID();
+            iArmBase = BeMain.KLogicMain.ActCreateUnit("U004", m_iRightBaseX - 500 * 3, m_iRightBaseZ, System.Math.PI, 1, m_iLevel, -1, 1).ActGetUnitID();
             m_RightBaseID.Add(iArmBase);
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500, m_iRightBaseZ + 300, 180 * BeConstants.DegToRad, 1, m_iLevel, -1, 1).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500, m_iRightBaseZ - 300, 180 * BeConstants.DegToRad, 1, m_iLevel, -1, 1).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 2000, m_iRightBaseZ + 300, 180 * BeConstants.DegToRad, 1, m_iLevel, -1, 1).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 2000, m_iRightBaseZ - 300, 180 * BeConstants.DegToRad, 1, m_iLevel, -1, 1).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 3000, m_iRightBaseZ + 300, 180 * BeConstants.DegToRad, 1, m_iLevel, -1, 1).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 3000, m_iRightBaseZ - 300, 180 * BeConstants.DegToRad, 1, m_iLevel, -1, 1).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500, m_iRightBaseZ + 300, System.Math.PI, 1, m_iLevel, -1, 1).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500, m_iRightBaseZ - 300, System.Math.PI, 1, m_iLevel, -1, 1).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 2000, m_iRightBaseZ + 300, System.Math.PI, 1, m_iLevel, -1, 1).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 2000, m_iRightBaseZ - 300, System.Math.PI, 1, m_iLevel, -1, 1).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 3000, m_iRightBaseZ + 300, System.Math.PI, 1, m_iLevel, -1, 1).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 3000, m_iRightBaseZ - 300, System.Math.PI, 1, m_iLevel, -1, 1).ActGetUnitID());
 
             // The champion stays frozen until m_iWaitTime + 19, so it cannot leave before the
             // release below.
-            kMan_1 = BeMain.KLogicMain.ActCreateUnit("U505", m_iRightBaseX - 400, m_iRightBaseZ, 180 * BeConstants.DegToRad, 1, m_iLevel, -1, 1);
+            kMan_1 = BeMain.KLogicMain.ActCreateUnit("U505", m_iRightBaseX - 400, m_iRightBaseZ, System.Math.PI, 1, m_iLevel, -1, 1);
             kMan_1.ActSetUnitCanNotMove(true);
 
             BeMain.KLogicMain.SetSoliderPos(m_iLeftBasePosX + 300, m_iLeftBasePosZ, m_iRightBaseX - 300, m_iRightBaseZ, true);
@@ -73,7 +73,7 @@ namespace Logic
             // A UY04 appears where the U004 stood and heads for the player's base.
             if (kDeadUnit.ActGetUnitID() == iArmBase)
             {
-                kMan = BeMain.KLogicMain.ActCreateUnit("UY04", m_iRightBaseX - 1500, m_iRightBaseZ, 180 * BeConstants.DegToRad, 1, m_iLevel, -1, 1);
+                kMan = BeMain.KLogicMain.ActCreateUnit("UY04", m_iRightBaseX - 1500, m_iRightBaseZ, System.Math.PI, 1, m_iLevel, -1, 1);
                 kMan.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
             }
 

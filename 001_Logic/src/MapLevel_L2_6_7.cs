@@ -1,4 +1,5 @@
 using System;
+using static Logic.BeMain;
 
 namespace Logic
 {

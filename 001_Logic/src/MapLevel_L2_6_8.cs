@@ -42,51 +42,51 @@ namespace Logic
             this.m_iRightBornPosX = this.m_iRightBaseX - 2500;
             this.m_iRightBornPosZ = this.m_iRightBaseZ;
 
-            this.m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", this.m_iLeftBasePosX, this.m_iLeftBasePosZ, 0, BeDefine.CAMP_LEFT, this.m_iLevel, BeDefine.AILEVEL_NO, 1);
+            this.m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", this.m_iLeftBasePosX, this.m_iLeftBasePosZ, 0, (int)BeCampType.BCT_LEFT, this.m_iLevel, -1, 1);
             this.m_LeftBase.ActSetUnitInvincible(true);
             this.m_LeftBase.ActSetUnitBaseBuilding(true);
 
             //基地阵法
-            this.m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U009", this.m_iLeftBasePosX + 500, this.m_iLeftBasePosZ + 400, 0, BeDefine.CAMP_LEFT, this.m_iLevel, BeDefine.AILEVEL_NO, 1).ActGetUnitID());
-            this.m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U009", this.m_iLeftBasePosX + 500, this.m_iLeftBasePosZ - 400, 0, BeDefine.CAMP_LEFT, this.m_iLevel, BeDefine.AILEVEL_NO, 1).ActGetUnitID());
+            this.m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U009", this.m_iLeftBasePosX + 500, this.m_iLeftBasePosZ + 400, 0, (int)BeCampType.BCT_LEFT, this.m_iLevel, -1, 1).ActGetUnitID());
+            this.m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U009", this.m_iLeftBasePosX + 500, this.m_iLeftBasePosZ - 400, 0, (int)BeCampType.BCT_LEFT, this.m_iLevel, -1, 1).ActGetUnitID());
 
-            this.m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", this.m_iLeftBasePosX + 1400, this.m_iLeftBasePosZ + 400, 0, BeDefine.CAMP_LEFT, this.m_iLevel, BeDefine.AILEVEL_NO, 1).ActGetUnitID());
-            this.m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", this.m_iLeftBasePosX + 1400, this.m_iLeftBasePosZ - 400, 0, BeDefine.CAMP_LEFT, this.m_iLevel, BeDefine.AILEVEL_NO, 1).ActGetUnitID());
+            this.m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", this.m_iLeftBasePosX + 1400, this.m_iLeftBasePosZ + 400, 0, (int)BeCampType.BCT_LEFT, this.m_iLevel, -1, 1).ActGetUnitID());
+            this.m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", this.m_iLeftBasePosX + 1400, this.m_iLeftBasePosZ - 400, 0, (int)BeCampType.BCT_LEFT, this.m_iLevel, -1, 1).ActGetUnitID());
             
             // The ID is kept separately so its death can be recognised, and it is still listed
             // with the other left guards.
-            this.Num1 = BeMain.KLogicMain.ActCreateUnit("U002", this.m_iLeftBasePosX + 2300, this.m_iLeftBasePosZ, 0, BeDefine.CAMP_LEFT, this.m_iLevel, BeDefine.AILEVEL_NO, 1).ActGetUnitID();
+            this.Num1 = BeMain.KLogicMain.ActCreateUnit("U002", this.m_iLeftBasePosX + 2300, this.m_iLeftBasePosZ, 0, (int)BeCampType.BCT_LEFT, this.m_iLevel, -1, 1).ActGetUnitID();
             this.m_LeftBaseID.Add(this.Num1);
-            this.m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", this.m_iLeftBasePosX + 2300, this.m_iLeftBasePosZ + 400, 0, BeDefine.CAMP_LEFT, this.m_iLevel, BeDefine.AILEVEL_NO, 1).ActGetUnitID());
-            this.m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", this.m_iLeftBasePosX + 2300, this.m_iLeftBasePosZ - 400, 0, BeDefine.CAMP_LEFT, this.m_iLevel, BeDefine.AILEVEL_NO, 1).ActGetUnitID());
+            this.m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", this.m_iLeftBasePosX + 2300, this.m_iLeftBasePosZ + 400, 0, (int)BeCampType.BCT_LEFT, this.m_iLevel, -1, 1).ActGetUnitID());
+            this.m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", this.m_iLeftBasePosX + 2300, this.m_iLeftBasePosZ - 400, 0, (int)BeCampType.BCT_LEFT, this.m_iLevel, -1, 1).ActGetUnitID());
 
-            this.m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", this.m_iLeftBasePosX + 3200, this.m_iLeftBasePosZ + 400, 0, BeDefine.CAMP_LEFT, this.m_iLevel, BeDefine.AILEVEL_NO, 1).ActGetUnitID());
-            this.m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", this.m_iLeftBasePosX + 3200, this.m_iLeftBasePosZ - 400, 0, BeDefine.CAMP_LEFT, this.m_iLevel, BeDefine.AILEVEL_NO, 1).ActGetUnitID());
+            this.m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", this.m_iLeftBasePosX + 3200, this.m_iLeftBasePosZ + 400, 0, (int)BeCampType.BCT_LEFT, this.m_iLevel, -1, 1).ActGetUnitID());
+            this.m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", this.m_iLeftBasePosX + 3200, this.m_iLeftBasePosZ - 400, 0, (int)BeCampType.BCT_LEFT, this.m_iLevel, -1, 1).ActGetUnitID());
 
 
             //右家底  
-            this.m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", this.m_iRightBaseX, this.m_iRightBaseZ, BeDefine.ANGLE_180, BeDefine.CAMP_RIGHT, this.m_iLevel, BeDefine.AILEVEL_NO, 1);
+            this.m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", this.m_iRightBaseX, this.m_iRightBaseZ, System.Math.PI, (int)BeCampType.BCT_RIGHT, this.m_iLevel, -1, 1);
             this.m_RightBase.ActSetUnitBaseBuilding(true);
             this.m_RightBase.ActSetUnitInvincible(true);
 
             //基地阵法
-            this.m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U007", this.m_iRightBaseX - 500, this.m_iRightBaseZ + 400, BeDefine.ANGLE_180, BeDefine.CAMP_RIGHT, this.m_iLevel, BeDefine.AILEVEL_NO, 1).ActGetUnitID());
-            this.m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U007", this.m_iRightBaseX - 500, this.m_iRightBaseZ - 400, BeDefine.ANGLE_180, BeDefine.CAMP_RIGHT, this.m_iLevel, BeDefine.AILEVEL_NO, 1).ActGetUnitID());
+            this.m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U007", this.m_iRightBaseX - 500, this.m_iRightBaseZ + 400, System.Math.PI, (int)BeCampType.BCT_RIGHT, this.m_iLevel, -1, 1).ActGetUnitID());
+            this.m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U007", this.m_iRightBaseX - 500, this.m_iRightBaseZ - 400, System.Math.PI, (int)BeCampType.BCT_RIGHT, this.m_iLevel, -1, 1).ActGetUnitID());
 
-            this.m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", this.m_iRightBaseX - 1400, this.m_iRightBaseZ + 400, BeDefine.ANGLE_180, BeDefine.CAMP_RIGHT, this.m_iLevel, BeDefine.AILEVEL_NO, 1).ActGetUnitID());
-            this.m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", this.m_iRightBaseX - 1400, this.m_iRightBaseZ - 400, BeDefine.ANGLE_180, BeDefine.CAMP_RIGHT, this.m_iLevel, BeDefine.AILEVEL_NO, 1).ActGetUnitID());
+            this.m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", this.m_iRightBaseX - 1400, this.m_iRightBaseZ + 400, System.Math.PI, (int)BeCampType.BCT_RIGHT, this.m_iLevel, -1, 1).ActGetUnitID());
+            this.m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", this.m_iRightBaseX - 1400, this.m_iRightBaseZ - 400, System.Math.PI, (int)BeCampType.BCT_RIGHT, this.m_iLevel, -1, 1).ActGetUnitID());
 
             // This ID is added to m_RightBaseID last, after the other right guards.
-            this.Num2 = BeMain.KLogicMain.ActCreateUnit("U004", this.m_iRightBaseX - 2300, this.m_iRightBaseZ, BeDefine.ANGLE_180, BeDefine.CAMP_RIGHT, this.m_iLevel, BeDefine.AILEVEL_NO, 1).ActGetUnitID();
-            this.m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", this.m_iRightBaseX - 2300, this.m_iRightBaseZ + 400, BeDefine.ANGLE_180, BeDefine.CAMP_RIGHT, this.m_iLevel, BeDefine.AILEVEL_NO, 1).ActGetUnitID());
-            this.m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", this.m_iRightBaseX - 2300, this.m_iRightBaseZ - 400, BeDefine.ANGLE_180, BeDefine.CAMP_RIGHT, this.m_iLevel, BeDefine.AILEVEL_NO, 1).ActGetUnitID());
+            this.Num2 = BeMain.KLogicMain.ActCreateUnit("U004", this.m_iRightBaseX - 2300, this.m_iRightBaseZ, System.Math.PI, (int)BeCampType.BCT_RIGHT, this.m_iLevel, -1, 1).ActGetUnitID();
+            this.m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", this.m_iRightBaseX - 2300, this.m_iRightBaseZ + 400, System.Math.PI, (int)BeCampType.BCT_RIGHT, this.m_iLevel, -1, 1).ActGetUnitID());
+            this.m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", this.m_iRightBaseX - 2300, this.m_iRightBaseZ - 400, System.Math.PI, (int)BeCampType.BCT_RIGHT, this.m_iLevel, -1, 1).ActGetUnitID());
 
-            this.m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", this.m_iRightBaseX - 3200, this.m_iRightBaseZ + 400, BeDefine.ANGLE_180, BeDefine.CAMP_RIGHT, this.m_iLevel, BeDefine.AILEVEL_NO, 1).ActGetUnitID());
-            this.m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", this.m_iRightBaseX - 3200, this.m_iRightBaseZ - 400, BeDefine.ANGLE_180, BeDefine.CAMP_RIGHT, this.m_iLevel, BeDefine.AILEVEL_NO, 1).ActGetUnitID());
+            this.m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", this.m_iRightBaseX - 3200, this.m_iRightBaseZ + 400, System.Math.PI, (int)BeCampType.BCT_RIGHT, this.m_iLevel, -1, 1).ActGetUnitID());
+            this.m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", this.m_iRightBaseX - 3200, this.m_iRightBaseZ - 400, System.Math.PI, (int)BeCampType.BCT_RIGHT, this.m_iLevel, -1, 1).ActGetUnitID());
             this.m_RightBaseID.Add(this.Num2);
 
             // Created unable to move; the Num2 death branch is the only place it is released.
-            kHero = BeMain.KLogicMain.ActCreateUnit("U615", this.m_iRightBaseX - 700, this.m_iRightBaseZ, BeDefine.ANGLE_180, BeDefine.CAMP_RIGHT, this.m_iLevel, 0, 1);
+            kHero = BeMain.KLogicMain.ActCreateUnit("U615", this.m_iRightBaseX - 700, this.m_iRightBaseZ, System.Math.PI, (int)BeCampType.BCT_RIGHT, this.m_iLevel, 0, 1);
             kHero.ActSetUnitCanNotMove(true);
             //士兵出生点设定
             BeMain.KLogicMain.SetSoliderPos(this.m_iLeftBasePosX + 2600, this.m_iLeftBasePosZ, this.m_iRightBaseX - 2600, this.m_iRightBaseZ);
@@ -104,7 +104,7 @@ namespace Logic
         public override void OnUnitDead(BeUnit kDeadUnit, BeUnit kKillerUnit, int iSkillTypeID)
         {
             // Buildings are excluded so that only lost units count against the stars.
-            if (kDeadUnit.KAttr.ICamp == BeDefine.CAMP_LEFT&& kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building)
+            if (kDeadUnit.KAttr.ICamp == (int)BeCampType.BCT_LEFT&& kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building)
             {
                 this.iOwnDeadUnitCount++;
             }
@@ -115,7 +115,7 @@ namespace Logic
        
             if (kDeadUnit.ActGetUnitID() == this.Num1)
             {
-                Monster = BeMain.KLogicMain.ActCreateUnit("U010", this.m_iLeftBasePosX + 2200, this.m_iLeftBasePosZ, 0, BeDefine.CAMP_LEFT, this.m_iLevel, BeDefine.AILEVEL_NO, 1);
+                Monster = BeMain.KLogicMain.ActCreateUnit("U010", this.m_iLeftBasePosX + 2200, this.m_iLeftBasePosZ, 0, (int)BeCampType.BCT_LEFT, this.m_iLevel, -1, 1);
                 Monster.ActSetFinalPos(this.m_iRightBaseX, this.m_iRightBaseZ);
                 //修改出生点位
                 this.m_iLeftBornPosX = this.m_iLeftBasePosX + 300;
@@ -126,7 +126,7 @@ namespace Logic
 
             if (kDeadUnit.ActGetUnitID() == this.Num2)
             {
-                Monster = BeMain.KLogicMain.ActCreateUnit("U010", this.m_iRightBaseX - 2200, this.m_iRightBaseZ, BeDefine.ANGLE_180, BeDefine.CAMP_RIGHT, this.m_iLevel, BeDefine.AILEVEL_NO, 1);
+                Monster = BeMain.KLogicMain.ActCreateUnit("U010", this.m_iRightBaseX - 2200, this.m_iRightBaseZ, System.Math.PI, (int)BeCampType.BCT_RIGHT, this.m_iLevel, -1, 1);
                 Monster.ActSetFinalPos(this.m_iLeftBasePosX, this.m_iLeftBasePosZ);
                
                 this.m_iRightBornPosX = this.m_iRightBaseX - 300;

@@ -75,7 +75,7 @@ namespace Logic
         {
             // Buildings and camp 1 deaths are not counted. The count is updated before the base
             // call, so it already includes this death whatever the base does next.
-            if (kDeadUnit.KAttr.ICamp == 0 && kDeadUnit.KAttr.uUnitRace != Common.UnitRaceType.U_Building)
+            if (kDeadUnit.KAttr.ICamp == 0 && kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building)
             {
                 ++iOwnDeadUnitCount;
             }

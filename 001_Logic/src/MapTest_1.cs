@@ -20,7 +20,7 @@ namespace Logic
                 if (wave % 180 == 0 && wave > 4)
                 {
                     List<BeFbBaseMap.UnitTypeAndNum> EnemyList = new List<UnitTypeAndNum>();
-                    EnemyList.Add(new UnitTypeAndNum(BeSupport.IDStrToInt("UD24"), 1, BeDefine.CAMP_LEFT));
+                    EnemyList.Add(new UnitTypeAndNum(BeSupport.IDStrToInt("UD24"), 1, (int)BeCampType.BCT_LEFT));
                         m_EmenyDic.Add(wave, EnemyList);
                 }
 
@@ -36,11 +36,11 @@ namespace Logic
             BeMain.KIClientMain.SetMapDragArea(36.0f, 26.0f);
             this.SetBasePos(1500, 5000, 4400, 5000);
 
-            this.m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U002", this.m_iLeftBasePosX, this.m_iLeftBasePosZ, 0, BeDefine.CAMP_LEFT, this.m_iLevel, BeDefine.AILEVEL_NO, 1);
+            this.m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U002", this.m_iLeftBasePosX, this.m_iLeftBasePosZ, 0, (int)BeCampType.BCT_LEFT, this.m_iLevel, -1, 1);
             this.m_LeftBase.ActSetUnitBaseBuilding(true);
 
             // This unit is not stored in m_RightBase.
-            BeUnit kUnit = BeMain.KLogicMain.ActCreateUnit("UD26", this.m_iRightBaseX, this.m_iRightBaseZ, BeDefine.ANGLE_180, BeDefine.CAMP_RIGHT,this.m_iLevel,BeDefine.AILEVEL_NO,1);
+            BeUnit kUnit = BeMain.KLogicMain.ActCreateUnit("UD26", this.m_iRightBaseX, this.m_iRightBaseZ, System.Math.PI, (int)BeCampType.BCT_RIGHT,this.m_iLevel,-1,1);
             kUnit.AddUnitBuff(kUnit, 27);
             
             BeMain.KLogicMain.SetSoliderPos(this.m_iLeftBasePosX + 300, this.m_iLeftBasePosZ, this.m_iRightBaseX, this.m_iRightBaseZ);
@@ -50,7 +50,7 @@ namespace Logic
 
         public override void OnUnitDead(BeUnit kDeadUnit, BeUnit kKillerUnit, int iSkillTypeID)
         {
-            if (kDeadUnit.KAttr.ICamp == BeDefine.CAMP_LEFT && kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building)
+            if (kDeadUnit.KAttr.ICamp == (int)BeCampType.BCT_LEFT && kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building)
             {
                 this.iOwnDeadUnitCount++;
             }

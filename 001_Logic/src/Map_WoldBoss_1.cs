@@ -16,10 +16,10 @@ namespace Logic
             this.m_iLevel = BeMain.KLogicMain.IPlayerRank;
             this.SetBasePos(2000, 1000, 6500, 1000);
 
-            this.m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", this.m_iLeftBasePosX, this.m_iLeftBasePosZ, 0, BeDefine.CAMP_LEFT, this.m_iLevel, BeDefine.AILEVEL_NO, 1);
+            this.m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", this.m_iLeftBasePosX, this.m_iLeftBasePosZ, 0, (int)BeCampType.BCT_LEFT, this.m_iLevel, -1, 1);
             this.m_LeftBase.ActSetUnitBaseBuilding(true);
 
-            this.m_RightBase = BeMain.KLogicMain.ActCreateUnit("UF04", this.m_iRightBaseX, this.m_iRightBaseZ, BeDefine.ANGLE_180, BeDefine.CAMP_RIGHT,1,BeDefine.AILEVEL_NO,1);
+            this.m_RightBase = BeMain.KLogicMain.ActCreateUnit("UF04", this.m_iRightBaseX, this.m_iRightBaseZ, System.Math.PI, (int)BeCampType.BCT_RIGHT,1,-1,1);
             // Very long cannot-move status, so the boss stays at its base for the whole fight.
             this.m_RightBase.ActAddBufferStatus(BeBufferStatus.BBS_CANNOT_MOVE, 10000000);
 
@@ -83,14 +83,14 @@ namespace Logic
             int[] piPos = new int[2];
             switch (iCamp)
             {
-                case BeDefine.CAMP_LEFT:
+                case (int)BeCampType.BCT_LEFT:
                     {
                         piPos[0] = this.m_iLeftBasePosX;
                         // Fixed Z of 1000, matching the base Z given to SetBasePos.
                         piPos[1] = 1000;
                         break;
                     }
-                case BeDefine.CAMP_RIGHT:
+                case (int)BeCampType.BCT_RIGHT:
                     {                        
                         piPos[0] = this.m_iLeftBasePosZ ;
                         piPos[1] = 1000;

@@ -36,12 +36,12 @@ namespace Logic
             SetBasePos(450, 1000, 8300, 1000);
             SetMapParam(50,0,180, 1, false);
 
-            m_LeftBase = BeMain.KLogicMain.ActCreateUnit("UY00", -1, -1, 0, BeDefine.CAMP_LEFT, 1, -1, 1);
+            m_LeftBase = BeMain.KLogicMain.ActCreateUnit("UY00", -1, -1, 0, (int)BeCampType.BCT_LEFT, 1, -1, 1);
             m_LeftBase.ActSetUnitInvincible(true);
 
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("UY01", -1, -1, 0, BeDefine.CAMP_LEFT, 1, -1, 1).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("UY01", -1, -1, 0, (int)BeCampType.BCT_LEFT, 1, -1, 1).ActGetUnitID());
 
-            m_RightBase = BeMain.KLogicMain.ActCreateUnit("UX15", -1, -1, BeDefine.ANGLE_180, BeDefine.CAMP_RIGHT, 1, -1, 1);
+            m_RightBase = BeMain.KLogicMain.ActCreateUnit("UX15", -1, -1, System.Math.PI, (int)BeCampType.BCT_RIGHT, 1, -1, 1);
 
             //士兵出生点设定
             BeMain.KLogicMain.SetSoliderPos(this.m_iLeftBasePosX + 1500, this.m_iLeftBasePosZ, this.m_iRightBaseX - 450, this.m_iRightBaseZ);
@@ -62,12 +62,12 @@ namespace Logic
             // 900.
             for (int i = 0; i < 3; i++)
             {
-                BeMain.KLogicMain.ActCreateUnit("UX07", iBeginBattleX - 200, m_iLeftBasePosZ + 100 - i * 50, 0, BeDefine.CAMP_LEFT, 1, -1, 1).ActSetFinalPos(m_iRightBaseX, m_iRightBaseZ);
+                BeMain.KLogicMain.ActCreateUnit("UX07", iBeginBattleX - 200, m_iLeftBasePosZ + 100 - i * 50, 0, (int)BeCampType.BCT_LEFT, 1, -1, 1).ActSetFinalPos(m_iRightBaseX, m_iRightBaseZ);
             }
 
             for (int i = 0; i < 6; i++)
             {
-                BeMain.KLogicMain.ActCreateUnit("UX05", iBeginBattleX + 100, m_iLeftBasePosZ + 150 - i * 50, BeDefine.ANGLE_180, BeDefine.CAMP_RIGHT, 1, -1, 1).ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
+                BeMain.KLogicMain.ActCreateUnit("UX05", iBeginBattleX + 100, m_iLeftBasePosZ + 150 - i * 50, System.Math.PI, (int)BeCampType.BCT_RIGHT, 1, -1, 1).ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
 
             }
 
@@ -98,12 +98,12 @@ namespace Logic
 
                 BeMain.KIClientMain.AddUnitPop(kHero.ActGetUnitID(), string.Format("哈哈，一群渣渣！"), "Origin Ref", 0.45f, 1500);
 
-                BeCampData kdataTemp = BeMain.KLogicMain.GetBeCampData(BeDefine.CAMP_RIGHT);
+                BeCampData kdataTemp = BeMain.KLogicMain.GetBeCampData((int)BeCampType.BCT_RIGHT);
                 for (int i = 0; i < 5; ++i)
                 {
                     // Five reinforcements appear at the right camp's born point, and the third one
                     // gets the bubble and guide.
-                    BeUnit kUnitAI = BeMain.KLogicMain.KUnitMgr.CreateMonster(BeSupport.IDStrToInt("UX05"), kdataTemp.iBornX, kdataTemp.iBornY, 1, BeDefine.CAMP_RIGHT, 1, 1);
+                    BeUnit kUnitAI = BeMain.KLogicMain.KUnitMgr.CreateMonster(BeSupport.IDStrToInt("UX05"), kdataTemp.iBornX, kdataTemp.iBornY, 1, (int)BeCampType.BCT_RIGHT, 1, 1);
                     kUnitAI.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
                     if (i == 2)
                     {
@@ -179,7 +179,7 @@ namespace Logic
             if ((bShowBubble) && (iTime2 + 2 == iGtime))
             {
                 // If no left-camp unit is found, kShowBubble may stay null, hence the check.
-                BeMain.KLogicMain.ForefrontUnit(ref kShowBubble, BeDefine.CAMP_LEFT, false);
+                BeMain.KLogicMain.ForefrontUnit(ref kShowBubble, (int)BeCampType.BCT_LEFT, false);
 
                 if (kShowBubble != null)
                 {
@@ -212,7 +212,7 @@ namespace Logic
                     // A placeholder is passed by ref for ForefrontUnit to replace with the
                     // frontmost left unit.
                     BeUnit kNoUse = new BeUnit();
-                    BeMain.KLogicMain.ForefrontUnit(ref kNoUse, BeDefine.CAMP_LEFT, false);
+                    BeMain.KLogicMain.ForefrontUnit(ref kNoUse, (int)BeCampType.BCT_LEFT, false);
                     BeMain.KIClientMain.SetUnitInGuide(kNoUse);
                 }
             }

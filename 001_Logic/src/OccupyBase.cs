@@ -86,8 +86,8 @@ namespace Logic
             #region 没有占领方收兵回城
             BeUnit uLeftSoldier = null;
             BeUnit uRightSoldier = null;
-            BeMain.KLogicMain.ForefrontUnit(ref uLeftSoldier, (int)BeCampData.Camp.Camp_Left, true);
-            BeMain.KLogicMain.ForefrontUnit(ref uRightSoldier, (int)BeCampData.Camp.Camp_Right, true);
+            BeMain.KLogicMain.ForefrontUnit(ref uLeftSoldier, (int)BeCampType.BCT_LEFT, true);
+            BeMain.KLogicMain.ForefrontUnit(ref uRightSoldier, (int)BeCampType.BCT_RIGHT, true);
             // The frontmost unit of each camp decides the capture. With no units on the field,
             // nothing changes.
             if (uLeftSoldier == null && uRightSoldier == null)
@@ -178,7 +178,7 @@ namespace Logic
             double fOrient = 0;
             BeCampData kCampData = BeMain.KLogicMain.GetBeCampData(iCamp);
             // Right-camp units face PI so that they advance leftward.
-            if (iCamp == (int)BeCampData.Camp.Camp_Right)
+            if (iCamp == (int)BeCampType.BCT_RIGHT)
             {
                 fOrient = Math.PI;
             }

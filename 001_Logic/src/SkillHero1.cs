@@ -265,7 +265,7 @@ namespace Logic
             // tick rate.
             int newposx = posx + m_iRushDirection * m_iDistanceInterval;
             m_kBaseUnit.ActSetUnitPosition(newposx, m_kBaseUnit.PosZ,m_iDistanceInterval);
-            PlaySkillAction(m_iRushDirection == 1 ? UnitActionType.Skill_b : UnitActionType.Skill_a);
+            PlaySkillAction(m_iRushDirection == 1 ? UnitActionType.Skill_B : UnitActionType.Skill_A);
 
             List<BeUnit> list = BeSkill.FindEnemyUnitAtUnit(m_kBaseUnit, m_iAffectRadius);
             for (int i = 0; i < list.Count; i++)

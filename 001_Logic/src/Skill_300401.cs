@@ -20,7 +20,7 @@ namespace Logic
                             BeTargetTeam.ENEMY, BeTargetFlag.None, BeTargetRace.SOLDIER),
                         new BeResultEat()
                         ),
-                    new BeBehavior(new BeEffectInfo("UB10_Skill01", 1000),
+                    new BeBehavior(new BeEffectInfo("UB10_Skill01", 1000, EffectPosition.EP_ORIGIN),
                         new BeTargetInfoSingle(0, BeTargetCenter.CASTER,
                             BeTargetTeam.FRIENDLY, BeTargetFlag.None, BeTargetRace.SOLDIER),
                         new BeResultScale(0.5f)
@@ -67,7 +67,7 @@ namespace Logic
                     new BeTriggerInfo(BeTriggerEvent.SUCCESS),
                     new BeTargetInfoSingle(0, BeTargetCenter.CASTER,
                         BeTargetTeam.FRIENDLY, BeTargetFlag.None, BeTargetRace.SOLDIER),
-                    new BeBehavior(new BeEffectInfo("UB11_skill02_jian", 1000),
+                    new BeBehavior(new BeEffectInfo("UB11_skill02_jian", 1000, EffectPosition.EP_ORIGIN),
                         new BeTargetInfo(500, BeTargetCenter.CASTER,
                             BeTargetTeam.ENEMY, BeTargetFlag.None, BeTargetRace.SOLDIER),
                         new BeResultBuff( KAttackDecreaseBuff))
@@ -92,7 +92,7 @@ namespace Logic
                     new BeTriggerInfo(BeTriggerEvent.SUCCESS),
                     new BeTargetInfoSingle(0, BeTargetCenter.CASTER,
                         BeTargetTeam.FRIENDLY, BeTargetFlag.None, BeTargetRace.SOLDIER),
-                    new BeBehavior(new BeEffectInfo("UB11_skill03_jia", 1000),
+                    new BeBehavior(new BeEffectInfo("UB11_skill03_jia", 1000, EffectPosition.EP_ORIGIN),
                         new BeTargetInfo(500, BeTargetCenter.CASTER,
                             BeTargetTeam.FRIENDLY, BeTargetFlag.None, BeTargetRace.SOLDIER),
                         new BeResultBuff(KAttackIncreaseBuff))

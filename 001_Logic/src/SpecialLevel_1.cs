@@ -17,21 +17,21 @@ namespace Logic
             this.InitEmenyDic(2001);
             this.SetBasePos(1000, 1000, 7500, 1000);
 
-            this.m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", this.m_iLeftBasePosX, this.m_iLeftBasePosZ, 0, BeDefine.CAMP_LEFT, this.m_iLevel, BeDefine.AILEVEL_NO, 1);
+            this.m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", this.m_iLeftBasePosX, this.m_iLeftBasePosZ, 0, (int)BeCampType.BCT_LEFT, this.m_iLevel, -1, 1);
             this.m_LeftBase.ActSetUnitInvincible(true);
             this.m_LeftBase.ActSetUnitBaseBuilding(true);
 
             //基地兵
-            this.m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", this.m_iLeftBasePosX + 500, this.m_iLeftBasePosZ, 0, BeDefine.CAMP_LEFT, this.m_iLevel, BeDefine.AILEVEL_NO, 1).ActGetUnitID());
+            this.m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", this.m_iLeftBasePosX + 500, this.m_iLeftBasePosZ, 0, (int)BeCampType.BCT_LEFT, this.m_iLevel, -1, 1).ActGetUnitID());
 
             // The U002 guard's ID is kept separately so its death can be recognised.
-            this.iCount = BeMain.KLogicMain.ActCreateUnit("U002", this.m_iLeftBasePosX + 1500, this.m_iLeftBasePosZ, 0, BeDefine.CAMP_LEFT, this.m_iLevel, BeDefine.AILEVEL_NO, 1).ActGetUnitID();
+            this.iCount = BeMain.KLogicMain.ActCreateUnit("U002", this.m_iLeftBasePosX + 1500, this.m_iLeftBasePosZ, 0, (int)BeCampType.BCT_LEFT, this.m_iLevel, -1, 1).ActGetUnitID();
             this.m_LeftBaseID.Add(iCount);
 
-            this.m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", this.m_iLeftBasePosX + 2000, this.m_iLeftBasePosZ, 0, BeDefine.CAMP_LEFT, this.m_iLevel, BeDefine.AILEVEL_NO, 1).ActGetUnitID());
+            this.m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", this.m_iLeftBasePosX + 2000, this.m_iLeftBasePosZ, 0, (int)BeCampType.BCT_LEFT, this.m_iLevel, -1, 1).ActGetUnitID());
            
             //右家底
-            this.m_RightBase = BeMain.KLogicMain.ActCreateUnit("UH01", this.m_iRightBaseX, this.m_iRightBaseZ, BeDefine.ANGLE_180, BeDefine.CAMP_RIGHT, this.m_iLevel, BeDefine.AILEVEL_NO, 1);
+            this.m_RightBase = BeMain.KLogicMain.ActCreateUnit("UH01", this.m_iRightBaseX, this.m_iRightBaseZ, System.Math.PI, (int)BeCampType.BCT_RIGHT, this.m_iLevel, -1, 1);
 
             // The right base is sent toward the left base, so it moves as an attacker.
             this.m_RightBase.ActSetFinalPos(this.m_iLeftBasePosX, this.m_iLeftBasePosZ);
@@ -75,13 +75,13 @@ namespace Logic
             int[] piPos = new int[2];
             switch (iCamp)
             {
-                case BeDefine.CAMP_LEFT:
+                case (int)BeCampType.BCT_LEFT:
                     {
                         piPos[0] = this.m_iLeftBasePosX;
                         piPos[1] = 1000;
                         break;
                     }
-                case BeDefine.CAMP_RIGHT:
+                case (int)BeCampType.BCT_RIGHT:
                     {
                         piPos[0] = this.m_iLeftBasePosZ;
                         piPos[1] = 1000;

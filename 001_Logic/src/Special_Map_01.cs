@@ -33,10 +33,10 @@ namespace Logic {
             m_iLevel = 1;
             SetBasePos(2000, 3800, 7500, 3800);
             // Team A may use at most 3 magic skills on this stage.
-            BeMain.KLogicMain.SetMagicSkillLimitNum((int)BeTeamType.TeamA, 3);
-            m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", m_iLeftBasePosX, m_iLeftBasePosZ, 0, (int)BeTeamType.TeamA, m_iLevel);
+            BeMain.KLogicMain.SetMagicSkillLimitNum((int)BeCampType.BCT_LEFT, 3);
+            m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", m_iLeftBasePosX, m_iLeftBasePosZ, 0, (int)BeCampType.BCT_LEFT, m_iLevel);
             m_LeftBase.ActSetUnitBaseBuilding(true);
-            m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, Mathf.PI, (int)BeTeamType.TeamB, m_iLevel);
+            m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, Mathf.PI, (int)BeCampType.BCT_RIGHT, m_iLevel);
             // The enemy base starts invincible and is unlocked only by JudgeUnitAfterDeath after
             // the final boss dies.
             m_RightBase.ActSetUnitInvincible(true);
@@ -70,7 +70,7 @@ namespace Logic {
         /// </summary>
         public void AddUnitLt(int i, string szUnitName, int iPosX, int iPosZ) {
             kUnitType kUnit = new kUnitType();
-            kUnit.kUnit = BeMain.KLogicMain.ActCreateUnit(szUnitName, iPosX, iPosZ, Mathf.PI, (int)BeTeamType.TeamB, 99, 0, (int)EUnitCampType.U96_MISSION);
+            kUnit.kUnit = BeMain.KLogicMain.ActCreateUnit(szUnitName, iPosX, iPosZ, Mathf.PI, (int)BeCampType.BCT_RIGHT, 99, 0, 1);
             kUnit.kUnit.ActSetUnitStunIdle(true);
             kUnit.kUnit.ActSetUnitInvincible(true);
             kUnit.bState = false;
@@ -142,7 +142,7 @@ namespace Logic {
         /// </summary>
         public override void OnUnitDead(BeUnit kDeadUnit, BeUnit kKillerUnit, int iSkillTypeID) {
 
-            if (kDeadUnit.KAttr.ICamp == (int)BeTeamType.TeamA && kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building) {
+            if (kDeadUnit.KAttr.ICamp == (int)BeCampType.BCT_LEFT && kDeadUnit.KAttr.uUnitRace != UnitRaceType.U_Building) {
                 iOwnDeadUnitCount++;
             }
             base.OnUnitDead(kDeadUnit, kKillerUnit, iSkillTypeID);

@@ -489,7 +489,7 @@ namespace Logic
             string xmlName = (string)kInfo.Invoke(kLoadData.kObj, null);
             // When no text comes back the table is never queued, so it stays constructed but empty
             // rather than null.
-            kLoadData.text = ResourceManager.Instance.SyncLoadText(xmlName, ResourceGroup.XML, ".xml");
+            kLoadData.text = ResourceManager.Instance.SyncLoadText(xmlName, ResourceGroup.ResourceGroupText, ".xml");
 
             if (kLoadData.text != null)
             {

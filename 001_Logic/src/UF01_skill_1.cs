@@ -102,7 +102,7 @@ namespace Logic
             if (_bPlayWaveEffect && m_iTotalTime > _iPlayWaveEffectTime)
             {
                 _bPlayWaveEffect = false;
-                PlayEffectAtUnit(m_kBaseUnit, m_sEffectFrom);
+                PlayEffectAtUnit(m_kBaseUnit, m_sEffectFrom, m_iActionTime);
             }
         }
 
@@ -122,7 +122,7 @@ namespace Logic
                 ChangeStage(70);
             }
 
-            if (iHpPercentage < 15 && _eDifficuty > MapDifficuty.Hell && !_bActiveNightmare)
+            if (iHpPercentage < 15 && _eDifficuty > MapDifficuty.VeryHard && !_bActiveNightmare)
             {
                 _bActiveNightmare = true;
                 ChangeStage(70);
@@ -194,7 +194,7 @@ namespace Logic
             for (int i = 0; i < KSummonOctopusNumber; i++)
             {
                 var kUnit = CreateUnit(KSummonOctopusId, iPosX, iPosZ, m_kBaseUnit);
-                PlayEffectAtPoint(kUnit, m_sEffectTo);
+                PlayEffectAtPoint(kUnit, m_sEffectTo, 1000);
             }
         }
     }

@@ -114,7 +114,7 @@ namespace Logic
             }
 
             // Each phase flag makes its buffs apply only once.
-            if (iHpPercentage < 15 && _eDifficuty > MapDifficuty.Hell && !_bActiveNightmare)
+            if (iHpPercentage < 15 && _eDifficuty > MapDifficuty.VeryHard && !_bActiveNightmare)
             {
                 _bActiveNightmare = true;
                 m_kBaseUnit.AddUnitBuff(m_kBaseUnit, KAttackNumberBuff);
@@ -139,16 +139,16 @@ namespace Logic
             int iPosZ = m_kBaseUnit.PosZ;
 
             var left = CreateUnit(kMirrorImage, (int)(iPosX - 100), iPosZ, m_kBaseUnit);
-            PlayEffectAtPoint(left, m_sEffectTo);
+            PlayEffectAtPoint(left, m_sEffectTo, 1000);
 
             var right = CreateUnit(kMirrorImage, (int)(iPosX + 100), iPosZ, m_kBaseUnit);
-            PlayEffectAtPoint(right, m_sEffectTo);
+            PlayEffectAtPoint(right, m_sEffectTo, 1000);
 
             var top = CreateUnit(kMirrorImage, iPosX, (int)(iPosZ -100), m_kBaseUnit);
-            PlayEffectAtPoint(top, m_sEffectTo);
+            PlayEffectAtPoint(top, m_sEffectTo, 1000);
 
             var buttom = CreateUnit(kMirrorImage, iPosX, (int)(iPosZ + 100), m_kBaseUnit);
-            PlayEffectAtPoint(buttom, m_sEffectTo);
+            PlayEffectAtPoint(buttom, m_sEffectTo, 1000);
         }
 
         private void ShouldFly()

@@ -213,7 +213,7 @@ namespace Logic
             // the target moves.
             _iShadowWavePosX = kRandomunit.PosX;
             _iShadowWavePosZ = kRandomunit.PosZ;
-            PlayEffectAtPoint(_iShadowWavePosX, _iShadowWavePosZ, SHADOWWAVE_EFFECT);
+            PlayEffectAtPoint(_iShadowWavePosX, _iShadowWavePosZ, SHADOWWAVE_EFFECT, SHADOWWAVE_DURATION);
         }
 
         private void EndShadowWave()
@@ -283,7 +283,7 @@ namespace Logic
         private void EndFireRain()
         {
             // Unlike the other searches, this one includes buildings.
-            List<BeUnit> kFindUnitList = FindEnemyUnitAtUnit(m_kBaseUnit, FIRERAIN_CAST_RANGE, excludeBuilding:false);
+            List<BeUnit> kFindUnitList = FindEnemyUnitAtUnit(m_kBaseUnit, FIRERAIN_CAST_RANGE, bIsIncludeBuilding: true);
             for (int i = 0; i < kFindUnitList.Count; ++i)
             {
                 // Example: an attack of 5 deals 500 damage.

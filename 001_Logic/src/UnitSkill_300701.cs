@@ -18,13 +18,13 @@ namespace Logic
         {
             if (kTarUnit != m_kBaseUnit || kSrcUnit == null)
                 return;
-            // The THORNS flag stops two reflecting units from bouncing damage back and forth
+            // The Fantan flag stops two reflecting units from bouncing damage back and forth
             // forever.
-            if ((iFlag & (int)DamageFlag.THORNS) > 0)
+            if ((iFlag & (int)DamageFlag.Fantan) > 0)
                 return;
             // The reflected amount comes from the skill value, not from the damage taken.
             int iDamageIncrease = GetSkillValue(m_kBaseUnit, m_kBaseUnit);
-            DamageUnit(kSrcUnit, iDamageIncrease, iFlag | (int)DamageFlag.THORNS);
+            DamageUnit(kSrcUnit, iDamageIncrease, iFlag | (int)DamageFlag.Fantan);
         }
     }
 }

@@ -12,13 +12,13 @@ namespace Logic
         {
             // Damage carrying the mirror flag was produced by this handler itself; ignoring it
             // stops the spread from re-triggering forever.
-            if ((iFlag & (int)BeUnit.DamageFlag.DF_MIRROR) > 0)
+            if ((iFlag & (int)DamageFlag.ShanLing) > 0)
             {
                 return;
             }
             else if (kTarUnit == m_kBaseUnit)
             {
-                PlayEffectAtUnit(m_kBaseUnit, m_sEffectFrom);
+                PlayEffectAtUnit(m_kBaseUnit, m_sEffectFrom, m_iActionTime);
                 // The totem first restores the full damage it took, then pushes that damage out to
                 // allies.
                 HealUnit(kTarUnit, kTarUnit, iDamage, false);
@@ -42,7 +42,7 @@ namespace Logic
                         }
 
                         // Every spread hit carries the mirror flag so the handlers above skip it.
-                        DamageUnit(unit, iLightDamage, iFlag | (int)BeUnit.DamageFlag.DF_MIRROR);
+                        DamageUnit(unit, iLightDamage, iFlag | (int)DamageFlag.ShanLing);
                     }
                 }
             }

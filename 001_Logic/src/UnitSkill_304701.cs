@@ -57,9 +57,9 @@ namespace Logic
                 return;
             }
 
-            // Splash hits are flagged as true damage; skipping such hits keeps the splash from
+            // Splash hits carry the Jianshe (splash) flag; skipping such hits keeps the splash from
             // chaining.
-            if ((iFlag & (int)BeUnit.DamageFlag.DF_TRUE) > 0)
+            if ((iFlag & (int)DamageFlag.Jianshe) > 0)
             {
                 return;
             }
@@ -79,7 +79,7 @@ namespace Logic
                     continue;
                 }
 
-                DamageUnit(kTargets[i], iNewDamage, iFlag | (int)BeUnit.DamageFlag.DF_TRUE);
+                DamageUnit(kTargets[i], iNewDamage, iFlag | (int)DamageFlag.Jianshe);
             }
         }
 

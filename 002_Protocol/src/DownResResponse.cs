@@ -17,7 +17,7 @@ public class DownResResponse
     private ABDataInfo        m_kABDataInfo = null;
     private ABDataPosition    m_kABDataPosition = null;
 
-    public DownResResponse(string szKey, ABDataPosition kABDataPosition, ABDataInfo kABDataInfo)
+    public DownResResponse(string szKey, ABDataPosition kABDataPosition, ABDataInfo kABDataInfo = null)
     {
         m_szKey = szKey;
         m_kABDataPosition = kABDataPosition;

@@ -257,9 +257,9 @@ public class WWWLoaderManager
             foreach (KeyValuePair<string, WWWLoader> item in m_CacheLoadMap)
             {
                 item.Value.Breath(deltaTime);
-                if (item.Value.GetWWWLoaderState() == WWWLoaderState.WWWLoaderState_MainLoading)
+                if (item.Value.GetWWWLoaderState() == WWWLoader.WWWLoaderState.WWWLoaderState_MainLoading)
                     nLoadingCount++;
-                else if (item.Value.GetWWWLoaderState() == WWWLoaderState.WWWLoaderState_Done)
+                else if (item.Value.GetWWWLoaderState() == WWWLoader.WWWLoaderState.WWWLoaderState_Done)
                     m_kDoneList.Add(item.Key);
             }
 
@@ -300,7 +300,7 @@ public class WWWLoaderManager
                 //如果超过最大值，就不再开始新的加载。
                 if (nLoadingCount < m_nMaxLoadingCount)
                 {
-                    if (item.Value.GetWWWLoaderState() == WWWLoaderState.WWWLoaderState_NoState)
+                    if (item.Value.GetWWWLoaderState() == WWWLoader.WWWLoaderState.WWWLoaderState_Invalid)
                     {
                         item.Value.BeginLoad(deltaTime);
                         nLoadingCount++;

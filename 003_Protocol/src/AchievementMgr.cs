@@ -130,7 +130,7 @@ public class AchievementMgr : Singleton<AchievementMgr>
             tempData.sAchievemnetIcon = StaticData.KTaskAchievement.At(i).sTaskIcon;
             tempData.iNeedLevel = StaticData.KTaskAchievement.At(i).iNeedLevel;
             tempData.sLink = StaticData.KTaskAchievement.At(i).sLink;
-            tempData.uLinkID = StaticData.KTaskAchievement.At(i).uBarrierID;
+            tempData.uLinkID = (int)StaticData.KTaskAchievement.At(i).uBarrierID;
             tempData.iHeroTypeId = StaticData.KTaskAchievement.At(i).uHeroID;
             tempData.iHeroPropId = StaticData.KTaskAchievement.At(i).uHeroPropID;
             tempData.sAchievementBigDes = StaticData.KTaskAchievement.At(i).acBigDesc;
@@ -231,7 +231,7 @@ public class AchievementMgr : Singleton<AchievementMgr>
                 // On a claim the entry moves on to the next tier, or is removed when none is left.
                 if (data.iAchievementState == AchievementState.HAS_AWARD) //当服务器传来的数据是领取了的时候更新界面的显示
                 {
-                    if (UIMain.Instance.EUIState==UIMain.UIState.InMainCity)
+                    if (UIMain.Instance.EUIState==UIMain.UIState.US_TOWN)
                     {
                         UISystem.ShowUI<TaskRewardUI>();
                         UISystem.GetUI<TaskRewardUI>().InitData(data);

@@ -188,7 +188,7 @@ public class AnimationControl : MonoBehaviour
 
         // iMoveSpeed is in thousandths. A speed of 1500 with a step of 0.5 gives 1.5 / 0.5 = 3x
         // playback.
-        if (m_kAnimationClip[(int)UnitActionType.UNIT_ACTION_RUN] != null && (m_kUnitCfg.iMoveSpeed != 0) && (m_kUnitCfg.fMoveStep > 0.0f))
+        if (m_kAnimationClip[(int)UnitActionType.Walk] != null && (m_kUnitCfg.iMoveSpeed != 0) && (m_kUnitCfg.fMoveStep > 0.0f))
         {
             m_fMoveStep = m_kUnitCfg.fMoveStep;
             m_iMoveSpeed = m_kUnitCfg.iMoveSpeed;
@@ -196,11 +196,11 @@ public class AnimationControl : MonoBehaviour
             if (m_fMoveStep > 0)
             {
                 float speed = (float)m_iMoveSpeed / 1000.0f;
-                m_kAnimationState[(int)UnitActionType.UNIT_ACTION_RUN].speed = speed / m_fMoveStep;
+                m_kAnimationState[(int)UnitActionType.Walk].speed = speed / m_fMoveStep;
             }
         }
 
-        if (m_kAnimationClip[(int)UnitActionType.UNIT_ACTION_ATTACK1] != null)
+        if (m_kAnimationClip[(int)UnitActionType.Attack_A] != null)
         {
             if (StaticData.KUnitLevelTableInfo.Get(m_iTypeID, m_iLevel) != null)
             {
@@ -216,11 +216,11 @@ public class AnimationControl : MonoBehaviour
             {
                 // Clip length over cooldown. A length of 800 and a CD of 1600 play at 0.5. This
                 // ratio and the waits in UpdateAttackAction treat both values as the same unit.
-                m_kAnimationState[(int)UnitActionType.UNIT_ACTION_ATTACK1].speed = m_fAttackAnimLen / fCD;
+                m_kAnimationState[(int)UnitActionType.Attack_A].speed = m_fAttackAnimLen / fCD;
             }
             else
             {
-                m_kAnimationState[(int)UnitActionType.UNIT_ACTION_ATTACK1].speed = 1;
+                m_kAnimationState[(int)UnitActionType.Attack_A].speed = 1;
             }
         }
 
@@ -273,7 +273,7 @@ public class AnimationControl : MonoBehaviour
 
     private bool IsAttackAction(UnitActionType kUnitAction)
     {
-        if (kUnitAction >= UnitActionType.UNIT_ACTION_ATTACK1 && kUnitAction < UnitActionType.UNIT_ACTION_ATTACK1 + m_iAttackAnimationNum)
+        if (kUnitAction >= UnitActionType.Attack_A && kUnitAction < UnitActionType.Attack_A + m_iAttackAnimationNum)
         {
             return true;
         }
@@ -289,7 +289,7 @@ public class AnimationControl : MonoBehaviour
     /// </summary>
     bool UpdateBaseRandStand(UnitActionType kUnitAction)
     {
-        if (kUnitAction != UnitActionType.UNIT_ACTION_STAND)
+        if (kUnitAction != UnitActionType.Stand)
         {
             m_fStandTime = 0;
             return false;
@@ -300,7 +300,7 @@ public class AnimationControl : MonoBehaviour
             return false;
         }
 
-        if (m_kAnimationClip[(int)UnitActionType.UNIT_ACTION_CELEBRATE] == null)
+        if (m_kAnimationClip[(int)UnitActionType.Stand_A] == null)
         {
             return false;
         }
@@ -310,7 +310,7 @@ public class AnimationControl : MonoBehaviour
 
 
             m_bIsFirstAction = false;
-            m_eStandAct = UnitActionType.UNIT_ACTION_STAND;
+            m_eStandAct = UnitActionType.Stand;
             m_fStandTime = Time.time;
             m_fStandLen = m_kAnimationState[(int)m_eStandAct].length * 2;
             m_kCacheAnimation.wrapMode = WrapMode.Loop;
@@ -321,13 +321,13 @@ public class AnimationControl : MonoBehaviour
         {
             if ((Time.time - m_fStandTime) >= m_fStandLen)
             {
-                if (m_eStandAct == UnitActionType.UNIT_ACTION_STAND)
+                if (m_eStandAct == UnitActionType.Stand)
                 {
-                    m_eStandAct = UnitActionType.UNIT_ACTION_CELEBRATE;
+                    m_eStandAct = UnitActionType.Stand_A;
                 }
                 else
                 {
-                    m_eStandAct = UnitActionType.UNIT_ACTION_STAND;
+                    m_eStandAct = UnitActionType.Stand;
                 }
 
                 m_fStandTime = Time.time;
@@ -350,7 +350,7 @@ public class AnimationControl : MonoBehaviour
         m_iHP = m_kUnit.KAttr.IUnitHp;
 
         //先处理攻击动作的更新
-        if (kUnitAction == UnitActionType.UNIT_ACTION_ATTACK1)
+        if (kUnitAction == UnitActionType.Attack_A)
         {
             UpdateAttackAction();
             return;
@@ -362,8 +362,8 @@ public class AnimationControl : MonoBehaviour
         }
 
         // Leaving attack resets the cycle, so the next attack fires at once. Because the index is
-        // incremented before playing, with three attack clips the order after a reset is ATTACK2,
-        // ATTACK3, ATTACK1.
+        // incremented before playing, with three attack clips the order after a reset is Attack_B,
+        // Attack_C, Attack_A.
         m_iCurAttackAnimationIdx = 0;
         m_iATTime = 0;
 
@@ -376,17 +376,17 @@ public class AnimationControl : MonoBehaviour
 
         m_bIsFirstAction = false;
 
-        if (kUnitAction == UnitActionType.UNIT_ACTION_RUN)
+        if (kUnitAction == UnitActionType.Walk)
         {
             UpdateWalkAction(kUnitAction);
             return;
         }
-        else if (kUnitAction >= UnitActionType.UNIT_ACTION_USESKILL1 && kUnitAction <= UnitActionType.UNIT_ACTION_USESKILL3)
+        else if (kUnitAction >= UnitActionType.Skill_A && kUnitAction <= UnitActionType.Skill_C)
         {
             UpdateSkillAction(kUnitAction);
             return;
         }
-        else if(kUnitAction == UnitActionType.UNIT_ACTION_STAND)
+        else if(kUnitAction == UnitActionType.Stand)
         {
             m_kCacheAnimation.wrapMode = WrapMode.Loop;
         }
@@ -425,7 +425,7 @@ public class AnimationControl : MonoBehaviour
     /// </summary>
     void UpdateAttackSpeed()
     {
-        if (m_kAnimationClip[(int)UnitActionType.UNIT_ACTION_ATTACK1] == null)
+        if (m_kAnimationClip[(int)UnitActionType.Attack_A] == null)
         {
             return;
         }
@@ -443,33 +443,33 @@ public class AnimationControl : MonoBehaviour
             float fCD = (float)m_iAttackCD;
             if (fCD < m_fAttackAnimLen && fCD > 0)
             { 
-                m_kAnimationState[(int)UnitActionType.UNIT_ACTION_ATTACK1].speed = m_fAttackAnimLen / fCD;
+                m_kAnimationState[(int)UnitActionType.Attack_A].speed = m_fAttackAnimLen / fCD;
             }
             else
             {
-                m_kAnimationState[(int)UnitActionType.UNIT_ACTION_ATTACK1].speed = 1f;
+                m_kAnimationState[(int)UnitActionType.Attack_A].speed = 1f;
             }
         }
     }
 
     /// <summary>
-    /// Only USESKILL1 gets the scaled speed. A skill length of 600 and a skill time of 300 play at
+    /// Only Skill_A gets the scaled speed. A skill length of 600 and a skill time of 300 play at
     /// 2x.
     /// </summary>
     void UpdateSkillSpeed()
     { 
-        if (m_kAnimationClip[(int)UnitActionType.UNIT_ACTION_USESKILL1] == null)
+        if (m_kAnimationClip[(int)UnitActionType.Skill_A] == null)
         {
             return;
         }
 
         if (m_fSkillAnimLen != m_kUnit.KAttr.iUnitSkillTime && m_kUnit.KAttr.iUnitSkillTime > 0)
         {
-            m_kAnimationState[(int)UnitActionType.UNIT_ACTION_USESKILL1].speed = m_fSkillAnimLen / m_kUnit.KAttr.iUnitSkillTime;
+            m_kAnimationState[(int)UnitActionType.Skill_A].speed = m_fSkillAnimLen / m_kUnit.KAttr.iUnitSkillTime;
         }
         else
         {
-            m_kAnimationState[(int)UnitActionType.UNIT_ACTION_USESKILL1].speed = 1f;
+            m_kAnimationState[(int)UnitActionType.Skill_A].speed = 1f;
         }
     }
 
@@ -491,7 +491,7 @@ public class AnimationControl : MonoBehaviour
 
             // The voice plays only when entering a skill from a non-skill action, so chained
             // skills do not repeat it.
-            if (m_kCurUnitAction < UnitActionType.UNIT_ACTION_USESKILL1 || m_kCurUnitAction > UnitActionType.UNIT_ACTION_USESKILL3)
+            if (m_kCurUnitAction < UnitActionType.Skill_A || m_kCurUnitAction > UnitActionType.Skill_C)
             {
                 m_kUnit.PlaySound(SoundType.SkillVoice);
             }
@@ -508,7 +508,7 @@ public class AnimationControl : MonoBehaviour
     /// </summary>
     void UpdateAttackAction()
     {
-        if (m_kAnimationClip[(int)UnitActionType.UNIT_ACTION_ATTACK1] == null)
+        if (m_kAnimationClip[(int)UnitActionType.Attack_A] == null)
         {
             return;
         }
@@ -522,10 +522,10 @@ public class AnimationControl : MonoBehaviour
         if (m_iATTime != 0 && iDTime < m_iAttackCD)
         {
             //如果攻击CD时间比动作时长还长，且攻击时间超过动作时长，播放静止动作
-            if (m_iAttackCD > m_fAttackAnimLen && iDTime > m_fAttackAnimLen && m_kCurUnitAction != UnitActionType.UNIT_ACTION_STAND)
+            if (m_iAttackCD > m_fAttackAnimLen && iDTime > m_fAttackAnimLen && m_kCurUnitAction != UnitActionType.Stand)
             {
                 m_kCacheAnimation.wrapMode = WrapMode.Loop;
-                DoPlayAction(UnitActionType.UNIT_ACTION_STAND);
+                DoPlayAction(UnitActionType.Stand);
             }
 
             return;
@@ -548,7 +548,7 @@ public class AnimationControl : MonoBehaviour
 
     public void DoAttackAction()
     {
-        UnitActionType kUnitAction = UnitActionType.UNIT_ACTION_ATTACK1 + m_iCurAttackAnimationIdx;
+        UnitActionType kUnitAction = UnitActionType.Attack_A + m_iCurAttackAnimationIdx;
         DoPlayAction(kUnitAction);
     }
 
@@ -560,11 +560,11 @@ public class AnimationControl : MonoBehaviour
     {
         float fRes = 0.0f;
 
-        if (m_kAnimationClip[(int)UnitActionType.UNIT_ACTION_DEATH] != null)
+        if (m_kAnimationClip[(int)UnitActionType.Death] != null)
         {
-            fRes = m_kAnimationClip[(int)UnitActionType.UNIT_ACTION_DEATH].length;
+            fRes = m_kAnimationClip[(int)UnitActionType.Death].length;
             m_kCacheAnimation.wrapMode = WrapMode.Once;
-            DoPlayAction(UnitActionType.UNIT_ACTION_DEATH);
+            DoPlayAction(UnitActionType.Death);
         }
 
         return fRes;

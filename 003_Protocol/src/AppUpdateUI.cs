@@ -80,7 +80,7 @@ public class AppUpdateUI : MonoBehaviour
         // Resets the state left by any earlier run, so that Escape-to-quit and the dialog's
         // confirm action do not use old values.
         m_UpdateBtn = UpdateBtn.NoInit;
-        m_eUpdateError = UpdateError.NoErrorUpdate;
+        m_eUpdateError = UpdateError.UpdateError_OK;
         UpdateControllerEx.instance.m_fnBeginUpdateEvent = SelfFNOnBeginUpdateEvent;
         UpdateControllerEx.instance.m_fnUpdateProgress = SelfFNOnUpdateProgress;
         UpdateControllerEx.instance.m_fnUpdateEnd = SelfFNOnUpdateEnd;
@@ -107,7 +107,7 @@ public class AppUpdateUI : MonoBehaviour
         // Escape quits only after an update has ended with an error and no new attempt is running.
         if (UpdateControllerEx.instance.bUpdating == false
             && Input.GetKey(KeyCode.Escape)
-            && m_eUpdateError != UpdateError.NoErrorUpdate)
+            && m_eUpdateError != UpdateError.UpdateError_OK)
         {
             Application.Quit();
         }
@@ -162,22 +162,22 @@ public class AppUpdateUI : MonoBehaviour
             alrLoadCount != -1 &&
             Loadcount != -1)
         {
-            if (alupdateEvent == UpdateEvent.DOWNLOAD_BEGIN
-                || alupdateEvent == UpdateEvent.DOWNLOAD_RES_BEGIN)
+            if (alupdateEvent == UpdateEvent.UpdateEvent_DownLoadResOnWifi
+                || alupdateEvent == UpdateEvent.UpdateEvent_DownLoadRes)
             {
                 // Download amounts are shown with two decimals, e.g. "下载1.50/12.00M". The other
                 // phases truncate to whole counts.
                 m_CountLabel.text = "下载" + alrLoadCount.ToString("0.00") + "/" + Loadcount.ToString("0.00") + "M";
             }
-            else if (alupdateEvent == UpdateEvent.DELETE_DOWNLOAD_BEGIN)
+            else if (alupdateEvent == UpdateEvent.UpdateEvent_RemoveRes)
             {
                 m_CountLabel.text = "删除" + ((int)alrLoadCount) + "/" + ((int)Loadcount);
             }
-            else if (alupdateEvent == UpdateEvent.COPY_LOCAL_AB_BEGIN)
+            else if (alupdateEvent == UpdateEvent.UpdateEvent_CopyFile)
             {
                 m_CountLabel.text = "拷贝" + ((int)alrLoadCount) + "/" + ((int)Loadcount);
             }
-            else if (alupdateEvent == UpdateEvent.INIT_AB_LIST)
+            else if (alupdateEvent == UpdateEvent.UpdateEvent_LoadRes)
             {
                 m_CountLabel.text = ((int)(progress*100)) + "%";
             }
@@ -193,7 +193,7 @@ public class AppUpdateUI : MonoBehaviour
         m_DesLabel.text = UpdateErrorDes.UpdateErrorDic[eError];
         switch (eError)
         {
-            case UpdateError.NoErrorUpdate:
+            case UpdateError.UpdateError_OK:
                 if (m_Slider != null)
                 {
                     m_Slider.value = 1;
@@ -205,7 +205,7 @@ public class AppUpdateUI : MonoBehaviour
                 break;
             // The app cannot be updated from inside the game, so the dialog's confirm button opens
             // the web page.
-            case UpdateError.AppURLOpenFail:
+            case UpdateError.UpdateError_AppNeedUpdate:
                 m_UpdateBtn = UpdateBtn.AppUpdate;
                 m_ConnLabel.text = UpdateBoxDes.m_TopApp;
                 m_MianBan.SetActive(true);
@@ -225,12 +225,12 @@ public class AppUpdateUI : MonoBehaviour
     public bool SelfFNNoWifiUpdateEvent(UpdateEvent eUpdateEvent, float FileSize)
     {
         m_MianBan.SetActive(true);
-        if (eUpdateEvent == UpdateEvent.DOWNLOAD_RES_BEGIN)
+        if (eUpdateEvent == UpdateEvent.UpdateEvent_DownLoadRes)
         {
             m_UpdateBtn = UpdateBtn.ResUpdate;
             m_ConnLabel.text = UpdateBoxDes.m_TopResLeft + FileSize.ToString("0.00") + UpdateBoxDes.m_TopResRight;
         }
-        if (eUpdateEvent == UpdateEvent.DOWLOAD_APP_BEGIN)
+        if (eUpdateEvent == UpdateEvent.UpdateEvent_DownLoadHttpApp)
         {
             m_UpdateBtn = UpdateBtn.AppDownload;
             m_ConnLabel.text = UpdateBoxDes.m_TopResLeft + FileSize.ToString("0.00") + UpdateBoxDes.m_TopAppDownloadRight;
@@ -266,11 +266,11 @@ public class AppUpdateUI : MonoBehaviour
         }
         else if (m_UpdateBtn == UpdateBtn.ResUpdate)
         {
-            UpdateControllerEx.instance.m_DecideDownload = DownloadResChoose.YesDownload;
+            UpdateControllerEx.instance.m_DecideDownload = DownloadResChoose.DOWNLOAD;
         }
         else if (m_UpdateBtn == UpdateBtn.AppDownload)
         {
-            UpdateControllerEx.instance.m_HttpDecideDownload = DownloadResChoose.YesDownload;
+            UpdateControllerEx.instance.m_HttpDecideDownload = DownloadResChoose.DOWNLOAD;
         }
         else if (m_UpdateBtn == UpdateBtn.MD5Diff)
         {

@@ -31,7 +31,7 @@ public class ApplicationPause : MonoBehaviour
             }
         }
         else if(UIMain.Instance.EUIState == UIMain.UIState.US_GAME && !Singleton<ClientMain>.Instance.m_mLogic.BGameOver && GuideManager.Instance.IsGuideDemoFinish()
-            && Singleton<ClientMain>.Instance.EGameState != GameState.GAME_REPLACEFULL)
+            && Singleton<ClientMain>.Instance.EGameState != GameState.GS_PVP)
         {
             FighterView.Instance.ShowStopUI();
         }

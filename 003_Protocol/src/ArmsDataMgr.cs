@@ -220,7 +220,7 @@ public class ArmsDataMgr : Singleton<ArmsDataMgr>
         if (m_NewUnit.Contains(ID))
         {
             m_NewUnit.Remove(ID);
-            Singleton<PersistenceDataMgr>.Instance.WriteUserData(WriteDateType.BATTLE_NET);
+            Singleton<PersistenceDataMgr>.Instance.WriteUserData(WriteDateType.WDT_NewUnit);
         }
     }
 
@@ -232,7 +232,7 @@ public class ArmsDataMgr : Singleton<ArmsDataMgr>
         if (!m_NewUnit.Contains(ID))
         {
             m_NewUnit.Add(ID);
-            Singleton<PersistenceDataMgr>.Instance.WriteUserData(WriteDateType.BATTLE_NET);
+            Singleton<PersistenceDataMgr>.Instance.WriteUserData(WriteDateType.WDT_NewUnit);
         }
     }
 
@@ -611,7 +611,7 @@ public class ArmsDataMgr : Singleton<ArmsDataMgr>
 
     public void AddHumanID(int id)
     {
-        if (StaticData.KUnitTableInfo.Get(id).iUnitType == (int)GameDefine.UnitRace.Human && !m_SelectHumanList.Contains(id))
+        if (StaticData.KUnitTableInfo.Get(id).iUnitType == (int)ENUM_GENERAL_RACE.HUMAN && !m_SelectHumanList.Contains(id))
         {
             m_SelectHumanList.Add(id);
         }
@@ -619,7 +619,7 @@ public class ArmsDataMgr : Singleton<ArmsDataMgr>
 
     public void AddAnimalId(int id)
     {
-        if (StaticData.KUnitTableInfo.Get(id).iUnitType == (int)GameDefine.UnitRace.Animal && !m_SelectAnimalList.Contains(id))
+        if (StaticData.KUnitTableInfo.Get(id).iUnitType == (int)ENUM_GENERAL_RACE.ANIMAL && !m_SelectAnimalList.Contains(id))
         {
             m_SelectAnimalList.Add(id);
         }
@@ -627,7 +627,7 @@ public class ArmsDataMgr : Singleton<ArmsDataMgr>
 
     public void AddMonsterId(int id)
     {
-        if (StaticData.KUnitTableInfo.Get(id).iUnitType == (int)GameDefine.UnitRace.Monster && !m_SelectMonsterList.Contains(id))
+        if (StaticData.KUnitTableInfo.Get(id).iUnitType == (int)ENUM_GENERAL_RACE.MONATER && !m_SelectMonsterList.Contains(id))
         {
             m_SelectMonsterList.Add(id);
         }

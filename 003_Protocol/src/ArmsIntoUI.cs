@@ -13,7 +13,7 @@ public class ArmsIntoUI : UIBase
     #region 全局变量
     private const int	                            s_MaxPerPage		        = 8;
     private const int	                            s_MaxPerRow			        = 4;
-    private CenterOnChildControl			        m_CenterOnChildControl;	                            // 金属数量控制中心（由于只有两行）
+    private ArmsIntoCenterControl			        m_CenterOnChildControl;	                            // 金属数量控制中心（由于只有两行）
     private int                                     iCardChooseCount;                                   //选择的卡牌数量
     List<IntoGameCard> goCardsChoose = new List<IntoGameCard>();
     private UIButton			                    m_StartBtn;					                        // 开始按钮		
@@ -92,7 +92,7 @@ public class ArmsIntoUI : UIBase
     private List<int> s_CurrentBattleList = new List<int>();
     private List<BattleArray> battleInfo = new List<BattleArray>();
 
-    private ENUM_GENERAL_RACE m_CurrentRoleType = ENUM_GENERAL_RACE.Human;
+    private ENUM_GENERAL_RACE m_CurrentRoleType = ENUM_GENERAL_RACE.HUMAN;
 
     private static Dictionary<string, int> ns = new Dictionary<string, int>
 	{
@@ -208,7 +208,7 @@ public class ArmsIntoUI : UIBase
             m_EffectToggle[i] = FindChild("ToggleEffect" + i);
         }
 
-        m_CenterOnChildControl = FindChild<CenterOnChildControl>("Grid");
+        m_CenterOnChildControl = FindChild<ArmsIntoCenterControl>("Grid");
 
         goPreBtn = FindChild("Left");
         goNextBtn = FindChild("Right");
@@ -292,7 +292,7 @@ public class ArmsIntoUI : UIBase
         InitCardList();
         AddFreeWeekArms();
         InitEffectShow();
-        if (ClientMain.Instance.ETownState == TownState.exped)
+        if (ClientMain.Instance.ETownState == TownState.TS_EXPEDION_CHOOSE)
         {
             ExpeditionSetFirstToggleShow();
             // Expedition allows only that day's race, so race switching is turned off.
@@ -349,19 +349,19 @@ public class ArmsIntoUI : UIBase
             m_CurrentRoleType = (ENUM_GENERAL_RACE)UIToggle.current.CurrentId;
             switch (m_CurrentRoleType)
             {
-                case ENUM_GENERAL_RACE.Human:
+                case ENUM_GENERAL_RACE.HUMAN:
                     ResetCardsInto(human);
                     InitCurrentBattleArray(human);
                     SetCanChooseCard(s_HumanCardList);
                     SetEffect(0);
                     break;
-                case ENUM_GENERAL_RACE.Animal:
+                case ENUM_GENERAL_RACE.ANIMAL:
                     ResetCardsInto(animal);
                     InitCurrentBattleArray(animal);
                     SetCanChooseCard(s_AnimalCardList);
                     SetEffect(1);
                     break;
-                case ENUM_GENERAL_RACE.Monster:
+                case ENUM_GENERAL_RACE.MONATER:
                     ResetCardsInto(monster);
                     InitCurrentBattleArray(monster);
                     SetCanChooseCard(s_MonsterCardList);
@@ -592,7 +592,7 @@ public class ArmsIntoUI : UIBase
 
         // Runs in every mode, expedition and PVP included, after the in-memory lists have been
         // updated.
-        PersistenceDataMgr.Instance.WriteUserData(WriteDateType.Formation);
+        PersistenceDataMgr.Instance.WriteUserData(WriteDateType.WDT_Arms);
 
         if (ArmsIntoUIData.Instance.ChooseListHandler != null)
         {
@@ -604,7 +604,7 @@ public class ArmsIntoUI : UIBase
     { 
         // 修改当前卡牌上阵列表
         
-        if (ClientMain.Instance.ETownState == TownState.exped)
+        if (ClientMain.Instance.ETownState == TownState.TS_EXPEDION_CHOOSE)
         {
             ExpeditionMgr.Instance.SelectArmsList.Clear();
             for (int i = 0; i < s_ArmsCurrentList.Count ; i++)
@@ -689,7 +689,7 @@ public class ArmsIntoUI : UIBase
         s_ArmsCurrentAnimal.Clear();
         s_ArmsCurrentMonster.Clear();
 
-        if (ClientMain.Instance.ETownState == TownState.exped)
+        if (ClientMain.Instance.ETownState == TownState.TS_EXPEDION_CHOOSE)
         {
             // In expedition mode the same saved selection is copied into all three race lists.
             // Switching tabs then shows the same cards whichever race is picked, and the race tabs
@@ -842,15 +842,15 @@ public class ArmsIntoUI : UIBase
     {
         switch (m_CurrentRoleType)
         {
-            case ENUM_GENERAL_RACE.Human:
+            case ENUM_GENERAL_RACE.HUMAN:
                 ResetCardsInto(human);
                 SetCanChooseCard(s_HumanCardList);
                 break;
-            case ENUM_GENERAL_RACE.Animal:
+            case ENUM_GENERAL_RACE.ANIMAL:
                 ResetCardsInto(animal);
                 SetCanChooseCard(s_AnimalCardList);
                 break;
-            case ENUM_GENERAL_RACE.Monster:
+            case ENUM_GENERAL_RACE.MONATER:
                 ResetCardsInto(monster);
                 SetCanChooseCard(s_MonsterCardList);
                 break;
@@ -864,15 +864,15 @@ public class ArmsIntoUI : UIBase
     {
         switch (m_CurrentRoleType)
         {
-            case ENUM_GENERAL_RACE.Human:
+            case ENUM_GENERAL_RACE.HUMAN:
                 SetCanChooseCard(s_HumanCardList);
                 ResetCard(s_ArmsCurrentList);
                 break;
-            case ENUM_GENERAL_RACE.Animal:
+            case ENUM_GENERAL_RACE.ANIMAL:
                 SetCanChooseCard(s_AnimalCardList);
                 ResetCard(s_ArmsCurrentList);
                 break;
-            case ENUM_GENERAL_RACE.Monster:
+            case ENUM_GENERAL_RACE.MONATER:
                 SetCanChooseCard(s_MonsterCardList);
                 ResetCard(s_ArmsCurrentList);
                 break;
@@ -1103,7 +1103,7 @@ public class ArmsIntoUI : UIBase
 
             // In expedition mode, units listed as dead in the expedition data are drawn dead on
             // top of their selected state.
-            if (ClientMain.Instance.ETownState == TownState.exped && ExpeditionMgr.Instance.Data.ltDeadUnit.Contains((uint)CardList[i]))
+            if (ClientMain.Instance.ETownState == TownState.TS_EXPEDION_CHOOSE && ExpeditionMgr.Instance.Data.ltDeadUnit.Contains((uint)CardList[i]))
             {
                 ltCard[i].GetComponent<CardArms>().SetCardDead();
 

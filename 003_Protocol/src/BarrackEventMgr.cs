@@ -119,7 +119,7 @@ internal static class BarrackEventMgr
 
         // The second learning map is entered from the close handler of the notice, so it waits
         // until the player dismisses the message.
-        SysNoticeMgr.DoNotice((int)SocialSystemDlg.SocialTipType.SocialTip_BarrackLevel, new MessageBoxInfo.CloseHandler(Singleton<ClientMain>.Instance.EnterSecondLearnMap));
+        SysNoticeMgr.DoNotice((int)SocialSystemDlg.SocialTipType.SocialTip_BarrackLevel, new MessageBoxInfo.CloseHandler(Singleton<ClientMain>.Instance.EnterSecondLearnMap), false);
         GuideManager.Instance.ForceCall(BarrackTutorialLevel, 4, true, false, true);
     }
     public static void HideBingYingStory()

@@ -34,12 +34,12 @@ public class BarracksGetWay : CardInfoPageUI
             {
                 int iCurLevel = Singleton<PlayerUnitDataMgr>.Instance.GetLevelById((uint)iID);
                 // Unlocked units show where to get the item their current level costs to upgrade.
-                uint iCostItemType = (uint)StaticData.KUnitLevelTableInfo.Get(iID, iCurLevel).iCostItemType;
+                uint iCostItemType = (uint)Logic.StaticData.KUnitLevelTableInfo.Get(iID, iCurLevel).iCostItemType;
                 ShowGetWay(iCostItemType);
             }
             else
             {
-                Table.Unit table = StaticData.KUnitTableInfo.Get(iID);
+                Table.Unit table = Logic.StaticData.KUnitTableInfo.Get(iID);
                 if (table == null)
                 {
                     Log.Error("cant find id " + iID + " in unit table");

@@ -40,7 +40,7 @@ public class BarracksUI : UIBase
     UIGrid m_GridShooter;
     UIGrid m_GridAssistor;
 
-    ENUM_GENERAL_RACE m_CurrentRoleType = ENUM_GENERAL_RACE.ENUM_GENERAL_RACE_HUMAN;
+    ENUM_GENERAL_RACE m_CurrentRoleType = ENUM_GENERAL_RACE.HUMAN;
 
     GameObject m_zhenying_huang_001;
     GameObject m_zhenying_bai_001;
@@ -104,21 +104,21 @@ public class BarracksUI : UIBase
         Table.Unit Tinfo = Logic.StaticData.KUnitTableInfo.Get(unitId);
         switch (Tinfo.iUnitType)
         {
-            case((int)ENUM_GENERAL_RACE.ENUM_GENERAL_RACE_HUMAN):
+            case((int)ENUM_GENERAL_RACE.HUMAN):
                 {
-                    m_CurrentRoleType = ENUM_GENERAL_RACE.ENUM_GENERAL_RACE_HUMAN;
+                    m_CurrentRoleType = ENUM_GENERAL_RACE.HUMAN;
                     SetCard(s_HumanCardList);
                     break;
                 }
-            case ((int)ENUM_GENERAL_RACE.ENUM_GENERAL_RACE_BESTA):
+            case ((int)ENUM_GENERAL_RACE.ANIMAL):
                 {
-                    m_CurrentRoleType = ENUM_GENERAL_RACE.ENUM_GENERAL_RACE_BESTA;
+                    m_CurrentRoleType = ENUM_GENERAL_RACE.ANIMAL;
                     SetCard(s_AnimalCardList);
                     break;
                 }
-            case ((int)ENUM_GENERAL_RACE.ENUM_GENERAL_RACE_MONSTER):
+            case ((int)ENUM_GENERAL_RACE.MONATER):
                 {
-                    m_CurrentRoleType = ENUM_GENERAL_RACE.ENUM_GENERAL_RACE_MONSTER;
+                    m_CurrentRoleType = ENUM_GENERAL_RACE.MONATER;
                     SetCard(s_MonsterCardList);
                     break;
                 }
@@ -267,17 +267,17 @@ public class BarracksUI : UIBase
             // Unit types other than the three races are dropped and never shown.
             switch (iUnitType)
             {
-                case ((int)ENUM_GENERAL_RACE.ENUM_GENERAL_RACE_HUMAN):
+                case ((int)ENUM_GENERAL_RACE.HUMAN):
                     {
                         s_HumanCardList.Add(Singleton<ArmsDataMgr>.Instance.ArmsTable[i]);
                         break;
                     }
-                case ((int)ENUM_GENERAL_RACE.ENUM_GENERAL_RACE_BESTA):
+                case ((int)ENUM_GENERAL_RACE.ANIMAL):
                     {
                         s_AnimalCardList.Add(Singleton<ArmsDataMgr>.Instance.ArmsTable[i]);
                         break;
                     }
-                case ((int)ENUM_GENERAL_RACE.ENUM_GENERAL_RACE_MONSTER):
+                case ((int)ENUM_GENERAL_RACE.MONATER):
                     {
                         s_MonsterCardList.Add(Singleton<ArmsDataMgr>.Instance.ArmsTable[i]);
                         break;
@@ -392,7 +392,7 @@ public class BarracksUI : UIBase
 
     void SetToggleHint()
     {
-        if (Singleton<GameGuideSystemMgr>.Instance.HasTypeUnitUnlock(ENUM_GENERAL_RACE.ENUM_GENERAL_RACE_BESTA))
+        if (Singleton<GameGuideSystemMgr>.Instance.HasTypeUnitUnlock(ENUM_GENERAL_RACE.ANIMAL))
         {
             m_AnimalHint.SetActive(true);
         }
@@ -401,7 +401,7 @@ public class BarracksUI : UIBase
             m_AnimalHint.SetActive(false);
         }
 
-        if (Singleton<GameGuideSystemMgr>.Instance.HasTypeUnitUnlock(ENUM_GENERAL_RACE.ENUM_GENERAL_RACE_MONSTER))
+        if (Singleton<GameGuideSystemMgr>.Instance.HasTypeUnitUnlock(ENUM_GENERAL_RACE.MONATER))
         {
             m_MonaterHint.SetActive(true);
         }
@@ -410,7 +410,7 @@ public class BarracksUI : UIBase
             m_MonaterHint.SetActive(false);
         }
 
-        if (Singleton<GameGuideSystemMgr>.Instance.HasTypeUnitUnlock(ENUM_GENERAL_RACE.ENUM_GENERAL_RACE_HUMAN))
+        if (Singleton<GameGuideSystemMgr>.Instance.HasTypeUnitUnlock(ENUM_GENERAL_RACE.HUMAN))
         {
             m_HumanHint.SetActive(true);
         }
@@ -719,21 +719,21 @@ public class BarracksUI : UIBase
         }
         switch (kUnitInfo.iUnitType)
         {
-            case ((int)ENUM_GENERAL_RACE.ENUM_GENERAL_RACE_HUMAN):
+            case ((int)ENUM_GENERAL_RACE.HUMAN):
                 {
-                    m_CurrentRoleType = ENUM_GENERAL_RACE.ENUM_GENERAL_RACE_HUMAN;
+                    m_CurrentRoleType = ENUM_GENERAL_RACE.HUMAN;
                     SetCard(s_HumanCardList);
                     break;
                 }
-            case ((int)ENUM_GENERAL_RACE.ENUM_GENERAL_RACE_BESTA):
+            case ((int)ENUM_GENERAL_RACE.ANIMAL):
                 {
-                    m_CurrentRoleType = ENUM_GENERAL_RACE.ENUM_GENERAL_RACE_BESTA;
+                    m_CurrentRoleType = ENUM_GENERAL_RACE.ANIMAL;
                     SetCard(s_AnimalCardList);
                     break;
                 }
-            case ((int)ENUM_GENERAL_RACE.ENUM_GENERAL_RACE_MONSTER):
+            case ((int)ENUM_GENERAL_RACE.MONATER):
                 {
-                    m_CurrentRoleType = ENUM_GENERAL_RACE.ENUM_GENERAL_RACE_MONSTER;
+                    m_CurrentRoleType = ENUM_GENERAL_RACE.MONATER;
                     SetCard(s_MonsterCardList);
                     break;
                 }

@@ -52,7 +52,7 @@ public class BattleArray : MonoBehaviour
     {
         // In DeathChallenge a line-up that contains a dead unit is refused before the ownership
         // check runs.
-        if (Singleton<ClientMain>.Instance.ETownState == TownState.DeathChallenge)//如果是远征的话，这样判断一下是否能选中
+        if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_EXPEDION_CHOOSE)//如果是远征的话，这样判断一下是否能选中
         {
             if (Singleton<ExpeditionMgr>.Instance.bHasDeadUnit(baatleItem))
             {

@@ -227,7 +227,7 @@ public class BattleResultUIPVE : UIBase
             m_SecondShowPart.SetActive(true);
             m_ReturnButton.SetActive(true);
             // Levels whose table row has iHide equal to 1 never offer the next-level button.
-            KBarrierTable table = Logic.StaticData.KBarrierTableInfo.Get((uint)Singleton<LevelDataMgr>.Instance.ICurLevelID);
+            Table.Barrier table = Logic.StaticData.KBarrierTableInfo.Get((uint)Singleton<LevelDataMgr>.Instance.ICurLevelID);
             if (table.iHide == 1)
             {
                 m_StartNextButton.SetActive(false);

@@ -49,7 +49,7 @@ public class BattleResultUITreasure : UIBase
         FighterView.Instance.DoGameOver(true);
 
         // A coliseum fight returns to ExpeditionUI; every other town state returns to TreasureUI.
-        if (Singleton<ClientMain>.Instance.ETownState == TownState.ColiseumFight)
+        if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_EXPEDION_CHOOSE)
         {
             UISystem.ShowUI<ExpeditionUI>();
         }

@@ -208,7 +208,7 @@ public class BuddyPlayerInfo : MonoBehaviour
             Client.FriendsData.SendChallengePlayerID = iID;
             Singleton<ClientMain>.Instance.ChallengeType = Enum_Challenge.Send;
             Singleton<ClientMain>.Instance.IsChallenge = true;
-            Singleton<ClientMain>.Instance.ETownState = TownState.PK;
+            Singleton<ClientMain>.Instance.ETownState = TownState.TS_FRIENDCHALLENGE;
             UISystem.GetUI<BuddySystemUI>().PKSelectGo.gameObject.SetActive(true);
         }
         else

@@ -64,7 +64,7 @@ public class BuddySystemUI : UIBase
 
     public override void Initialization()
     {
-        Singleton<ClientMain>.Instance.ETownState = TownState.Look;
+        Singleton<ClientMain>.Instance.ETownState = TownState.TS_FRIENDCHALLENGE;
 
         m_Btn_SharmArm = UISystem.FindChild<UIButton>(gameObject, "Btn_SharmArm");
         UIEventListener.Get(m_Btn_SharmArm.gameObject).onClick = ShareArm;
@@ -235,7 +235,7 @@ public class BuddySystemUI : UIBase
             UISystem.DestroyUI<BuddySystemUI>();
             UISystem.GetUI<TownUI>().ShowPVPchallageInvite(true);
 
-            Singleton<ClientMain>.Instance.EGameState = GameState.Look;
+            Singleton<ClientMain>.Instance.EGameState = GameState.GS_PVP;
             NetSend.Instance.SendChallengeRequest(FriendsData.SendChallengePlayerID, Singleton<ClientMain>.Instance.PrepareClientRaceData());
             UISystem.GetUI<PVPChallgeInviteUI>().OpenChallenge(FriendsData.SendChallengePlayerID);
         }
@@ -259,8 +259,8 @@ public class BuddySystemUI : UIBase
                     }
                     UISystem.GetUI<PVPChallgeInviteUI>().ChallengeInfoList.Clear();
                 }
-                Singleton<ClientMain>.Instance.ETownState = TownState.Look;
-                Singleton<ClientMain>.Instance.EGameState = GameState.Look;
+                Singleton<ClientMain>.Instance.ETownState = TownState.TS_FRIENDCHALLENGE;
+                Singleton<ClientMain>.Instance.EGameState = GameState.GS_PVP;
                 // The join is sent before the panel is destroyed, while FriendsData.Challenge
                 // still names the accepted challenge.
                 NetSend.Instance.SendChallengeJoin(FriendsData.Challenge.uPVPID, Singleton<ClientMain>.Instance.PrepareClientRaceData());
@@ -293,7 +293,7 @@ public class BuddySystemUI : UIBase
         }
         if (Singleton<ClientMain>.Instance.ChallengeType == Enum_Challenge.Send)
         {
-            Singleton<ClientMain>.Instance.ETownState = TownState.Town;
+            Singleton<ClientMain>.Instance.ETownState = TownState.TS_NONE;
             m_PKSelectMianban.gameObject.SetActive(false);
         }
     }
@@ -570,7 +570,7 @@ public class BuddySystemUI : UIBase
     {
         ShowBlur();
         base.Show();
-        Singleton<ClientMain>.Instance.ETownState = TownState.Look;
+        Singleton<ClientMain>.Instance.ETownState = TownState.TS_FRIENDCHALLENGE;
     }
 
     void SetFriendNumLabel(int onLineNum, int all)
@@ -838,7 +838,7 @@ public class ChallengeInfo : MonoBehaviour
         tempPlay = temp;
         challengeID = temp.uPVPID;
         uID = temp.uAccountID;
-        if (m_pvpType == Enum_PVPTYPE._TPYE_1V1)
+        if (m_pvpType == Enum_PVPTYPE._TPYE_PK)
         {
             SetDes(temp.acPlayerName);
         }
@@ -871,12 +871,12 @@ public class ChallengeInfo : MonoBehaviour
     /// </summary>
     void AgreeChallenge(GameObject go)
     {
-        if (m_pvpType == Enum_PVPTYPE._TPYE_1V1)
+        if (m_pvpType == Enum_PVPTYPE._TPYE_PK)
         {
             Singleton<ClientMain>.Instance.ChallengeType = Enum_Challenge.Receive;
             Singleton<ClientMain>.Instance.IsChallenge = true;
             FriendsData.Challenge = tempPlay;
-            Singleton<ClientMain>.Instance.ETownState = TownState.Look;
+            Singleton<ClientMain>.Instance.ETownState = TownState.TS_FRIENDCHALLENGE;
             UISystem.ShowUI<BuddySystemUI>();
             UISystem.GetUI<BuddySystemUI>().PKSelectGo.gameObject.SetActive(true);
             UISystem.DestroyUI<TreasureUI>();
@@ -906,7 +906,7 @@ public class ChallengeInfo : MonoBehaviour
                 {
                     Singleton<PVPMatchNetWork>.Instance.SendTeamInviteAgree(tempChallengeID, 0);
                 }
-                else if (m_pvpType == Enum_PVPTYPE._TPYE_1V1 && tempPVPtype == Enum_PVPTYPE._TPYE_1V1)
+                else if (m_pvpType == Enum_PVPTYPE._TPYE_PK && tempPVPtype == Enum_PVPTYPE._TPYE_PK)
                 {
                     NetSend.Instance.SendDisAgreeChallenge(tempChallengeID);
                 }
@@ -920,7 +920,7 @@ public class ChallengeInfo : MonoBehaviour
 
     public void DisAgreeChallenge(GameObject go)
     {
-        if (m_pvpType == Enum_PVPTYPE._TPYE_1V1)
+        if (m_pvpType == Enum_PVPTYPE._TPYE_PK)
         {
             NetSend.Instance.SendDisAgreeChallenge(challengeID);
         }

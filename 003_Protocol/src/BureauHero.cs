@@ -18,7 +18,7 @@ public class BureauHero : MonoBehaviour
     /// -1 means no cooldown has started, which keeps UpdataHeroCD idle until InitEnterCD runs.
     /// </summary>
     private int m_iHeroStartTime = -1;
-    private BeHeroState m_eHeroState = BeHeroState.CD;
+    private BeHeroState m_eHeroState = BeHeroState.InCD;
     //是否拖动
     private bool bDrag = false;
     //获取英雄预设
@@ -215,7 +215,7 @@ public class BureauHero : MonoBehaviour
         if (m_eHeroState == BeHeroState.Ready && m_EnumSurvive == HeroSurvive.Hero_DeadToLive && CameraManager.Instance.IsModelAnimationPlay() == false)
         {
             m_EnumSurvive = HeroSurvive.Hero_Live;
-            CameraManager.Instance.SetModelRDTAction(UnitActionType.DTS, true);
+            CameraManager.Instance.SetModelRDTAction(UnitActionType.UI_Trans, true);
         }
     }
 
@@ -380,11 +380,11 @@ public class BureauHero : MonoBehaviour
 
         switch (m_eHeroState)
         {
-            case BeHeroState.CD:
+            case BeHeroState.InCD:
                 OnEnterCD();
                 break;
 
-            case BeHeroState.Fight:
+            case BeHeroState.InBattle:
                 OnToBattle();
                 break;
 
@@ -530,7 +530,7 @@ public class BureauHero : MonoBehaviour
 				if (goUnit.activeSelf == false)
 				{
 					goUnit.SetActive(true);
-					goUnit.GetComponent<AnimationControl>().PlayAction(UnitActionType.Loop, true);
+					goUnit.GetComponent<AnimationControl>().PlayAction(UnitActionType.Stand, true);
                     Vector3 vcAngle = Vector3.zero;
                     vcAngle.Set(0, 90, 0);
                     goUnit.transform.localEulerAngles = vcAngle; 
@@ -882,7 +882,7 @@ public class BureauHero : MonoBehaviour
     {
         // Lights one bulb per interval counted from the last bulb, so a late tick pushes every
         // later bulb back by the same delay.
-        if (m_iHeroStartTime != -1 && m_eHeroState == BeHeroState.CD && Singleton<ClientMain>.Instance.m_mLogic.IGameTime - m_CurrentCDTime >= m_IntervalTime)
+        if (m_iHeroStartTime != -1 && m_eHeroState == BeHeroState.InCD && Singleton<ClientMain>.Instance.m_mLogic.IGameTime - m_CurrentCDTime >= m_IntervalTime)
         {
             m_CurrentCDTime = Singleton<ClientMain>.Instance.m_mLogic.IGameTime;
             SetLightVisibleByIndex(m_CurrentLightIndex);

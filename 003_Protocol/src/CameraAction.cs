@@ -61,7 +61,7 @@ public class CameraAction
 			return ;
 
         // These modes use a fixed position per camp: x 15 for camp 0, x 70 for the other.
-        if (Singleton<ClientMain>.Instance.EGameState == GameState.StartPvE || iLevelID > 1000 || Singleton<ClientMain>.Instance.EGameState == GameState.PVP_SELECT)
+        if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_WORLDBOSS || iLevelID > 1000 || Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVP)
         {
             if (KLogicMain.GetPlayerCamp(GeMain.Instance.iPvPLocalIndex) == 0)
                 CameraManager.Instance.goScCamera.transform.position = new Vector3(15, 19, -4);
@@ -143,7 +143,7 @@ public class CameraAction
         {
             int iMapID = iLvlID;
             //节日副本获取AreaInfoTable表对应的地图
-            if(Singleton<ClientMain>.Instance.EGameState == GameState.HappyLvlScene || Singleton<ClientMain>.Instance.EGameState == GameState.StartAdvPvE)
+            if(Singleton<ClientMain>.Instance.EGameState == GameState.GS_TREASURE_BARRIER || Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVE)
                 iMapID = (int)Logic.StaticData.KBarrierTableInfo.Get((uint)iLvlID).uMapID;
               
             Table.Map KMap = Logic.StaticData.KMapTableInfo.Get(iMapID);

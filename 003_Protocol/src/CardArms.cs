@@ -71,7 +71,7 @@ public class CardArms : UICardBase
 
     private void SetCardInfo()
     {
-        Unit tmpUnit = StaticData.KUnitFeatureTableInfo.Get(iID);
+        Table.Unit tmpUnit = StaticData.KUnitTableInfo.Get(iID);
 
         if (tmpUnit == null || m_CardBtn == null)
         {
@@ -102,7 +102,7 @@ public class CardArms : UICardBase
             // NeedCardNum. Other unit types change nothing but still refresh.
             switch (unitInfo.iUnitType)
             {
-                case (int)ENUM_UNITTYPE.ENUM_UNITTYPE_HUMAN:
+                case (int)ENUM_GENERAL_RACE.HUMAN:
                     if (UISystem.GetUI<ArmsIntoUI>().ArmsCurrentHuman.Contains(iID))
                     {
                         UISystem.GetUI<ArmsIntoUI>().RemoveHuamnId(iID);
@@ -124,7 +124,7 @@ public class CardArms : UICardBase
                     }
                     break;
 
-                case (int)ENUM_UNITTYPE.ENUM_UNITTYPE_ANIMAL:
+                case (int)ENUM_GENERAL_RACE.ANIMAL:
                     if (UISystem.GetUI<ArmsIntoUI>().ArmsCurrentAnimal.Contains(iID))
                     {
                         UISystem.GetUI<ArmsIntoUI>().RemoveAnimalId(iID);
@@ -144,7 +144,7 @@ public class CardArms : UICardBase
                     }
                     break;
 
-                case (int)ENUM_UNITTYPE.ENUM_UNITTYPE_MONSTER:
+                case (int)ENUM_GENERAL_RACE.MONATER:
                     if (UISystem.GetUI<ArmsIntoUI>().ArmsCurrentMonster.Contains(iID))
                     {
                         UISystem.GetUI<ArmsIntoUI>().RemoveMonsterId(iID);

@@ -7,7 +7,7 @@ public class CharacterGORootWrap :UnityObjectRoot
 	public BattleMaterialUnit[] BmuArray;
 	public UnitMaterialMan[] kUnitMaterialMans;
 	public string _baseName=string.Empty;
-	public ModelQuality _modelQuality = ModelQuality.mod;
+	public ModelQuality _modelQuality = ModelQuality.ModelQuality_Low;
 	public BuildingModelState _BulidmodelQuality;
 
 	public AnimationControl _kAnimationControl;
@@ -53,7 +53,7 @@ public class CharacterGORootWrap :UnityObjectRoot
 		}
         
 		// Only high and mod switch LODs; any other quality leaves both children as authored.
-		if (_modelQuality == ModelQuality.high)
+		if (_modelQuality == ModelQuality.ModelQuality_Hight)
 		{
 			if (t_lod0 != null)
 			{
@@ -65,7 +65,7 @@ public class CharacterGORootWrap :UnityObjectRoot
 				t_lod1.gameObject.SetActive(false);
 			}
 		}
-		else if (_modelQuality == ModelQuality.mod)
+		else if (_modelQuality == ModelQuality.ModelQuality_Low)
 		{
 			if (t_lod0 != null)
 			{
@@ -99,7 +99,7 @@ public class CharacterGORootWrap :UnityObjectRoot
 	/// Does nothing when the state is unchanged; kUnitMaterialMans must be filled by
 	/// ChangeMaterialquality first.
 	/// </summary>
-	public void ChangeUnitTex(BuildingModelState eBulidingModelState=BuildingModelState.Frontline)
+	public void ChangeUnitTex(BuildingModelState eBulidingModelState=BuildingModelState.BuildingModel_Broken)
 	{
 		if (_BulidmodelQuality == eBulidingModelState)
 		{

@@ -39,13 +39,13 @@ public class CharacterHeroMgr : Singleton<CharacterHeroMgr> {
     public void RemoveNewHero(int ID) {
         if (m_NewHero.Contains(ID)) {
             this.m_NewHero.Remove(ID);
-            Singleton<PersistenceDataMgr>.Instance.WriteUserData(WriteDateType.NewHero);
+            Singleton<PersistenceDataMgr>.Instance.WriteUserData(WriteDateType.WDT_NewHero);
         }
     }
     public void AddNewHero(int ID) {
         if (!m_NewHero.Contains(ID)) {
             m_NewHero.Add(ID);
-            Singleton<PersistenceDataMgr>.Instance.WriteUserData(WriteDateType.NewHero);
+            Singleton<PersistenceDataMgr>.Instance.WriteUserData(WriteDateType.WDT_NewHero);
         }
     }
     /// <summary>

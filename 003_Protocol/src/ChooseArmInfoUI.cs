@@ -322,7 +322,7 @@ public class ChooseArmInfoUI : UIBase
     {
         // In PvP, closing destroys the whole barracks UI and returns to the match screen.
         // Otherwise it resets the tabs, effects and barracks UI state and goes back to town.
-        if (Singleton<ClientMain>.Instance.ETownState == TownState.PVP)
+        if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_PVP_CHOOSE)
         {
             UISystem.DestroyUI<BarracksUI>();
             UISystem.GetUI<PVPMatchUI>().Show();
@@ -448,7 +448,7 @@ public class ChooseArmInfoUI : UIBase
     {
         // In PvP this screen is view-only: the source and upgrade buttons are hidden and only the
         // stars are shown.
-        if (Singleton<ClientMain>.Instance.ETownState == TownState.PVP)
+        if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_PVP_CHOOSE)
         {
             m_GetWayBtn.gameObject.SetActive(false);
             goGoldUpdate.gameObject.SetActive(false);

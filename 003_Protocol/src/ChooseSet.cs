@@ -75,7 +75,7 @@ public class ChooseSet : MonoBehaviour
             m_kIChooseListHandler.OnSetHeroChoose(pyHeroData.HeroID, pyHeroData.Level, pyHeroData.Rank);
         }
 
-        Singleton<PersistenceDataMgr>.Instance.WriteUserData(Logic.WriteDateType.PVPArmsData);
+        Singleton<PersistenceDataMgr>.Instance.WriteUserData(WriteDateType.WDT_Hero);
 
         //如果是新解锁出来的英雄的话。
         if (Singleton<CharacterHeroMgr>.Instance.GetNewHero.Contains((int)pyHeroData.HeroID))

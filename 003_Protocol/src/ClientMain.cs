@@ -182,25 +182,25 @@ public class ClientMain : Singleton<ClientMain>
         string ip_Pre = NetSend.Instance.IPCurrent.ToString();
         if (Input.GetKeyUp(KeyCode.Q) && Input.GetKey(KeyCode.LeftShift))
         {
-            NetSend.Instance.IPCurrent = IPLIST.TwoServer;
+            NetSend.Instance.IPCurrent = IPLIST.IP_TEST;
             IPChangeBox(ip_Pre);
             Log.Debug("服务器IP切换：" + ip_Pre);
         }
         else if (Input.GetKeyUp(KeyCode.W) && Input.GetKey(KeyCode.LeftShift))
         {
-            NetSend.Instance.IPCurrent = IPLIST.LocalIP;
+            NetSend.Instance.IPCurrent = IPLIST.IP_PRIVAVIA;
             IPChangeBox(ip_Pre);
             Log.Debug("服务器IP切换：" + ip_Pre);
         }
         else if (Input.GetKeyUp(KeyCode.E) && Input.GetKey(KeyCode.LeftShift))
         {
-            NetSend.Instance.IPCurrent = IPLIST.LocalNoUDPIP;
+            NetSend.Instance.IPCurrent = IPLIST.IP_PAD;
             IPChangeBox(ip_Pre);
             Log.Debug("服务器IP切换：" + ip_Pre);
         }
         else if (Input.GetKeyUp(KeyCode.R) && Input.GetKey(KeyCode.LeftShift))
         {
-            NetSend.Instance.IPCurrent = IPLIST.TangYiIP;
+            NetSend.Instance.IPCurrent = IPLIST.IP_IXRENIA;
             IPChangeBox(ip_Pre);
             Log.Debug("服务器IP切换：" + ip_Pre);
         }
@@ -211,7 +211,7 @@ public class ClientMain : Singleton<ClientMain>
         // Shows the notice only when the selected server is the same as before.
         if (ip_Pre == NetSend.Instance.IPCurrent.ToString())
         {
-            SysNoticeMgr.DoNotice(SysNotice.SAME_IP);
+            SysNoticeMgr.DoNotice(SysNotice.SAME_IP, null, false);
             return ;            
         }
     }
@@ -255,7 +255,7 @@ public class ClientMain : Singleton<ClientMain>
             }
             else if (!SDKManager.Instance.OnQuit())
             {
-                SysNoticeMgr.DoExitNotice(SysNotice.OK_OR_NO, SoureExit);
+                SysNoticeMgr.DoExitNotice(SysNotice.OK_OR_NO, SoureExit, null, false);
             }
         }
 		if (UISystem.IsUIExist<LevelChooseUI> ()) {
@@ -287,8 +287,8 @@ public class ClientMain : Singleton<ClientMain>
     {
         set
         {
-            // Setting a town state always forces the game state to GAME_TOWN.
-            EGameState = GameState.GAME_TOWN;
+            // Setting a town state always forces the game state to GS_TOWN.
+            EGameState = GameState.GS_TOWN;
             eTownState = value;
         }
         get
@@ -354,7 +354,7 @@ public class ClientMain : Singleton<ClientMain>
         List<int> kSelectArmyList = null;
 
         // 埃克的大舞台使用远征兵种
-        if (Singleton<ClientMain>.Instance.eGameState == GameState.GAME_EXPEDITION)
+        if (Singleton<ClientMain>.Instance.eGameState == GameState.GS_EXPEDION)
         {
             // There are always exactly three army slots. Slots past the end of the selection are
             // filled with -1 so that a short list still yields a full loadout.
@@ -590,7 +590,7 @@ public class ClientMain : Singleton<ClientMain>
         GeMain.Instance.Reset();
         // The town state decides which kind of battle to start. Any other state skips the start
         // request, but the army selection is still saved and pools are still cleared.
-        if (Singleton<ClientMain>.Instance.ETownState == TownState.TOWN_PVE)
+        if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_PVE_CHOOSE)
         {
             // Assumes the current level has a barrier row; Get returning null would throw here.
             uint uBarrierId = StaticData.KBarrierTableInfo.Get((uint)LevelDataMgr.Instance.ICurLevelID).uID;
@@ -611,13 +611,13 @@ public class ClientMain : Singleton<ClientMain>
                 return;
             }
 
-            Singleton<ClientMain>.Instance.EGameState = GameState.GAME_PVE;
+            Singleton<ClientMain>.Instance.EGameState = GameState.GS_PVE;
             UISystem.GetUI<WaitUI>().OpenWait(WaitUI.WaitType.WAIT_PVESTART, 60f);
         }
-        else if (Singleton<ClientMain>.Instance.ETownState == TownState.TOWN_PVP ||
-            Singleton<ClientMain>.Instance.ETownState == TownState.TOWN_PVPBATTLE)
+        else if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_PVP_CHOOSE ||
+            Singleton<ClientMain>.Instance.ETownState == TownState.TS_PVP_TEAM)
         {
-            Singleton<ClientMain>.Instance.EGameState = GameState.GAME_PVP;
+            Singleton<ClientMain>.Instance.EGameState = GameState.GS_PVP;
             Singleton<ClientMain>.Instance.m_UIMain.PvPButtonOnClick(null);
 
 			// In PvP the current level id holds the PvP type, which is also used as the match id
@@ -638,15 +638,15 @@ public class ClientMain : Singleton<ClientMain>
             PVPCmdDelay.Instance.JoinMatch();
         }
         // 埃克大舞台
-        else if (Singleton<ClientMain>.Instance.ETownState == TownState.TOWN_EXPEDITION)
+        else if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_EXPEDION_CHOOSE)
         {
             uint uCurrentLevelID = ExpeditionMgr.Instance.UCurrentLevelMapID;
             ExpeditionNetwork.Instance.SendStartGame(uCurrentLevelID, PrepareClientRaceData());
-            Singleton<ClientMain>.Instance.EGameState = GameState.GAME_EXPEDITION;
+            Singleton<ClientMain>.Instance.EGameState = GameState.GS_EXPEDION;
             UISystem.GetUI<WaitUI>().OpenWait(WaitUI.WaitType.WAIT_PVESTART, 60f);
         }
 
-        Singleton<PersistenceDataMgr>.Instance.WriteUserData(WriteDateType.USER_SELECTED_ARMYS);
+        Singleton<PersistenceDataMgr>.Instance.WriteUserData(WriteDateType.WDT_Arms);
 
         PoolManagerHG.RemoveAllObj();
     }
@@ -671,7 +671,7 @@ public class ClientMain : Singleton<ClientMain>
 
         Singleton<ArmsDataMgr>.Instance.SetSecondGuideInfo();
         Singleton<LevelDataMgr>.Instance.ICurLevelID = 10001;
-        Singleton<ClientMain>.Instance.ETownState = TownState.TOWN_PVE;
+        Singleton<ClientMain>.Instance.ETownState = TownState.TS_PVE_CHOOSE;
         GeMain.Instance.eGameSubState = GeMain.GameSubState.GS_TEACH;
         UISystem.ClearAllUI();
         Singleton<ClientMain>.Instance.SendSartGame();
@@ -700,7 +700,7 @@ public class ClientMain : Singleton<ClientMain>
         }
 
         Singleton<LevelDataMgr>.Instance.ICurLevelID = 10000;
-        Singleton<ClientMain>.Instance.ETownState = TownState.TOWN_PVE;
+        Singleton<ClientMain>.Instance.ETownState = TownState.TS_PVE_CHOOSE;
         GeMain.Instance.eGameSubState = GeMain.GameSubState.GS_TEACH;
         UISystem.ClearAllUI();
         Singleton<ClientMain>.Instance.SendSartGame();
@@ -816,7 +816,7 @@ public class ClientMain : Singleton<ClientMain>
         NetSend.Instance.SendHeroSkillUseTimes(
         BeMain.KLogicMain.ICurPlayerHeroSkillUseTimes);
 
-        if (Singleton<ClientMain>.Instance.EGameState == GameState.GAME_PVP)
+        if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVP)
         {
             // A PvP surrender sends a give-up message instead of the award request, and no waiting
             // dialog is opened.
@@ -838,7 +838,7 @@ public class ClientMain : Singleton<ClientMain>
             int iResult = 0;
             // The PvE result is a bit mask: bit i is set when star condition i is marked -1.
             // Example: conditions 0 and 2 met give 1 | 4 = 5. A loss always gives 0.
-            if (Singleton<ClientMain>.Instance.EGameState == GameState.GAME_PVE)
+            if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVE)
             {
                 if (iWinCamp == BeMain.KLogicMain.GetPlayerCamp(GeMain.Instance.iPvPLocalIndex))
                 {
@@ -860,7 +860,7 @@ public class ClientMain : Singleton<ClientMain>
                     iResult = 0;
                 }
             }
-            else if (Singleton<ClientMain>.Instance.EGameState == GameState.GAME_CHALLENGE)
+            else if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_WORLDBOSS)
             {
                 iResult = GeMain.Instance.IGetStar[0];
             }
@@ -885,7 +885,7 @@ public class ClientMain : Singleton<ClientMain>
             uint uLevelID = 0;
             // Expedition battles report the expedition map id. Every other mode reports the
             // current level id.
-            if (Singleton<ClientMain>.Instance.EGameState == GameState.GAME_EXPEDITION)
+            if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_EXPEDION)
             {
                 uLevelID = ExpeditionMgr.Instance.UCurrentLevelMapID;
             }
@@ -893,7 +893,7 @@ public class ClientMain : Singleton<ClientMain>
             {
                 uLevelID = (uint)Singleton<LevelDataMgr>.Instance.ICurLevelID;
             }
-            uint gold = BeMain.KLogicMain.GetAwardGold(GeMain.Instance.iPvPLocalIndex);
+            int gold = BeMain.KLogicMain.GetAwardGold(GeMain.Instance.iPvPLocalIndex);
             NetSend.Instance.SendRewardProtocol(1, GeMain.Instance.iPvpLocalID, iResult, uLevelID, gold);
         }
     }

@@ -57,9 +57,9 @@ public class CurtainEffect : UIBase
         }
         if (m_bCurtainEnd && m_bRewardResult == false)
         {
-            // In the Play state the result type is set to PVP and the loading and PVP-end wait
+            // In the GS_PVP state the result type is set to PVP and the loading and PVP-end wait
             // screens are closed; otherwise only the results screen opens.
-            if (Singleton<ClientMain>.Instance.EGameState == GameState.Play)
+            if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVP)
             {
                 m_bRewardResult = true;
                 Client.BattleResultMgr.Instance.SetResultType(Client.Enum_ResultType.ER_PVP);

@@ -75,7 +75,7 @@ public class DailyInfoMgr:Singleton<DailyInfoMgr>
                 if (data.iDailyTaskState == DailyState.HAS_AWARD)
                 {
                     //更新奖励数据
-                    if (UIMain.Instance.EUIState == EUIMainState.InTown && Singleton<DailyInfoMgr>.Instance.BSendGetRewardProtocol)
+                    if (UIMain.Instance.EUIState == UIMain.UIState.US_TOWN && Singleton<DailyInfoMgr>.Instance.BSendGetRewardProtocol)
                     {
                         BSendGetRewardProtocol = false;
                         UISystem.ShowUI<TaskRewardUI>();
@@ -185,7 +185,7 @@ public class DailyInfoMgr:Singleton<DailyInfoMgr>
         {
             for (int j = 0; j < dataCount; j++)
             {
-                if (data[j].uID != m_ShowDailyTaskData[i].uID || data[j].iDailyTaskState == DailyState.NONE)
+                if (data[j].uID != m_ShowDailyTaskData[i].uID || data[j].iDailyTaskState == DailyState.UNACTITIVE)
                     continue;
                 if (data[j].iDailyTaskState == DailyState.COMPLTET)
                 {

@@ -85,6 +85,6 @@ public class DataManager
         Singleton<ArmsDataMgr>.Instance.Clear();
 
         // Map type is reset so that camera index properties read the normal map slots again.
-        LevelChooseMgr.Instance.MapLevelType = MapLevelType.MapType_Normal;
+        LevelChooseMgr.Instance.MapLevelType = MapLevelType.Easy;
     }
 }

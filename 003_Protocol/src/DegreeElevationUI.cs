@@ -249,7 +249,7 @@ public class DegreeElevationUI : CardInfoPageUI
 
         // In this town state the upgrade controls stay hidden even when SetUpgradeBtnState has
         // just shown them.
-        if (Singleton<ClientMain>.Instance.ETownState == TownState.TOWN_HEAVEN)
+        if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_PVP_CHOOSE)
         {
             m_UnlockRoot.SetActive(false);
         }

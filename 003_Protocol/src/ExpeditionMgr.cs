@@ -80,7 +80,7 @@ public class ExpeditionMgr : Singleton<ExpeditionMgr>
     List<int> m_SelectArmsList = new List<int>();
 
     int iCurrentLevelIndex = -1;
-    EnumMapType m_MapType = EnumMapType.ET_EXPEDITION;
+    EnumMapType m_MapType = EnumMapType.Map_Expedition;
     public List<int> SelectArmsList
     {
         get { return m_SelectArmsList; }

@@ -34,7 +34,7 @@ public class ExpeditionUI : UIBase
         // Initialization also runs again from ExpeditionUI refreshes, so per-open setup like town
         // state and music stays here.
         Initialization();
-        Singleton<ClientMain>.Instance.ETownState = TownState.TS_EXPEDITION;
+        Singleton<ClientMain>.Instance.ETownState = TownState.TS_EXPEDION_CHOOSE;
         UIMain.Instance.EUIState = UIMain.UIState.US_TOWN;
         AudioManager.instance.PlayBKSound("BackGround", true);
     }
@@ -74,7 +74,7 @@ public class ExpeditionUI : UIBase
         m_CountLabel.text = "剩余次数：" + Singleton<ExpeditionMgr>.Instance.Data.SurplusCount.ToString();
 
         // The map must be set up before the chest label and pop-up read progress.
-        ShowMapInfo(EnumMapType.ET_EXPEDITION);
+        ShowMapInfo(EnumMapType.Map_Expedition);
 
 
         SetTreasureChestLabel();
@@ -125,7 +125,7 @@ public class ExpeditionUI : UIBase
     {
         UISystem.ShowUI<TownUI>(null);
         UISystem.ShowUI<PlayerDateUI>(null);
-        Singleton<ClientMain>.Instance.ETownState = TownState.TS_HOME;
+        Singleton<ClientMain>.Instance.ETownState = TownState.TS_NONE;
         UISystem.GetUI<PlayerDateUI>().MoveHead(1);
         UISystem.DestroyUI<ExpeditionUI>();
     }

@@ -60,7 +60,7 @@ internal static class FightCoundPlayer
     /// <summary>
     /// The handler is optional and is called once the load finishes.
     /// </summary>
-    public static void PlaySound(FighterSound ctrl, string szSoundName, SoundType eSType, float fDelayTime, OnPlayHandler m_Handler = null)
+    public static void PlaySound(FighterSound ctrl, string szSoundName, SoundType eSType, float fDelayTime = 0f, OnPlayHandler m_Handler = null)
     {
         PlayerParam kPlayParam = new PlayerParam();
         kPlayParam.eType = eSType;

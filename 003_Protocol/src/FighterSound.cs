@@ -116,7 +116,7 @@ public class FighterSound : IResetable
         m_kAudioSource = kUnitRoot.m_kAudioSource;
         m_kFighterSoundGoWrap.m_kGO.transform.parent = Singleton<ClientMain>.Instance.GoSceneRoot.transform;
 
-        m_bBuild = kAttr.uUnitRace == UnitRaceType.Building;
+        m_bBuild = kAttr.uUnitRace == UnitRaceType.U_Building;
 
         m_kFighterSoundGoWrap.m_kGO.name = stUintRes.sName;
         m_UnitSoundNum = stUintRes.iUnitSound;

@@ -57,8 +57,8 @@ public class FighterView
             m_GameUI.SetGameUIEx(null);
         switch(Singleton<ClientMain>.Instance.EGameState)
         {
-            case GameState.Treasure:
-            case GameState.TreasureEx:
+            case GameState.GS_TREASURE_BARRIER:
+            case GameState.GS_TREASURE_PLAYER:
                 // Treasure modes start with the in-battle screen hidden and reuse the PVP pause
                 // screen.
                 m_GameUI = UISystem.GetUI<GameUI>();
@@ -73,7 +73,7 @@ public class FighterView
                 m_TreasureBloodBar.Hide();
                 m_StopInterface = new ITreasureStop();
                 break;
-            case GameState.WorldBoss:
+            case GameState.GS_WORLDBOSS:
                 m_GameUI = UISystem.GetUI<GameUI>();
                 m_GameUI.Hide();
 
@@ -90,7 +90,7 @@ public class FighterView
                 m_WorldBloodBar = UISystem.GetUI<WorldBloodBar>();
                 m_WorldBloodBar.Hide();
                 break;
-            case GameState.Pvp:
+            case GameState.GS_PVP:
                 m_GameUI = UISystem.GetUI<GameUI>();
                 m_GameUI.Show();
 
@@ -101,7 +101,7 @@ public class FighterView
                 m_ResultUI.Hide();
                 m_StopInterface = new IPvpStop();
                 break;
-            case GameState.Pve:
+            case GameState.GS_PVE:
                 m_GameUI = UISystem.GetUI<GameUI>();
                 m_GameUI.Show();
 
@@ -114,7 +114,7 @@ public class FighterView
                 m_ResultUI.Hide();
                 m_StopInterface = new IPveStop();
                 break;
-            case GameState.Expedition:
+            case GameState.GS_EXPEDION:
                     m_GameUI = UISystem.GetUI<GameUI>();
                     m_GameUI.Show();
                     m_StopUI = UISystem.GetUI<ExpeditionStopUI>();

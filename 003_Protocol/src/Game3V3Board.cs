@@ -64,19 +64,19 @@ public class Game3V3Board : MonoBehaviour
                 continue;
             }
 
-            // Outside PvP and Tutorial the camp value is cast straight to UnitType, so camps must
-            // share numbering with STAND_MASTER and STAND_ENEMY.
+            // Outside GS_PVP and GS_TREASURE_PLAYER the camp value is cast straight to UnitType, so camps must
+            // share numbering with Friend and Enemy.
             UnitType type = (UnitType)Attr.KAttr.ICamp;
-            if (Singleton<ClientMain>.Instance.EGameState == GameState.PvP || Singleton<ClientMain>.Instance.EGameState == GameState.Tutorial)
+            if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVP || Singleton<ClientMain>.Instance.EGameState == GameState.GS_TREASURE_PLAYER)
             {
-                // In PvP and Tutorial every unit is relabelled relative to the local player's
-                // camp: its own camp counts as STAND_MASTER and any other camp as STAND_ENEMY.
-                type = (BeMain.KLogicMain.GetPlayerCamp(GeMain.Instance.iPvPLocalIndex) == Attr.KAttr.ICamp) ? UnitType.STAND_MASTER : UnitType.STAND_ENEMY;
+                // In GS_PVP and GS_TREASURE_PLAYER every unit is relabelled relative to the local player's
+                // camp: its own camp counts as Friend and any other camp as Enemy.
+                type = (BeMain.KLogicMain.GetPlayerCamp(GeMain.Instance.iPvPLocalIndex) == Attr.KAttr.ICamp) ? UnitType.Friend : UnitType.Enemy;
             }
 
-            // Only WARRIOR and CAP units count as troops; buildings and other races are skipped by
+            // Only U_Human and U_Ani units count as troops; buildings and other races are skipped by
             // both branches.
-            if (type == UnitType.STAND_MASTER && (Attr.KAttr.uUnitRace == UnitRaceType.WARRIOR || Attr.KAttr.uUnitRace == UnitRaceType.CAP))
+            if (type == UnitType.Friend && (Attr.KAttr.uUnitRace == UnitRaceType.U_Human || Attr.KAttr.uUnitRace == UnitRaceType.U_Ani))
             {
                 if (m_MasterDic.ContainsKey(Attr.KAttr.iUnitTypeID))
                 {
@@ -92,7 +92,7 @@ public class Game3V3Board : MonoBehaviour
                 }
             }
 
-            if (type == UnitType.STAND_ENEMY && (Attr.KAttr.uUnitRace == UnitRaceType.WARRIOR || Attr.KAttr.uUnitRace == UnitRaceType.CAP))
+            if (type == UnitType.Enemy && (Attr.KAttr.uUnitRace == UnitRaceType.U_Human || Attr.KAttr.uUnitRace == UnitRaceType.U_Ani))
             {
                 if (m_EnemyDic.ContainsKey(Attr.KAttr.iUnitTypeID))
                 {
@@ -115,9 +115,9 @@ public class Game3V3Board : MonoBehaviour
         {
             enemyNum += spenemy.Value;
         }
-        // If the local player is in the STAND_MASTER camp the master total goes on the left;
+        // If the local player is in the Friend camp the master total goes on the left;
         // otherwise the two totals swap sides.
-        if (BeMain.KLogicMain.GetPlayerCamp(GeMain.Instance.iPvPLocalIndex) == (int)UnitType.STAND_MASTER)
+        if (BeMain.KLogicMain.GetPlayerCamp(GeMain.Instance.iPvPLocalIndex) == (int)UnitType.Friend)
         {
             SetLeftLabel(masterNum);
             SetRightLabel(enemyNum);

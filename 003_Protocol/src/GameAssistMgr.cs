@@ -291,7 +291,7 @@ public class GameAssistMgr : Singleton<GameAssistMgr>
         if ( CanAddOrDeleteGameAssist(5) == true)
         {
             iHeroOnShowTimes += iDeltaTime; //如果已经出现 就不给提示
-            if (Logic.BeMain.KLogicMain.ECurPlayerHeroState != Logic.BeHeroState.Alive || Logic.BeMain.KLogicMain.ECurPlayerHeroSkillState == Logic.BeHeroSkillState.Cooling || iHeroOnShowTimes >= m_iHeroSkillOnShowTimes)
+            if (Logic.BeMain.KLogicMain.ECurPlayerHeroState != Logic.BeHeroState.InBattle || Logic.BeMain.KLogicMain.ECurPlayerHeroSkillState == Logic.BeHeroSkillState.InCD || iHeroOnShowTimes >= m_iHeroSkillOnShowTimes)
             {
                 iHeroSkillCanShowTime = 0;
                 iHeroOnShowTimes = 0;
@@ -300,11 +300,11 @@ public class GameAssistMgr : Singleton<GameAssistMgr>
         }
         else
         {
-            if (Logic.BeMain.KLogicMain.ECurPlayerHeroState != Logic.BeHeroState.Alive)
+            if (Logic.BeMain.KLogicMain.ECurPlayerHeroState != Logic.BeHeroState.InBattle)
             {
                 return;
             }
-            if (Logic.BeMain.KLogicMain.ECurPlayerHeroSkillState == Logic.BeHeroSkillState.Cooling)
+            if (Logic.BeMain.KLogicMain.ECurPlayerHeroSkillState == Logic.BeHeroSkillState.InCD)
             {
                 iHeroSkillCanShowTime = 0;
                 return;
@@ -479,12 +479,12 @@ public class GameAssistMgr : Singleton<GameAssistMgr>
     public void CreateUnit(Logic.BeUnit kBeUnit)
     {
 		// Buildings are left out of the spawn-rate counts.
-		if(kBeUnit.KAttr.uUnitRace == Logic.UnitRaceType.BUILDING)
+		if(kBeUnit.KAttr.uUnitRace == Logic.UnitRaceType.U_Building)
 		{
 			return;
 		}
 		
-        if (kBeUnit.KAttr.ICamp == Logic.BeMain.KLogicMain.GetPlayerCamp(GeMain.Instance.iPvPLocalIndex))
+        if (kBeUnit.KAttr.ICamp == Logic.BeMain.KLogicMain.GetPlayerCamp(Logic.GeMain.Instance.iPvPLocalIndex))
         {
             GameAssistFunc.AddUnitCount(ref m_SelfCountDic, m_UnitCountParam[0], m_iAllTime);
         }

@@ -82,7 +82,7 @@ public class GameAssistSys : MonoBehaviour
             case GameAssistShowType.Click_Center:
             case GameAssistShowType.Click_HeroShow: break;
 
-            default: Logic.Log.Debug("SetGameAssist出错！"); break;
+            default: Log.Debug("SetGameAssist出错！"); break;
         }
     }
 

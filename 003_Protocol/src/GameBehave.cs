@@ -69,7 +69,7 @@ public class GameBehave : MonoBehaviour
         Dictionary<Int64, GeUnit> kUnitAll = GeUnitMgr.Instance.AllClientUnit;
         foreach (GeUnit kUnit in kUnitAll.Values)
         {
-            if (kUnit.KAttr == null || kUnit.KAttr.uUnitRace != UnitRaceType.UT_HERO)
+            if (kUnit.KAttr == null || kUnit.KAttr.uUnitRace != UnitRaceType.U_Hero)
             {
                 continue;
             }
@@ -114,7 +114,7 @@ public class GameBehave : MonoBehaviour
         string szName = "";
         // In PvP the name comes from the player's own index. Otherwise every hero shows the local
         // character's name.
-        if (ClientMain.Instance.EGameState == GameState.GS_PVP_GAMEPLAY || ClientMain.Instance.EGameState == GameState.GS_PVP_FF)
+        if (ClientMain.Instance.EGameState == GameState.GS_PVP || ClientMain.Instance.EGameState == GameState.GS_WORLDBOSS)
         {
             szName = PvpDataMgr.Instance.GetPlayerNameByIndex(iIndex);
         }
@@ -152,7 +152,7 @@ public class GameBehave : MonoBehaviour
             {
                 lab.text = "lv:" + kUnit.KAttr.iLevel.ToString() + " " + szName;
             }
-            else if (kUnit.KAttr.ICamp == GeMain.BeMain.KLogicMain.GetPlayerCamp(GeMain.Instance.iPvPLocalIndex))
+            else if (kUnit.KAttr.ICamp == BeMain.KLogicMain.GetPlayerCamp(GeMain.Instance.iPvPLocalIndex))
             {
                 lab.text = "[00ff00]lv:" + kUnit.KAttr.iLevel.ToString() + " " + szName;
             }
@@ -191,7 +191,7 @@ public class GameBehave : MonoBehaviour
         {
             GeUnit unitControl = m_ClickedUnit.transform.GetComponent<AnimationControl>().Unit;
             m_UnitTipsDes.text = unitControl.KAttr.kUnitRes.sName + "  LV:" + unitControl.KAttr.iLevel;
-            BeUnit kUnit = GeMain.BeMain.KLogicMain.ActGetUnitByID(unitControl.UnitID);
+            BeUnit kUnit = BeMain.KLogicMain.ActGetUnitByID(unitControl.UnitID);
             if (kUnit != null)
             {
                 // Extra HP, attack and type ID detail is shown only on Windows builds and in the
@@ -251,7 +251,7 @@ public class GameBehave : MonoBehaviour
                 }
                 GeUnit unitControl = unitAnimation.Unit;
                 // Heroes are skipped here because they already carry their own level label.
-                if (unitControl == null || unitControl.KAttr.uUnitRace == UnitRaceType.UT_HERO)
+                if (unitControl == null || unitControl.KAttr.uUnitRace == UnitRaceType.U_Hero)
                 {
                     continue;
                 }

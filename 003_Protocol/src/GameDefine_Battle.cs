@@ -78,11 +78,13 @@ public enum PlayerState
     PS_NEXT,
 }
 
+#if GAMEDEFINE_OWN_PVPGOODSTATE // repeats PvpGoodState of PvpShopData.cs, the one built
 public enum PvpGoodState
 {
     NoBuys,
     Buys,
 }
+#endif
 
 public enum RewardType
 {

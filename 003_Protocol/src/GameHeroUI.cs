@@ -23,8 +23,8 @@ public class GameHeroUI : MonoBehaviour
 	public GameObject m_EffectTemplate;
 	private GameObject m_EffectGo;
 
-    BeHeroState m_eHeroState = BeHeroState.HERO_IDEL;
-    BeHeroSkillState m_SkillState = BeHeroSkillState.HERO_SKILL_READY;
+    BeHeroState m_eHeroState = BeHeroState.InCD;
+    BeHeroSkillState m_SkillState = BeHeroSkillState.Ready;
     private AudioUIPlay m_Audio;
 
 
@@ -71,7 +71,7 @@ public class GameHeroUI : MonoBehaviour
 
     private void OnUseHeroSkill(GameObject go)
     {
-        if (m_eHeroState == BeHeroState.HERO_SKILL && m_SkillState==BeHeroSkillState.HERO_SKILL_READY)
+        if (m_eHeroState == BeHeroState.InBattle && m_SkillState==BeHeroSkillState.Ready)
         {
             GeMain.Instance.SendUseHeroSkill(GeMain.Instance.iPvpLocalID);
         }
@@ -88,11 +88,11 @@ public class GameHeroUI : MonoBehaviour
              return;
         }
 
-        if (BeMain.KLogicMain.ECurPlayerHeroState == BeHeroState.HERO_DIE)
+        if (BeMain.KLogicMain.ECurPlayerHeroState == BeHeroState.Ready)
         {
             return;
         }
-        if (BeMain.KLogicMain.ECurPlayerHeroState == BeHeroState.HERO_SKILL)
+        if (BeMain.KLogicMain.ECurPlayerHeroState == BeHeroState.InBattle)
         {
             return;
         }
@@ -149,15 +149,15 @@ public class GameHeroUI : MonoBehaviour
         }
         switch (m_eHeroState)
         {
-            // HERO_IDEL is treated as dead and waiting to revive.
-            case BeHeroState.HERO_IDEL:
+            // InCD is treated as dead and waiting to revive.
+            case BeHeroState.InCD:
                 SetHeroCD(1);
                 SetSkillCD(0);
                 SetEffectShow(false);
                 InitHeroDeadCDData();
                 OnEnterHeroDeadCD();
                 break;
-            case BeHeroState.HERO_SKILL:
+            case BeHeroState.InBattle:
                 SetEffectShow(true);                                             //技能可用时，启动技能特效
                 SetHeroCD(0);
                 SetSkillCD(1);
@@ -182,10 +182,10 @@ public class GameHeroUI : MonoBehaviour
     private void ResetHeroBattleState()
     {
         m_EnumSurvive = HeroSurvive.Hero_Live;
-        m_eHeroState = BeHeroState.HERO_SKILL;
+        m_eHeroState = BeHeroState.InBattle;
         if (!CameraManager.Instance.IsModelAnimationPlay())
         {
-            CameraManager.Instance.SetModelRDTAction(UnitActionType.UNIT_ACTION_HALL, true);
+            CameraManager.Instance.SetModelRDTAction(UnitActionType.UI_Action, true);
         }
         CameraManager.Instance.SetModelState(true);
         m_StateBtn.SetState(UIButtonColor.State.Normal, true);
@@ -196,7 +196,7 @@ public class GameHeroUI : MonoBehaviour
 
     private void UpdateHeroCD()
     {
-        if (m_eHeroState == BeHeroState.HERO_IDEL)
+        if (m_eHeroState == BeHeroState.InCD)
         {
             if (m_iHeroStartTime != -1)
             {
@@ -211,11 +211,11 @@ public class GameHeroUI : MonoBehaviour
 
     private void UpdateSkillCD()
     {
-        if (m_SkillState == BeHeroSkillState.HERO_SKILL_CD)
+        if (m_SkillState == BeHeroSkillState.InCD)
         {
             if (m_iSkillStartTime != -1)
             {
-                if (m_eHeroState!=BeHeroState.HERO_SKILL)
+                if (m_eHeroState!=BeHeroState.InBattle)
                 {
                     return;
                 }
@@ -231,7 +231,7 @@ public class GameHeroUI : MonoBehaviour
     
     private void OnEnterHeroDeadCD()
     {
-        m_SkillState = BeHeroSkillState.HERO_SKILL_READY;
+        m_SkillState = BeHeroSkillState.Ready;
         m_EnumSurvive = HeroSurvive.Hero_Dead;
         m_StateBtn.SetState(UIButtonColor.State.Disabled, true);
         m_StateBtn.enabled = false;
@@ -288,7 +288,7 @@ public class GameHeroUI : MonoBehaviour
     /// </summary>
     private void UpdateSkillState()
     {
-        if (m_eHeroState!=BeHeroState.HERO_SKILL)
+        if (m_eHeroState!=BeHeroState.InBattle)
         {
             return;
         }
@@ -301,13 +301,13 @@ public class GameHeroUI : MonoBehaviour
         m_SkillState = eLastHeroSkillState;
         switch (m_SkillState)
         {
-            case BeHeroSkillState.HERO_SKILL_CD:
+            case BeHeroSkillState.InCD:
                 SetEffectShow(false);
                 SetSkillCD(0f);
                 InitSkillCDData();
                 OnEnterHeroSkillCD();
                 break;
-            case BeHeroSkillState.HERO_SKILL_READY:
+            case BeHeroSkillState.Ready:
                 SetEffectShow(true);
                 SetSkillCD(1);
                 ResetSkillToReadyState();

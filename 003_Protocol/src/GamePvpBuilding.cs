@@ -92,7 +92,7 @@ public class GamePvpBuilding : MonoBehaviour
     /// </summary>
     public void SetBuildID(int icamp, List<int> m_TypeID)
     {
-        if (icamp == (int)UnitType.Unit_Camp_First)
+        if (icamp == (int)UnitType.Friend)
         {
             for (int i = 0; i < m_TypeID.Count; i++)
             {
@@ -102,7 +102,7 @@ public class GamePvpBuilding : MonoBehaviour
                 }
             }
         }
-        else if (icamp == (int)UnitType.Unit_Camp_Second)
+        else if (icamp == (int)UnitType.Enemy)
         {
             for (int i = 0; i < m_TypeID.Count; i++)
             {
@@ -119,7 +119,7 @@ public class GamePvpBuilding : MonoBehaviour
     /// </summary>
     public void UpdateBuidUnitID(int icamp, long UnitID, int typeID)
     {
-        if (icamp == (int)UnitType.Unit_Camp_First)
+        if (icamp == (int)UnitType.Friend)
         {
             for (int i = 0; i < m_LeftBuildList.Count; i++)
             {
@@ -132,7 +132,7 @@ public class GamePvpBuilding : MonoBehaviour
                 }
             }
         }
-        else if (icamp == (int)UnitType.Unit_Camp_Second)
+        else if (icamp == (int)UnitType.Enemy)
         {
             for (int i = 0; i < m_RightBuildList.Count; i++)
             {

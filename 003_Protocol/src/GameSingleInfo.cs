@@ -28,11 +28,11 @@ public class GameSingleInfo : MonoBehaviour
     {
         // The PvE modes use the level's map name for the right side and the local character for
         // the left; every other mode takes both names from PvP data, index 0 on the left.
-        if ((ClientMain.Instance.EGameState == GameState.GameState_Pve) ||
-            (ClientMain.Instance.EGameState == GameState.GameState_PveCopy)||
-            (ClientMain.Instance.EGameState == GameState.GameState_PveMax))
+        if ((ClientMain.Instance.EGameState == GameState.GS_PVE) ||
+            (ClientMain.Instance.EGameState == GameState.GS_TREASURE_BARRIER)||
+            (ClientMain.Instance.EGameState == GameState.GS_EXPEDION))
         {
-            RenneFen.Table.Barrier btinfo = StaticData.KBarrierTableInfo.Get((uint)LevelDataMgr.Instance.ICurLevelID);
+            Table.Barrier btinfo = StaticData.KBarrierTableInfo.Get((uint)LevelDataMgr.Instance.ICurLevelID);
             if (btinfo != null)
             {
                 m_RightPlayer.SetPlayerName(btinfo.sMapName);
@@ -79,14 +79,14 @@ public class GameSingleInfo : MonoBehaviour
             UnitType unitType = (UnitType)unit.KAttr.ICamp;
             // In live PvP and replay, units are regrouped by whether they share the local player's
             // camp. Then "first" means the local side, not the raw camp value.
-            if (ClientMain.Instance.EGameState == GameState.GameState_Game || ClientMain.Instance.EGameState == GameState.GameState_PvpReplay)
+            if (ClientMain.Instance.EGameState == GameState.GS_PVP || ClientMain.Instance.EGameState == GameState.GS_TREASURE_PLAYER)
             {
-                unitType = BeMain.KLogicMain.GetPlayerCamp(GeMain.Instance.iPvPLocalIndex) == unit.KAttr.ICamp ? UnitType.Unit_Camp_First : UnitType.Unit_Camp_Second;
+                unitType = BeMain.KLogicMain.GetPlayerCamp(GeMain.Instance.iPvPLocalIndex) == unit.KAttr.ICamp ? UnitType.Friend : UnitType.Enemy;
             }
-            if (unitType == UnitType.Unit_Camp_First)
+            if (unitType == UnitType.Friend)
             {
-                if (unit.KAttr.uUnitRace == UnitRaceType.Unit_Race_Human ||
-                    unit.KAttr.uUnitRace == UnitRaceType.Unit_Race_Monster)
+                if (unit.KAttr.uUnitRace == UnitRaceType.U_Human ||
+                    unit.KAttr.uUnitRace == UnitRaceType.U_Ani)
                 {
                     if (unit.KAttr.IUnitHp > 0)
                     {
@@ -106,10 +106,10 @@ public class GameSingleInfo : MonoBehaviour
                     }
                 }
             }
-            else if (unitType == UnitType.Unit_Camp_Second)
+            else if (unitType == UnitType.Enemy)
             {
-                if (unit.KAttr.uUnitRace == UnitRaceType.Unit_Race_Human ||
-                    unit.KAttr.uUnitRace == UnitRaceType.Unit_Race_Monster)
+                if (unit.KAttr.uUnitRace == UnitRaceType.U_Human ||
+                    unit.KAttr.uUnitRace == UnitRaceType.U_Ani)
                 {
                     if (unit.KAttr.IUnitHp > 0)
                     {
@@ -151,20 +151,20 @@ public class GameSingleInfo : MonoBehaviour
         int iRlife = 0;
         GameSingleInfo.GetPlayerStrength(ref iLlife, ref iRlife);
 
-        // PveMax is not listed here, so in that mode the labels are never updated.
-        if ((ClientMain.Instance.EGameState == GameState.GameState_Pve) ||
-            (ClientMain.Instance.EGameState == GameState.GameState_PveCopy))
+        // GS_EXPEDION is not listed here, so in that mode the labels are never updated.
+        if ((ClientMain.Instance.EGameState == GameState.GS_PVE) ||
+            (ClientMain.Instance.EGameState == GameState.GS_TREASURE_BARRIER))
         {
             m_leftLifeNum.text = iLlife.ToString();
             m_RightLifeNum.text = iRlife.ToString();
         }
-        else if (ClientMain.Instance.EGameState == GameState.GameState_Game ||
-            ClientMain.Instance.EGameState == GameState.GameState_PvpReplay)
+        else if (ClientMain.Instance.EGameState == GameState.GS_PVP ||
+            ClientMain.Instance.EGameState == GameState.GS_TREASURE_PLAYER)
         {
             // GetPlayerStrength has already put the local side in the left count for these modes.
             // When the local camp is not the first camp, the two counts are swapped before
             // display.
-            if (BeMain.KLogicMain.GetPlayerCamp(GeMain.Instance.iPvPLocalIndex) == (int)UnitType.Unit_Camp_First)
+            if (BeMain.KLogicMain.GetPlayerCamp(GeMain.Instance.iPvPLocalIndex) == (int)UnitType.Friend)
             {
                 m_leftLifeNum.text = iLlife.ToString();
                 m_RightLifeNum.text = iRlife.ToString();

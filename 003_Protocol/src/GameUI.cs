@@ -171,7 +171,7 @@ public class GameUI : UIBase,Logic.IClientUIComponents{
         m_kPvpPing.Initialization();
 
         m_kFrienSupportArm = UISystem.FindChild<FriendSupportArm>(gameObject, "BottomContainer/Go_UI_Bottom/FriendArmBtn");
-        if (Singleton<ClientMain>.Instance.EGameState == GameState.PVP_START_GAME)
+        if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVP)
         {//pvp没有
             m_kFrienSupportArm.gameObject.SetActive(false);
         }
@@ -443,7 +443,7 @@ public class GameUI : UIBase,Logic.IClientUIComponents{
         SetGoTaskActive(false);
         SetBattalBuiding();
         SetBattalPlayerName();
-        if (Singleton<ClientMain>.Instance.EGameState == GameState.PVP_START_GAME)
+        if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVP)
         {
             m_PvpBuildInfo.gameObject.SetActive(false);
         }
@@ -526,7 +526,7 @@ public class GameUI : UIBase,Logic.IClientUIComponents{
                 m_CurrentModel.m_kTranform.localPosition = Vector3.zero;
                 // The model turns 180° to face the camera on the render layer.
                 m_CurrentModel.m_kTranform.localEulerAngles = new Vector3(0, 180, 0);
-                m_CurrentModel.m_kGO.GetComponent<AnimationControl>().PlayAction(UnitActionType.UAT_STAND, true);
+                m_CurrentModel.m_kGO.GetComponent<AnimationControl>().PlayAction(UnitActionType.Stand, true);
             }
         }
     }
@@ -1256,7 +1256,7 @@ public class GameUI : UIBase,Logic.IClientUIComponents{
             return;
 
         // Buildings give 8 flying coins and other units give 3.
-        if (kUnit.KAttr.uUnitRace == UnitRaceType.URT_BUILD)
+        if (kUnit.KAttr.uUnitRace == UnitRaceType.U_Building)
             GoldTweenPlay(kPos, 8);
         else
             GoldTweenPlay(kPos, 3);

@@ -15,7 +15,7 @@ static class GuideEventMgr
 	{
 		// The last argument is true here but false in the story steps. Its meaning is defined in
 		// GuideManager.ForceCall.
-		GuideManager.Instance.ForceCall(1, Enum_GuideStep.ResourceBox, true, false, true);
+		GuideManager.Instance.ForceCall(1, (int)Step_First.MoneyDesc, true, false, true);
 
 		if (UISystem.IsUIExist<GameUI>())
 		{
@@ -28,7 +28,7 @@ static class GuideEventMgr
 	/// </summary>
 	public static void HideGameGuideBG()
 	{
-		GuideManager.Instance.ForceExecute(1, Enum_GuideStep.ResourceBox);
+		GuideManager.Instance.ForceExecute(1, (int)Step_First.MoneyDesc);
 
 		GeMain.Instance.Continue();
 
@@ -46,7 +46,7 @@ static class GuideEventMgr
 	/// </summary>
 	public static void ShowFirstStory()
 	{
-		GuideManager.Instance.ForceCall(1, Enum_GuideStep.FirstStory, true, false, false);
+		GuideManager.Instance.ForceCall(1, (int)Step_First.FirstStory, true, false, false);
 	}
 	#endregion
 
@@ -56,7 +56,7 @@ static class GuideEventMgr
 	/// </summary>
 	public static void ShowSecondStory()
 	{
-		GuideManager.Instance.ForceCall(1, Enum_GuideStep.SecondStory, true, false, false);
+		GuideManager.Instance.ForceCall(1, (int)Step_First.SecondStory, true, false, false);
 	}
 	#endregion
 
@@ -66,7 +66,7 @@ static class GuideEventMgr
 	/// </summary>
 	public static void ShowTimeStory()
 	{
-		GuideManager.Instance.ForceCall(1, Enum_GuideStep.TimeStory, true, false, false);
+		GuideManager.Instance.ForceCall(1, (int)Step_First.TimeStory, true, false, false);
 	}
 
 	/// <summary>
@@ -76,8 +76,8 @@ static class GuideEventMgr
 	{
 		// TimeStory is closed and TimeStoryDone is raised at once. HideTimeDesc later executes
 		// TimeStoryDone and resumes play.
-		GuideManager.Instance.ForceExecute(1, Enum_GuideStep.TimeStory);
-		GuideManager.Instance.ForceCall(1, Enum_GuideStep.TimeStoryDone, true, false, false);
+		GuideManager.Instance.ForceExecute(1, (int)Step_First.TimeStory);
+		GuideManager.Instance.ForceCall(1, (int)Step_First.TimeDesc, true, false, false);
 
 		if (UISystem.IsUIExist<GameUI>())
 		{
@@ -90,14 +90,14 @@ static class GuideEventMgr
     /// </summary>
     public static void ShowSecondLevelStory()
     {
-        GuideManager.Instance.ForceCall(4, Enum_GuideStep.SecondLevelStory, true, false, false);
+        GuideManager.Instance.ForceCall(4, (int)Step_Four.ShowSecondStory, true, false, false);
     }
 	#endregion
 
 	#region 1-10 倒计时结束
 	public static void HideTimeDesc()
 	{
-		GuideManager.Instance.ForceExecute(1, Enum_GuideStep.TimeStoryDone);
+		GuideManager.Instance.ForceExecute(1, (int)Step_First.TimeDesc);
 
 		GeMain.Instance.Continue();
 
@@ -114,13 +114,13 @@ static class GuideEventMgr
 	/// </summary>
 	public static void ShowDogStory()
 	{
-		GuideManager.Instance.ForceCall(1, Enum_GuideStep.DogStory, true, false, false);
+		GuideManager.Instance.ForceCall(1, (int)Step_First.DogStory, true, false, false);
 	}
 
 	public static void HideDogStory()
 	{
 		// Closing the dog story leads straight into the dog background and its description step.
-		GuideManager.Instance.ForceExecute(1, Enum_GuideStep.DogStory);
+		GuideManager.Instance.ForceExecute(1, (int)Step_First.DogStory);
 
 		ShowDogBg();
 	}
@@ -138,12 +138,12 @@ static class GuideEventMgr
 			UISystem.GetUI<GameUI>().GuideUI.SetBgName(Enum_GuideBG.Bg_Dog);
 		}
 
-		GuideManager.Instance.ForceCall(1, Enum_GuideStep.DogBgDesc, true, false, false);
+		GuideManager.Instance.ForceCall(1, (int)Step_First.DogDesc, true, false, false);
 	}
 
 	public static void HideDogBg()
 	{
-		GuideManager.Instance.ForceExecute(1, Enum_GuideStep.DogBgDesc);
+		GuideManager.Instance.ForceExecute(1, (int)Step_First.DogDesc);
 
 		if (UISystem.IsUIExist<GameUI>())
 		{
@@ -174,7 +174,7 @@ static class GuideEventMgr
 	/// </summary>
 	public static void ShowHeroStory()
 	{
-		GuideManager.Instance.ForceCall(8, Enum_GuideStep.HeroStory, true, false, false);
+		GuideManager.Instance.ForceCall(8, (int)Step_Eight.ShowHeroStory, true, false, false);
 	}
 	#endregion
 
@@ -184,9 +184,9 @@ static class GuideEventMgr
 	{
 		// Closing the mouse story moves guide 23 straight on to FireStory. ShowMagicStory raises
 		// the same step under guide 24.
-		GuideManager.Instance.ForceExecute(23, Enum_GuideStep.FireMouseStory);
+		GuideManager.Instance.ForceExecute(23, (int)Step_TwentyThree.ShowMouseStory);
 
-		GuideManager.Instance.ForceCall(23, Enum_GuideStep.FireStory, true, false, true);
+		GuideManager.Instance.ForceCall(23, (int)Step_TwentyThree.ClickMouseLevel, true, false, true);
 	}
 
 	/// <summary>
@@ -194,7 +194,7 @@ static class GuideEventMgr
 	/// </summary>
 	public static void ShowMagicStory()
 	{
-        GuideManager.Instance.ForceCall(24, Enum_GuideStep.FireStory, true, false, false);
+        GuideManager.Instance.ForceCall(24, (int)Step_TwentyFour.ShowMagicStory, true, false, false);
 	}
 
 	/// <summary>
@@ -211,15 +211,15 @@ static class GuideEventMgr
 		
 		GeMain.Instance.Continue();
 
-		GuideManager.Instance.ForceExecute(24, Enum_GuideStep.FireSelect);
+		GuideManager.Instance.ForceExecute(24, (int)Step_TwentyFour.ClickMagicBtn);
 	}
 
 	public static void UseMagic()
 	{
         // FireUse is closed first and FireWait is raised after it. FinishUseMagic only executes
         // FireWait once that wait step has been raised.
-        GuideManager.Instance.ForceExecute(23, Enum_GuideStep.FireUse);
-		GuideManager.Instance.ForceCall(23, Enum_GuideStep.FireWait, true, false, false);
+        GuideManager.Instance.ForceExecute(23, (int)Step_TwentyThree.ClickMagicBtn);
+		GuideManager.Instance.ForceCall(23, (int)Step_TwentyThree.UseMagic, true, false, false);
     }
 
 	public static void FinishUseMagic()
@@ -233,7 +233,7 @@ static class GuideEventMgr
 
 		GeMain.Instance.Continue();
 
-		GuideManager.Instance.ForceExecute(23, Enum_GuideStep.FireWait);
+		GuideManager.Instance.ForceExecute(23, (int)Step_TwentyThree.UseMagic);
 	}
 
 	public static void ClickMagicBtn()
@@ -243,9 +243,9 @@ static class GuideEventMgr
 		GeMain.Instance.Pause();
 
 		// 需要3-4
-		GuideManager.Instance.ForceCall(23, Enum_GuideStep.FireUse, true, false, false);
+		GuideManager.Instance.ForceCall(23, (int)Step_TwentyThree.ClickMagicBtn, true, false, false);
 
-		GuideManager.Instance.ForceCall(24, Enum_GuideStep.FireSelect, true, false, false);
+		GuideManager.Instance.ForceCall(24, (int)Step_TwentyFour.ClickMagicBtn, true, false, false);
 	}
 	#endregion
 
@@ -264,21 +264,21 @@ static class GuideEventMgr
 
 		// The count only rises while the DragDog step is active, so summons made before or after
 		// that step do not move the player toward the target.
-		if (GuideManager.Instance.GetStepDoing(1, Enum_GuideStep.DragDog))
+		if (GuideManager.Instance.GetStepDoing(1, (int)Step_First.CreateDog))
 		{
 			GuideVariable.AddUnitNum();
 		}
 
 		// The step is checked again because the branch below may close it. Keep this check after
 		// the increment so the count in use is the updated one.
-		if (GuideManager.Instance.GetStepDoing(1, Enum_GuideStep.DragDog))
+		if (GuideManager.Instance.GetStepDoing(1, (int)Step_First.CreateDog))
 		{
 			// Three summons end the step. With two already counted, the third call reaches 3,
 			// closes the step, locks the cards and resumes play. Otherwise the hint shows the
 			// remainder, for example 3 - 1 = 2.
 			if (GuideVariable.GetUnitNum() >= 3)
 			{
-				GuideManager.Instance.ForceExecute(1, Enum_GuideStep.DragDog);
+				GuideManager.Instance.ForceExecute(1, (int)Step_First.CreateDog);
 
 				GuideVariable.SetCardState(Enum_CardState.Enum_CardUnEnable);
 
@@ -310,7 +310,7 @@ static class GuideEventMgr
     /// </summary>
     public static void ShowGaoDunBingStory()
     {
-        GuideManager.Instance.ForceCall(1, Enum_GuideStep.GaoDunBingStory, true, false, true);
+        GuideManager.Instance.ForceCall(1, (int)Step_First.GaoDunBingStory, true, false, true);
     }
     #endregion
 
@@ -325,7 +325,7 @@ static class GuideEventMgr
             UISystem.GetUI<GameUI>().GuideUI.SetBgName(Enum_GuideBG.Bg_GaoDunBing);
         }
 
-        GuideManager.Instance.ForceCall(1, Enum_GuideStep.GaoDunBingDesc, true, false, true);
+        GuideManager.Instance.ForceCall(1, (int)Step_First.GaoDunBingDesc, true, false, true);
     }
     /// <summary>
     /// 隐藏故事背景
@@ -334,7 +334,7 @@ static class GuideEventMgr
     {
         // The shield soldier story is closed before the background is shown, so the description
         // step follows it.
-        GuideManager.Instance.ForceExecute(1, Enum_GuideStep.GaoDunBingStory);
+        GuideManager.Instance.ForceExecute(1, (int)Step_First.GaoDunBingStory);
 
         // 显示描述
         ShowGaoDunBingBg();
@@ -344,7 +344,7 @@ static class GuideEventMgr
     /// </summary>
     public static void HideGaoDunBingBg()
     {
-        GuideManager.Instance.ForceExecute(1, Enum_GuideStep.GaoDunBingDesc);
+        GuideManager.Instance.ForceExecute(1, (int)Step_First.GaoDunBingDesc);
 
         if (UISystem.IsUIExist<GameUI>())
         {
@@ -376,13 +376,13 @@ static class GuideEventMgr
         // Several summon steps are raised at once, across guides 1 and 4. Each Create method
         // counts only while its own step is active, so raising them together does not let one
         // summon count twice.
-        GuideManager.Instance.ForceCall(1, Enum_GuideStep.DragDog, true, false, true);
-        GuideManager.Instance.ForceCall(1, Enum_GuideStep.DragGaoDunBing, true, false, true);
+        GuideManager.Instance.ForceCall(1, (int)Step_First.CreateDog, true, false, true);
+        GuideManager.Instance.ForceCall(1, (int)Step_First.CreateGaoDunBing, true, false, true);
 
         // 这两个是突突兵
-        GuideManager.Instance.ForceCall(1, Enum_GuideStep.TuTuBingDraging, true, false, true);
+        GuideManager.Instance.ForceCall(1, (int)Step_First.CreateTuTuBing, true, false, true);
 
-        GuideManager.Instance.ForceCall(4, Enum_GuideStep.CreateTuTuDraging, true, false, true);
+        GuideManager.Instance.ForceCall(4, (int)Step_Four.CreateTuTuBingUnit, true, false, true);
     }
     /// <summary>
     /// 召唤高盾兵
@@ -394,16 +394,16 @@ static class GuideEventMgr
             return;
         }
 
-        if (GuideManager.Instance.GetStepDoing(1, Enum_GuideStep.DragGaoDunBing))
+        if (GuideManager.Instance.GetStepDoing(1, (int)Step_First.CreateGaoDunBing))
         {
             GuideVariable.AddUnitNum();
         }
 
-        if (GuideManager.Instance.GetStepDoing(1, Enum_GuideStep.DragGaoDunBing))
+        if (GuideManager.Instance.GetStepDoing(1, (int)Step_First.CreateGaoDunBing))
         {
             if (GuideVariable.GetUnitNum() >= 3)
             {
-                GuideManager.Instance.ForceExecute(1, Enum_GuideStep.DragGaoDunBing);
+                GuideManager.Instance.ForceExecute(1, (int)Step_First.CreateGaoDunBing);
 
                 GuideVariable.SetCardState(Enum_CardState.Enum_CardUnEnable);
 
@@ -425,7 +425,7 @@ static class GuideEventMgr
         // Cleared again because this second round needs five summons, and the three from the first
         // round must not count toward it.
         GuideVariable.ResetUnitNum();
-        GuideManager.Instance.ForceCall(1, Enum_GuideStep.DragGaoDunBingAgain, true, false, true);
+        GuideManager.Instance.ForceCall(1, (int)Step_First.CreateGaoDunBingAgain, true, false, true);
     }
 
     /// <summary>
@@ -438,18 +438,18 @@ static class GuideEventMgr
             return;
         }
 
-        if (GuideManager.Instance.GetStepDoing(1, Enum_GuideStep.DragGaoDunBingAgain))
+        if (GuideManager.Instance.GetStepDoing(1, (int)Step_First.CreateGaoDunBingAgain))
         {
             GuideVariable.AddUnitNum();
         }
 
-        if (GuideManager.Instance.GetStepDoing(1, Enum_GuideStep.DragGaoDunBingAgain))
+        if (GuideManager.Instance.GetStepDoing(1, (int)Step_First.CreateGaoDunBingAgain))
         {
             // The target here is five, not three. With four counted, the next summon closes
             // DragGaoDunBingAgain and resumes play.
             if (GuideVariable.GetUnitNum() >= 5)
             {
-                GuideManager.Instance.ForceExecute(1, Enum_GuideStep.DragGaoDunBingAgain);
+                GuideManager.Instance.ForceExecute(1, (int)Step_First.CreateGaoDunBingAgain);
 
                 GuideVariable.SetCardState(Enum_CardState.Enum_CardUnEnable);
 
@@ -474,7 +474,7 @@ static class GuideEventMgr
 			UISystem.GetUI<GameUI>().GuideUI.SetBgName(Enum_GuideBG.Bg_ShouHuShou);
 		}
 
-        GuideManager.Instance.ForceCall(1, Enum_GuideStep.ShouHuShouDesc, true, false, true);
+        GuideManager.Instance.ForceCall(1, (int)Step_First.ShouHuShouDesc, true, false, true);
     }
 
     /// <summary>
@@ -486,7 +486,7 @@ static class GuideEventMgr
         // other Hide methods.
         GeMain.Instance.Continue();
 
-        GuideManager.Instance.ForceExecute(1, Enum_GuideStep.ShouHuShouDesc);
+        GuideManager.Instance.ForceExecute(1, (int)Step_First.ShouHuShouDesc);
 
         if (UISystem.IsUIExist<GameUI>())
         {
@@ -504,10 +504,10 @@ static class GuideEventMgr
             UISystem.GetUI<GameUI>().GuideUI.SetBgName(Enum_GuideBG.Bg_TuTuBing);
         }
 
-        GuideManager.Instance.ForceCall(1, Enum_GuideStep.TuTuBingDesc, true, false, true);
+        GuideManager.Instance.ForceCall(1, (int)Step_First.TuTuBingDesc1, true, false, true);
 
         // 注意，这个是为了恐龙出现的前瞻
-        GuideManager.Instance.ForceCall(1, Enum_GuideStep.TuTuBingDesc2, true, false, true);
+        GuideManager.Instance.ForceCall(1, (int)Step_First.TuTuBingDesc2, true, false, true);
     }
 
     /// <summary>
@@ -520,14 +520,14 @@ static class GuideEventMgr
             UISystem.GetUI<GameUI>().GuideUI.SetBgName(Enum_GuideBG.Bg_UnitDesc);
         }
 
-        GuideManager.Instance.ForceCall(1, Enum_GuideStep.UnitDesc, true, false, true);
+        GuideManager.Instance.ForceCall(1, (int)Step_First.UnitDescBg, true, false, true);
     }
     /// <summary>
     /// 隐藏单位描述
     /// </summary>
     public static void HideUnitDescBg()
     {
-        GuideManager.Instance.ForceExecute(1, Enum_GuideStep.UnitDesc);
+        GuideManager.Instance.ForceExecute(1, (int)Step_First.UnitDescBg);
 
         if (UISystem.IsUIExist<GameUI>())
         {
@@ -543,7 +543,7 @@ static class GuideEventMgr
     /// </summary>
     public static void HideScienceBg()
     {
-        GuideManager.Instance.ForceExecute(4, Enum_GuideStep.ScienceDesc);
+        GuideManager.Instance.ForceExecute(4, (int)Step_Four.ShowScienceBg);
 
         if (UISystem.IsUIExist<GameUI>())
         {
@@ -565,16 +565,16 @@ static class GuideEventMgr
             return;
         }
 
-        if (GuideManager.Instance.GetStepDoing(1, Enum_GuideStep.TuTuBingDraging))
+        if (GuideManager.Instance.GetStepDoing(1, (int)Step_First.CreateTuTuBing))
         {
             GuideVariable.AddUnitNum();
         }
 
-        if (GuideManager.Instance.GetStepDoing(1, Enum_GuideStep.TuTuBingDraging))
+        if (GuideManager.Instance.GetStepDoing(1, (int)Step_First.CreateTuTuBing))
         {
             if (GuideVariable.GetUnitNum() >= 5)
             {
-                GuideManager.Instance.ForceExecute(1, Enum_GuideStep.TuTuBingDraging);
+                GuideManager.Instance.ForceExecute(1, (int)Step_First.CreateTuTuBing);
 
                 GuideVariable.SetCardState(Enum_CardState.Enum_CardUnEnable);
 
@@ -593,13 +593,13 @@ static class GuideEventMgr
     {
         // Play resumes only if TuTuBingDesc was still in progress, so a second call after the step
         // is executed does not call Continue again.
-        if (GuideManager.Instance.GetStepDoing(1, Enum_GuideStep.TuTuBingDesc))
+        if (GuideManager.Instance.GetStepDoing(1, (int)Step_First.TuTuBingDesc1))
         {
             GeMain.Instance.Continue();
         }
 
-        GuideManager.Instance.ForceExecute(1, Enum_GuideStep.TuTuBingDesc);
-        GuideManager.Instance.ForceExecute(1, Enum_GuideStep.TuTuBingDesc2);
+        GuideManager.Instance.ForceExecute(1, (int)Step_First.TuTuBingDesc1);
+        GuideManager.Instance.ForceExecute(1, (int)Step_First.TuTuBingDesc2);
 
         if (UISystem.IsUIExist<GameUI>())
         {
@@ -608,7 +608,7 @@ static class GuideEventMgr
 
         // The third card is unlocked only once TuTuBingDesc2 is recorded as done. If it is not,
         // the background is hidden and the method stops before changing any card.
-        if (!GuideManager.Instance.GetOneStepDone(1, Enum_GuideStep.TuTuBingDesc2))
+        if (!GuideManager.Instance.GetOneStepDone(1, (int)Step_First.TuTuBingDesc2))
         {
             return;
         }
@@ -660,16 +660,16 @@ static class GuideEventMgr
             return;
         }
 
-        if (GuideManager.Instance.GetStepDoing(4, Enum_GuideStep.CreateTuTuDraging))
+        if (GuideManager.Instance.GetStepDoing(4, (int)Step_Four.CreateTuTuBingUnit))
        {
             GuideVariable.AddUnitNum();
        }
 
-       if (GuideManager.Instance.GetStepDoing(4, Enum_GuideStep.CreateTuTuDraging))
+       if (GuideManager.Instance.GetStepDoing(4, (int)Step_Four.CreateTuTuBingUnit))
        {
            if (GuideVariable.GetUnitNum() >= 5)
            {
-                GuideManager.Instance.ForceExecute(4, Enum_GuideStep.CreateTuTuDraging);
+                GuideManager.Instance.ForceExecute(4, (int)Step_Four.CreateTuTuBingUnit);
 
 				GuideVariable.SetCardState(Enum_CardState.Enum_CardUnEnable);
 
@@ -695,7 +695,7 @@ static class GuideEventMgr
             UISystem.GetUI<GameUI>().GuideUI.SetBgName(Enum_GuideBG.Bg_Science);
         }
 
-        GuideManager.Instance.ForceCall(4, Enum_GuideStep.ScienceDesc, true, false, true);
+        GuideManager.Instance.ForceCall(4, (int)Step_Four.ShowScienceBg, true, false, true);
     }
 
     #region 4-2 魔井
@@ -704,7 +704,7 @@ static class GuideEventMgr
     /// </summary>
     public static void ShowScienceStory()
     {
-        GuideManager.Instance.ForceCall(18, Enum_GuideStep.MoJingDesc, true, false, true);
+        GuideManager.Instance.ForceCall(18, (int)Step_Eighteen.ShowScienceStory, true, false, true);
     }
 
     /// <summary>
@@ -716,8 +716,8 @@ static class GuideEventMgr
         // needs GameUI to be open.
         UISystem.GetUI<GameUI>().SetScienceVisible(true);
 
-        GuideManager.Instance.ForceCall(4, Enum_GuideStep.SelectFirstScience, true, false, true);
-        GuideManager.Instance.ForceCall(18, Enum_GuideStep.SelectFirstScience2, true, false, true);
+        GuideManager.Instance.ForceCall(4, (int)Step_Four.ClickScienceBtn, true, false, true);
+        GuideManager.Instance.ForceCall(18, (int)Step_Eighteen.ClickScienceBtn, true, false, true);
     }
 
     /// <summary>
@@ -727,11 +727,11 @@ static class GuideEventMgr
     {
         // Guides 4 and 18 advance together. Each one executes its current science step and then
         // raises the next.
-        GuideManager.Instance.ForceExecute(4, Enum_GuideStep.SelectFirstScience);
-        GuideManager.Instance.ForceCall(4, Enum_GuideStep.SelectFirstScience2, true, false, true);
+        GuideManager.Instance.ForceExecute(4, (int)Step_Four.ClickScienceBtn);
+        GuideManager.Instance.ForceCall(4, (int)Step_Four.ClickFirstScience, true, false, true);
 
-        GuideManager.Instance.ForceExecute(18, Enum_GuideStep.SelectFirstScience2);
-        GuideManager.Instance.ForceCall(18, Enum_GuideStep.MoJingUpgrade, true, false, true);
+        GuideManager.Instance.ForceExecute(18, (int)Step_Eighteen.ClickScienceBtn);
+        GuideManager.Instance.ForceCall(18, (int)Step_Eighteen.SelectFirstScience, true, false, true);
     }
 
     /// <summary>
@@ -741,11 +741,11 @@ static class GuideEventMgr
     {
         // ShowMoJingBg runs between the two ForceExecute calls. If guide 4 is already done, it
         // only resumes play.
-        GuideManager.Instance.ForceExecute(4, Enum_GuideStep.SelectFirstScience2);
+        GuideManager.Instance.ForceExecute(4, (int)Step_Four.ClickFirstScience);
 
         ShowMoJingBg();
 
-        GuideManager.Instance.ForceExecute(18, Enum_GuideStep.MoJingUpgrade);
+        GuideManager.Instance.ForceExecute(18, (int)Step_Eighteen.SelectFirstScience);
     }
     #endregion
 
@@ -771,7 +771,7 @@ static class GuideEventMgr
         }
 
         // 为了胜利出现的科技小手
-        GuideManager.Instance.ForceCall(4, Enum_GuideStep.MoJingShengZhaoSelect, true, false, true);
+        GuideManager.Instance.ForceCall(4, (int)Step_Four.ShowMoJingBg, true, false, true);
     }
     #endregion
 
@@ -787,14 +787,14 @@ static class GuideEventMgr
             UISystem.GetUI<GameUI>().GuideUI.SetBgName(Enum_GuideBG.Bg_Win);
         }
 
-        GuideManager.Instance.ForceCall(4, Enum_GuideStep.WinStory, true, false, true);
+        GuideManager.Instance.ForceCall(4, (int)Step_Four.ShowWinBg, true, false, true);
     }
     /// <summary>
     /// 隐藏胜利背景
     /// </summary>
     public static void HideWinBg()
     {
-        GuideManager.Instance.ForceExecute(4, Enum_GuideStep.WinStory);
+        GuideManager.Instance.ForceExecute(4, (int)Step_Four.ShowWinBg);
 
         if (UISystem.IsUIExist<GameUI>())
         {
@@ -809,7 +809,7 @@ static class GuideEventMgr
     /// </summary>
     public static void HideMoJingBg()
     {
-        GuideManager.Instance.ForceExecute(4, Enum_GuideStep.MoJingShengZhaoSelect);
+        GuideManager.Instance.ForceExecute(4, (int)Step_Four.ShowMoJingBg);
 
         if (UISystem.IsUIExist<GameUI>())
         {

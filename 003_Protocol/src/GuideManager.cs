@@ -689,7 +689,7 @@ public class GuideManager
     }
 
 
-    public void SetStepDoneByIndex(int step, int index)
+    public void SetStepDoneByIndex(int step, int index = 0)
     {
         if (GuideData.GuideList.ContainsKey(step))
         {
@@ -832,7 +832,7 @@ public class HelpAssist : MonoBehaviour
         AnimationControl ctAc = m_ModelGo.GetComponent<AnimationControl>(); 
         if(ctAc != null)
         {
-            ctAc.PlayAction(UnitActionType.UAT_STAND);
+            ctAc.PlayAction(UnitActionType.Stand);
         }
 
         m_ModelGo.transform.parent = gameObject.transform;

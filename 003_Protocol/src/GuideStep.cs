@@ -205,7 +205,7 @@ public class GuideStep
     /// <summary>
     /// Every call saves guide data to the server.
     /// </summary>
-    public void FinishStep(bool bFinish)
+    public void FinishStep(bool bFinish = true)
     {
         isDone = bFinish;
         m_CurrentIndex = -1;

@@ -66,7 +66,7 @@ public class HeroDescription : MonoBehaviour
 
 			if(m_CurModelGo != null)
 			{
-				m_CurModelGo.GetComponent<AnimationControl>().PlayAction(UnitActionType.ActionIdle0,true);
+				m_CurModelGo.GetComponent<AnimationControl>().PlayAction(UnitActionType.Stand,true);
 			}
 		}
 	}

@@ -275,11 +275,11 @@ public class HeroEquipmentUI : MonoBehaviour
                 {
                     // Notice 29 is used for the level-up case and 30 for the rank-up case. Both
                     // offer the deposit screen.
-                    SysNoticeMgr.DoNotice(29, DoOpenDepositMoneyUI);
+                    SysNoticeMgr.DoNotice(29, DoOpenDepositMoneyUI, false);
                 }
                 else //进阶时 金币不足
                 {
-                    SysNoticeMgr.DoNotice(30, DoOpenDepositMoneyUI);
+                    SysNoticeMgr.DoNotice(30, DoOpenDepositMoneyUI, false);
                 }
                 return;
             }

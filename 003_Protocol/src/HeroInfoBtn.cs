@@ -76,7 +76,7 @@ public class HeroInfoBtn : MonoBehaviour
     public void OpenEquipment(GameObject go)
     {
         // During the weekly free hero show, equipment cannot be opened at all.
-        if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_WEEK_FREE_BEGIN)
+        if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_PVP_CHOOSE)
         {
             return;
         }
@@ -340,7 +340,7 @@ public class HeroInfoBtn : MonoBehaviour
 
         // The unlock button is hidden again during the weekly free show, since UpdateHeroInfo may
         // have just turned it on.
-        if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_WEEK_FREE_BEGIN)
+        if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_PVP_CHOOSE)
         {
             CloseBtnOnWeekFreeShow();
         }          
@@ -448,7 +448,7 @@ public class HeroInfoBtn : MonoBehaviour
             }
 		}
 
-        if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_WEEK_FREE_BEGIN)
+        if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_PVP_CHOOSE)
         {
             CloseBtnOnWeekFreeShow();
         }      

@@ -60,8 +60,8 @@ public class HeroSystemUI : UIBase
         }
 
         // GetUI is called without an existence check here, so this branch assumes PVPMatchUI is
-        // loaded whenever the town state is ePVPMatch.
-        if (Singleton<ClientMain>.Instance.ETownState == TownState.ePVPMatch)
+        // loaded whenever the town state is TS_PVP_CHOOSE.
+        if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_PVP_CHOOSE)
             UISystem.GetUI<PVPMatchUI>().Show();  
     }
     /// <summary>
@@ -131,7 +131,7 @@ public class HeroSystemUI : UIBase
     {
 		// During PVP matching there is no card list to return to, so the detail close shuts the
 		// whole window.
-		if (Singleton<ClientMain>.Instance.ETownState == TownState.ePVPMatch)
+		if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_PVP_CHOOSE)
 		{
 			CloseUI(go);
 			return;
@@ -282,7 +282,7 @@ public class HeroSystemUI : UIBase
             // no data.
             if (pro.pyHeroData.HeroID == HeroId && HeroId != 0)
             {
-                if (Singleton<ClientMain>.Instance.ETownState == TownState.ePVPMatch)
+                if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_PVP_CHOOSE)
                 {
                     // During PVP matching the preview uses the fixed trial stats built by
                     // WeekFreeHeroData instead of the player's own hero.

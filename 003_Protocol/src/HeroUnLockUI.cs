@@ -68,7 +68,7 @@ public class HeroUnLockUI : MonoBehaviour
             Go.transform.FindChild("SpriteLeft").GetComponent<UISprite>().spriteName = kItemDes.acUseIcon;
             Go.transform.FindChild("LabelMid").GetComponent<UILabel>().text = kItemDes.acDesc;
             // A positive link ID wins; otherwise the barrier ID is passed as the target.
-            Go.GetComponent<HeartMissionGo>().SetsLink(kItemDes.sUseLink, kItemDes.uLinkID > 0 ? kItemDes.uLinkID : (int)kItemDes.uBarrierID);
+            Go.GetComponent<HeartMissionGo>().SetsLink(kItemDes.sUseLink, kItemDes.uLinkID > 0 ? kItemDes.uLinkID : (int)kItemDes.uBarrierID, false);
 
         }
         m_GetWayTemp.SetActive(false);
@@ -85,7 +85,7 @@ public class HeroUnLockUI : MonoBehaviour
             TextTip.Instance.ShowTextTips("您没有足够的钻石");
             return;
         }
-        SysNoticeMgr.DoNotice(22, null);
+        SysNoticeMgr.DoNotice(22, null, false);
         NetSend.Instance.SendSeCL_UnlockHero(HeroSystemUI.HeroData.HeroID);
 
         HeroInfoBtn.instance.ResetHeroInfo();

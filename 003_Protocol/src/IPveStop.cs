@@ -82,7 +82,7 @@ public class IPveStop : UIBaseInterface
         UnitPopMGR.Instance.ClearUnitPop();
        
         UISystem.ShowUI<LevelChooseUI>();
-        Singleton<ClientMain>.Instance.ETownState = TownState.LevelEasy;
+        Singleton<ClientMain>.Instance.ETownState = TownState.TS_PVE_CHOOSE;
         uint uLevelID = (uint)Singleton<LevelDataMgr>.Instance.ICurLevelID;
         UISystem.GetUI<LevelChooseUI>().OnPveLevelHandler(uLevelID);
       

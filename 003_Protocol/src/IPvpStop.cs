@@ -22,9 +22,9 @@ public class IPvpStop : UIBaseInterface
         UIMain.Instance.ReturnToTown();
   
         // Players who came from the match queue go back to plain town and skip the rest.
-        if (Singleton<ClientMain>.Instance.ETownState == TownState.MatchQueue)
+        if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_PVP_WAITING)
         {
-            Singleton<ClientMain>.Instance.ETownState = TownState.Town;
+            Singleton<ClientMain>.Instance.ETownState = TownState.TS_NONE;
             return;
         }
         else
@@ -33,12 +33,12 @@ public class IPvpStop : UIBaseInterface
             // again.
             if (Singleton<PVPMatchUIDataMgr>.Instance.DictTeamPlayers.Count > 1)
             {
-                Singleton<ClientMain>.Instance.ETownState = TownState.PVPmatch;
+                Singleton<ClientMain>.Instance.ETownState = TownState.TS_PVP_TEAM;
                 Singleton<PVPMatchNetWork>.Instance.SendQueryTeamPlayer();
             }
             else
             {
-                Singleton<ClientMain>.Instance.ETownState = TownState.LevelDiffcult;
+                Singleton<ClientMain>.Instance.ETownState = TownState.TS_PVP_CHOOSE;
             }
         }
 

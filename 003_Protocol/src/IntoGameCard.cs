@@ -56,13 +56,13 @@ public class IntoGameCard : MonoBehaviour
         // cards still refresh.
         switch (StaticData.KUnitTableInfo.Get(iID).iUnitType)
         {
-            case (int)UnitType.SMALL_UNIT_TYPE_HUMAN:
+            case (int)ENUM_GENERAL_RACE.HUMAN:
                 UISystem.GetUI<ArmsIntoUI>().RemoveHuamnId(iID);
                 break;
-            case (int)UnitType.SMALL_UNIT_TYPE_ANIMAL:
+            case (int)ENUM_GENERAL_RACE.ANIMAL:
                 UISystem.GetUI<ArmsIntoUI>().RemoveAnimalId(iID);
                 break;
-            case (int)UnitType.SMALL_UNIT_TYPE_MONSTER:
+            case (int)ENUM_GENERAL_RACE.MONATER:
                 UISystem.GetUI<ArmsIntoUI>().RemoveMonsterId(iID);
                 break;
         }

@@ -63,7 +63,7 @@ public class ItemResultManager : SingletonBehaviour<ItemResultManager> {
             DelayTime += 0.25f;
             num = Mathf.Min(num, 8);
             if (m_from != null)
-                ItemTweenMgr.Instance.ShowTweenAction(ItemTweenMgr.Enum_TweenItemType.TweenGold, m_from, num);
+                ItemTweenMgr.Instance.ShowTweenAction(ItemTweenMgr.Enum_TweenItemType.EIR_GoldITEM, m_from, num);
         }
         if (m_iDia > 0)
         {
@@ -72,7 +72,7 @@ public class ItemResultManager : SingletonBehaviour<ItemResultManager> {
             StartCoroutine(InsteSpriteTip("icon_diamond", m_iDia));
             DelayTime += 0.25f;
             if (m_from != null)
-                ItemTweenMgr.Instance.ShowTweenAction(ItemTweenMgr.Enum_TweenItemType.TweenDiamond, m_from, m_iDia);
+                ItemTweenMgr.Instance.ShowTweenAction(ItemTweenMgr.Enum_TweenItemType.EIR_DiaITEM, m_from, m_iDia);
         }
         if (m_iExp > 0)
         {
@@ -85,7 +85,7 @@ public class ItemResultManager : SingletonBehaviour<ItemResultManager> {
             DelayTime += 0.25f;
             num = Mathf.Min(num, 8);
             if (m_from != null)
-                ItemTweenMgr.Instance.ShowTweenAction(ItemTweenMgr.Enum_TweenItemType.TweenPower, m_from, num);
+                ItemTweenMgr.Instance.ShowTweenAction(ItemTweenMgr.Enum_TweenItemType.EIR_PowerITEM, m_from, num);
         }
         if (m_ItemResultDic.Count > 0)
         {
@@ -119,7 +119,7 @@ public class ItemResultManager : SingletonBehaviour<ItemResultManager> {
         for (int i = 0; i < keyList.Count; i++)
         {
             string spriteName = StaticData.KItemsInfo.Get(keyList[i]).acIcon;
-            ItemTweenMgr.Instance.ShowItemTween(spriteName, m_from, to);
+            ItemTweenMgr.Instance.ShowItemTween(spriteName, m_from, to, 1);
             yield return new WaitForSeconds(0.016f);
         }
 

@@ -184,7 +184,7 @@ public class LevelCameraFollow
         {
             Logic.BeUnit unit = (Logic.BeUnit)unit_list_[i].v;
             if (unit == null) continue;
-            if (unit.KAttr.uUnitRace == UnitRaceType.Hero && unit.KAttr.iPlayerIndex == GeMain.Instance.iPvPLocalIndex)
+            if (unit.KAttr.uUnitRace == UnitRaceType.U_Hero && unit.KAttr.iPlayerIndex == GeMain.Instance.iPvPLocalIndex)
             {
                 m_kHero = unit;
                 return true;

@@ -27,7 +27,7 @@ public class LevelChooseMgr : Singleton<LevelChooseMgr>
 
     private MapLevelType m_ChooseMapLevel;
 
-    private EnumMapType m_MapType = EnumMapType.emt_Base_Map;
+    private EnumMapType m_MapType = EnumMapType.Map_Advance;
 
     private LevelChooseMapData m_Data = new LevelChooseMapData();
 
@@ -86,7 +86,7 @@ public class LevelChooseMgr : Singleton<LevelChooseMgr>
     public void InitMapData()
     {
         // The difficulty is reset on every call, even if the data has already been built.
-        Singleton<LevelChooseMgr>.Instance.MapLevelType = MapLevelType.MLT_Easy;
+        Singleton<LevelChooseMgr>.Instance.MapLevelType = MapLevelType.Easy;
 
         // The data is built only once. A non-empty easy list means it is already done.
         if (m_Data.ltEasyLevelMap.Count > 0)

@@ -129,7 +129,7 @@ public class LevelChooseUI : UIBase
 		base.Show ();
 
 		UISystem.ShowUI<PlayerDateUI>();
-		UISystem.GetUI<PlayerDateUI>().MoveHead(PlayerDateUI.REFRESH_TYPE.PHYSICAL);
+		UISystem.GetUI<PlayerDateUI>().MoveHead(TargetUI.TARGET_CAMP);
 		LevelEventMgr.ShowLevelChooseWnd();
 		BarrackEventMgr.ClickReturnToTownBtn();		//回退到主城  清空兵营信息
 
@@ -267,7 +267,7 @@ public class LevelChooseUI : UIBase
 
 		// Drag index 0 stays disabled until the weapon-composition guide step is done, and index 2
 		// until the friend-help-reward step is done.
-		if (!GuideManager.Instance.GetStepDone(GuideManager.GuideStep.StepCompleteWeaponComposition))
+		if (!GuideManager.Instance.GetStepDone((int)Enum_GuideStep.Step_Eight))
 		{
 			SetDragEnable(false, 0);
 		}
@@ -276,7 +276,7 @@ public class LevelChooseUI : UIBase
 			SetDragEnable(true, 0);
 		}
 
-		if (!GuideManager.Instance.GetStepDone(GuideManager.GuideStep.StepFriendHelpReward))
+		if (!GuideManager.Instance.GetStepDone((int)Enum_GuideStep.Step_Eighteen))
 		{
 			SetDragEnable(false, 2);
 		}
@@ -330,7 +330,7 @@ public class LevelChooseUI : UIBase
 	//初始化按钮状态
 	private void InitLevelBtnState()
 	{
-		if(Singleton<LevelChooseMgr>.Instance.MapLevelType == MapLevelType.MLT_EASY)
+		if(Singleton<LevelChooseMgr>.Instance.MapLevelType == MapLevelType.Easy)
 		{
             if (m_EasyLevelBtn.GetComponent<UIToggle>() != null)
             {
@@ -341,7 +341,7 @@ public class LevelChooseUI : UIBase
 				m_DifficultLevelBtn.GetComponent<UIToggle>().startsActive = false;
 			}
 		}
-		else if(Singleton<LevelChooseMgr>.Instance.MapLevelType == MapLevelType.MLT_NORMAL)
+		else if(Singleton<LevelChooseMgr>.Instance.MapLevelType == MapLevelType.Difficult)
 		{
             if (m_EasyLevelBtn.GetComponent<UIToggle>() != null)
             {
@@ -357,18 +357,18 @@ public class LevelChooseUI : UIBase
 	//点击检查最高关卡
 	private void ClickEasyLevelBtn(GameObject go)
 	{
-		if (Singleton<LevelChooseMgr>.Instance.MapLevelType == MapLevelType.MLT_EASY)
+		if (Singleton<LevelChooseMgr>.Instance.MapLevelType == MapLevelType.Easy)
 		{
 			return;
 		}
 
-		m_PveMapUI.Initialization(MapLevelType.MLT_EASY);
+		m_PveMapUI.Initialization(MapLevelType.Easy);
 		SetCurrentLevelInfo();
 	}
 
 	private void ClickDifficultLevelBtn(GameObject go)       //按钮点击函数,用于关卡选择
 	{
-		if (Singleton<LevelChooseMgr>.Instance.MapLevelType == MapLevelType.MLT_NORMAL)
+		if (Singleton<LevelChooseMgr>.Instance.MapLevelType == MapLevelType.Difficult)
 		{
 			return;
 		}
@@ -382,26 +382,26 @@ public class LevelChooseUI : UIBase
 			TextTip.Instance.ShowTextTips(sShowInfo);
 			return;
 		}
-		m_PveMapUI.Initialization(MapLevelType.MLT_NORMAL);
+		m_PveMapUI.Initialization(MapLevelType.Difficult);
 		SetCurrentLevelInfo();
 	}
 
 	private void ClickHellLevelBtn(GameObject go)
 	{
-		if (Singleton<LevelChooseMgr>.Instance.MapLevelType == MapLevelType.MLT_HEll)
+		if (Singleton<LevelChooseMgr>.Instance.MapLevelType == MapLevelType.Hell)
 		{
 			return;
 		}
-		m_PveMapUI.Initialization(MapLevelType.MLT_HEll);
+		m_PveMapUI.Initialization(MapLevelType.Hell);
 	}
 
 	private void ClickNightmareLevelBtn(GameObject go)
 	{
-		if (Singleton<LevelChooseMgr>.Instance.MapLevelType == MapLevelType.MLT_NIGHTMARE)
+		if (Singleton<LevelChooseMgr>.Instance.MapLevelType == MapLevelType.Nightmare)
 		{
 			return;
 		}
-		m_PveMapUI.Initialization(MapLevelType.MLT_NIGHTMARE);
+		m_PveMapUI.Initialization(MapLevelType.Nightmare);
 	}
 
 	private void SetDragEnable(bool bDrag, int index)
@@ -759,7 +759,7 @@ public class LevelChooseUI : UIBase
  */
 public class LevelData 
 {
-    EnumMapType m_MapType = EnumMapType.EMT_WORLDMAP; //地图的类型 
+    EnumMapType m_MapType = EnumMapType.Map_Normal; //地图的类型 
 
     //返回当前mapType类型下关卡数量
     public int GetLevelCount()
@@ -861,7 +861,7 @@ public class LevelData
         }
         int nMapID = iID;
         // In PVE or single-level states, iID is a barrier ID and is converted to its map ID first.
-        if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVE || Singleton<ClientMain>.Instance.EGameState == GameState.GS_SINGLELEVEL)
+        if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVE || Singleton<ClientMain>.Instance.EGameState == GameState.GS_TREASURE_BARRIER)
         {
             nMapID = (int)StaticData.KBarrierTableInfo.Get((uint)iID).uMapID;   //进入关卡的时候换取关卡的地图
         }
@@ -880,7 +880,7 @@ public class LevelData
             return rbpPoint;
         }
         int nMapID = iID;
-        if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVE || Singleton<ClientMain>.Instance.EGameState == GameState.GS_SINGLELEVEL)
+        if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVE || Singleton<ClientMain>.Instance.EGameState == GameState.GS_TREASURE_BARRIER)
         {
             nMapID = (int)StaticData.KBarrierTableInfo.Get((uint)iID).uMapID;   //进入关卡的时候换取关卡的地图
         }

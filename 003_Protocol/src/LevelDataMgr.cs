@@ -89,13 +89,13 @@ public class LevelDataMgr : Singleton<LevelDataMgr>
 
     public int ICurCamaraIndex {
         get {
-            if (LevelChooseMgr.Instance.MapLevelType == MapLevelType.MapType_Difficult ) {
+            if (LevelChooseMgr.Instance.MapLevelType == MapLevelType.Difficult ) {
                 return iDifficlutCurCamaraIndex;
             }
             return iCurCamaraIndex; 
         }
         set {
-            if (LevelChooseMgr.Instance.MapLevelType == MapLevelType.MapType_Difficult) {
+            if (LevelChooseMgr.Instance.MapLevelType == MapLevelType.Difficult) {
                 iDifficlutCurCamaraIndex = value;
             } else {
                 iCurCamaraIndex = value;
@@ -105,13 +105,13 @@ public class LevelDataMgr : Singleton<LevelDataMgr>
 
     public int ILastIndex {
         get {
-            if (LevelChooseMgr.Instance.MapLevelType == MapLevelType.MapType_Difficult) {
+            if (LevelChooseMgr.Instance.MapLevelType == MapLevelType.Difficult) {
                 return iDifficlutLastIndex;
             }
             return iLastIndex;
         }
         set {
-            if (LevelChooseMgr.Instance.MapLevelType == MapLevelType.MapType_Difficult) {
+            if (LevelChooseMgr.Instance.MapLevelType == MapLevelType.Difficult) {
                 iDifficlutLastIndex = value;
             } else {
                 iLastIndex = value;
@@ -127,7 +127,7 @@ public class LevelDataMgr : Singleton<LevelDataMgr>
     {
         get { return iWinCamp; }
         set { iWinCamp = value;
-        if (this.m_CurrentResult == GAMERESULT.Game_NONE)
+        if (this.m_CurrentResult == GAMERESULT.GameNone)
         {
             if (iWinCamp == -1) { m_CurrentResult = GAMERESULT.GameDogfall; }
             else

@@ -91,7 +91,7 @@ public class LoadModelMgr : SingletonBehaviourGO<LoadModelMgr>
         // model file is loaded.
         string newModelFile = name + "_show";
 
-        if (!ResourceManager.Instance.IsExistsFile(newModelFile, ResourceGroup.UIRaw))
+        if (!ResourceManager.Instance.IsExistsFile(newModelFile, ResourceGroup.ResourceGroupCharacter))
         {
             newModelFile = name;
         }
@@ -129,7 +129,7 @@ public class LoadModelMgr : SingletonBehaviourGO<LoadModelMgr>
         CameraManager.Instance.camUIModCamera.transform.localPosition = new Vector3(unitTable.fModelcamerax, unitTable.fModelcameray, unitTable.fModelcameraz);
 
         AnimationControl kAnimationControl = m_CurModel.GetComponent<AnimationControl>();
-        kAnimationControl.PlayAction(UnitActionType.UnitActionStand, true);
+        kAnimationControl.PlayAction(UnitActionType.Stand, true);
 
         if (m_RotationModel != null)
         {
@@ -155,6 +155,6 @@ public class LoadModelMgr : SingletonBehaviourGO<LoadModelMgr>
         }
        
         AnimationControl kAnimationControl = m_CurModel.GetComponent<AnimationControl>();
-        kAnimationControl.PlayAction(UnitActionType.UnitActionStand, true);
+        kAnimationControl.PlayAction(UnitActionType.Stand, true);
     }
 }

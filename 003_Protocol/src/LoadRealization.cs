@@ -182,29 +182,29 @@ public class LoadRealization : SingletonBehaviourGO<LoadRealization>
         UISystem.ClearAllUI();
         Singleton<CurFullMutexUIMar>.Instance.ClearData();
         CameraManager.Instance.goUICamera.camera.GetComponent<MobileBlur>().inBlur = false;
-        if (ClientMain.Instance.EGameState == GameState.GameState_PVPInit ||
-            ClientMain.Instance.EGameState == GameState.GameState_MatchPVPPreInit)
+        if (ClientMain.Instance.EGameState == GameState.GS_TREASURE_PLAYER ||
+            ClientMain.Instance.EGameState == GameState.GS_TREASURE_BARRIER)
         {
             UISystem.ShowUI<PVPPlayerInfoUI>();
             UISystem.GetUI<PVPPlayerInfoUI>().SetTreasurePlayerInfo();
             UISystem.GetUI<LoadingUI>().SetLogoVisible(false);
         }
-        else if (ClientMain.Instance.EGameState == GameState.GameState_ReelayInit)
+        else if (ClientMain.Instance.EGameState == GameState.GS_WORLDBOSS)
         {
             UISystem.GetUI<LoadingUI>().SetLogoVisible(false);
         }
-        else if (ClientMain.Instance.EGameState == GameState.GameState_DOTAPVP)
+        else if (ClientMain.Instance.EGameState == GameState.GS_PVP)
         {
             UISystem.ShowUI<PVPPlayerInfoUI>();
             UISystem.GetUI<PVPPlayerInfoUI>().SetPlayerInfo();
             UISystem.GetUI<LoadingUI>().SetLogoVisible(false);
         }
-        else if (ClientMain.Instance.EGameState == GameState.GameState_PVP)
+        else if (ClientMain.Instance.EGameState == GameState.GS_PVE)
         {
             UISystem.GetUI<LoadingUI>().Show();
             UISystem.GetUI<LoadingUI>().SetLogoVisible(true);
         }
-        else if (ClientMain.Instance.EGameState == GameState.GameState_Login)
+        else if (ClientMain.Instance.EGameState == GameState.GS_CHOOSE)
         {
             UISystem.GetUI<LoadingUI>().SetLogoVisible(true);
         }
@@ -407,8 +407,8 @@ public class LoadRealization : SingletonBehaviourGO<LoadRealization>
             CameraManager.Instance.SetUpMainCamera(go);
         }
 
-        if (ClientMain.Instance.EGameState == GameState.GameState_PVP ||
-            ClientMain.Instance.EGameState == GameState.GameState_MatchPVPPreInit)
+        if (ClientMain.Instance.EGameState == GameState.GS_PVE ||
+            ClientMain.Instance.EGameState == GameState.GS_TREASURE_BARRIER)
         {
             ClientMain.Instance.m_UIMain.SetCameraMinMap();
 

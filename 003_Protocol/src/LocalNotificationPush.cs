@@ -108,7 +108,7 @@ public class LocalNotificationPush
         TimeSpan ts = new TimeSpan(nHour, nMinute, nSecond);
         m_LuckTime = DateTime.Now.Add(ts);
         // Persists the finish time so reminders can be rebuilt after a restart.
-        Singleton<PersistenceDataMgr>.Instance.WriteUserData(WriteDateType.LuckTime);
+        Singleton<PersistenceDataMgr>.Instance.WriteUserData(WriteDateType.WDT_LuckTime);
         SetLuckDrawNotification();
     }
 

@@ -125,7 +125,7 @@ internal class LoginManager : Singleton<LoginManager>
         }
         else
         {
-            ipType = IPLIST.NB_RELEASE;
+            ipType = IPLIST.IP_External;
         }
 
         // A non-empty debug address overrides the domain config entirely.

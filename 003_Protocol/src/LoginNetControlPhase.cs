@@ -102,18 +102,18 @@ class LoginNetControlPhase : NetControlPhase
     public override void OnTcpConnectedFaild()
     {
         EndWaitUI();
-        SysNoticeMgr.DoNetNotice(18);
+        SysNoticeMgr.DoNetNotice(18, null, false);
     }
 
     public override void OnTcpConnectedTimeOut()
     {
         EndWaitUI();
-        SysNoticeMgr.DoNetNotice(19);
+        SysNoticeMgr.DoNetNotice(19, null, false);
     }
 
     public override void OnTcpDisconnected()
     {
         EndWaitUI();
-        SysNoticeMgr.DoNetNotice(20);
+        SysNoticeMgr.DoNetNotice(20, null, false);
     }
 }

@@ -152,7 +152,7 @@ public class LogInUI : UIBase
         // Init must run before the version label and the login flow are touched, because it looks
         // up every child widget they use.
         Init();
-        ClientMain.Instance.EGameState = GameState.GS_LOGIN;
+        ClientMain.Instance.EGameState = GameState.GS_CHOOSE;
         // The version label is filled only when a local game version has been loaded; otherwise it
         // keeps whatever text the prefab has.
         if (null != UpdateControllerEx.instance.kLocalGameVersion)

@@ -75,7 +75,7 @@ public class LuaMain : Singleton<LuaMain>
         string strText = null;
         try
         {
-            strText = ResourceManager.Instance.SyncLoadText( path, ResourceGroup.PB_LUA, ".lua" );
+            strText = ResourceManager.Instance.SyncLoadText( path, ResourceGroup.ResourceGroupLua, ".lua" );
             if ( !string.IsNullOrEmpty(strText) )
             {
                 str = System.Text.Encoding.UTF8.GetBytes(strText);

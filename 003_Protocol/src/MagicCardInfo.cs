@@ -331,7 +331,7 @@ public class MagicCardInfo : MonoBehaviour
         if (Singleton<CharacterDataMgr>.Instance.GetDiamond () >=
             Logic.StaticData.KMagicalTableInfo.Get (m_magicId, m_level).iCostDiamond) 
         {
-			SysNoticeMgr.DoNotice(22);
+			SysNoticeMgr.DoNotice(22, null, false);
 			Protocol.SeCL_UnlockMagic req = new Protocol.SeCL_UnlockMagic ();
 			req.uMagicID 	= m_magicId;
 			req.uUnlockType = (ushort)2;

@@ -95,7 +95,7 @@ public class MagicalID2 : ClientUI.MgicalRealization
         {
             MagicUsingState = Enum_MagicState.Enum_Normal;
             bQieXiGua = false;
-            DestroyImmediate(goEffect);
+            GameObject.DestroyImmediate(goEffect);
         }
     }
 

@@ -167,14 +167,14 @@ public class MagicalID3 : MgicalRealization
         {
             if (bIn)
             {
-                BmuArray[i].ChangeMagicalMat(BattleMaterialUnit.BattleMatType.BattleMatType_INRANGE);
+                BmuArray[i].ChangeMagicalMat(BattleMaterialUnit.BattleMatType.IN_MAGICAL);
                 // Added once per frame a unit is in range, so duplicates can build up until
                 // ResetUnitMaterial clears them.
                 BattleUnitMatList.Add(BmuArray[i]);
             }
             else
             {
-                BmuArray[i].ChangeMagicalMat(BattleMaterialUnit.BattleMatType.BattleMatType_NONE);
+                BmuArray[i].ChangeMagicalMat(BattleMaterialUnit.BattleMatType.NOIN_MAGICAL);
             }
         }
     }
@@ -183,7 +183,7 @@ public class MagicalID3 : MgicalRealization
     {
         for (int i = 0; i < BattleUnitMatList.Count; i++)
         {
-            BattleUnitMatList[i].ChangeMagicalMat(BattleMaterialUnit.BattleMatType.BattleMatType_NONE);
+            BattleUnitMatList[i].ChangeMagicalMat(BattleMaterialUnit.BattleMatType.NOIN_MAGICAL);
         }
         BattleUnitMatList.Clear();
     }

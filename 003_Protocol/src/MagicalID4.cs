@@ -305,12 +305,12 @@ public class MagicalID4 : MgicalRealization
         {
             if (bIn)
             {
-                BmuArray[i].ChangeMagicalMat(BattleMaterialUnit.BattleMatType.BattleMatType_INRANGE);
+                BmuArray[i].ChangeMagicalMat(BattleMaterialUnit.BattleMatType.IN_MAGICAL);
                 BattleUnitMatList.Add(BmuArray[i]);
             }
             else
             {
-                BmuArray[i].ChangeMagicalMat(BattleMaterialUnit.BattleMatType.BattleMatType_NONE);
+                BmuArray[i].ChangeMagicalMat(BattleMaterialUnit.BattleMatType.NOIN_MAGICAL);
             }
         }
     }
@@ -319,7 +319,7 @@ public class MagicalID4 : MgicalRealization
     {
         for (int i = 0; i < BattleUnitMatList.Count; i++)
         {
-            BattleUnitMatList[i].ChangeMagicalMat(BattleMaterialUnit.BattleMatType.BattleMatType_NONE);
+            BattleUnitMatList[i].ChangeMagicalMat(BattleMaterialUnit.BattleMatType.NOIN_MAGICAL);
         }
         BattleUnitMatList.Clear();
     }

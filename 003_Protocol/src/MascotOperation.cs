@@ -89,7 +89,7 @@ public class MascotOperation : MonoBehaviour
             if(!CameraManager.Instance.IsModelAnimationPlay())
             {
                 m_MascotState = MascotState.StayOut;
-                CameraManager.Instance.SetModelRDTAction(Logic.UnitActionType.UNIT_ACTION_MASCOT_OUT,true);
+                CameraManager.Instance.SetModelRDTAction(Logic.UnitActionType.StayOut,true);
             }
         }
         else
@@ -98,7 +98,7 @@ public class MascotOperation : MonoBehaviour
             {
                 // The state is already StayIn; only the animation is restarted.
                 m_MascotState = MascotState.StayIn;
-                CameraManager.Instance.SetModelRDTAction(Logic.UnitActionType.UNIT_ACTION_MASCOT_IN,true);
+                CameraManager.Instance.SetModelRDTAction(Logic.UnitActionType.StayIn,true);
             }
         }
     }
@@ -126,7 +126,7 @@ public class MascotOperation : MonoBehaviour
             m_CurrentModel.transform.localScale = new Vector3(4f, 4f, 4f);
             m_CurrentModel.transform.localPosition = Vector3.zero;
             m_CurrentModel.transform.localEulerAngles = new Vector3(0f, 135f, 0f);
-            m_CurrentModel.GetComponent<AnimationControl>().PlayAction(Logic.UnitActionType.UNIT_ACTION_MASCOT_OUT, true);
+            m_CurrentModel.GetComponent<AnimationControl>().PlayAction(Logic.UnitActionType.StayOut, true);
         }
 
     }

@@ -61,7 +61,7 @@ public class MinMapUI : UIBase
          int iCount = freeList.Count;
          for (int i = 0; i < iCount; ++i)
          {
-             BeUnit unit = (BeUnit)freeList[i].v;
+             Logic.BeUnit unit = (Logic.BeUnit)freeList[i].v;
              if (unit == null)
              {
                  continue;

@@ -148,7 +148,7 @@ public class MopUpButton : UIBase
 
         m_MopUpTenLabel.text = "扫荡" + iMopUpTenCount +  "次";
 
-        if (Singleton<ClientMain>.Instance.ETownState == TownState.ETertiaryCopy)
+        if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_PVE_CHOOSE)
         {
             m_MopUpCardCountLabel.gameObject.SetActive(true);
             m_MopUpCardCountLabel.text = "扫荡卡剩余数量：" + Client.ItemDataManager.GetItemNumFromIID(301);

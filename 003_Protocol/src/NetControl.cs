@@ -86,7 +86,7 @@ class NetControl : Singleton<NetControl>
         }
         m_kCurrNetControlPhase = null;
         FighterView.Instance.DoGameSurrender(true);
-        Singleton<ClientMain>.Instance.EGameState = GameState.GS_LOGIN;
+        Singleton<ClientMain>.Instance.EGameState = GameState.GS_CHOOSE;
         UIMain.Instance.EUIState = UIMain.UIState.US_LOGIN;
         UIMain.Instance.ReLogin();
     }

@@ -73,8 +73,8 @@ internal class NetReceive : SeLCProtocol
     public void UpdaLeagueData(SeLC_LeagueDataUpdate data)
     {
         Singleton<CharacterDataMgr>.Instance.SetPlayerPvpData(data.kLeague);
-        Singleton<PVPRankDataMrg>.Instance.SendQuerySelfToplist(SeToplistType.TOPLIST_GOD);
-        Singleton<PVPRankDataMrg>.Instance.SendQuerySelfToplist(SeToplistType.TOPLIST_COMPETE);
+        Singleton<PVPRankDataMrg>.Instance.SendQuerySelfToplist(SeToplistType.STT_LEVEL);
+        Singleton<PVPRankDataMrg>.Instance.SendQuerySelfToplist(SeToplistType.STT_LEAGUE);
     }
 
     public void RecGamePlayerLeave(SeLC_GamePlayerLeave data)
@@ -298,7 +298,7 @@ internal class NetReceive : SeLCProtocol
         }
         playerUnitData.iLevel = (int)data.kData.iLevel;
         playerUnitData.iRankLevel = (int)data.kData.iRank;
-        playerUnitData.uNextLevelBeginTime = (int)data.kData.uNextLevelBeginTime;
+        playerUnitData.uNextLevelBeginTime = (uint)data.kData.uNextLevelBeginTime;
         playerUnitData.uUnitID = data.kData.uUnitID;
         playerUnitData.iFeatureIndex = (int)data.kData.iFeatureIndex;
         Singleton<PlayerUnitDataMgr>.Instance.UpdateUnitData(playerUnitData);
@@ -360,7 +360,7 @@ internal class NetReceive : SeLCProtocol
             {
                 PlayerUnitData playerUnitData = new PlayerUnitData();
                 playerUnitData.iLevel = (int)data.kUnits[i].iLevel;
-                playerUnitData.uNextLevelBeginTime = (int)data.kUnits[i].uNextLevelBeginTime;
+                playerUnitData.uNextLevelBeginTime = (uint)data.kUnits[i].uNextLevelBeginTime;
                 playerUnitData.uUnitID = data.kUnits[i].uUnitID;
                 playerUnitData.iFeatureIndex = (int)data.kUnits[i].iFeatureIndex;
                 playerUnitData.iRankLevel = (int)data.kUnits[i].iRank;
@@ -464,7 +464,7 @@ internal class NetReceive : SeLCProtocol
                 yield return new WaitForSeconds(2f);
             }
         }
-        bool flag3 = Singleton<ClientMain>.Instance.EGameState == GameState.GS_WIN || Singleton<ClientMain>.Instance.EGameState == GameState.GS_LOSE;
+        bool flag3 = Singleton<ClientMain>.Instance.EGameState == GameState.GS_TREASURE_BARRIER || Singleton<ClientMain>.Instance.EGameState == GameState.GS_TREASURE_PLAYER;
         if (flag3)
         {
             bool flag4 = UIMain.Instance.EUIState == UIMain.UIState.US_GAME;
@@ -492,7 +492,7 @@ internal class NetReceive : SeLCProtocol
         }
         else
         {
-            bool flag6 = Singleton<ClientMain>.Instance.EGameState == GameState.GS_WIN_PVP;
+            bool flag6 = Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVP;
             if (flag6)
             {
                 BattleResultMgr.Instance.ClearDropGood();
@@ -521,7 +521,7 @@ internal class NetReceive : SeLCProtocol
             }
             else
             {
-                bool flag9 = Singleton<ClientMain>.Instance.EGameState == GameState.GS_WIN_PVE;
+                bool flag9 = Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVE;
                 if (flag9)
                 {
                     bool flag10 = UIMain.Instance.EUIState == UIMain.UIState.US_GAME;
@@ -553,7 +553,7 @@ internal class NetReceive : SeLCProtocol
                 }
                 else
                 {
-                    bool flag12 = Singleton<ClientMain>.Instance.EGameState == GameState.GS_WIN_EXPEDITION;
+                    bool flag12 = Singleton<ClientMain>.Instance.EGameState == GameState.GS_EXPEDION;
                     if (flag12)
                     {
                         bool flag13 = UIMain.Instance.EUIState == UIMain.UIState.US_GAME;
@@ -564,7 +564,7 @@ internal class NetReceive : SeLCProtocol
                     }
                     else
                     {
-                        bool flag14 = Singleton<ClientMain>.Instance.EGameState == GameState.GS_WIN_WORLDBOSS;
+                        bool flag14 = Singleton<ClientMain>.Instance.EGameState == GameState.GS_WORLDBOSS;
                         if (flag14)
                         {
                             BattleResultMgr.Instance.SetResultType(Enum_ResultType.ER_TREASURE);
@@ -693,7 +693,7 @@ internal class NetReceive : SeLCProtocol
 
     public void CheckVersionEnd(UpdateError eError)
     {
-        bool flag = eError == UpdateError.NONE;
+        bool flag = eError == UpdateError.UpdateError_OK;
         if (flag)
         {
             Log.Debug("bNeedUpdate " + UpdateControllerEx.instance.bNeedUpdate.ToString(), new object[0]);
@@ -724,7 +724,7 @@ internal class NetReceive : SeLCProtocol
                 GeMain.Instance.SetGameOver(true);
                 NetReceive.Instance.IReConnectT = 0;
                 UIMain.Instance.EUIState = UIMain.UIState.US_LOGIN;
-                Singleton<ClientMain>.Instance.EGameState = GameState.GS_NONE;
+                Singleton<ClientMain>.Instance.EGameState = GameState.GS_CHOOSE;
                 UIMain.Instance.ReLogin();
             }
             else
@@ -750,7 +750,7 @@ internal class NetReceive : SeLCProtocol
             UISystem.GetUI<PlayerDateUI>().SetTeamInfo(false);
             UISystem.GetUI<PlayerDateUI>().MoveHead(1);
         }
-        Singleton<ClientMain>.Instance.EGameState = GameState.GS_WIN_PVP;
+        Singleton<ClientMain>.Instance.EGameState = GameState.GS_PVP;
         Log.Debug("RecSeLC_Matching", new object[0]);
     }
 
@@ -861,7 +861,7 @@ internal class NetReceive : SeLCProtocol
         ChatData.SetCheckPlayerInfo(new CheckPlayerInfo
         {
             uAccountID = data.uAccountID,
-            uHeadID = (int)data.uHeadID,
+            uHeadID = (uint)data.uHeadID,
             acPlayerName = data.acPlayerName,
             iExp = (int)data.iExp,
             iLevel = (int)data.iLevel
@@ -885,7 +885,7 @@ internal class NetReceive : SeLCProtocol
             PVPInviteInfo pVPInviteInfo = new PVPInviteInfo();
             pVPInviteInfo.uPVPID = data.uChallengeID;
             pVPInviteInfo.uAccountID = data.uAccountID;
-            pVPInviteInfo.uHeadID = (int)data.uHeadID;
+            pVPInviteInfo.uHeadID = (uint)data.uHeadID;
             pVPInviteInfo.acPlayerName = data.acPlayerName;
             pVPInviteInfo.ePvpType = Enum_PVPTYPE._TPYE_PK;
             UISystem.GetUI<TownUI>().ShowPVPchallageInvite(true);
@@ -910,7 +910,7 @@ internal class NetReceive : SeLCProtocol
         PVPInviteInfo pVPInviteInfo = new PVPInviteInfo();
         pVPInviteInfo.uAccountID = data.uAccountID;
         pVPInviteInfo.uPVPID = data.uChallengeID;
-        pVPInviteInfo.uHeadID = (int)data.uHeadID;
+        pVPInviteInfo.uHeadID = (uint)data.uHeadID;
         pVPInviteInfo.acPlayerName = data.acPlayerName;
         SysNoticeMgr.DoNotice(24, new MessageBoxInfo.CloseHandler(FriendsData.FirendShowErr), false, new object[]
         {

@@ -149,15 +149,15 @@ public class NewGeneralBoardInfo
         }
 
         // Blue when the unit's camp is the local player's camp, red otherwise.
-        UnitType eType = BeMain.KLogicMain.GetPlayerCamp(GeMain.Instance.iPvPLocalIndex) == kAttr.ICamp ? UnitType.SameSide : UnitType.OppositeSide;
+        UnitType eType = BeMain.KLogicMain.GetPlayerCamp(GeMain.Instance.iPvPLocalIndex) == kAttr.ICamp ? UnitType.Friend : UnitType.Enemy;
 
         Sprite sprite = null; 
 
-        if (eType == UnitType.SameSide)
+        if (eType == UnitType.Friend)
         {
             sprite = UISystem.GetUI<NewGeneralBoard>().m_SpBlueSmall;
         }
-        else if (eType == UnitType.OppositeSide)
+        else if (eType == UnitType.Enemy)
         {
             sprite = UISystem.GetUI<NewGeneralBoard>().m_SpRedSmall;
         }
@@ -344,11 +344,11 @@ public class NewGeneralBoard : UIBase
             go.m_kGO.transform.localScale = Vector3.one;
             go.m_kGO.transform.SetParent(m_CloneGeneralRoot.transform, false);
 
-            if (type == Logic.UnitType.SameSide)
+            if (type == Logic.UnitType.Friend)
             {
                 temspName = m_SpBlueBig;
             }
-            else if (type == Logic.UnitType.OppositeSide)
+            else if (type == Logic.UnitType.Enemy)
             {
                 temspName = m_SpRedBig;
             }
@@ -361,11 +361,11 @@ public class NewGeneralBoard : UIBase
             go.m_kGO.transform.localScale = Vector3.one;
             go.m_kGO.transform.SetParent(m_CloneGeneralRoot.transform, false);
 
-            if (type == Logic.UnitType.SameSide)
+            if (type == Logic.UnitType.Friend)
             {
                 temspName = m_SpBlueSmall;
             }
-            else if (type == Logic.UnitType.OppositeSide)
+            else if (type == Logic.UnitType.Enemy)
             {
                 temspName = m_SpRedSmall;
             }

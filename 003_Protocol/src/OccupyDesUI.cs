@@ -29,7 +29,7 @@ public class OccupyDesUI : UIBase
     private UILabel m_kOccupyStateLb;
     private UILabel m_kOccupyCampLb;
     private UILabel m_kOccupyPropLb;
-    private OccupyBase.OccupyCamp m_eOccupyCamp = OccupyBase.OccupyCamp.OC_NONE;
+    private OccupyBase.OccupyCamp m_eOccupyCamp = OccupyBase.OccupyCamp.No;
     private Table.Occupybase m_kOccupybase;
 
     protected override void Init()
@@ -76,19 +76,19 @@ public class OccupyDesUI : UIBase
         // Unlisted values leave the text empty.
         switch (eOccupyCamp)
         {
-            case OccupyBase.OccupyCamp.OC_NONE:
+            case OccupyBase.OccupyCamp.No:
                 szDes1 = OccupyLebelDes.szOccupyState1;
                 break;
-            case OccupyBase.OccupyCamp.OC_LEFT:
+            case OccupyBase.OccupyCamp.OccupyLeft:
                 szDes1 = OccupyLebelDes.szOccupyState2;
                 break;
-            case OccupyBase.OccupyCamp.OC_RIGHT:
+            case OccupyBase.OccupyCamp.OccupyRight:
                 szDes1 = OccupyLebelDes.szOccupyState3;
                 break;
-            case OccupyBase.OccupyCamp.OC_LEFT_ING:
+            case OccupyBase.OccupyCamp.OnLeft:
                 szDes1 = OccupyLebelDes.szOccupyState4 + "(" + iRealOccupyTime + "/" + m_kOccupybase.iLimitTime + ")";
                 break;
-            case OccupyBase.OccupyCamp.OC_RIGHT_ING:
+            case OccupyBase.OccupyCamp.OnRight:
                 szDes1 = OccupyLebelDes.szOccupyState5 + "(" + iRealOccupyTime + "/" + m_kOccupybase.iLimitTime + ")";
                 break;
 
@@ -96,13 +96,13 @@ public class OccupyDesUI : UIBase
 
         switch (eOccupyCampResult)
         {
-            case OccupyBase.OccupyCamp.OC_NONE:
+            case OccupyBase.OccupyCamp.No:
                 szDes2 = OccupyLebelDes.szOccupyCamp1;
                 break;
-            case OccupyBase.OccupyCamp.OC_LEFT:
+            case OccupyBase.OccupyCamp.OccupyLeft:
                 szDes2 = OccupyLebelDes.szOccupyCamp2;
                 break;
-            case OccupyBase.OccupyCamp.OC_RIGHT:
+            case OccupyBase.OccupyCamp.OccupyRight:
                 szDes2 = OccupyLebelDes.szOccupyCamp3;
                 break;
         }

@@ -88,7 +88,7 @@ public class PVELevel : MonoBehaviour
     //战前编辑界面数据填充，PEV，TaskDescription
     void ShowLevelInfo()
     {
-        Singleton<ClientMain>.Instance.ETownState = TownState.PVE;    //完成选择关卡
+        Singleton<ClientMain>.Instance.ETownState = TownState.TS_PVE_CHOOSE;    //完成选择关卡
         Singleton<LevelDataMgr>.Instance.ICurLevelID = (int)Level;    //点击设定当前关卡
         UISystem.GetUI<LevelChooseUI>().SetChooseMapID(this);
     }
@@ -205,7 +205,7 @@ public class PVELevel : MonoBehaviour
     //PVE关卡
     public void ShowPVEInfo()
     {
-        Singleton<ClientMain>.Instance.EGameState = GameState.PVE;
+        Singleton<ClientMain>.Instance.EGameState = GameState.GS_PVE;
         UISystem.GetUI<LevelChooseUI>().SetChooseMapID(this);
     }
 

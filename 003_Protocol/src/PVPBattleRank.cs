@@ -188,15 +188,15 @@ public class PVPBattleRank : UIBase
         {
             case "Martialrace":
                 {
-                    if (m_rankType != SeToplistType.SE_TOP_LIST_FIGHT)
+                    if (m_rankType != SeToplistType.STT_LEAGUE)
                     {
                         bChangeType = true;
                     }
-                    m_rankType = SeToplistType.SE_TOP_LIST_FIGHT;
+                    m_rankType = SeToplistType.STT_LEAGUE;
 
                     if (Singleton<PVPRankDataMrg>.Instance.PVPTopListData.Count < 1)
                     {
-                        Singleton<PVPRankDataMrg>.Instance.SendQueryToplistByType(SeToplistType.SE_TOP_LIST_FIGHT, 0, UPdateNum);
+                        Singleton<PVPRankDataMrg>.Instance.SendQueryToplistByType(SeToplistType.STT_LEAGUE, 0, UPdateNum);
                     }
                     else
                     {
@@ -208,11 +208,11 @@ public class PVPBattleRank : UIBase
                 break;
             case "Fightrace":
                 {
-                    if (m_rankType != SeToplistType.SE_TOP_BUDO)
+                    if (m_rankType != SeToplistType.STT_WORLDBOSS)
                     {
                         bChangeType = true;
                     }
-                    m_rankType = SeToplistType.SE_TOP_BUDO;
+                    m_rankType = SeToplistType.STT_WORLDBOSS;
                     ChangerRank();
 
                     SwitchLevel(false);
@@ -220,17 +220,17 @@ public class PVPBattleRank : UIBase
                 break;
             case "Levelrace":
                 {
-                    if (m_rankType != SeToplistType.SE_TOP_LIST_LEVEL)
+                    if (m_rankType != SeToplistType.STT_LEVEL)
                     {
                         bChangeType = true;
                     }
 
-                    m_rankType = SeToplistType.SE_TOP_LIST_LEVEL;
+                    m_rankType = SeToplistType.STT_LEVEL;
 
                     if (Singleton<PVPRankDataMrg>.Instance.PVPLevelListData.Count < 1)
                     {
                         
-                        Singleton<PVPRankDataMrg>.Instance.SendQueryToplistByType(SeToplistType.SE_TOP_LIST_LEVEL, 0, UPdateNum);
+                        Singleton<PVPRankDataMrg>.Instance.SendQueryToplistByType(SeToplistType.STT_LEVEL, 0, UPdateNum);
                         
                     }
                     else
@@ -264,17 +264,17 @@ public class PVPBattleRank : UIBase
             GameObject.DestroyImmediate(gm);
         }
         RankArry.Clear();
-        if (m_rankType == SeToplistType.SE_TOP_BUDO)
+        if (m_rankType == SeToplistType.STT_WORLDBOSS)
         {
             InitWorldRanking(Singleton<PVPRankDataMrg>.Instance.PVPBudoListData);
         }
-        else if (m_rankType == SeToplistType.SE_TOP_LIST_LEVEL)
+        else if (m_rankType == SeToplistType.STT_LEVEL)
         {
             InitWorldRanking(Singleton<PVPRankDataMrg>.Instance.PVPLevelListData);
 
  
         }
-        else if (m_rankType == SeToplistType.SE_TOP_LIST_FIGHT)
+        else if (m_rankType == SeToplistType.STT_LEAGUE)
         {
             InitWorldRanking(Singleton<PVPRankDataMrg>.Instance.PVPTopListData);
     
@@ -299,11 +299,11 @@ public class PVPBattleRank : UIBase
         {
             m_SelfPlayerRank.text = "未上榜";
             m_SelfPlayerFeat.text = "0";
-            if (m_rankType == SeToplistType.SE_TOP_LIST_FIGHT)
+            if (m_rankType == SeToplistType.STT_LEAGUE)
             {
                 m_SelfPlayerFeat.text = Singleton<CharacterDataMgr>.Instance.GetPvpExp(1).ToString();
             }
-            else if (m_rankType == SeToplistType.SE_TOP_LIST_LEVEL)
+            else if (m_rankType == SeToplistType.STT_LEVEL)
             {
                 m_SelfPlayerFeat.text = Singleton<CharacterDataMgr>.Instance.GetLevel().ToString();
             }

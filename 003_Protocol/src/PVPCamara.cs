@@ -86,7 +86,7 @@ class PVPCamara
                 continue;
             }
 
-            if (pUnit.KAttr.uUnitRace == Logic.UnitRaceType.ACCOUNT_HERO && camp == pUnit.KAttr.ICamp)
+            if (pUnit.KAttr.uUnitRace == Logic.UnitRaceType.U_Hero && camp == pUnit.KAttr.ICamp)
             {
                 kHero = pUnit;
                 break;

@@ -41,7 +41,7 @@ class PVPLoading
     {
         yield return null;
         UISystem.GetUI<WaitUI>().CloseWait(WaitUI.WaitType.WAIT_PVPWAIT);
-        ClientMain.Instance.EGameState = GameState.TransScene;
+        ClientMain.Instance.EGameState = GameState.GS_PVP;
         UISystem.GetUI<LoadingUI>().SetLogoVisible(false);
         UISystem.GetUI<LoadingUI>().Hide();
         UIMain.Instance.EUIState = UIMain.UIState.US_GAME;

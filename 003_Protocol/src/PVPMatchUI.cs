@@ -148,7 +148,7 @@ public class PVPMatchUI : UIBase
         Messenger.AddListener("DisConnectInGame", StopPvpMath);
 
         //初始化队伍完成
-        if (ClientMain.Instance.ETownState == TownState.QUEUE_UP || PVPMatchUIDataMgr.Instance.DictTeamPlayers.Count < 2)
+        if (ClientMain.Instance.ETownState == TownState.TS_PVP_CHOOSE || PVPMatchUIDataMgr.Instance.DictTeamPlayers.Count < 2)
         {
             m_Rankcount.SetActive(false);
 
@@ -243,7 +243,7 @@ public class PVPMatchUI : UIBase
         // run while teamed.
         if (PVPMatchUIDataMgr.Instance.DictTeamPlayers.Count > 1)
         {//初始化队伍，如果已在组队状态,取消倒计时自动开始战斗
-            ClientMain.Instance.ETownState = TownState.BIGWORLD;
+            ClientMain.Instance.ETownState = TownState.TS_PVP_TEAM;
             SetPVPBtnState(true, true);
 
             //设置战队胜场积分
@@ -260,20 +260,20 @@ public class PVPMatchUI : UIBase
     private void SetBattleState()
     {
         //战斗类型
-        if (PVPMatchUIDataMgr.Instance.PVPMathBattleType == PVPMatchUIDataMgr.eBattleType.eTianti)
+        if (PVPMatchUIDataMgr.Instance.PVPMathBattleType == PVPBattleType.BalanceBattle)
         {
             // The honor button is hidden in both modes.
             m_pvpHonor.gameObject.SetActive(false);
             m_BattleTpyeName.text = "竞技场";
-            m_PVPExp.text = Singleton<CharacterDataMgr>.Instance.GetPvpExp((int)eBattleType.eTianti).ToString();
-            m_WinTimeStreak.text = Singleton<CharacterDataMgr>.Instance.GetPvpWinRow((int)eBattleType.eTianti).ToString() + " 场";
+            m_PVPExp.text = Singleton<CharacterDataMgr>.Instance.GetPvpExp((int)LevelDataMgr.PVPTYPE.PVPST_1V1).ToString();
+            m_WinTimeStreak.text = Singleton<CharacterDataMgr>.Instance.GetPvpWinRow((int)LevelDataMgr.PVPTYPE.PVPST_1V1).ToString() + " 场";
         }
         else
         {
             m_BattleTpyeName.text = "武道会";
             m_pvpHonor.gameObject.SetActive(false);
-            m_PVPExp.text = Singleton<CharacterDataMgr>.Instance.GetPvpExp((int)eBattleType.eWudaohui).ToString();
-            m_WinTimeStreak.text = Singleton<CharacterDataMgr>.Instance.GetPvpWinRow((int)eBattleType.eWudaohui).ToString() + " 场";
+            m_PVPExp.text = Singleton<CharacterDataMgr>.Instance.GetPvpExp((int)LevelDataMgr.PVPTYPE.NOBAL_PVPST_1V1).ToString();
+            m_WinTimeStreak.text = Singleton<CharacterDataMgr>.Instance.GetPvpWinRow((int)LevelDataMgr.PVPTYPE.NOBAL_PVPST_1V1).ToString() + " 场";
         }
     }
     //设置玩家基本信息
@@ -398,7 +398,7 @@ public class PVPMatchUI : UIBase
 
         // Opening the screen puts the town into the queue state; CloseUI only resets it to alone
         // if it is still in that state.
-        ClientMain.Instance.ETownState = TownState.QUEUE_UP;
+        ClientMain.Instance.ETownState = TownState.TS_PVP_CHOOSE;
         //聊天
         UpdateChatTxt();
         //战力
@@ -533,9 +533,9 @@ public class PVPMatchUI : UIBase
             UISystem.GetUI<TownUI>().SetTownState(true);
         }
 
-        if (ClientMain.Instance.ETownState == TownState.QUEUE_UP)
+        if (ClientMain.Instance.ETownState == TownState.TS_PVP_CHOOSE)
         {
-            ClientMain.Instance.ETownState = TownState.TAlone;
+            ClientMain.Instance.ETownState = TownState.TS_NONE;
         }
     }
     //设置兵种
@@ -589,7 +589,7 @@ public class PVPMatchUI : UIBase
         PVPMatchUIDataMgr.Instance.DictTeamPlayers.Clear();
         PVPMatchUIDataMgr.Instance.MParaGraphs.Clear();
         // After returning from a settlement, the town PVP screen is not set up again.
-        if (ClientMain.Instance.EGameState != GameState.PVPAudition)
+        if (ClientMain.Instance.EGameState != GameState.GS_PVP)
         {
             //结算界面返回不用再次初始化
             UISystem.GetUI<TownUI>().SwithPVP(null);
@@ -620,7 +620,7 @@ public class PVPMatchUI : UIBase
     private void ShowPVPRuleUI(GameObject go)
     {
         //BUG14334
-        if (PVPMatchUIDataMgr.Instance.PVPMathBattleType == PVPMatchUIDataMgr.eBattleType.eTianti)
+        if (PVPMatchUIDataMgr.Instance.PVPMathBattleType == PVPBattleType.BalanceBattle)
         {
             m_pvpRule.SetActive(true);
         }
@@ -750,7 +750,7 @@ public class PVPMatchUI : UIBase
 
         // The leave button shows only when teamed, which ReBuild marks by setting the town state
         // to BIGWORLD.
-        if (ClientMain.Instance.ETownState == TownState.BIGWORLD)
+        if (ClientMain.Instance.ETownState == TownState.TS_PVP_TEAM)
         {   
             m_QuitTeam.SetActive(true);
         }
@@ -954,7 +954,7 @@ public class PVPMatchUI : UIBase
         // unbalanced one.
         if (Singleton<ArmsDataMgr>.Instance.IsCardFull())
         {
-            if (PVPMatchUIDataMgr.Instance.PVPMathBattleType == PVPMatchUIDataMgr.eBattleType.eTianti)
+            if (PVPMatchUIDataMgr.Instance.PVPMathBattleType == PVPBattleType.BalanceBattle)
             {
                 Singleton<LevelDataMgr>.Instance.PVPType = LevelDataMgr.PVPTYPE.PVPST_1V1;
             }
@@ -963,7 +963,7 @@ public class PVPMatchUI : UIBase
                 Singleton<LevelDataMgr>.Instance.PVPType = LevelDataMgr.PVPTYPE.NOBAL_PVPST_1V1;
             }
 
-            ClientMain.Instance.ETownState = TownState.QUEUE_UP;
+            ClientMain.Instance.ETownState = TownState.TS_PVP_CHOOSE;
             ClientMain.Instance.SendSartGame();
 
         }

@@ -140,15 +140,15 @@ public class PVPMatchUIDataMgr : Singleton<PVPMatchUIDataMgr>
     {
       // && binds tighter than ||, so this is true in the PVE town state whatever the battle type,
       // or in the PVPBal town state when the type is NextBattle.
-      get { return Singleton<ClientMain>.Instance.ETownState == TownState.PVPBal
-                   && Singleton<PVPMatchUIDataMgr>.Instance.PVPMathBattleType == PVPBattleType.NextBattle
-                   || Singleton<ClientMain>.Instance.ETownState == TownState.PVE; }
+      get { return Singleton<ClientMain>.Instance.ETownState == TownState.TS_PVP_CHOOSE
+                   && Singleton<PVPMatchUIDataMgr>.Instance.PVPMathBattleType == PVPBattleType.BalanceBattle
+                   || Singleton<ClientMain>.Instance.ETownState == TownState.TS_PVP_TEAM; }
     }
 
     //是否是PVP平衡赛战斗界面
     public bool IsPVPBanlance
     {
-      get { return (Singleton<ClientMain>.Instance.EGameState == GameState.BalancePVP && Singleton<PVPMatchUIDataMgr>.Instance.PVPMathBattleType == PVPBattleType.BalanceBattle); }
+      get { return (Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVP && Singleton<PVPMatchUIDataMgr>.Instance.PVPMathBattleType == PVPBattleType.BalanceBattle); }
     }
     #endregion
 

@@ -148,7 +148,7 @@ public class PVPPlayerInfoUI : UIBase
         }
         // In a boss hunt the red panel shows the gate from PlayerInfo[1] with no grade. This runs
         // before the count check, so it assumes at least 2 entries.
-        if (Singleton<PvpDataMgr>.Instance.GetTreasureHuntType() == Protocol.SeTreasureHuntType.SeBOSS_PVE)
+        if (Singleton<PvpDataMgr>.Instance.GetTreasureHuntType() == Protocol.SeTreasureHuntType.STHT_BARRIER)
         {
             BluePlayer[0].InitTreasurePlayerInfo(PlayerInfo[0]);
             BluePlayer[0].SetIcon(Singleton<UIData>.Instance.UserHeadPic);

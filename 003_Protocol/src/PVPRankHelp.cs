@@ -121,7 +121,7 @@ public class PVPRankHelp : UIBase
         // The date comes from overTime, but the time of day shown is the fixed text " 13:00", not
         // the anchor's 23:59:59.
         m_seasonStartTimeLable.text = overTime.ToString("yyyy-MM-dd") + " 13:00 ";
-        m_SeasonTimeLabel.text = "赛季结束时间:" + LoaclTimeControl.KLoaclTimeControl.CalculateRemainingTime((int)(overTime - nowTime).TotalSeconds);
+        m_SeasonTimeLabel.text = "赛季结束时间:" + TimeManager.CoventToHms((int)(overTime - nowTime).TotalSeconds);
     }
     private void CloseBtnClick(GameObject go) 
     {
@@ -134,7 +134,7 @@ public class PVPRankHelp : UIBase
     {
         // A player with no 5v5 wins and no 5v5 losses sees only the title text. This also keeps
         // SetPlayerPVPInfo from dividing by zero when it works out the win rate.
-        if (Singleton<CharacterDataMgr>.Instance.GetPvpWin((uint)ePvpType.PVPST_5V5) == 0 && Singleton<CharacterDataMgr>.Instance.GetPvpLose((uint)ePvpType.PVPST_5V5) == 0)
+        if (Singleton<CharacterDataMgr>.Instance.GetPvpWin((uint)LevelDataMgr.PVPTYPE.PVPST_1V1) == 0 && Singleton<CharacterDataMgr>.Instance.GetPvpLose((uint)LevelDataMgr.PVPTYPE.PVPST_1V1) == 0)
         {
             this.m_TitleLabel.gameObject.SetActive(true);
             m_PlayerRank.SetActive(false);
@@ -151,9 +151,9 @@ public class PVPRankHelp : UIBase
     /// </summary>
     private void SetPlayerPVPInfo()
     {
-        int rankValue = Singleton<CharacterDataMgr>.Instance.GetPvpExp((uint)ePvpType.PVPST_5V5);
-        int winValue = Singleton<CharacterDataMgr>.Instance.GetPvpWin((uint)ePvpType.PVPST_5V5);
-        int loseValue = Singleton<CharacterDataMgr>.Instance.GetPvpLose((uint)ePvpType.PVPST_5V5);
+        int rankValue = Singleton<CharacterDataMgr>.Instance.GetPvpExp((uint)LevelDataMgr.PVPTYPE.PVPST_1V1);
+        int winValue = Singleton<CharacterDataMgr>.Instance.GetPvpWin((uint)LevelDataMgr.PVPTYPE.PVPST_1V1);
+        int loseValue = Singleton<CharacterDataMgr>.Instance.GetPvpLose((uint)LevelDataMgr.PVPTYPE.PVPST_1V1);
         // This is integer percent, rounded down. For example, 7 wins and 3 losses gives 700 / 10 =
         // 70%.
         this.m_WinRateLabel.text = (winValue * 100 / (loseValue + winValue)).ToString() + "%";

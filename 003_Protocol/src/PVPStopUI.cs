@@ -59,7 +59,7 @@ public class PVPStopUI : UIBase
         base.Show();
         // The game is paused only while a match or its movie is running, so opening this screen in
         // any other state does not pause anything.
-        if (Singleton<ClientMain>.Instance.EGameState == GameState.RUNNING || Singleton<ClientMain>.Instance.EGameState == GameState.RUNNING_MOVIE)
+        if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_TREASURE_BARRIER || Singleton<ClientMain>.Instance.EGameState == GameState.GS_TREASURE_PLAYER)
         {
             GeMain.Instance.Pause();
         }

@@ -212,35 +212,35 @@ class PersistenceDataMgr : Singleton<PersistenceDataMgr>
         UserInfoRecord UTR = LoadRealization.ReadJson<UserInfoRecord>(Application.persistentDataPath + "//" + accountID + ".json");
         if (UTR == null)
             UTR = new UserInfoRecord();
-        if (wdt_type == WriteDateType.WDT_Init || wdt_type == WriteDateType.WDT_Magic)
+        if (wdt_type == WriteDateType.WDT_ALL || wdt_type == WriteDateType.WDT_Magic)
         {
             UTR.m_MagicID = Singleton<GameUIDataMgr>.Instance.MagicData.uMagicID;
         }
-        if (wdt_type == WriteDateType.WDT_Init || wdt_type == WriteDateType.WDT_Hero)
+        if (wdt_type == WriteDateType.WDT_ALL || wdt_type == WriteDateType.WDT_Hero)
         {
             UTR.m_HeroID = Singleton<GameUIDataMgr>.Instance.HeroInfo.HeroID;
         }
         UTR.m_strUserHeadPic = Singleton<UIData>.Instance.UserHeadPic;
-        if (wdt_type == WriteDateType.WDT_Init || wdt_type == WriteDateType.WDT_LuckTime)
+        if (wdt_type == WriteDateType.WDT_ALL || wdt_type == WriteDateType.WDT_LuckTime)
         {
             UTR.m_LuckDrawFinishedTime = LocalNotificationPush.Instance.LuckTime;
         }
-        if (wdt_type == WriteDateType.WDT_Init || wdt_type == WriteDateType.WDT_Arms)
+        if (wdt_type == WriteDateType.WDT_ALL || wdt_type == WriteDateType.WDT_Arms)
         {
             UTR.m_ArmsDataList = Singleton<ArmsDataMgr>.Instance.SelectArmsList;
             UTR.m_ArmsHumanList = Singleton<ArmsDataMgr>.Instance.SelectHumanList;
             UTR.m_ArmsAnimalList = Singleton<ArmsDataMgr>.Instance.SelectAnimalList;
             UTR.m_ArmsMonsterList = Singleton<ArmsDataMgr>.Instance.SelectMonsterList;
         }
-        if (wdt_type == WriteDateType.WDT_Init || wdt_type == WriteDateType.WDT_Super)
+        if (wdt_type == WriteDateType.WDT_ALL || wdt_type == WriteDateType.WDT_SuperUnit)
         {
             UTR.m_SuperUnitID = Singleton<GameUIDataMgr>.Instance.SuperData.uUintID;
         }
-        if (wdt_type == WriteDateType.WDT_Init || wdt_type == WriteDateType.WDT_NewUnits)
+        if (wdt_type == WriteDateType.WDT_ALL || wdt_type == WriteDateType.WDT_NewUnit)
         {
             UTR.m_NewUnit = Singleton<ArmsDataMgr>.Instance.GetNewUnit;
         }
-        if (wdt_type == WriteDateType.WDT_Init || wdt_type == WriteDateType.WDT_NewHeros)
+        if (wdt_type == WriteDateType.WDT_ALL || wdt_type == WriteDateType.WDT_NewHero)
         {
             UTR.m_NewHero = Singleton<CharacterHeroMgr>.Instance.GetNewHero;
         }

@@ -85,7 +85,7 @@ class PlayNetControlPhase : NetControlPhase
         }
         else
         {
-            if (Singleton<ClientMain>.Instance.EGameState == GameState.GameState_Playing)
+            if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVP)
             {
                 BeginWaitUI();
                 ReReEnterRace();
@@ -113,7 +113,7 @@ class PlayNetControlPhase : NetControlPhase
         Singleton<NetControl>.Instance.Relogining = false;
         Singleton<NetControl>.Instance.ePlayConnectState = PlayConnectState.PlayConnectState_Disconnected;
         Log.Debug("PlayNetControlPhase OnTcpConnectedFaild " + Singleton<NetControl>.Instance.ePlayConnectState);
-        SysNoticeMgr.DoNetNotice(16, ReLogin, ChangeToLogin);
+        SysNoticeMgr.DoNetNotice(16, ReLogin, ChangeToLogin, false);
     }
 
     public override void OnTcpConnectedTimeOut()
@@ -122,7 +122,7 @@ class PlayNetControlPhase : NetControlPhase
         Singleton<NetControl>.Instance.Relogining = false;
         Singleton<NetControl>.Instance.ePlayConnectState = PlayConnectState.PlayConnectState_Disconnected;
         Log.Debug("PlayNetControlPhase OnTcpConnectedTimeOut " + Singleton<NetControl>.Instance.ePlayConnectState);
-        SysNoticeMgr.DoNetNotice(16, ReLogin, ChangeToLogin);
+        SysNoticeMgr.DoNetNotice(16, ReLogin, ChangeToLogin, false);
     }
 
     public override void Close()
@@ -135,16 +135,16 @@ class PlayNetControlPhase : NetControlPhase
         bool isNeedReConnect = false;
         switch (gameState)
         {
-            case GameState.GameState_AC:
-            case GameState.GameState_Loading:
-            case GameState.GameState_Playing:
+            case GameState.GS_TOWN:
+            case GameState.GS_WORLDBOSS:
+            case GameState.GS_PVP:
                 isNeedReConnect = true;
                 break;
-            case GameState.GameState_Login:
-            case GameState.GameState_BeOver:
-            case GameState.GameState_Done:
-            case GameState.GameState_AF:
-            case GameState.GameState_AreanTransport:
+            case GameState.GS_CHOOSE:
+            case GameState.GS_TREASURE_BARRIER:
+            case GameState.GS_TREASURE_PLAYER:
+            case GameState.GS_PVE:
+            case GameState.GS_EXPEDION:
                 isNeedReConnect = false;
                 break;
             default:

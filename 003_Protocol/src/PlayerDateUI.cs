@@ -98,7 +98,7 @@ public class OccupyScheduleData
             szResult += "下一次开启的剩余时间：";
         }
 
-        return szResult + LoaclTime.LoaclTimeControl.KLoaclTimeControl.CalculateRemainingTime(iSecond);
+        return szResult + TimeManager.CoventToHms(iSecond);
     }
 }
 
@@ -584,7 +584,7 @@ public class PlayerDateUI : UIBase
         m_PlayerPower_Lb.text = m_iPower.ToString();
         m_PlayerGold_Lb.text = Singleton<CharacterDataMgr>.Instance.GetGold().ToString();
         m_Diamond_Lb.text = Singleton<CharacterDataMgr>.Instance.GetDiamond().ToString();
-        m_HeadPic.spriteName = Logic.Singleton<UIData>.Instance.UserHeadPic;
+        m_HeadPic.spriteName = Singleton<UIData>.Instance.UserHeadPic;
 
 
         SetExpShow(Singleton<CharacterDataMgr>.Instance.GetLevel(), Singleton<CharacterDataMgr>.Instance.GetExp());

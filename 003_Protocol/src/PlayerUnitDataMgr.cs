@@ -107,7 +107,7 @@ public class PlayerUnitDataMgr : Singleton<PlayerUnitDataMgr>
     /// </summary>
     public int GetLevelById(uint id)
     {
-        if (Singleton<ClientMain>.Instance.ETownState == TownState.BattleFloor) {
+        if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_PVP_CHOOSE) {
             for (int i = 0; i < Singleton<PVPMatchUIDataMgr>.Instance.PVPFreeWeekData.auUnitID.Length; i++)
             {
                 if (id == Singleton<PVPMatchUIDataMgr>.Instance.PVPFreeWeekData.auUnitID[i])
@@ -175,7 +175,7 @@ public class PlayerUnitDataMgr : Singleton<PlayerUnitDataMgr>
     /// </summary>
     public int GetUnitFeature(uint id)
     {
-        if (Singleton<ClientMain>.Instance.ETownState == TownState.BattleFloor) {
+        if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_PVP_CHOOSE) {
             for (int i = 0; i < Singleton<PVPMatchUIDataMgr>.Instance.PVPFreeWeekData.auUnitID.Length; i++)
             {
                 if (id == Singleton<PVPMatchUIDataMgr>.Instance.PVPFreeWeekData.auUnitID[i])

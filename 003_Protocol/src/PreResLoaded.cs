@@ -11,7 +11,7 @@ using Logic;
 /// </summary>
 public class PreResLoaded : SingletonBehaviour<PreResLoaded>
 {
-    GameDefine.PREUILOADSTATE m_PreUILoadState = GameDefine.PREUILOADSTATE.STATE_NOTLOAD;
+    GameDefine.PREUILOADSTATE m_PreUILoadState = GameDefine.PREUILOADSTATE.UNLOAD;
 
     //预加载资源分成多部分，UI部分  模型音效等 分多少份加载 UI预加载进度占比
     float m_fUILoadTotalRate = 1.0f;
@@ -25,7 +25,7 @@ public class PreResLoaded : SingletonBehaviour<PreResLoaded>
 
     void ChangeUILoadState()
     {
-        m_PreUILoadState = GameDefine.PREUILOADSTATE.STATE_LOADED;
+        m_PreUILoadState = GameDefine.PREUILOADSTATE.LOADINGSUCCESS;
     }
 
     public void UISourceInit(DelegateM.UILoadOK LoadSuccessCallback = null)
@@ -35,14 +35,14 @@ public class PreResLoaded : SingletonBehaviour<PreResLoaded>
 
     IEnumerator UISourceLoad(DelegateM.UILoadOK LoadSuccessCallback)
     {
-        m_PreUILoadState = PREUILOADSTATE.STATE_LOADING;
+        m_PreUILoadState = PREUILOADSTATE.LOADING;
 
         FPSControl.SetFPSToMax();
 
         ResourceManager.Instance.kWWWLoaderManager.SetMaxLoadingCount(8);
 
         //开始预加载资源
-        UpdateManager.instance.kAppUpdateUI.SelfFNOnBeginUpdateEvent(UpdateEvent.PreUILoad);
+        UpdateManager.instance.kAppUpdateUI.SelfFNOnBeginUpdateEvent(UpdateEvent.UpdateEvent_LoadRes);
 
         float fDisplayProgress = 0.0f;
         float fToProgress = 0.0f;
@@ -79,7 +79,7 @@ public class PreResLoaded : SingletonBehaviour<PreResLoaded>
                 if (fDisplayProgress < fToProgress)
                 {
                     fDisplayProgress = fToProgress;
-                    UpdateManager.instance.kAppUpdateUI.SelfFNOnUpdateProgress(fDisplayProgress, 0, 0, UpdateEvent.PreUILoad);
+                    UpdateManager.instance.kAppUpdateUI.SelfFNOnUpdateProgress(fDisplayProgress, 0, 0, UpdateEvent.UpdateEvent_LoadRes);
                 }
                 if (ResourceManager.Instance.kWWWLoaderManager.IsAllPreLoaded() && (fDisplayProgress >= fToProgress) )
                 {

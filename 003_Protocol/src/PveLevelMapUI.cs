@@ -104,7 +104,7 @@ public class PveLevelMapUI : UIBase
     {
         switch (MapType)
         {
-            case MapLevelType.Normal:
+            case MapLevelType.Easy:
                 // The unlock count must be computed first, because both builders loop only up to
                 // m_ChapterCount.
                 CalculateUnlockChapter(LevelChooseMgr.Instance.Data.dicEasyLevelChapter);
@@ -113,7 +113,7 @@ public class PveLevelMapUI : UIBase
                 // creates.
                 InitHideLevelMap(LevelChooseMgr.Instance.Data.dicEasyHideLevelChapter);
                 break;
-            case MapLevelType.Hard:
+            case MapLevelType.Difficult:
                 CalculateUnlockChapter(LevelChooseMgr.Instance.Data.dicDifficultLevelChapter);
                 InitLevelMap(LevelChooseMgr.Instance.Data.dicDifficultLevelChapter);
                 InitHideLevelMap(LevelChooseMgr.Instance.Data.dicDifficultHideLevelChapter);

@@ -101,9 +101,9 @@ public class PvpMatchMgr
         // Two or more team members means a team is still formed, so the town goes back to card
         // preview instead of the idle state.
         if (Singleton<PVPMatchUIDataMgr>.Instance.DictTeamPlayers.Count < 2)
-            Singleton<ClientMain>.Instance.ETownState = TownState.NONE;
+            Singleton<ClientMain>.Instance.ETownState = TownState.TS_NONE;
         else
-            Singleton<ClientMain>.Instance.ETownState = TownState.CARD_PREVIEW;
+            Singleton<ClientMain>.Instance.ETownState = TownState.TS_PVP_TEAM;
         UISystem.GetUI<PlayerDateUI>().SetPvpInfo(false);
     }
     //大厅匹配状态更新
@@ -138,7 +138,7 @@ public class PvpMatchMgr
     {
         m_MatchingNum = iPvpNum;
         UISystem.GetUI<PVPWaitingUI>().ShowPVPType();
-        Singleton<ClientMain>.Instance.ETownState = TownState.WAIT_HEROROOM;
+        Singleton<ClientMain>.Instance.ETownState = TownState.TS_PVP_WAITING;
         // The server can report the count several times. The UI switch happens only on the first
         // report.
         if (!m_bOnMatching)
@@ -152,7 +152,7 @@ public class PvpMatchMgr
     {
         UISystem.GetUI<TownUI>().ShowPVPMatchUI(false);
         UISystem.GetUI<TownUI>().Show();
-        UISystem.GetUI<TownUI>().SetTownState();
+        UISystem.GetUI<TownUI>().SetTownState(true);
         UISystem.GetUI<PlayerDateUI>().SetPvpInfo(true);
         UISystem.GetUI<PlayerDateUI>().SwitchMatching(null);
     }

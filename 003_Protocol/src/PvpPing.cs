@@ -13,7 +13,7 @@ public class PvpPing : MonoBehaviour
     {
         m_PingLb = UISystem.FindChild<UILabel>(gameObject.transform.parent.gameObject, "PingLabel");
         SetPingLb();
-        if (Singleton<ClientMain>.Instance.EGameState == GameState.Pvp)
+        if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVP)
         {
             SetVisible(true);
         }

@@ -151,25 +151,25 @@ public class ResPreLoad
         // 己方
         switch (Singleton<ClientMain>.Instance.EGameState)
         {
-            case GameState.eGameState_Expedition: OwnSideDownloadExpedion(); break;
-            case GameState.eGameState_Tollgate:
-            case GameState.eGameState_PVP_Masses:
-            case GameState.eGameState_Tollgate2PVP:
-            case GameState.eGameState_PVP_Flag:
-            case GameState.eGameState_PVP_Drawing1V1: OwnSideDownloadOther(); break;
+            case GameState.GS_EXPEDION: OwnSideDownloadExpedion(); break;
+            case GameState.GS_PVE:
+            case GameState.GS_PVP:
+            case GameState.GS_WORLDBOSS:
+            case GameState.GS_TREASURE_PLAYER:
+            case GameState.GS_TREASURE_BARRIER: OwnSideDownloadOther(); break;
             default: Log.Debug("资源加载进图时状态有点问题是：" + Singleton<ClientMain>.Instance.EGameState.ToString()); break;
         }
         //对方
         switch (Singleton<ClientMain>.Instance.EGameState)
         {
-            case GameState.eGameState_Tollgate2PVP:
-            case GameState.eGameState_Expedition:
-            case GameState.eGameState_Tollgate:
-            case GameState.eGameState_PVP_Drawing1V1:
+            case GameState.GS_WORLDBOSS:
+            case GameState.GS_EXPEDION:
+            case GameState.GS_PVE:
+            case GameState.GS_TREASURE_BARRIER:
                 OppositeSideDownloadPVE();
                 break;
-            case GameState.eGameState_PVP_Masses:
-            case GameState.eGameState_PVP_Flag:
+            case GameState.GS_PVP:
+            case GameState.GS_TREASURE_PLAYER:
                 OppositeSideDownloadPVP();
                 break;
             default: Log.Debug("资源加载进图时状态有点问题是：" + Singleton<ClientMain>.Instance.EGameState.ToString()); break;
@@ -177,14 +177,14 @@ public class ResPreLoad
         //额外加载
         switch (Singleton<ClientMain>.Instance.EGameState)
         {
-            case GameState.eGameState_Tollgate2PVP:
-            case GameState.eGameState_Expedition:
-            case GameState.eGameState_Tollgate:
-            case GameState.eGameState_PVP_Drawing1V1:
+            case GameState.GS_WORLDBOSS:
+            case GameState.GS_EXPEDION:
+            case GameState.GS_PVE:
+            case GameState.GS_TREASURE_BARRIER:
                 ExtraLoadPVE();
                 break;
-            case GameState.eGameState_PVP_Masses:
-            case GameState.eGameState_PVP_Flag:
+            case GameState.GS_PVP:
+            case GameState.GS_TREASURE_PLAYER:
                 ExtraLoadPVP();
                 break;
             default: Log.Debug("资源加载进图时状态有点问题是：" + Singleton<ClientMain>.Instance.EGameState.ToString()); break;

@@ -267,7 +267,7 @@ public class RewardUI : UIBase
         Model.SetActive(true);
         // Turned 180 degrees so the model faces the camera.
         Model.transform.localEulerAngles = new Vector3(0, 180, 0);
-        Model.GetComponent<AnimationControl>().PlayAction(UnitActionType.ACTION_IDLE, true);
+        Model.GetComponent<AnimationControl>().PlayAction(UnitActionType.Stand, true);
     }
 
     /// <summary>

@@ -36,15 +36,15 @@ public class RotationModel : MonoBehaviour
     {
         // A tap during ShowIdle does nothing, so the show sound and effects cannot restart
         // mid-animation.
-        if (null != goModel && null != goModel.GetComponent<Animation>() && goModel.GetComponent<Animation>().IsPlaying(Logic.UnitActionType.ShowIdle.ToString()))
+        if (null != goModel && null != goModel.GetComponent<Animation>() && goModel.GetComponent<Animation>().IsPlaying(Logic.UnitActionType.Show.ToString()))
         {
             return;
         }
 
         if (null != goModel && null != goModel.GetComponent<AnimationControl>())
         {
-            System.Enum actionType = Logic.UnitActionType.ShowIdle;
-            goModel.GetComponent<AnimationControl>().PlayAction(actionType, false);
+            System.Enum actionType = Logic.UnitActionType.Show;
+            goModel.GetComponent<AnimationControl>().PlayAction((Logic.UnitActionType)actionType, false);
             PlayModelShowSound();
             // Effects are turned on only for the first show of a cycle; bPlayFinish stays true
             // until Update sees ShowIdle end.
@@ -144,10 +144,10 @@ public class RotationModel : MonoBehaviour
 
             // Once ShowIdle stops after a show, the model goes back to looping Idle and the show
             // children are hidden again.
-            if (bPlayFinish && null != goModel && null != goModel.GetComponent<Animation>() && (!goModel.GetComponent<Animation>().IsPlaying(Logic.UnitActionType.ShowIdle.ToString())))
+            if (bPlayFinish && null != goModel && null != goModel.GetComponent<Animation>() && (!goModel.GetComponent<Animation>().IsPlaying(Logic.UnitActionType.Show.ToString())))
             {
-                System.Enum actionType = Logic.UnitActionType.Idle;
-                goModel.GetComponent<AnimationControl>().PlayAction(actionType, true);
+                System.Enum actionType = Logic.UnitActionType.Stand;
+                goModel.GetComponent<AnimationControl>().PlayAction((Logic.UnitActionType)actionType, true);
                 bPlayFinish = false;
 
                 HideOrShowEffect(false);

@@ -187,11 +187,11 @@ public class SetUnitInfoUI : UIBase {
 		// Expedition shows its own troop list; PVP matching and level-up use the PVP list, and on
 		// first use that list is seeded with a copy of the regular selection so the two can
 		// diverge afterwards.
-		if (Singleton<ClientMain>.Instance.ETownState == TownState.Expedition)
+		if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_EXPEDION_CHOOSE)
 		{
 			InitBarrackIcon(Singleton<ExpeditionMgr>.Instance.SelectArmsList);
 		}
-		else if (Singleton<ClientMain>.Instance.ETownState == TownState.PVPMatching || Singleton<ClientMain>.Instance.ETownState == TownState.LevelUp)
+		else if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_PVP_CHOOSE || Singleton<ClientMain>.Instance.ETownState == TownState.TS_PVP_TEAM)
 		{
 			if (Singleton<PVPMatchUIDataMgr>.Instance.SelectArmsList.Count == 0)
 			{
@@ -434,7 +434,7 @@ public class SetUnitInfoUI : UIBase {
     {
         if (!m_AllBtnCanClick) { return; }
 
-        if (Singleton<ClientMain>.Instance.ETownState == TownState.Expedition)
+        if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_EXPEDION_CHOOSE)
         {
             TextTip.Instance.ShowTextTips("历练模式下的阵容配置，只能通过刷新历练进度来随机更换");
             return;

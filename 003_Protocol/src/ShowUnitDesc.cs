@@ -118,7 +118,7 @@ public class ShowUnitDesc : MonoBehaviour
           // A "_show" variant of the model file is preferred and the plain file is used when the
           // variant does not exist.
           string newModelFile = name + "_show";
-          if (!ResourceManager.Instance.IsExistsFile(newModelFile, ResourceGroup.Layout))
+          if (!ResourceManager.Instance.IsExistsFile(newModelFile, ResourceGroup.ResourceGroupCharacter))
           {
               newModelFile = name;
           }
@@ -152,7 +152,7 @@ public class ShowUnitDesc : MonoBehaviour
          // Turned 180 degrees on Y so the model faces the UI camera; camera placement then comes
          // from the unit table.
          m_CurModel.transform.localEulerAngles = new Vector3(0, 180, 0);
-         m_CurModel.GetComponent<AnimationControl>().PlayAction(Logic.UnitActionType.Idle, true);
+         m_CurModel.GetComponent<AnimationControl>().PlayAction(Logic.UnitActionType.Stand, true);
          CameraManager.Instance.camUIModCamera.transform.localPosition = new Vector3(unitTable.fModelcamerax, unitTable.fModelcameray, unitTable.fModelcameraz);
 
          Transform tr = m_CurModel.transform.Find(name);

@@ -56,7 +56,7 @@ public class SpeakInfo : MonoBehaviour
                 AnimationControl ac = m_ModelLink.GetComponent<AnimationControl>();
                 if (ac != null && !m_ModelLink.animation.isPlaying)
                 {
-                    ac.PlayAction(UnitActionType.UNIT_ACTION_WAIT, true);
+                    ac.PlayAction(UnitActionType.Stand, true);
                 }
             }
             return;
@@ -91,7 +91,7 @@ public class SpeakInfo : MonoBehaviour
         AnimationControl control = m_ModelLink.GetComponent<AnimationControl>();
 		if(control != null)
         {
-            control.PlayAction(UnitActionType.UNIT_ACTION_WAIT, true);
+            control.PlayAction(UnitActionType.Stand, true);
         }
 	}
 }

@@ -11,7 +11,7 @@ public class SuperArm : MonoBehaviour
     /// <summary>
     /// The state is cached so UpdataMagicCD can spot when the logic layer changes it.
     /// </summary>
-    private Logic.BeSuperUnitState m_eSuperMagicState = Logic.BeSuperUnitState.BeSuperUnitState_CanUse;
+    private Logic.BeSuperUnitState m_eSuperMagicState = Logic.BeSuperUnitState.Ready;
 
     private UISprite m_IconShader;//着色
     private UISprite m_ArmIcon;//法术图标
@@ -69,11 +69,11 @@ public class SuperArm : MonoBehaviour
         m_eSuperMagicState = eSuperMagicState;
         switch (eSuperMagicState)
         {
-            case BeSuperUnitState.BeSuperUnitState_CanUse:
+            case BeSuperUnitState.Ready:
                 SetBtnEnable(true);
                 m_IconShader.fillAmount = 0;
                 break;
-            case BeSuperUnitState.BeSuperUnitState_CD:
+            case BeSuperUnitState.InCD:
                 SetInUseCd();
                 break;
             default:
@@ -105,7 +105,7 @@ public class SuperArm : MonoBehaviour
 
     void OnClick()
     {
-        if (m_eSuperMagicState != BeSuperUnitState.BeSuperUnitState_CanUse)
+        if (m_eSuperMagicState != BeSuperUnitState.Ready)
             return;
         GeMain.Instance.SendUseSuperUnit(GeMain.Instance.iPvpLocalID);
     }
@@ -124,7 +124,7 @@ public class SuperArm : MonoBehaviour
             SetButtonState(BeMain.KLogicMain.ECurPlayerSuperUnitState);
         }
         // Start time -1 means no cooldown is running, so there is nothing to redraw.
-        if (m_eSuperMagicState != BeSuperUnitState.BeSuperUnitState_CD || m_iMagicStartTime == -1)
+        if (m_eSuperMagicState != BeSuperUnitState.InCD || m_iMagicStartTime == -1)
         {
             return;
         }

@@ -377,7 +377,7 @@ public class SuperUnitShowUI : MonoBehaviour
         // A model file with the "_show" suffix is preferred when it exists; otherwise the normal
         // model file is used.
         string newModelFile = name + "_show";
-        if (!ResourceManager.Instance.IsExistsFile(newModelFile, ResourceGroup.RG_Model))
+        if (!ResourceManager.Instance.IsExistsFile(newModelFile, ResourceGroup.ResourceGroupCharacter))
         {
             newModelFile = name;
         }
@@ -403,6 +403,6 @@ public class SuperUnitShowUI : MonoBehaviour
         CameraManager.Instance.camUIModCamera.transform.localPosition = new Vector3(unitTable.fModelcamerax, unitTable.fModelcameray, unitTable.fModelcameraz);
         m_CurModel.SetActive(true);
         AnimationControl kAnimationControl = m_CurModel.GetComponent<AnimationControl>();
-        kAnimationControl.PlayAction(UnitActionType.Idle, true);
+        kAnimationControl.PlayAction(UnitActionType.Stand, true);
     }
 }

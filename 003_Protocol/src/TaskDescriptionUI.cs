@@ -166,7 +166,7 @@ public class TaskDescriptionUI:UIBase
     /// </summary>
     void SetDescribeInfo()
     {
-        if(Singleton<ClientMain>.Instance.ETownState == TownState.EXPEDITION)
+        if(Singleton<ClientMain>.Instance.ETownState == TownState.TS_EXPEDION_CHOOSE)
         {
             m_TaskDescriptioninfo.SetActive(false);
             m_DescribeLabel.SetActive(true);
@@ -576,7 +576,7 @@ public class TaskDescriptionUI:UIBase
         Singleton<LevelDataMgr>.Instance.PVPType = LevelDataMgr.PVPTYPE.PVPST_1V1;
 
 
-        if (Singleton<ClientMain>.Instance.ETownState == TownState.EXPEDITION)
+        if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_EXPEDION_CHOOSE)
         {
 
             if (Singleton<ExpeditionMgr>.Instance.IsCardFull())

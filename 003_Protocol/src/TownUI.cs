@@ -944,7 +944,7 @@ public class TownUI : UIBase {
 
     void ToBattle(GameObject go)
     {
-        Singleton<LevelDataMgr>.Instance.LevelData.MapType = EnumMapType.Battle;
+        Singleton<LevelDataMgr>.Instance.LevelData.MapType = EnumMapType.Map_Normal;
         UISystem.ShowUI<LevelChooseUI>();
         UISystem.HideUI<TownUI>();
         UISystem.GetUI<PlayerDateUI>().MoveHead(TargetUI.TARGET_CAMP);
@@ -962,7 +962,7 @@ public class TownUI : UIBase {
         {
             return;
         }
-        Singleton<LevelDataMgr>.Instance.LevelData.MapType = EnumMapType.Expedition;
+        Singleton<LevelDataMgr>.Instance.LevelData.MapType = EnumMapType.Map_Expedition;
         UISystem.ShowUI<ExpeditionUI>();
         UISystem.HideUI<TownUI>();
         UISystem.GetUI<PlayerDateUI>().MoveHead(TargetUI.TARGET_CAMP);
@@ -992,9 +992,9 @@ public class TownUI : UIBase {
             return;
         }
 
-        Singleton<LevelDataMgr>.Instance.LevelData.MapType = EnumMapType.Adventure;
+        Singleton<LevelDataMgr>.Instance.LevelData.MapType = EnumMapType.Map_Advance;
         LevelChooseUI.m_JumpBattleId = battleId;
-        Singleton<LevelChooseMgr>.Instance.MapLevelType = MapLevelType.JuQing;
+        Singleton<LevelChooseMgr>.Instance.MapLevelType = MapLevelType.Easy;
         UISystem.ShowUI<LevelChooseUI>();
         UISystem.HideUI<TownUI>();
         UISystem.GetUI<PlayerDateUI>().MoveHead(TargetUI.TARGET_CAMP);
@@ -1015,9 +1015,9 @@ public class TownUI : UIBase {
             return;
         }
 
-        Singleton<LevelDataMgr>.Instance.LevelData.MapType = EnumMapType.Adventure;
+        Singleton<LevelDataMgr>.Instance.LevelData.MapType = EnumMapType.Map_Advance;
         LevelChooseUI.m_JumpBattleId = battleID;
-        Singleton<LevelChooseMgr>.Instance.MapLevelType = MapLevelType.RenWu;
+        Singleton<LevelChooseMgr>.Instance.MapLevelType = MapLevelType.Difficult;
         UISystem.ShowUI<LevelChooseUI>();
         UISystem.HideUI<TownUI>();
         UISystem.GetUI<PlayerDateUI>().MoveHead(TargetUI.TARGET_CAMP);
@@ -1040,7 +1040,7 @@ public class TownUI : UIBase {
         }
 
 
-        Singleton<LevelDataMgr>.Instance.LevelData.MapType = EnumMapType.Adventure;
+        Singleton<LevelDataMgr>.Instance.LevelData.MapType = EnumMapType.Map_Advance;
         UISystem.ShowUI<LevelChooseUI>();
     }
 
@@ -1074,11 +1074,11 @@ public class TownUI : UIBase {
             return;
         }
 
-        Singleton<LevelDataMgr>.Instance.LevelData.MapType = EnumMapType.WorldBoss;
-        Singleton<PVPRankDataMrg>.Instance.SendQuerySelfToplist(Protocol.SeToplistType.Headcount);
+        Singleton<LevelDataMgr>.Instance.LevelData.MapType = EnumMapType.Map_WorldBoss;
+        Singleton<PVPRankDataMrg>.Instance.SendQuerySelfToplist(Protocol.SeToplistType.STT_WORLDBOSS);
         UISystem.ShowUI<WorldBossUI>();
 
-        Singleton<ClientMain>.Instance.ETownState = TownState.WorldBoss;
+        Singleton<ClientMain>.Instance.ETownState = TownState.TS_WORLDBOSS_CHOOSE;
 
 
     }
@@ -1105,7 +1105,7 @@ public class TownUI : UIBase {
         }
 
         UISystem.ShowUI<TreasureUI>();
-        Singleton<ClientMain>.Instance.ETownState = TownState.Treasure;
+        Singleton<ClientMain>.Instance.ETownState = TownState.TS_TREASURE_CHOOSE;
 
         Singleton<Protocol.TreasureNetWork>.Instance.SendQueryTreasureTimes();
     }
@@ -1155,9 +1155,9 @@ public class TownUI : UIBase {
 
         // The town state switches to PVP only outside the BP phase and when the team has fewer
         // than two players.
-        if (Singleton<ClientMain>.Instance.EGameState != GameState.GameState_PVP_BP && Singleton<PVPMatchUIDataMgr>.Instance.DictTeamPlayers.Count < 2)
+        if (Singleton<ClientMain>.Instance.EGameState != GameState.GS_PVP && Singleton<PVPMatchUIDataMgr>.Instance.DictTeamPlayers.Count < 2)
         {
-            Singleton<ClientMain>.Instance.ETownState = TownState.PVP;
+            Singleton<ClientMain>.Instance.ETownState = TownState.TS_PVP_CHOOSE;
         }
         ShowPVPMatchUI();
         SetTownState(false);

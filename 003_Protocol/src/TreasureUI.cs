@@ -272,7 +272,7 @@ public class TreasureUI : UIBase
             m_QuickStartBtn.isEnabled = true;
             m_StartBtn.isEnabled = false;
             // While spinning the squad editor is locked and closing is refused (see CloseClick).
-            ClientMain.Instance.ETownState = TownState.EVILLAGE_XUNBAO;
+            ClientMain.Instance.ETownState = TownState.TS_TREASURE_CHOOSE;
             m_IsStartWork = true;
 
             UISystem.GetUI<SetUnitInfoUI>().AllBtnCanClick = false;
@@ -320,7 +320,7 @@ public class TreasureUI : UIBase
         
 
         UISystem.ShowUI<TreasureUI>();
-        ClientMain.Instance.ETownState = TownState.EVILLAGE_WORLD;
+        ClientMain.Instance.ETownState = TownState.TS_TREASURE_CHOOSE;
     }
 
 
@@ -452,7 +452,7 @@ public class TreasureUI : UIBase
 
         yield return new WaitForSeconds(1.5f);
 
-	    if(PvpDataMgr.Instance.GetTreasureHuntType() == SeTreasureHuntType.TREASURE_3V3 || PvpDataMgr.Instance.GetTreasureHuntType() == SeTreasureHuntType.TREASURE_PVP)
+	    if(PvpDataMgr.Instance.GetTreasureHuntType() == SeTreasureHuntType.STHT_ROBOT || PvpDataMgr.Instance.GetTreasureHuntType() == SeTreasureHuntType.STHT_PLAYER)
         {
             Table.Match kMatch = null;
             // Six players means 3v3 on match row 2; any other count uses match row 1 and a 1v1 PVP
@@ -474,7 +474,7 @@ public class TreasureUI : UIBase
             // A missing match row is only logged; kMatch.uMapID is still read here.
             LevelDataMgr.Instance.ICurLevelID = (int)kMatch.uMapID;
 
-            ClientMain.Instance.EGameState = GameState.GAME_COMPETIVE;
+            ClientMain.Instance.EGameState = GameState.GS_TREASURE_PLAYER;
 
             GeMain.Instance.iPvPLocalIndex = 0;
 
@@ -508,7 +508,7 @@ public class TreasureUI : UIBase
                 kInfo.iPlayerIndex = i;
                 kInfo.acName = "电脑AI" + i;
                 kInfo.kPlayerAI.ChangeAI(AIType.AI_PC);
-                if (data.kPlayers[i].iPlayerType == (int)SePLAYER_TYPE.SePLAYER_ROBOT)
+                if (data.kPlayers[i].iPlayerType == (int)SeGamePlayerType.SGPT_ROBOT)
 				{
 					kInfo.kPlayerAI.InitRobot(iRobotId);
 				}
@@ -526,7 +526,7 @@ public class TreasureUI : UIBase
             kInfos = new SeGamePlayerInfo[data.iPlayerCnt];
             for (int i = 0; i < data.iPlayerCnt; ++i)
             {
-                if(data.kPlayers[i].iPlayerType == (int)SePLAYER_TYPE.SePLAYER_ROBOT)
+                if(data.kPlayers[i].iPlayerType == (int)SeGamePlayerType.SGPT_ROBOT)
                 {
                     kInfos[i] = ClientMain.Instance.PrepareRaceDataForAI(PvpDataMgr.Instance.GetPlayerID(i), iPlayerArmyAvgLv);
                     PvpDataMgr.Instance.SetPvpPlayerInfoByIndex(i, kInfos[i]);
@@ -548,9 +548,9 @@ public class TreasureUI : UIBase
            
             SingletonBehaviourGO<LoadRealization>.Instance.loadLevel("Competitive");
         }
-        else if (PvpDataMgr.Instance.GetTreasureHuntType() == SeTreasureHuntType.TREASURE_1V1)
+        else if (PvpDataMgr.Instance.GetTreasureHuntType() == SeTreasureHuntType.STHT_BARRIER)
         {
-            ClientMain.Instance.EGameState = GameState.GAME_BATTLE;
+            ClientMain.Instance.EGameState = GameState.GS_TREASURE_BARRIER;
             LevelDataMgr.Instance.ICurLevelID = PvpDataMgr.Instance.GetPlayerID(1);  //将ID暂时存储  
 
             // The solo branch loads the barrier's scene directly, using the opponent slot ID as a

@@ -163,13 +163,13 @@ public class PvpRaceOne : MonoBehaviour {
         int UType = Logic.StaticData.KUnitTableInfo.Get(armsId).iUnitType;
         string kPicName = string.Empty;
         switch (UType) {
-            case (int)eSoildierType.Guard:
+            case (int)ENUM_GENERAL_RACE.HUMAN:
                 kPicName = "botton_shouhu_n";
                 break;
-            case (int)eSoildierType.Defense:
+            case (int)ENUM_GENERAL_RACE.ANIMAL:
                 kPicName = "botton_jinwei_n";
                 break;
-            case (int)eSoildierType.Attack:
+            case (int)ENUM_GENERAL_RACE.MONATER:
                 kPicName = "botton_yiwang_n";
                 break;
         }

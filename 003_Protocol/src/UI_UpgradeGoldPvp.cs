@@ -46,7 +46,7 @@ public class UpgradeGoldPvp : UIBase {
             Singleton<PVPMatchUIDataMgr>.Instance.PVPMathBattleType = PVPBattleType.BalanceBattle;
             Singleton<LevelDataMgr>.Instance.PVPType = LevelDataMgr.PVPTYPE.PVPST_NEW1V1;
             // Battle type, PVP type and town state are all set before SendSartGame.
-            Singleton<ClientMain>.Instance.ETownState = TownState.STATE_PVP;
+            Singleton<ClientMain>.Instance.ETownState = TownState.TS_PVP_CHOOSE;
             Singleton<ClientMain>.Instance.SendSartGame();
             UISystem.DestroyUI<UpgradeGoldPvp>();
         } else {

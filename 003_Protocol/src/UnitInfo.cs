@@ -218,19 +218,19 @@ public class UnitInfo : UIBase
         }
         switch(kMapTableInfo.iCorrectStyle)
         {
-            case (int)MapCorrectType.None: break;
-            case (int)MapCorrectType.BaseCorrect: 
+            case (int)MapCorrectType.NoCorrect: break;
+            case (int)MapCorrectType.CorrectNoLevel: 
                 {
                     Table.BarrierCorrect kBarrierCorrect = Logic.StaticData.KBarrierCorrect.Get((uint)iID, 0);
-                    SetBaseMapCorrectState(kBarrierCorrect, MapCorrectType.BaseCorrect);
+                    SetBaseMapCorrectState(kBarrierCorrect, MapCorrectType.CorrectNoLevel);
                 }
                 break;
-            case (int)MapCorrectType.LevelCorrect: 
+            case (int)MapCorrectType.CorrectByLevel: 
                 {
                     // Level correction is keyed by barrier id and player level; base correction
                     // uses level 0.
                     Table.BarrierCorrect kBarrierCorrect = Logic.StaticData.KBarrierCorrect.Get((uint)iID, Singleton<CharacterDataMgr>.Instance.GetLevel());
-                    SetBaseMapCorrectState(kBarrierCorrect, MapCorrectType.LevelCorrect);
+                    SetBaseMapCorrectState(kBarrierCorrect, MapCorrectType.CorrectByLevel);
                 }
                 break;
             default:break;

@@ -89,7 +89,7 @@ public class UnitMissionGrp : CardInfoPageUI
     /// </summary>
     private void InitGetWayTempInfo(uint ItemID)
     {
-        List<Logic.Table.Itemdetaildesc> list = ItemDataManager.GetDetailfromUid(ItemID);
+        List<Table.Itemdetaildesc> list = ItemDataManager.GetDetailfromUid(ItemID);
         if (list == null || list.Count == 0) //未创建攻略Tip
         {
             m_MissionTmp.SetActive(false);
@@ -101,7 +101,7 @@ public class UnitMissionGrp : CardInfoPageUI
             m_NoGetWayLabel.SetActive(false);
         for (int i = 0; i < list.Count; i++)
         {
-            Logic.Table.Itemdetaildesc itemdesc = list[i];
+            Table.Itemdetaildesc itemdesc = list[i];
             if (itemdesc.uType != 2)
             {
                 continue;

@@ -64,7 +64,7 @@ public class UseDiamondConfirmationUI : UIBase
 
     void SureBuyHero( GameObject temp )
     {
-        SysNoticeMgr.DoNotice(22);
+        SysNoticeMgr.DoNotice(22, null, false);
         NetSend.Instance.SendSeCL_UnlockHero(uBuyID);
         UISystem.DestroyUI<UseDiamondConfirmationUI>();
     }

@@ -155,13 +155,13 @@ public class playerInfo : MonoBehaviour {
         int UType = Logic.StaticData.KUnitTableInfo.Get(data.IArmy[0]).iUnitType;
         string kPicName = string.Empty;
         switch (UType) {
-            case (int)eSoildierType.Guard:
+            case (int)ENUM_GENERAL_RACE.HUMAN:
                 kPicName = "button_shouhu_n";
                 break;
-            case (int)eSoildierType.Defense:
+            case (int)ENUM_GENERAL_RACE.ANIMAL:
                 kPicName = "button_jinwei_n";
                 break;
-            case (int)eSoildierType.Attack:
+            case (int)ENUM_GENERAL_RACE.MONATER:
                 kPicName = "button_yiwang_n";
                 break;
         }
@@ -208,13 +208,13 @@ public class playerInfo : MonoBehaviour {
         string kPicName = string.Empty;
        
         switch (UType) {
-            case (int)eSoildierType.Guard:
+            case (int)ENUM_GENERAL_RACE.HUMAN:
                 kPicName = "botton_shouhu_n";
                 break;
-            case (int)eSoildierType.Defense:
+            case (int)ENUM_GENERAL_RACE.ANIMAL:
                 kPicName = "botton_jinwei_n";
                 break;
-            case (int)eSoildierType.Attack:
+            case (int)ENUM_GENERAL_RACE.MONATER:
                 kPicName = "botton_yiwang_n";
                 break;
         }

@@ -10,6 +10,7 @@ namespace Protocol
     public class ProtocolHeader
     {
         public const int HeadSize = sizeof(ushort) + sizeof(ushort);
+        public const int kPackSize = HeadSize;
 
         /// <summary>
         /// 初始化
@@ -104,6 +105,10 @@ namespace Protocol
         public string ReadString(int nMax)
         {
             return ReadString(nMax, false);
+        }
+        public string ReadString(uint nMax)
+        {
+            return ReadString((int)nMax, false);
         }
     }
 

@@ -61,6 +61,8 @@ namespace Protocol
     
     }
     
+    // repeats SePlayerBaseData of ProtocolGenerated.cs (the flat one the callers read)
+#if false
     ///<summary>
     /// 玩家数据
     ///</summary> 
@@ -94,6 +96,7 @@ namespace Protocol
         }
     
     }
+#endif
     
     /// <summary>
     /// Sent after a successful login. The payload is three uints followed by the full player block.

@@ -88,7 +88,7 @@ byte[] arr_uHeroID = xmlElement.Attributes["uHeroID"] == null ? new byte[0] : En
 if(arr_uHeroID.Length == 4)
 {
     // The first byte goes to the top bits. Bytes 0x01,0x02,0x03,0x04 give 0x01020304.
-    data.uHeroID = 0 | (uint)arr_uHeroID[0] << 24 | (uint)arr_uHeroID[1] << 16 | (uint)arr_uHeroID[2] << 8 | (uint)arr_uHeroID[3] << 0;
+    data.uHeroID = (int)(0 | (uint)arr_uHeroID[0] << 24 | (uint)arr_uHeroID[1] << 16 | (uint)arr_uHeroID[2] << 8 | (uint)arr_uHeroID[3] << 0);
 }
 else
 {

@@ -90,7 +90,7 @@ namespace ClientUI
             // with 3, names end in 1, 2 or 3.
             int iSoundsrand = UnityEngine.Random.Range(1, m_SkillSounNum + 1);
             string strFullAudioName = m_AudioName + iSoundsrand;
-            MagicSoundPlayer.PlaySound(this, strFullAudioName, MagicSoundPlayer.SoundType.MagicSkill);
+            MagicSoundPlayer.PlaySound(this, strFullAudioName, MagicSoundPlayer.SoundType.MagicSkill, 0f);
         }
 
         public virtual void OnPress(bool bPress)

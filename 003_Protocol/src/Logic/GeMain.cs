@@ -161,7 +161,7 @@ namespace Logic
 		}
 		
 		public void SendCreateUnit(uint uPlayerID, Int32 iIndex) {
-			if (GameState.NET_BATTLE == ClientMain.Instance.EGameState)
+			if (GameState.GS_PVP == ClientMain.Instance.EGameState)
 			{
 				Protocol.SeRA_UseCard kCmd = new Protocol.SeRA_UseCard
 				{
@@ -184,7 +184,7 @@ namespace Logic
 		}
 		
 		public void SendUseSuperUnit(uint uPlayerID) {
-			if (GameState.NET_BATTLE == ClientMain.Instance.EGameState)
+			if (GameState.GS_PVP == ClientMain.Instance.EGameState)
 			{
 				Protocol.SeRA_UseSuperUnit kCmd = new Protocol.SeRA_UseSuperUnit();
 				SendRaceCmd(kCmd);
@@ -202,7 +202,7 @@ namespace Logic
 
 		public void SendUpgradeGoldLevel(uint uPlayerID)
 		{
-			if (GameState.NET_BATTLE == ClientMain.Instance.EGameState)
+			if (GameState.GS_PVP == ClientMain.Instance.EGameState)
 			{
 				Protocol.SeRA_UpgradeGoldLevel kCmd = new Protocol.SeRA_UpgradeGoldLevel();
 				SendRaceCmd(kCmd);
@@ -225,7 +225,7 @@ namespace Logic
 			// Example: 12.349 becomes 1234.
 			Int32 iX = (Int32)(fPosX * 100f);
 			Int32 iY = (Int32)(fPosZ * 100f);
-			if (GameState.NET_BATTLE == ClientMain.Instance.EGameState)
+			if (GameState.GS_PVP == ClientMain.Instance.EGameState)
 			{
 				Protocol.SeRA_UseHero kCmd = new Protocol.SeRA_UseHero
 				{
@@ -249,7 +249,7 @@ namespace Logic
 		
 		// 英雄复活
 		public void SendHeroReborn(uint uPlayerID) {
-			if (GameState.NET_BATTLE == ClientMain.Instance.EGameState)
+			if (GameState.GS_PVP == ClientMain.Instance.EGameState)
 			{
 				Protocol.SeRA_HeroReborn kCmd = new Protocol.SeRA_HeroReborn();
 				SendRaceCmd(kCmd);
@@ -274,7 +274,7 @@ namespace Logic
 			Int32 iX = (Int32)(iPosX * 100f);
 			Int32 iY = (Int32)(iPosZ * 100f);
 			
-			if (GameState.NET_BATTLE == ClientMain.Instance.EGameState)
+			if (GameState.GS_PVP == ClientMain.Instance.EGameState)
 			{
 				if (iHitUnitID == -1) {
 					Protocol.SeRA_UseMagicPos kCmd = new Protocol.SeRA_UseMagicPos
@@ -311,7 +311,7 @@ namespace Logic
 			Int32 iTimeScale = (Int32)(fTimeScale * 100f);
 			
 			// In a network battle nothing is sent for this command.
-			if (GameState.NET_BATTLE == ClientMain.Instance.EGameState)
+			if (GameState.GS_PVP == ClientMain.Instance.EGameState)
 			{
 			}
 			else
@@ -329,7 +329,7 @@ namespace Logic
 		public void SendFriendSupport(uint uPlayerID)
 		{
 			// In a network battle nothing is sent for this command.
-			if (GameState.NET_BATTLE == ClientMain.Instance.EGameState)
+			if (GameState.GS_PVP == ClientMain.Instance.EGameState)
 			{
 			}
 			else
@@ -345,7 +345,7 @@ namespace Logic
 		
 		public void SendChooseUnitScience(uint uPlayerID, int uScienceIdx)
 		{
-			if (GameState.NET_BATTLE == ClientMain.Instance.EGameState)
+			if (GameState.GS_PVP == ClientMain.Instance.EGameState)
 			{
 				Protocol.SeRA_Shopping kCmd = new Protocol.SeRA_Shopping
 				{
@@ -367,7 +367,7 @@ namespace Logic
 		
 		public void SendUseHeroSkill(uint uPlayerID)
 		{
-			if (GameState.NET_BATTLE == ClientMain.Instance.EGameState)
+			if (GameState.GS_PVP == ClientMain.Instance.EGameState)
 			{
 				Protocol.SeRA_UseHeroSkill kCmd = new Protocol.SeRA_UseHeroSkill();
 				SendRaceCmd(kCmd);
@@ -675,11 +675,11 @@ namespace Logic
 			
 			// Local modes keep their own frame counter. iMaxGameFrame moves forward with elapsed
 			// time rather than with received commands, and it stops while paused.
-			if ((ClientMain.Instance.EGameState == GameState.PVE_BATTLE) 
-				|| (ClientMain.Instance.EGameState == GameState.CATCH_TREASURE)
-				|| (ClientMain.Instance.EGameState == GameState.IMAGINE_SPACE)
-				|| (ClientMain.Instance.EGameState == GameState.GUIDE_BATTLE) 
-				|| (ClientMain.Instance.EGameState ==  GameState.BOSS_BATTLE)) {		// 客户端PVE战斗
+			if ((ClientMain.Instance.EGameState == GameState.GS_PVE) 
+				|| (ClientMain.Instance.EGameState == GameState.GS_TREASURE_BARRIER)
+				|| (ClientMain.Instance.EGameState == GameState.GS_TREASURE_PLAYER)
+				|| (ClientMain.Instance.EGameState == GameState.GS_EXPEDION) 
+				|| (ClientMain.Instance.EGameState ==  GameState.GS_WORLDBOSS)) {		// 客户端PVE战斗
 				
 				// 个人赛按实际帧速运行
 				if (false == m_bPause)
@@ -1053,15 +1053,15 @@ namespace Logic
 			if (null != kSendDamageBeUnit)
 			{
 				UnitType eUnitType = (UnitType)kSendDamageBeUnit.KAttr.ICamp;
-				if (GameState.NET_BATTLE == ClientMain.Instance.EGameState)
+				if (GameState.GS_PVP == ClientMain.Instance.EGameState)
 				{
-					eUnitType = (BeMain.KLogicMain.GetPlayerCamp(Instance.iPvPLocalIndex) == kSendDamageBeUnit.KAttr.ICamp)?(UnitType.FRIENDLY_MARCH_UNIT):(UnitType.ENEMY_MARCH_UNIT);
+					eUnitType = (BeMain.KLogicMain.GetPlayerCamp(Instance.iPvPLocalIndex) == kSendDamageBeUnit.KAttr.ICamp)?(UnitType.Friend):(UnitType.Enemy);
 				}
 				
-				if ((kSendDamageBeUnit.KAttr.uUnitRace == UnitRaceType.RACE_TYPE_OUR_HERO) &&
-				    (eUnitType == UnitType.FRIENDLY_MARCH_UNIT))
+				if ((kSendDamageBeUnit.KAttr.uUnitRace == UnitRaceType.U_Hero) &&
+				    (eUnitType == UnitType.Friend))
 				{
-					AddGameAssist((int)GameAssistMgr.GameAssistState.GA_HEROINATTACK);
+					AddGameAssist((int)GameAssistType.Type_HeroOn);
 				}
 			}
 		}
@@ -1116,8 +1116,8 @@ namespace Logic
 		
 		public void SetMainCameraPosition(UnityEngine.Vector3 pos, Int32 iCamp)
 		{
-			UnitType eUnitType = (BeMain.KLogicMain.GetPlayerCamp(Instance.iPvPLocalIndex) == iCamp)?(UnitType.FRIENDLY_MARCH_UNIT):(UnitType.ENEMY_MARCH_UNIT);
-			if (eUnitType == UnitType.FRIENDLY_MARCH_UNIT)
+			UnitType eUnitType = (BeMain.KLogicMain.GetPlayerCamp(Instance.iPvPLocalIndex) == iCamp)?(UnitType.Friend):(UnitType.Enemy);
+			if (eUnitType == UnitType.Friend)
 			{
 				CameraManager.Instance.goScCamera.GetComponent<RTSCamera>().SetCarmeraLocalPos(pos);
 			}
@@ -1165,7 +1165,7 @@ namespace Logic
 			// After a surrender the curtain is shown only in network battles.
 			if (Singleton<LevelDataMgr>.Instance.CurrentResultType == GAMERESULT.GameSurrender)
 			{
-				if (Singleton<ClientMain>.Instance.EGameState == GameState.NET_BATTLE)
+				if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVP)
 				{
 					UISystem.ShowUI<CurtainEffect>();
 					CurtainEffect.bCanStartCartoon = true;
@@ -1241,7 +1241,7 @@ namespace Logic
 		{
 			Singleton<GameAssistMgr>.Instance.GameAssistDicAdd(iIndex);
 			
-			if (iIndex == (int)GameAssistMgr.GameAssistState.GA_HEROINATTACK)
+			if (iIndex == (int)GameAssistType.Type_HeroOn)
 			{
 				//英雄攻击敌方辅助
 				Singleton<GameAssistMgr>.Instance.SetBeHitShow();
@@ -1276,14 +1276,14 @@ namespace Logic
 		/// </summary>
 		public void InitBossLevelBlood(int ID, BeUnit kBeUnit)
 		{
-			if (ClientMain.Instance.EGameState == GameState.BOSS_BATTLE) {
+			if (ClientMain.Instance.EGameState == GameState.GS_WORLDBOSS) {
 				if(FighterView.Instance.WorldBlood != null)
 				{
 					FighterView.Instance.WorldBlood.SetUnit(kBeUnit);
 				}
 			}
-			else if ((ClientMain.Instance.EGameState == GameState.CATCH_TREASURE) || 
-					(ClientMain.Instance.EGameState == GameState.IMAGINE_SPACE)) {
+			else if ((ClientMain.Instance.EGameState == GameState.GS_TREASURE_BARRIER) || 
+					(ClientMain.Instance.EGameState == GameState.GS_TREASURE_PLAYER)) {
 				if(FighterView.Instance.TreasureBlood != null)
 				{
 					FighterView.Instance.TreasureBlood.SetHeroID(ID, kBeUnit);

@@ -259,7 +259,7 @@ namespace Logic
             }
             // The hero skill is tried only once its previous use has reached FINISH, and the skill
             // itself decides whether it is worth using now.
-            if (kPlayerData.kHeroSkill.eSkillState != global::BeSkill.SkillState.FINISH)
+            if (kPlayerData.kHeroSkill.eSkillState != BeSkill.SkillState.SS_READY)
             {
                 return;
             }
@@ -467,7 +467,7 @@ namespace Logic
 					continue;
 				}
 
-                if (kUnit.HasStatus(BeBufferStatus.BS_ATTACK_BUILDING) || kUnit.HasStatus(BeBufferStatus.BS_ATTACK_UNIT))
+                if (kUnit.HasStatus(BeBufferStatus.BBS_USE_SKILL) || kUnit.HasStatus(BeBufferStatus.BBS_USE_ATTACK))
 				{
 					m_kRandUnitList.Add(kUnit);
 				}
@@ -493,7 +493,7 @@ namespace Logic
                 return;
             }
 
-            if (kPlayerData.eHeroState == BeHeroState.hs_enable)
+            if (kPlayerData.eHeroState == BeHeroState.Ready)
             {
                 CampType eCampType = (CampType)BeMain.KLogicMain.GetPlayerCamp(m_iPlayerIndex);
                 Table.Unit kUnitConfig = StaticData.KUnitTableInfo.Get(kPlayerData.iHeroTypeID);
@@ -514,7 +514,7 @@ namespace Logic
 						iOffset = PvpDataMgr.Instance.PvpRandom.RandInt(200, 700);
 					}
 
-					if (eCampType == CampType.CAMP_TYPE_LEFT)
+					if (eCampType == CampType.CAMP_LEFT)
                     {
 						iHeroPosX = iHeroPosX + iOffset;
                     }

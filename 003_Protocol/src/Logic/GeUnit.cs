@@ -235,7 +235,7 @@ namespace Logic
 			string sRingName = string.Empty;
             // Only heroes get a ring. Blue marks the local player's hero, green an allied camp and
             // red an enemy camp.
-            if (kGameObject != null && kAttr.uUnitRace == UnitRaceType.Herotype)
+            if (kGameObject != null && kAttr.uUnitRace == UnitRaceType.U_Hero)
 			{
 				if (kAttr.iPlayerIndex == GeMain.Instance.iPvPLocalIndex)
 				{
@@ -365,10 +365,10 @@ namespace Logic
 
                         // Towers switch to the damaged texture once below 70% HP. Nothing shown
                         // here switches them back.
-                        if (fPct < 0.7f && m_kAttr.uUnitRace == UnitRaceType.UnitTower)
+                        if (fPct < 0.7f && m_kAttr.uUnitRace == UnitRaceType.U_Building)
                         {
                             CharacterGORootWrap cgw = (kGameObject.m_kUnityObjectRoot as CharacterGORootWrap);
-                            cgw.ChangeUnitTex(BuildingModelState.HP70);
+                            cgw.ChangeUnitTex(BuildingModelState.BuildingModel_Broken);
                         }
 
                         Board.SetVisiable(true);

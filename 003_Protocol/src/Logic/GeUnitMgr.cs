@@ -142,10 +142,10 @@ namespace Logic
                     continue;
 
                 GeUnit unit = Instance.GetUnitByID(v.Value.KAttr.iUnitID);
-                if (unit != null && unit.KAttr.uUnitRace != UnitRaceType.UnitTower)
+                if (unit != null && unit.KAttr.uUnitRace != UnitRaceType.U_Building)
                 {
                     unit.SetUnitFace(3 * Math.PI / 2);
-                    unit.KUnitAction.UpdateAction(UnitActionType.Stand02);
+                    unit.KUnitAction.UpdateAction(UnitActionType.Stand_A);
                 }
             }
         }
@@ -199,26 +199,26 @@ namespace Logic
 	        UnitType type = (UnitType)kAttr.ICamp;
             if (UISystem.IsUIExist<NewGeneralBoard>() && kAttr.iUnitTypeID != BeSupport.IDStrToInt("UD18"))
 	        {
-                if (Singleton<ClientMain>.Instance.EGameState == GameState.PvP)
+                if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVP)
                 {
                     // In PvP, boards are coloured relative to the local player: Camp1 for the
                     // local camp and Camp2 for the others.
-                    type = (BeMain.KLogicMain.GetPlayerCamp(GeMain.Instance.iPvPLocalIndex) == kAttr.ICamp ? UnitType.Camp1 : UnitType.Camp2);
+                    type = (BeMain.KLogicMain.GetPlayerCamp(GeMain.Instance.iPvPLocalIndex) == kAttr.ICamp ? UnitType.Friend : UnitType.Enemy);
                 }
 
                 // In the second and third tutorial states, soldiers get no board.
-                if (!((Singleton<ClientMain>.Instance.EGameState == GameState.TutorialSecond
-                    || Singleton<ClientMain>.Instance.EGameState == GameState.Tutorial3)
-                    && kAttr.uUnitRace == UnitRaceType.UnitSoldier))
+                if (!((Singleton<ClientMain>.Instance.EGameState == GameState.GS_TREASURE_BARRIER
+                    || Singleton<ClientMain>.Instance.EGameState == GameState.GS_TREASURE_PLAYER)
+                    && kAttr.uUnitRace == UnitRaceType.U_Ani))
                 {
 				//判断一个单位在创建时是否有board的配置，有就添加
-                NewGeneralBoardInfo board = UISystem.GetUI<NewGeneralBoard>().CreateBoard(type, kAttr.uUnitRace == UnitRaceType.UnitTower
-                    , kAttr.bBaseBuilding && type == UnitType.Camp1, kAttr.ICamp);
+                NewGeneralBoardInfo board = UISystem.GetUI<NewGeneralBoard>().CreateBoard(type, kAttr.uUnitRace == UnitRaceType.U_Building
+                    , kAttr.bBaseBuilding && type == UnitType.Friend, kAttr.ICamp);
 				geUnit.Board = board;
                 }
 			}
 
-            if (kAttr.uUnitRace == UnitRaceType.UnitTower)
+            if (kAttr.uUnitRace == UnitRaceType.U_Building)
             {
                 Messenger.Broadcast<Int32,Int64,Int32>("UpdateBuildUnit",kAttr.ICamp,kAttr.iUnitID, kAttr.iUnitTypeID);
             }

@@ -24,6 +24,10 @@ namespace Logic
         HeroReborn,
         UseHeroSkill,
         UpgradeGoldLevel,
+        /// <summary>
+        /// A frame with no command; it only moves the received frame forward.
+        /// </summary>
+        NONE,
     }
 
     public enum ResType

@@ -28,8 +28,8 @@ namespace Logic
             }
         }
 
-        ResTemplateMgr kHightResMgr = new ResTemplateMgr(ModelQuality.HIGH);
-        ResTemplateMgr kLowResMgr = new ResTemplateMgr(ModelQuality.LOW);
+        ResTemplateMgr kHightResMgr = new ResTemplateMgr(ModelQuality.ModelQuality_Hight);
+        ResTemplateMgr kLowResMgr = new ResTemplateMgr(ModelQuality.ModelQuality_Low);
         public ResTemplateMgr hightResMgr
         {
             get

@@ -28,7 +28,7 @@ public class ResTemplateMgr
     Dictionary<string, bool> kHasLoadingFiles = new Dictionary<string, bool>();
 
     Transform m_kTransformRoot = null;
-    ModelQuality m_eModelQuality = ModelQuality.LOW;
+    ModelQuality m_eModelQuality = ModelQuality.ModelQuality_Low;
 
     public ResTemplateMgr(ModelQuality eModelQuality)
     {

@@ -37,13 +37,13 @@ namespace Protocol
             // Camps other than the three listed leave sUnlcokRace unchanged.
             switch (data.iUnitCamp)
             { 
-                case (int)EnumUnitRace.ERU_HUMAN:
+                case (int)ENUM_GENERAL_RACE.HUMAN:
                     Singleton<ExpeditionMgr>.Instance.Data.sUnlcokRace = "Human";
                     break;
-                case (int)EnumUnitRace.ERU_ANIMAL:
+                case (int)ENUM_GENERAL_RACE.ANIMAL:
                     Singleton<ExpeditionMgr>.Instance.Data.sUnlcokRace = "Animal";
                     break;
-                case (int)EnumUnitRace.ERU_MONSTER:
+                case (int)ENUM_GENERAL_RACE.MONATER:
                     Singleton<ExpeditionMgr>.Instance.Data.sUnlcokRace = "Monster";
                     break;
             }

@@ -255,7 +255,7 @@ namespace Protocol
 
         public void SendQueryInfo()
         {
-            Singleton<PVPRankDataMrg>.Instance.SendQuerySelfToplist(SeToplistType.TOPLIST_PVP);
+            Singleton<PVPRankDataMrg>.Instance.SendQuerySelfToplist(SeToplistType.STT_LEAGUE);
 
             Singleton<PVPMatchNetWork>.Instance.SendQueryPVPWeekFree(LevelDataMgr.PVPTYPE.PVPST_1V1);
             WorldBossNetwork.Instance.ChallengeBossInfoReq();
@@ -363,7 +363,7 @@ namespace Protocol
                 PlayerHeroData.Skills = kHeros[i].uSkills;
                 Singleton<CharacterHeroMgr>.Instance.AddHeroData(PlayerHeroData);
             }
-            Singleton<GameGuideSystemMgr>.Instance.InitData((int)GameGuideSystemType.GGST_HERORECRUIT);
+            Singleton<GameGuideSystemMgr>.Instance.InitData(4);
         }
 
         #endregion

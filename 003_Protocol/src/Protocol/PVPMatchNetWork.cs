@@ -39,10 +39,10 @@ namespace Protocol
 
             // Leaving mid scene change keeps the town state as it is; otherwise the town returns
             // to plain PVP.
-            if (ClientMain.Instance.EGameState != GameState.TransScene)
+            if (ClientMain.Instance.EGameState != GameState.GS_PVP)
             {
 
-                ClientMain.Instance.ETownState = TownState.PVP;
+                ClientMain.Instance.ETownState = TownState.TS_PVP_CHOOSE;
             }
 
             NetWork.Instance.SendProtocol(_kGetMsg);
@@ -132,7 +132,7 @@ namespace Protocol
             // Two or more members switch the town into team-match state.
             if (PVPMatchUIDataMgr.Instance.DictTeamPlayers.Count > 1)
             {
-                ClientMain.Instance.ETownState = TownState.PVPMatch;
+                ClientMain.Instance.ETownState = TownState.TS_PVP_TEAM;
             }
 
             SendQueryTeamPlayer();
@@ -152,7 +152,7 @@ namespace Protocol
             }
             if (data.iPlayerCnt > 1)
             {
-                ClientMain.Instance.ETownState = TownState.PVPMatch;
+                ClientMain.Instance.ETownState = TownState.TS_PVP_TEAM;
             }
 
 
@@ -253,7 +253,7 @@ namespace Protocol
                 PVPMatchUIDataMgr.Instance.DictTeamPlayers[data.uAccountID].iMagicLevel = MageLevel;
                 PVPMatchUIDataMgr.Instance.DictTeamPlayers[data.uAccountID].iArmysArray = ArmsIDList;
 
-                if (ClientMain.Instance.EGameState != GameState.TransScene)
+                if (ClientMain.Instance.EGameState != GameState.GS_PVP)
                 {
                     UISystem.GetUI<TownUI>().ShowPVPMatchUI(true);
                 }
@@ -272,7 +272,7 @@ namespace Protocol
             string rootName = PVPMatchUIDataMgr.Instance.DictTeamPlayers[data.uAccountID].PlayerRootName;
 
             //队伍被解散的情况下 玩家直接开始组队
-            if (ClientMain.Instance.EGameState != GameState.TransScene)
+            if (ClientMain.Instance.EGameState != GameState.GS_PVP)
             {
                 PvpMatchMgr.Instance.CancelMatch();
             }
@@ -291,7 +291,7 @@ namespace Protocol
                     PVPMatchUIDataMgr.Instance.DictTeamPlayers.Clear();
                     PVPMatchUIDataMgr.Instance.MParaGraphs.Clear();
 
-                    ClientMain.Instance.ETownState = TownState.PVP;
+                    ClientMain.Instance.ETownState = TownState.TS_PVP_CHOOSE;
 
                     UISystem.DestroyUI<PVPMatchUI>();
                     UISystem.GetUI<TownUI>().ShowPVPMatchUI(true);
@@ -315,7 +315,7 @@ namespace Protocol
                 if (PVPMatchUIDataMgr.Instance.DictTeamPlayers.Count == 1)
                 {
                     UISystem.GetUI<PVPMatchUI>().ExitFromTeam();
-                    ClientMain.Instance.ETownState = TownState.PVP;
+                    ClientMain.Instance.ETownState = TownState.TS_PVP_CHOOSE;
                 }
 
                 UISystem.GetUI<TownUI>().ShowPVPMatchUI(true);
@@ -335,7 +335,7 @@ namespace Protocol
             {
                 PVPMatchUIDataMgr.Instance.DictTeamPlayers[data.uAccountID].PrepareState = false;
 
-                if (ClientMain.Instance.EGameState != GameState.TransScene)
+                if (ClientMain.Instance.EGameState != GameState.GS_PVP)
                 {
                     UISystem.GetUI<TownUI>().ShowPVPMatchUI(true);
                 }
@@ -410,7 +410,7 @@ namespace Protocol
                         //取电脑队伍信息放到玩家队伍信息里面
 
                         int robotID = (int)(data.kRaces[count].kPlayers[i].uPlayerID);
-                        Logic.Table.Robot kRobot = Logic.StaticData.KRobotInfo.Get(robotID);
+                        Table.Robot kRobot = Logic.StaticData.KRobotInfo.Get(robotID);
 
                         // Robots have no hero of their own; the first unit table entry is shown in
                         // its place.

@@ -67,7 +67,7 @@ namespace Protocol
                 iBossHP = data.iBossCurHP;
                 iMaxBossHP = data.iBossMaxHP;
             }
-            Singleton<PVPRankDataMrg>.Instance.SendQuerySelfToplist(SeToplistType.WorldBossToplist);//若世界BOSS排名有变化，则更新
+            Singleton<PVPRankDataMrg>.Instance.SendQuerySelfToplist(SeToplistType.STT_WORLDBOSS);//若世界BOSS排名有变化，则更新
 
         }
 
@@ -224,7 +224,7 @@ namespace Protocol
 
             if (cha * oneday - now_hour + boss_hour > 0)
             {
-                return KLoaclTimeControl.CalculateRemainingTime(cha * oneday - now_hour + boss_hour);
+                return TimeManager.CoventToHms(cha * oneday - now_hour + boss_hour);
             }
 
 
@@ -326,7 +326,7 @@ namespace Protocol
             Singleton<PvpDataMgr>.Instance.SetPvpPlayerCnt(data.iPlayerCnt);
 
             //切换游戏阶段
-            Singleton<ClientMain>.Instance.EGameState = GameState.LOADING;
+            Singleton<ClientMain>.Instance.EGameState = GameState.GS_WORLDBOSS;
 
             //读取关卡数据
             Singleton<LevelDataMgr>.Instance.ICurLevelID = iLevel;

@@ -1,0 +1,115 @@
+// The Unity player's part: the start scene's root objects, Main, and the frame loop fed by standard input.
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Threading;
+using UnityEngine;
+
+public static class Program
+{
+    // The objects the start scene holds before Main.Awake runs (Main.cs Awake, ClientMain.InitBaseData,
+    // CameraManager.Init, UIModelMgr.Init look them up by name).
+    public static Component CreateStartScene()
+    {
+        GameObject uiRoot = new GameObject("UI Root");
+        Child(uiRoot, "LbNetMsg").AddComponent<UILabel>();
+        uiRoot.AddComponent<UIMain>();
+        new GameObject("MuBuRoot");
+        new GameObject("Canvas");
+        new GameObject("SceneRoot").AddComponent<AudioManager>();
+
+        GameObject cameras = new GameObject("MCamera");
+        CameraManager cameraManager = cameras.AddComponent<CameraManager>();
+        cameraManager.goUICamera = Child(cameras, "UICamera");
+        cameraManager.camUIcamera = cameraManager.goUICamera.AddComponent<Camera>();
+        cameraManager.goUICamera.AddComponent<UICamera>();
+        cameraManager.goUICamera.AddComponent<MobileBlur>();
+        GameObject modelCamera = Child(cameras, "UIModCamera");
+        cameraManager.camUIModCamera = modelCamera.AddComponent<Camera>();
+        Child(modelCamera, "ModelRoot");
+        Child(modelCamera, "RewardModelRoot");
+        Child(modelCamera, "GuideModelRoot");
+        cameraManager.goMinMapCamera = Child(cameras, "MinMapCamera");
+        cameraManager.goMinMapCamera.AddComponent<Camera>();
+        cameraManager.goLoadTempCamera = Child(cameras, "LoadTempCamera");
+        cameraManager.goLoadTempCamera.AddComponent<Camera>();
+        Child(cameras, "GuideCamera").AddComponent<Camera>();
+        Child(cameras, "ModelRDTCamera").AddComponent<Camera>();
+        Child(cameras, "ModelRDTPos");
+        cameraManager.MainCameraObject = Child(cameras, "MainCamera");
+        cameraManager.MainCameraObject.AddComponent<Camera>();
+
+        // Main is internal to the game assembly, as Unity's scene would reference it by script.
+        return new GameObject("Main").AddComponent(typeof(UIMain).Assembly.GetType("Main"));
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go;
+    }
+
+    // `click <path>` sends NGUI's click; `type <path> <text>` sets that UIInput's value (paths may hold spaces).
+    public static void Input(string line)
+    {
+        string[] words = line.TrimEnd('\r', '\n').Split(' ', 2);
+        if (words.Length < 2)
+        {
+            return;
+        }
+        if (words[0] == "click")
+        {
+            GameObject go = GameObject.Find(words[1]);
+            if (go == null) Console.WriteLine("[Host] not found: " + words[1]);
+            else UICamera.Notify(go, "OnClick", null);
+        }
+        else if (words[0] == "type")
+        {
+            for (int i = words[1].IndexOf(' '); i > 0; i = words[1].IndexOf(' ', i + 1))
+            {
+                GameObject go = GameObject.Find(words[1].Substring(0, i));
+                if (go != null && go.GetComponent<UIInput>() != null)
+                {
+                    go.GetComponent<UIInput>().value = words[1].Substring(i + 1);
+                    return;
+                }
+            }
+            Console.WriteLine("[Host] no input in: " + words[1]);
+        }
+    }
+
+    public static void Main(string[] args)
+    {
+        int frames = -1;
+        for (int i = 0; i + 1 < args.Length; i++)
+        {
+            if (args[i] == "--frames") frames = int.Parse(args[i + 1]);
+        }
+        CreateStartScene();
+        Console.WriteLine("[Host] Main added");
+
+        ConcurrentQueue<string> lines = new ConcurrentQueue<string>();
+        Thread reader = new Thread(() => { string l; while ((l = Console.In.ReadLine()) != null) lines.Enqueue(l); });
+        reader.IsBackground = true;
+        reader.Start();
+        bool paced = !Console.IsInputRedirected;
+        Stopwatch clock = Stopwatch.StartNew();
+        GameStateType state = GameStateType.GST_NoType;
+        for (int n = 0; (frames < 0 || n < frames) && !PlayerLoop.QuitRequested; n++)
+        {
+            while (lines.TryDequeue(out string line)) Input(line);
+            PlayerLoop.RunFrame();
+            if (GameStateManager.Instance.GetCurrentStateType() != state)
+            {
+                state = GameStateManager.Instance.GetCurrentStateType();
+                Console.WriteLine("[Host] frame " + n + ": state " + state);
+            }
+            if (paced)
+            {
+                int wait = (int)((n + 1) * PlayerLoop.FrameSeconds * 1000 - clock.ElapsedMilliseconds);
+                if (wait > 0) Thread.Sleep(wait);
+            }
+        }
+    }
+}

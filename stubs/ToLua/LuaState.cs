@@ -1,0 +1,149 @@
+// Stand-in for ToLua/uLua's LuaState, LuaTable, LuaFunction: wrappers over an NLua interpreter; scripts come through LuaStatic.Load.
+using System;
+using System.Text;
+
+namespace LuaInterface
+{
+    public class LuaState : IDisposable
+    {
+        internal NLua.Lua nlua = new NLua.Lua();
+        public IntPtr L { get { return nlua.State.Handle; } }
+
+        public LuaState()
+        {
+            nlua.RegisterFunction("__tolua_search", this, GetType().GetMethod("Search"));
+            nlua.RegisterFunction("print", typeof(LuaState).GetMethod("Print"));
+            nlua.DoString("table.insert(package.searchers, 2, __tolua_search) __tolua_search = nil");
+        }
+
+        public object Search(string name)
+        {
+            byte[] bt = LuaStatic.Load(name);
+            if (bt == null) return "\n\tno file '" + name + "' through LuaStatic.Load";
+            return nlua.LoadString(bt, name);
+        }
+
+        public static void Print(params object[] args)
+        {
+            StringBuilder sb = new StringBuilder("LUA: ");
+            for (int i = 0; i < args.Length; i++) sb.Append(i > 0 ? "\t" : "").Append(args[i] ?? "nil");
+            UnityEngine.Debug.Log(sb.ToString());
+        }
+
+        // Walks "a.b.c" table by table: a missing table on the way reads as nil (NLua's own path lookup aborts there).
+        public object this[string fullPath]
+        {
+            get
+            {
+                string[] path = fullPath.Split('.');
+                object o = nlua[path[0]];
+                for (int i = 1; i < path.Length && o != null; i++) o = o is NLua.LuaTable ? ((NLua.LuaTable)o)[path[i]] : null;
+                return FromLua(o, this);
+            }
+            set
+            {
+                int dot = fullPath.LastIndexOf('.');
+                if (dot < 0) { nlua[fullPath] = ToLua(value); return; }
+                LuaTable parent = this[fullPath.Substring(0, dot)] as LuaTable;
+                if (parent == null) throw new LuaException("no table to set " + fullPath + " in");
+                parent[fullPath.Substring(dot + 1)] = value;
+            }
+        }
+
+        public object[] DoFile(string fileName)
+        {
+            byte[] bt = LuaStatic.Load(fileName);
+            if (bt == null)
+            {
+                UnityEngine.Debug.LogError("Loader lua file failed: " + fileName);
+                return null;
+            }
+            return FromLua(nlua.DoString(bt, fileName), this);
+        }
+
+        public object[] DoString(string chunk) { return FromLua(nlua.DoString(chunk), this); }
+        public void Dispose() { nlua.Dispose(); }
+
+        // Lua 5.1 as ToLua runs it has only double numbers; NLua hands back Lua tables/functions as its own types.
+        internal static object FromLua(object o, LuaState owner)
+        {
+            if (o is long) return (double)(long)o;
+            if (o is NLua.LuaTable) return new LuaTable((NLua.LuaTable)o, owner);
+            if (o is NLua.LuaFunction) return new LuaFunction((NLua.LuaFunction)o, owner);
+            return o;
+        }
+
+        internal static object[] FromLua(object[] values, LuaState owner)
+        {
+            if (values == null || values.Length == 0) return null;
+            for (int i = 0; i < values.Length; i++) values[i] = FromLua(values[i], owner);
+            return values;
+        }
+
+        internal static object ToLua(object o)
+        {
+            if (o is LuaTable) return ((LuaTable)o).table;
+            if (o is LuaFunction) return ((LuaFunction)o).func;
+            return o;
+        }
+    }
+
+    public class LuaException : Exception
+    {
+        public LuaException(string message) : base(message) { }
+    }
+
+    public class LuaTable : IDisposable
+    {
+        internal NLua.LuaTable table;
+        readonly LuaState owner;
+        internal LuaTable(NLua.LuaTable t, LuaState o) { table = t; owner = o; }
+
+        public object this[string field]
+        {
+            get { return LuaState.FromLua(table[field], owner); }
+            set { table[field] = LuaState.ToLua(value); }
+        }
+
+        public object this[object field]
+        {
+            get { return LuaState.FromLua(table[field], owner); }
+            set { table[field] = LuaState.ToLua(value); }
+        }
+
+        public int Count
+        {
+            get
+            {
+                owner.nlua.Push(table);
+                int n = (int)owner.nlua.State.RawLen(-1);
+                owner.nlua.State.Pop(1);
+                return n;
+            }
+        }
+
+        public void Dispose() { table.Dispose(); }
+        public override string ToString() { return "table"; }
+    }
+
+    public class LuaFunction : IDisposable
+    {
+        internal NLua.LuaFunction func;
+        readonly LuaState owner;
+        internal LuaFunction(NLua.LuaFunction f, LuaState o) { func = f; owner = o; }
+
+        public object[] Call(params object[] args)
+        {
+            object[] luaArgs = new object[args == null ? 0 : args.Length];
+            for (int i = 0; i < luaArgs.Length; i++) luaArgs[i] = LuaState.ToLua(args[i]);
+            return LuaState.FromLua(func.Call(luaArgs), owner);
+        }
+
+        public int BeginPCall() { return LuaScriptMgr.BeginCall(); }
+        public IntPtr GetLuaState() { return owner.L; }
+        public bool PCall(int oldTop, int args) { Call(LuaScriptMgr.CallArgs(oldTop)); return true; }
+        public void EndPCall(int oldTop) { LuaScriptMgr.EndCall(oldTop); }
+        public void Dispose() { func.Dispose(); }
+        public override string ToString() { return "function"; }
+    }
+}

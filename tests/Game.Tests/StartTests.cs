@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Xunit;
+
+// The start as Host runs it, once per process (the game's singletons live as long as the process):
+// the scene roots and Main, then frames until the login screen is up.
+public class StartFixture
+{
+    public const string Account = "tester";
+    public const string Password = "secret";
+    public LogInUI LogIn;
+
+    public StartFixture()
+    {
+        Environment.CurrentDirectory = RepoRoot();
+        string persistent = Path.Combine(Path.GetTempPath(), "start_tests_" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(persistent);
+        Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", persistent);
+        File.WriteAllText(Path.Combine(persistent, "DebugCfg.json"), "{\"kIpAddr\":\"127.0.0.1:1\",\"bSkipGuide\":true}");
+        LoadRealization.WriteJson(Path.Combine(persistent, "UserInfomation.json"),
+            new UserInfomationRecord { CurAccount = Account, CurPassword = Password });
+
+        PlayerLoop.Reset();
+        Program.CreateStartScene();
+        for (int i = 0; i < 600 && (LogIn == null || !LogIn.IsVisible()); i++)
+        {
+            PlayerLoop.RunFrame();
+            if (GameStateManager.Instance.GetCurrentStateType() == GameStateType.GST_Login && UISystem.IsUIExist<LogInUI>())
+            {
+                LogIn = UISystem.GetUI<LogInUI>();
+            }
+        }
+    }
+
+    static string RepoRoot([CallerFilePath] string file = "")
+    {
+        return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", ".."));
+    }
+}
+
+public class StartTests : IClassFixture<StartFixture>
+{
+    readonly StartFixture start;
+
+    public StartTests(StartFixture fixture)
+    {
+        start = fixture;
+    }
+
+    [Fact]
+    public void StartReachesLoginScreenWithSavedAccount()
+    {
+        Assert.Equal(GameStateType.GST_Login, GameStateManager.Instance.GetCurrentStateType());
+        Assert.NotNull(start.LogIn);
+        Assert.True(start.LogIn.IsVisible());
+        Assert.Equal(StartFixture.Account, start.LogIn.FindChild<UIInput>("ItxtAccount").value);
+        Assert.Equal(StartFixture.Password, start.LogIn.FindChild<UIInput>("ItxtPassword").value);
+    }
+
+    [Fact]
+    public void LoginClickWithEmptyAccountSendsNothing()
+    {
+        Program.Input("click UI Root/" + start.LogIn.name + "/Initlogin/StartLogin_Btn");
+        Program.Input("type UI Root/" + start.LogIn.name + "/goLogIn/ItxtAccount ");
+        Assert.Equal(string.Empty, start.LogIn.FindChild<UIInput>("ItxtAccount").value);
+
+        Program.Input("click UI Root/" + start.LogIn.name + "/goLogIn/JustPVE");
+        PlayerLoop.RunFrame();
+
+        Assert.Equal(string.Empty, ClientMain.Instance.m_UIMain.LoginTime);
+        Assert.False(UISystem.GetUI<WaitUI>().ContainsWaitType(WaitUI.WaitType.WAIT_LOGIN));
+        Assert.True(start.LogIn.goLogIn.activeSelf);
+    }
+}
