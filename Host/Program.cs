@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 
@@ -87,29 +88,24 @@ public static class Program
             if (args[i] == "--frames") frames = int.Parse(args[i + 1]);
         }
         CreateStartScene();
-        Console.WriteLine("[Host] Main added");
+        Console.WriteLine("[Host] Main added, its Awake ran");
 
         ConcurrentQueue<string> lines = new ConcurrentQueue<string>();
         Thread reader = new Thread(() => { string l; while ((l = Console.In.ReadLine()) != null) lines.Enqueue(l); });
         reader.IsBackground = true;
         reader.Start();
-        bool paced = !Console.IsInputRedirected;
         Stopwatch clock = Stopwatch.StartNew();
-        GameStateType state = GameStateType.GST_NoType;
+        string status = string.Empty;
         for (int n = 0; (frames < 0 || n < frames) && !PlayerLoop.QuitRequested; n++)
         {
             while (lines.TryDequeue(out string line)) Input(line);
             PlayerLoop.RunFrame();
-            if (GameStateManager.Instance.GetCurrentStateType() != state)
-            {
-                state = GameStateManager.Instance.GetCurrentStateType();
-                Console.WriteLine("[Host] frame " + n + ": state " + state);
-            }
-            if (paced)
-            {
-                int wait = (int)((n + 1) * PlayerLoop.FrameSeconds * 1000 - clock.ElapsedMilliseconds);
-                if (wait > 0) Thread.Sleep(wait);
-            }
+            string now = "state " + GameStateManager.Instance.GetCurrentStateType() + ", shown: "
+                + string.Join(", ", UISystem.CurUIList.Where(kv => kv.Value != null && kv.Value.IsVisible()).Select(kv => kv.Key));
+            if (now != status) Console.WriteLine("[Host] frame " + n + ": " + (status = now));
+            // Real time, as the player runs: the tables load on a thread of their own (StaticData.Init).
+            int wait = (int)((n + 1) * PlayerLoop.FrameSeconds * 1000 - clock.ElapsedMilliseconds);
+            if (wait > 0) Thread.Sleep(wait);
         }
     }
 }

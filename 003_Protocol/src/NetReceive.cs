@@ -13,7 +13,7 @@ using UnityEngine;
 /// created instance is shared through Instance; none of its handlers lock, so they are expected to
 /// run on the main thread.
 /// </summary>
-internal class NetReceive : SeLCProtocol
+internal partial class NetReceive : SeLCProtocol
 {
     private static NetReceive m_NetReceive = null;
 

@@ -13,7 +13,6 @@ namespace UnityEngine
         internal bool m_activeSelf = true, m_inScene, m_dontDestroy;
         internal string m_tag = "Untagged";
         public int layer { get; set; }
-        public bool isStatic { get; set; }
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, EngineState.buildingTemplates == 0)
@@ -36,11 +35,9 @@ namespace UnityEngine
         public Collider collider => GetComponent<Collider>();
         public AudioSource audio => GetComponent<AudioSource>();
         public Rigidbody rigidbody => GetComponent<Rigidbody>();
-        public Light light => GetComponent<Light>();
         public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
         public Transform transform => m_tr;
         public string tag { get { return m_tag; } set { m_tag = value; } }
-        public bool CompareTag(string t) => m_tag == t;
         public bool activeSelf => m_activeSelf;
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
         public bool activeInHierarchy
@@ -59,7 +56,6 @@ namespace UnityEngine
             bool now = activeInHierarchy;
             if (was != now && m_inScene) { if (now) ActivateTree(); else DeactivateTree(); }
         }
-        public void SetActiveRecursively(bool value) { foreach (var g in m_tr.Walk(true)) g.SetActive(value); }
 
         internal void ActivateTree()
         {
@@ -125,28 +121,14 @@ namespace UnityEngine
                     }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag) { var a = FindGameObjectsWithTag(tag); return a.Length > 0 ? a[0] : null; }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var l = new List<GameObject>();
-            foreach (var r in EngineState.roots.ToArray()) foreach (var g in r.m_tr.Walk(false)) if (g.m_tag == tag) l.Add(g);
-            return l.ToArray();
-        }
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            var go = new GameObject(type.ToString());
-            go.AddComponent<MeshFilter>(); go.AddComponent<MeshRenderer>(); go.AddComponent<BoxCollider>();
-            return go;
-        }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
             if (type == typeof(Transform)) return m_tr;
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var rt in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (rt != null && !ReferenceEquals(GetComponent(rt), null)) { } else if (rt != null && !rt.IsAbstract) AddComponent(rt);
+                foreach (var rt in rc.m_Types)
+                    if (rt != null && !rt.IsAbstract && ReferenceEquals(GetComponent(rt), null)) AddComponent(rt);
             var c = (Component)Activator.CreateInstance(type, true);
             c.m_go = this;
             m_comps.Add(c);
@@ -242,15 +224,6 @@ namespace UnityEngine
         {
             if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void SendMessageUpwards(string methodName) => SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessageUpwards(string methodName, object value) => SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver);
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) => SendMessageUpwards(methodName, null, options);
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            bool any = false;
-            foreach (var g in new List<GameObject>(m_tr.Ancestors())) any |= g.Deliver(methodName, value);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
         public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
         public void BroadcastMessage(string methodName, object value) => BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver);
         public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
@@ -262,7 +235,6 @@ namespace UnityEngine
         }
     }
 
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
     public enum Space { World, Self }
 
     public class Transform : Component, IEnumerable
@@ -271,7 +243,6 @@ namespace UnityEngine
         internal List<Transform> m_children = new List<Transform>();
         Vector3 m_pos, m_scale = Vector3.one;
         Quaternion m_rot = Quaternion.identity;
-        public bool hasChanged { get; set; }
 
         internal override void OnCloned() { m_children = new List<Transform>(); m_parent = null; }
 
@@ -283,9 +254,9 @@ namespace UnityEngine
         }
         internal IEnumerable<GameObject> Ancestors() { for (var t = this; !ReferenceEquals(t, null); t = t.m_parent) yield return t.m_go; }
 
-        public Vector3 localPosition { get { return m_pos; } set { m_pos = value; hasChanged = true; } }
-        public Quaternion localRotation { get { return m_rot; } set { m_rot = value; hasChanged = true; } }
-        public Vector3 localScale { get { return m_scale; } set { m_scale = value; hasChanged = true; } }
+        public Vector3 localPosition { get { return m_pos; } set { m_pos = value; } }
+        public Quaternion localRotation { get { return m_rot; } set { m_rot = value; } }
+        public Vector3 localScale { get { return m_scale; } set { m_scale = value; } }
         public Vector3 localEulerAngles { get { return m_rot.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 position
         {
@@ -302,7 +273,6 @@ namespace UnityEngine
         public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
         public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
         public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
-        public Matrix4x4 localToWorldMatrix => Matrix4x4.TRS(position, rotation, lossyScale);
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -319,9 +289,6 @@ namespace UnityEngine
         public Vector3 InverseTransformPoint(float x, float y, float z) => InverseTransformPoint(new Vector3(x, y, z));
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-        public Vector3 TransformVector(Vector3 v) => rotation * Vector3.Scale(lossyScale, v);
-        public Vector3 InverseTransformVector(Vector3 v) { var s = lossyScale; var r = Quaternion.Inverse(rotation) * v; return new Vector3(Div(r.x, s.x), Div(r.y, s.y), Div(r.z, s.z)); }
 
         public void Translate(Vector3 t) => Translate(t, Space.Self);
         public void Translate(Vector3 t, Space space) { if (space == Space.World) position += t; else position += TransformDirection(t); }
@@ -334,12 +301,10 @@ namespace UnityEngine
         public void Rotate(float x, float y, float z, Space s) => Rotate(new Vector3(x, y, z), s);
         public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
         public void Rotate(Vector3 axis, float angle, Space space) { var q = Quaternion.AngleAxis(angle, axis); if (space == Space.Self) localRotation = m_rot * q; else rotation = q * rotation; }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle) { var q = Quaternion.AngleAxis(angle, axis); position = point + q * (position - point); rotation = q * rotation; }
         public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
         public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
         public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
         public void LookAt(Vector3 worldPosition, Vector3 worldUp) { var d = worldPosition - position; if (d.sqrMagnitude > 0) rotation = Quaternion.LookRotation(d, worldUp); }
-        public void SetPositionAndRotation(Vector3 p, Quaternion q) { position = p; rotation = q; }
 
         public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
         public void SetParent(Transform p) => SetParent(p, true);
@@ -365,7 +330,7 @@ namespace UnityEngine
             m_parent = p;
             if (!ReferenceEquals(p, null)) p.m_children.Add(this);
             else if (m_go.m_inScene) EngineState.roots.Add(m_go);
-            hasChanged = true;
+           
         }
         public Transform root { get { var t = this; while (!ReferenceEquals(t.m_parent, null)) t = t.m_parent; return t; } }
         public int childCount => m_children.Count;
@@ -385,39 +350,7 @@ namespace UnityEngine
             return t;
         }
         public Transform FindChild(string name) => Find(name);
-        public bool IsChildOf(Transform p) { for (var t = this; !ReferenceEquals(t, null); t = t.m_parent) if (ReferenceEquals(t, p)) return true; return false; }
-        public void DetachChildren() { foreach (var c in m_children.ToArray()) c.SetParent(null); }
-        public int GetSiblingIndex() => ReferenceEquals(m_parent, null) ? Math.Max(0, EngineState.roots.IndexOf(m_go)) : m_parent.m_children.IndexOf(this);
-        public void SetSiblingIndex(int i)
-        {
-            var l = ReferenceEquals(m_parent, null) ? null : m_parent.m_children;
-            if (l == null) return;
-            l.Remove(this); l.Insert(Math.Max(0, Math.Min(i, l.Count)), this);
-        }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
         public IEnumerator GetEnumerator() => m_children.ToArray().GetEnumerator();
     }
 
-    public class RectTransform : Transform
-    {
-        public Vector2 anchoredPosition { get; set; }
-        public Vector3 anchoredPosition3D { get { return new Vector3(anchoredPosition.x, anchoredPosition.y, localPosition.z); } set { anchoredPosition = value; } }
-        public Vector2 sizeDelta { get; set; }
-        public Vector2 anchorMin { get; set; }
-        public Vector2 anchorMax { get; set; }
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 offsetMin { get; set; }
-        public Vector2 offsetMax { get; set; }
-        public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
-        public void SetSizeWithCurrentAnchors(Axis axis, float size) { var s = sizeDelta; if (axis == Axis.Horizontal) s.x = size; else s.y = size; sizeDelta = s; }
-        public void GetWorldCorners(Vector3[] corners)
-        {
-            var r = rect;
-            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin)); corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
-            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax)); corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
-        }
-        public enum Axis { Horizontal, Vertical }
-        public enum Edge { Left, Right, Top, Bottom }
-    }
 }

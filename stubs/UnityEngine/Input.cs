@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Input (no keyboard/mouse/touch; state only) and KeyCode
+// Stand-in for the Unity engine (UnityEngine): Input (no keyboard, mouse or touch here: nothing is ever pressed) and KeyCode
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -20,48 +20,23 @@ namespace UnityEngine
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
     public static class Input
     {
-        public static bool multiTouchEnabled { get; set; }
-        public static bool simulateMouseWithTouches { get; set; }
-        public static bool imeIsSelected => false;
-        public static string compositionString => "";
-        public static Vector2 compositionCursorPos { get; set; }
-        public static IMECompositionMode imeCompositionMode { get; set; }
         public static Vector3 mousePosition { get; set; }
-        public static Vector2 mouseScrollDelta => Vector2.zero;
         public static bool anyKey => false;
-        public static bool anyKeyDown => false;
-        public static string inputString => "";
         public static int touchCount => 0;
-        public static Touch[] touches => new Touch[0];
-        public static Vector3 acceleration => Vector3.zero;
-        public static bool touchSupported => false;
-        public static bool mousePresent => true;
         public static Touch GetTouch(int index) => default(Touch);
         public static bool GetKey(KeyCode key) => false;
-        public static bool GetKey(string name) => false;
         public static bool GetKeyDown(KeyCode key) => false;
-        public static bool GetKeyDown(string name) => false;
         public static bool GetKeyUp(KeyCode key) => false;
-        public static bool GetKeyUp(string name) => false;
         public static bool GetMouseButton(int button) => false;
         public static bool GetMouseButtonDown(int button) => false;
         public static bool GetMouseButtonUp(int button) => false;
-        public static bool GetButton(string name) => false;
-        public static bool GetButtonDown(string name) => false;
-        public static bool GetButtonUp(string name) => false;
         public static float GetAxis(string name) => 0f;
-        public static float GetAxisRaw(string name) => 0f;
-        public static void ResetInputAxes() { }
     }
-    public enum IMECompositionMode { Auto, On, Off }
 }

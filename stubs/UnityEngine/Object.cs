@@ -21,7 +21,6 @@ namespace UnityEngine
             get { return this is Component c && !ReferenceEquals(c.m_go, null) ? c.m_go.m_name : m_name; }
             set { if (this is Component c && !ReferenceEquals(c.m_go, null)) c.m_go.m_name = value; else m_name = value; }
         }
-        public int GetInstanceID() => m_id;
         public override int GetHashCode() => m_id;
         public override bool Equals(object o) => o is Object ob ? this == ob : (o == null && m_destroyed);
         public override string ToString() => name + " (" + GetType().FullName + ")";
@@ -57,7 +56,7 @@ namespace UnityEngine
             if (ReferenceEquals(srcGo, null)) return original.CloneAsset();
             var map = new Dictionary<Object, Object>();
             var copy = CloneTree(srcGo, map);
-            foreach (var kv in map) if (kv.Value is Component c) RemapFields(c, map);
+            foreach (var kv in map) if (kv.Value is Component c) RemapFields(c, map, 0);
             copy.m_name = srcGo.m_name + "(Clone)";
             var t = copy.m_tr; var st = srcGo.m_tr;
             if (!ReferenceEquals(parent, null))
@@ -75,7 +74,7 @@ namespace UnityEngine
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
         {
             var go = new GameObject(src.m_name, false);
-            go.m_activeSelf = src.m_activeSelf; go.m_tag = src.m_tag; go.layer = src.layer; go.isStatic = src.isStatic;
+            go.m_activeSelf = src.m_activeSelf; go.m_tag = src.m_tag; go.layer = src.layer;
             map[src] = go;
             foreach (var c in src.m_comps)
             {
@@ -108,43 +107,57 @@ namespace UnityEngine
             return s_fields[t] = l.ToArray();
         }
 
-        static object Remap(object v, Dictionary<Object, Object> map) => v is Object o && map.TryGetValue(o, out var n) ? n : v;
-        static void RemapFields(Component c, Dictionary<Object, Object> map)
+        static readonly MethodInfo s_memberwise = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+        static void RemapFields(object c, Dictionary<Object, Object> map, int depth)
         {
             foreach (var f in FieldsOf(c.GetType()))
             {
                 var v = f.GetValue(c);
-                if (v == null) continue;
-                if (v is Object) { f.SetValue(c, Remap(v, map)); continue; }
-                if (v is Delegate) { f.SetValue(c, null); continue; }
-                if (v is Array a)
-                {
-                    var na = (Array)a.Clone();
-                    if (!a.GetType().GetElementType().IsValueType) for (int i = 0; i < na.Length; i++) na.SetValue(Remap(na.GetValue(i), map), i);
-                    f.SetValue(c, na); continue;
-                }
-                var vt = v.GetType();
-                if (!vt.IsGenericType || !(v is IEnumerable) || vt.Namespace != "System.Collections.Generic") continue;
+                if (v != null) f.SetValue(c, CopyValue(v, map, depth));
+            }
+        }
+        // What Unity's serialization does to a copied field: references into the copied tree go to the copies,
+        // delegates are not kept, arrays, lists and [Serializable] class values are copied.
+        static object CopyValue(object v, Dictionary<Object, Object> map, int depth)
+        {
+            if (v == null || v is string || v.GetType().IsValueType) return v;
+            if (v is Object o) return map.TryGetValue(o, out var n) ? n : v;
+            if (v is Delegate) return null;
+            if (depth > 4) return v;
+            if (v is Array a)
+            {
+                var na = (Array)a.Clone();
+                if (!a.GetType().GetElementType().IsValueType && a.Rank == 1) for (int i = 0; i < na.Length; i++) na.SetValue(CopyValue(na.GetValue(i), map, depth + 1), i);
+                return na;
+            }
+            var vt = v.GetType();
+            if (vt.IsGenericType && v is IEnumerable && vt.Namespace == "System.Collections.Generic")
+            {
                 try
                 {
-                    object copy;
                     if (v is IList list)
                     {
                         var nl = (IList)Activator.CreateInstance(vt);
-                        foreach (var e in list) nl.Add(Remap(e, map));
-                        copy = nl;
+                        foreach (var e in list) nl.Add(CopyValue(e, map, depth + 1));
+                        return nl;
                     }
-                    else if (v is IDictionary dict)
+                    if (v is IDictionary dict)
                     {
                         var nd = (IDictionary)Activator.CreateInstance(vt);
-                        foreach (DictionaryEntry e in dict) nd[e.Key] = Remap(e.Value, map);
-                        copy = nd;
+                        foreach (DictionaryEntry e in dict) nd[e.Key] = CopyValue(e.Value, map, depth + 1);
+                        return nd;
                     }
-                    else copy = Activator.CreateInstance(vt, v);
-                    f.SetValue(c, copy);
+                    return Activator.CreateInstance(vt, v);
                 }
-                catch (Exception) { }
+                catch (Exception) { return v; }
             }
+            if (vt.IsSerializable && vt.Assembly != typeof(object).Assembly)
+            {
+                var copy = s_memberwise.Invoke(v, null);
+                RemapFields(copy, map, depth + 1);
+                return copy;
+            }
+            return v;
         }
 
         public static void Destroy(Object obj) => Destroy(obj, 0f);
@@ -171,7 +184,7 @@ namespace UnityEngine
 
         public static Object FindObjectOfType(Type type) { var a = FindObjectsOfType(type); return a.Length > 0 ? a[0] : null; }
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static Object[] FindObjectsOfType(Type type)
+        static Object[] FindObjectsOfType(Type type)
         {
             var l = new List<Object>();
             foreach (var r in EngineState.roots.ToArray())
@@ -182,8 +195,6 @@ namespace UnityEngine
                 }
             return l.ToArray();
         }
-        public static T[] FindObjectsOfType<T>() where T : Object { var a = FindObjectsOfType(typeof(T)); var r = new T[a.Length]; for (int i = 0; i < a.Length; i++) r[i] = (T)a[i]; return r; }
-        public static Object[] FindObjectsOfTypeAll(Type type) => FindObjectsOfType(type);
     }
 
     public class Component : Object
@@ -198,9 +209,7 @@ namespace UnityEngine
         public Collider collider => m_go.GetComponent<Collider>();
         public AudioSource audio => m_go.GetComponent<AudioSource>();
         public Rigidbody rigidbody => m_go.GetComponent<Rigidbody>();
-        public Light light => m_go.GetComponent<Light>();
         public ParticleSystem particleSystem => m_go.GetComponent<ParticleSystem>();
-        public bool CompareTag(string t) => m_go.CompareTag(t);
 
         internal virtual void OnCloned() { }
         internal virtual void DestroyNow()
@@ -238,10 +247,6 @@ namespace UnityEngine
         public void SendMessage(string m, object v) => m_go.SendMessage(m, v);
         public void SendMessage(string m, SendMessageOptions o) => m_go.SendMessage(m, o);
         public void SendMessage(string m, object v, SendMessageOptions o) => m_go.SendMessage(m, v, o);
-        public void SendMessageUpwards(string m) => m_go.SendMessageUpwards(m);
-        public void SendMessageUpwards(string m, object v) => m_go.SendMessageUpwards(m, v);
-        public void SendMessageUpwards(string m, SendMessageOptions o) => m_go.SendMessageUpwards(m, o);
-        public void SendMessageUpwards(string m, object v, SendMessageOptions o) => m_go.SendMessageUpwards(m, v, o);
         public void BroadcastMessage(string m) => m_go.BroadcastMessage(m);
         public void BroadcastMessage(string m, object v) => m_go.BroadcastMessage(m, v);
         public void BroadcastMessage(string m, SendMessageOptions o) => m_go.BroadcastMessage(m, o);

@@ -54,7 +54,7 @@ namespace UnityEngine
         internal static GameObject Load(string text, string assetName)
         {
             EngineState.buildingTemplates++;
-            try { return Build(text, assetName); }
+            try { return Build(text, string.IsNullOrEmpty(assetName) ? text.TrimStart().Split(':', '\n')[0].Trim() : assetName); }
             finally { EngineState.buildingTemplates--; }
         }
 
@@ -122,8 +122,12 @@ namespace UnityEngine
             foreach (var c in owner.m_comps) for (var b = c.GetType(); b != null && comp == null; b = b.BaseType) if (b.Name == compName) comp = c;
             if (comp == null) { Debug.LogWarning("View " + assetName + ": no component " + compName + " on " + owner.name); return; }
             const BindingFlags bf = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-            var f = comp.GetType().GetField(member, bf);
-            var p = f == null ? comp.GetType().GetProperty(member, bf) : null;
+            FieldInfo f = null; PropertyInfo p = null;
+            for (var t = comp.GetType(); t != null && f == null && p == null; t = t.BaseType)
+            {
+                f = t.GetField(member, bf | BindingFlags.DeclaredOnly);
+                if (f == null) p = t.GetProperty(member, bf | BindingFlags.DeclaredOnly);
+            }
             var mtype = f != null ? f.FieldType : p?.PropertyType;
             if (mtype == null) { Debug.LogWarning("View " + assetName + ": no member " + compName + "." + member); return; }
             object value;

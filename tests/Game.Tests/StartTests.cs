@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -11,6 +12,7 @@ public class StartFixture
     public const string Account = "tester";
     public const string Password = "secret";
     public LogInUI LogIn;
+    public string AccountShown, PasswordShown;
 
     public StartFixture()
     {
@@ -24,19 +26,23 @@ public class StartFixture
 
         PlayerLoop.Reset();
         Program.CreateStartScene();
-        for (int i = 0; i < 600 && (LogIn == null || !LogIn.IsVisible()); i++)
+        // Frames in real time, as Host runs them: the tables load on a thread of their own.
+        for (int i = 0; i < 3000 && (LogIn == null || !LogIn.IsVisible()); i++)
         {
             PlayerLoop.RunFrame();
+            Thread.Sleep(10);
             if (GameStateManager.Instance.GetCurrentStateType() == GameStateType.GST_Login && UISystem.IsUIExist<LogInUI>())
             {
                 LogIn = UISystem.GetUI<LogInUI>();
             }
         }
+        AccountShown = LogIn?.FindChild<UIInput>("ItxtAccount").value;
+        PasswordShown = LogIn?.FindChild<UIInput>("ItxtPassword").value;
     }
 
     static string RepoRoot([CallerFilePath] string file = "")
     {
-        return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", ".."));
+        return Environment.GetEnvironmentVariable("GAME_ROOT") ?? Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", ".."));
     }
 }
 
@@ -55,8 +61,8 @@ public class StartTests : IClassFixture<StartFixture>
         Assert.Equal(GameStateType.GST_Login, GameStateManager.Instance.GetCurrentStateType());
         Assert.NotNull(start.LogIn);
         Assert.True(start.LogIn.IsVisible());
-        Assert.Equal(StartFixture.Account, start.LogIn.FindChild<UIInput>("ItxtAccount").value);
-        Assert.Equal(StartFixture.Password, start.LogIn.FindChild<UIInput>("ItxtPassword").value);
+        Assert.Equal(StartFixture.Account, start.AccountShown);
+        Assert.Equal(StartFixture.Password, start.PasswordShown);
     }
 
     [Fact]

@@ -1,0 +1,145 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using Protocol;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+using Xunit.Sdk;
+
+// The stand-in server on a free loopback port, DebugCfg.json pointing at it, and the start up to the
+// login screen, as Host runs it.
+public class NetworkFixture : IDisposable
+{
+    public GameServer Server;
+    public LogInUI LogIn;
+
+    public NetworkFixture()
+    {
+        Environment.CurrentDirectory = RepoRoot();
+        string dir = Path.Combine(Path.GetTempPath(), "network_tests_" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        string players = Path.Combine(dir, "players.json");
+        File.WriteAllText(players, "[{\"account\":\"tester\",\"password\":\"secret\",\"id\":20001,\"name\":\"Tester\","
+            + "\"level\":3,\"gold\":4321,\"diamonds\":55,\"clientData\":[1]}]");
+        Server = GameServer.Start(0, players);
+        Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", dir);
+        File.WriteAllText(Path.Combine(dir, "DebugCfg.json"), "{\"kIpAddr\":\"127.0.0.1:" + Server.Port + "\",\"bSkipGuide\":true}");
+
+        PlayerLoop.Reset();
+        Program.CreateStartScene();
+        for (int i = 0; i < 600 && (LogIn == null || !LogIn.IsVisible()); i++)
+        {
+            PlayerLoop.RunFrame();
+            if (GameStateManager.Instance.GetCurrentStateType() == GameStateType.GST_Login && UISystem.IsUIExist<LogInUI>())
+            {
+                LogIn = UISystem.GetUI<LogInUI>();
+            }
+        }
+    }
+
+    public void Dispose()
+    {
+        Server.Stop();
+    }
+
+    static string RepoRoot([CallerFilePath] string file = "")
+    {
+        return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", ".."));
+    }
+}
+
+// The tests share one session: a refused login, then a login to town, then play over a dropped link.
+public class ByNameOrderer : ITestCaseOrderer
+{
+    public IEnumerable<T> OrderTestCases<T>(IEnumerable<T> testCases) where T : ITestCase
+    {
+        return testCases.OrderBy(t => t.TestMethod.Method.Name);
+    }
+}
+
+[TestCaseOrderer("ByNameOrderer", "Game.Tests")]
+public class NetworkTests : IClassFixture<NetworkFixture>
+{
+    readonly NetworkFixture net;
+
+    public NetworkTests(NetworkFixture fixture)
+    {
+        net = fixture;
+    }
+
+    static bool RunUntil(Func<bool> done)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        while (!done() && clock.Elapsed.TotalSeconds < 20)
+        {
+            PlayerLoop.RunFrame();
+            Thread.Sleep(1);
+        }
+        return done();
+    }
+
+    void LogInWith(string account, string password)
+    {
+        string form = "UI Root/" + net.LogIn.name + "/goLogIn/";
+        Program.Input("type " + form + "ItxtAccount " + account);
+        Program.Input("type " + form + "ItxtPassword " + password);
+        Program.Input("click " + form + "JustPVE");
+    }
+
+    [Fact]
+    public void A_RefusedLoginShowsNoticeAndStaysOnLogin()
+    {
+        LogInWith("tester", "wrong");
+
+        Assert.True(RunUntil(() => UISystem.IsUIExist<MessageBoxUI>() && UISystem.GetUI<MessageBoxUI>().IsVisible()));
+        Assert.Contains((ushort)SeCACmd.CMD_CA_PLAYERLOGIN, net.Server.Received());
+        UILabel notice = UISystem.GetUI<MessageBoxUI>().FindChild("ErrorInfoPanel").transform.Find("LbTitle").GetComponent<UILabel>();
+        Assert.Contains(((int)SeErrorCode.SEC_NO_PLAYER).ToString(), notice.text);
+        Assert.True(net.LogIn.IsVisible());
+        Assert.False(UISystem.IsUIExist<TownUI>());
+    }
+
+    [Fact]
+    public void B_LoginReachesTownWithServerRecord()
+    {
+        LogInWith("tester", "secret");
+
+        Assert.True(RunUntil(() => UISystem.IsUIExist<TownUI>() && UISystem.GetUI<TownUI>().IsVisible()));
+        ushort[] received = net.Server.Received();
+        Assert.Contains((ushort)SeCLCmd.CMD_CL_LOADCLIENTDATA, received);
+        Assert.Contains((ushort)SeCLCmd.CMD_CL_QUERYUNITDATA, received);
+        Assert.Equal("Tester", CharacterDataMgr.Instance.GetName());
+        Assert.Equal(4321, CharacterDataMgr.Instance.GetGold());
+        PlayerDateUI bar = UISystem.GetUI<PlayerDateUI>();
+        Assert.Equal("Tester", bar.FindChild<UILabel>("Lb_PlayerName").text);
+        Assert.Equal("4321", bar.FindChild<UILabel>("Lb_PlayerGold").text);
+        Assert.False(UISystem.IsUIExist<LogInUI>());
+    }
+
+    [Fact]
+    public void C_DroppedConnectionQueuesRequestsUntilRelogin()
+    {
+        bool dropped = false;
+        Callback onDrop = () => dropped = true;
+        Messenger.AddListener("DisConnectInGame", onDrop);
+        net.Server.DropClients();
+        Assert.True(RunUntil(() => dropped));
+        Messenger.RemoveListener("DisConnectInGame", onDrop);
+        int sent = net.Server.Received().Length;
+
+        Singleton<PVPRankDataMrg>.Instance.SendQuerySelfToplist(SeToplistType.STT_LEVEL);
+
+        ushort query = (ushort)SeCSCmd.CMD_CS_QUERYSELFTOPLISTBYTYPE;
+        Assert.True(RunUntil(() => net.Server.Received().Skip(sent).Contains(query)));
+        List<ushort> after = net.Server.Received().Skip(sent).ToList();
+        Assert.True(after.IndexOf((ushort)SeCACmd.CMD_CA_PLAYERRELOGIN) >= 0);
+        Assert.True(after.IndexOf((ushort)SeCACmd.CMD_CA_PLAYERRELOGIN) < after.IndexOf(query));
+        Assert.True(RunUntil(() => Singleton<PVPRankDataMrg>.Instance.PVPRankSelfValue.ContainsKey((uint)SeToplistType.STT_LEVEL)));
+        Assert.Equal(3, Singleton<PVPRankDataMrg>.Instance.PVPRankSelfValue[(uint)SeToplistType.STT_LEVEL]);
+    }
+}
