@@ -1,4 +1,3 @@
-using static GameDefine;
 using System.Collections.Generic;
 namespace Logic
 {

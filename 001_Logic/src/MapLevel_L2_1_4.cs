@@ -1,4 +1,3 @@
-using static GameDefine;
 namespace Logic
 {
     /// <summary>

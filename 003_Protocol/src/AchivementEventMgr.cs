@@ -1,4 +1,3 @@
-using static GameUI;
 using UnityEngine;
 /// <summary>
 /// Each handler completes the current step of guide 25 or 26 and forces the next one. The step

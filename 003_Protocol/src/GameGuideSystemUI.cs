@@ -1,5 +1,4 @@
 using Logic;
-using static Logic.BeSkill;
 using System.Collections.Generic;
 using UnityEngine;
 

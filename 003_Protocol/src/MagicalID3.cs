@@ -1,7 +1,6 @@
 using UnityEngine;
 using ClientUI;
 using Logic;
-using static Logic.BeMain;
 using System.Collections.Generic;
 using DG.Tweening;
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using ClientUI;
-using static GameUI;
 using Logic;
-using static Logic.BeMain;
 using System.Collections.Generic;
 using DG.Tweening;
 

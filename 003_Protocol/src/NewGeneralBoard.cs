@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using Logic;
-using static Logic.StaticData;
 
 /// <summary>
 /// Per-unit handle on a pooled health bar. It holds the wrapper until Destory returns it to the

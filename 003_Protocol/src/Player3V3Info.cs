@@ -1,5 +1,4 @@
 using UnityEngine;
-using static GameUI;
 
 /// <summary>
 /// Shows two player scroll panels and the name of the player whose state changed.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using static GameUI;
 
 /// <summary>
 /// Portrait and name panel; setters ignore labels or sprites that were not found.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using static GameUI;
 
 /// <summary>
 /// Latency label refreshed once per second, visible only in PvP.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using static Logic.StaticData;
 using Logic;
-using static Logic.BeMain;
 using System.Collections.Generic;
 using Table;
 using Client;

@@ -29,9 +29,6 @@ namespace UnityEngine
     {
         public virtual bool isDone => true;
         public virtual float progress => isDone ? 1f : 0f;
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
-        public event Action<AsyncOperation> completed { add { value?.Invoke(this); } remove { } }
     }
     public class ResourceRequest : AsyncOperation
     {
@@ -47,7 +44,6 @@ namespace UnityEngine
     {
         internal Object m_asset;
         public Object asset => m_asset;
-        public Object[] allAssets => m_asset == null ? new Object[0] : new[] { m_asset };
     }
 
     internal static class AssetFiles
@@ -102,24 +98,11 @@ namespace UnityEngine
         }
         public static ResourceRequest LoadAsync(string path) => new ResourceRequest { m_asset = Load(path) };
         public static ResourceRequest LoadAsync(string path, Type type) => new ResourceRequest { m_asset = Load(path, type) };
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object => new ResourceRequest { m_asset = Load(path, typeof(T)) };
-        public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
-        public static Object[] LoadAll(string path, Type type)
-        {
-            var dir = Path.Combine(Dir, path);
-            var l = new List<Object>();
-            if (Directory.Exists(dir))
-                foreach (var f in Directory.GetFiles(dir))
-                    if (!f.EndsWith(".meta") && AssetFiles.Fits(f, type)) l.Add(Load(Path.Combine(path, Path.GetFileNameWithoutExtension(f)), type));
-            return l.ToArray();
-        }
-        public static T[] LoadAll<T>(string path) where T : Object { var a = LoadAll(path, typeof(T)); var r = new T[a.Length]; for (int i = 0; i < a.Length; i++) r[i] = (T)a[i]; return r; }
         public static Object LoadAssetAtPath(string assetPath, Type type)
         {
             var file = Path.Combine(Application.Root, assetPath ?? "");
             return File.Exists(file) && AssetFiles.Fits(file, type) ? AssetFiles.LoadFile(file, type) : null;
         }
-        public static T LoadAssetAtPath<T>(string assetPath) where T : Object => LoadAssetAtPath(assetPath, typeof(T)) as T;
         public static void UnloadAsset(Object assetToUnload) { }
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
         internal static void ResetState() { s_cache.Clear(); }
@@ -130,20 +113,13 @@ namespace UnityEngine
         readonly string m_path;
         readonly byte[] m_bytes;
         Object m_loaded;
-        static readonly List<AssetBundle> s_loaded = new List<AssetBundle>();
 
-        AssetBundle(string path, byte[] bytes) { m_path = path; m_bytes = bytes; m_name = path == null ? "" : Path.GetFileName(path); s_loaded.Add(this); }
+        AssetBundle(string path, byte[] bytes) { m_path = path; m_bytes = bytes; m_name = path == null ? "" : Path.GetFileName(path); }
         internal static AssetBundle FromBytes(string path, byte[] bytes) => bytes == null ? null : new AssetBundle(path, bytes);
         public static AssetBundle LoadFromFile(string path) => File.Exists(path) ? new AssetBundle(path, File.ReadAllBytes(path)) : null;
-        public static AssetBundle LoadFromFile(string path, uint crc) => LoadFromFile(path);
-        public static AssetBundle LoadFromFile(string path, uint crc, ulong offset) => LoadFromFile(path);
         public static AssetBundle CreateFromFile(string path) => LoadFromFile(path);
-        public static AssetBundle LoadFromMemory(byte[] binary) => FromBytes(null, binary);
         public static AssetBundleCreateRequest CreateFromMemory(byte[] binary) => new AssetBundleCreateRequest { m_bundle = FromBytes(null, binary) };
         public static AssetBundle CreateFromMemoryImmediate(byte[] binary) => FromBytes(null, binary);
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path) => new AssetBundleCreateRequest { m_bundle = LoadFromFile(path) };
-        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) => CreateFromMemory(binary);
-        public static AssetBundle[] GetAllLoadedAssetBundles() => s_loaded.ToArray();
 
         bool IsView
         {
@@ -166,27 +142,17 @@ namespace UnityEngine
             return m_loaded;
         }
         public Object mainAsset => Asset(null);
-        public bool isStreamedSceneAssetBundle => false;
         public Object LoadAsset(string name) => Asset(null);
         public Object LoadAsset(string name, Type type) => Asset(type);
         public T LoadAsset<T>(string name) where T : Object => Asset(typeof(T)) as T;
-        public AssetBundleRequest LoadAssetAsync(string name) => new AssetBundleRequest { m_asset = Asset(null) };
-        public AssetBundleRequest LoadAssetAsync(string name, Type type) => new AssetBundleRequest { m_asset = Asset(type) };
-        public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object => new AssetBundleRequest { m_asset = Asset(typeof(T)) };
-        public Object[] LoadAllAssets() { var a = Asset(null); return a == null ? new Object[0] : new[] { a }; }
-        public Object[] LoadAllAssets(Type type) { var a = Asset(type); return a == null ? new Object[0] : new[] { a }; }
         public Object Load(string name) => Asset(null);
+        public Object[] LoadAll() { var a = Asset(null); return a == null ? new Object[0] : new[] { a }; }
         public Object Load(string name, Type type) => Asset(type);
         public AssetBundleRequest LoadAsync(string name, Type type) => new AssetBundleRequest { m_asset = Asset(type) };
-        public Object[] LoadAll() => LoadAllAssets();
-        public Object[] LoadAll(Type type) => LoadAllAssets(type);
-        public bool Contains(string name) => true;
-        public string[] GetAllAssetNames() => new[] { AssetName };
-        public string[] GetAllScenePaths() => new string[0];
         public void Unload(bool unloadAllLoadedObjects)
         {
             if (unloadAllLoadedObjects && m_loaded) DestroyImmediate(m_loaded);
-            m_destroyed = true; s_loaded.Remove(this);
+            m_destroyed = true;
         }
     }
 }

@@ -128,17 +128,9 @@ namespace UnityEngine
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad => time - s_levelLoad;
-        public static float fixedTime => time;
-        public static float fixedUnscaledTime => unscaledTime;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 1f / 3f;
-        public static float smoothDeltaTime => deltaTime;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
-        public static int renderedFrameCount => frameCount;
-        public static int captureFramerate { get; set; }
-        static float s_levelLoad;
 
         internal static void Advance(float seconds)
         {
@@ -146,11 +138,10 @@ namespace UnityEngine
             unscaledDeltaTime = seconds; unscaledTime += seconds; realtimeSinceStartup += seconds;
             deltaTime = seconds * timeScale; time += deltaTime;
         }
-        internal static void LevelLoaded() { s_levelLoad = time; }
         internal static void ResetState()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = s_levelLoad = 0;
-            frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f; maximumDeltaTime = 1f / 3f; captureFramerate = 0;
+            time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = 0;
+            frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f;
         }
     }
 
@@ -159,33 +150,16 @@ namespace UnityEngine
     public static class Debug
     {
         public static bool isDebugBuild => true;
-        public static bool developerConsoleVisible { get; set; }
-        static void Write(LogType type, object message, Object context = null)
+        static void Write(LogType type, object message)
         {
             string s = message == null ? "Null" : message.ToString();
             string tag = type == LogType.Log ? "" : type == LogType.Warning ? "Warning: " : type == LogType.Exception ? "Exception: " : "Error: ";
             Console.Out.WriteLine(tag + s);
-            Application.Report(s, type == LogType.Exception && message is Exception ex ? ex.StackTrace ?? "" : Environment.StackTrace, type);
+            Application.Report(s, message is Exception ex ? ex.StackTrace ?? "" : Environment.StackTrace, type);
         }
         public static void Log(object message) => Write(LogType.Log, message);
-        public static void Log(object message, Object context) => Write(LogType.Log, message, context);
-        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
         public static void LogWarning(object message) => Write(LogType.Warning, message);
-        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message, context);
-        public static void LogWarningFormat(string format, params object[] args) => Write(LogType.Warning, string.Format(format, args));
         public static void LogError(object message) => Write(LogType.Error, message);
-        public static void LogError(object message, Object context) => Write(LogType.Error, message, context);
-        public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
         public static void LogException(Exception exception) => Write(LogType.Exception, exception);
-        public static void LogException(Exception exception, Object context) => Write(LogType.Exception, exception, context);
-        public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message); }
-        public static void Break() { }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
     }
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool m_awoken, m_started, m_onEnabled, m_startQueued;
-        public bool useGUILayout { get; set; } = true;
 
         internal override void OnCloned() { m_awoken = m_started = m_onEnabled = m_startQueued = false; }
 
@@ -106,7 +105,6 @@ namespace UnityEngine
             if (c != null) c.m_method = methodName;
             return c;
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
         public void StopCoroutine(IEnumerator routine) => EngineState.StopCoroutines(this, c => c.m_root == routine);
         public void StopCoroutine(Coroutine routine) => EngineState.StopCoroutines(this, c => ReferenceEquals(c, routine));
         public void StopCoroutine(string methodName) => EngineState.StopCoroutines(this, c => c.m_method == methodName);
@@ -130,32 +128,6 @@ namespace UnityEngine
         internal float m_Seconds;
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        float m_until;
-        public WaitForSecondsRealtime(float time) { m_until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting => Time.realtimeSinceStartup < m_until;
-    }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_pred;
-        public WaitUntil(Func<bool> predicate) { m_pred = predicate; }
-        public override bool keepWaiting => !m_pred();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_pred;
-        public WaitWhile(Func<bool> predicate) { m_pred = predicate; }
-        public override bool keepWaiting => m_pred();
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour m_owner;
@@ -183,7 +155,6 @@ namespace UnityEngine
                 case Coroutine c: return c.m_done;
                 case AsyncOperation a: return a.isDone;
                 case WWW w: return w.isDone;
-                case CustomYieldInstruction y: return !y.keepWaiting;
                 default: return Time.frameCount > m_waitFrame;
             }
         }
@@ -203,7 +174,7 @@ namespace UnityEngine
                     continue;
                 }
                 var cur = top.Current;
-                if (cur is IEnumerator ie && !(cur is CustomYieldInstruction)) { m_stack.Push(ie); continue; }
+                if (cur is IEnumerator ie) { m_stack.Push(ie); continue; }
                 m_wait = cur; m_waitFrame = Time.frameCount; m_phase = Phase.Update;
                 if (cur is WaitForSeconds ws) m_until = Time.time + ws.m_Seconds;
                 else if (cur is WaitForEndOfFrame) m_phase = Phase.EndOfFrame;

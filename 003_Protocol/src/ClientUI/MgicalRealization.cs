@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Logic;
-using static GameUI;
 using ClientUI;
 using static Logic.BeMain;
 using DG.Tweening;

@@ -1,5 +1,4 @@
 using static GameDefine;
-using static Logic.BeMain;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
