@@ -34,11 +34,13 @@ public static class Program
         cameraManager.goMinMapCamera.AddComponent<Camera>();
         cameraManager.goLoadTempCamera = Child(cameras, "LoadTempCamera");
         cameraManager.goLoadTempCamera.AddComponent<Camera>();
+        cameraManager.goLoadTempCamera.AddComponent<AssetGPULoader>();
         Child(cameras, "GuideCamera").AddComponent<Camera>();
         Child(cameras, "ModelRDTCamera").AddComponent<Camera>();
         Child(cameras, "ModelRDTPos");
         cameraManager.MainCameraObject = Child(cameras, "MainCamera");
         cameraManager.MainCameraObject.AddComponent<Camera>();
+        cameraManager.MainCameraObject.AddComponent<RTSCamera>();
 
         // Main is internal to the game assembly, as Unity's scene would reference it by script.
         return new GameObject("Main").AddComponent(typeof(UIMain).Assembly.GetType("Main"));

@@ -44,7 +44,7 @@ class BarrierRecord
     public int Star;
 }
 
-class PlayerRecord
+partial class PlayerRecord
 {
     public string Account = "";
     public string Password = "";
@@ -135,6 +135,11 @@ public class GameServer
         }
     }
 
+    internal Session[] Sessions()
+    {
+        return m_kSessions.ToArray();
+    }
+
     internal void Save()
     {
         File.WriteAllText(m_szDataFile, JsonSerializer.Serialize(m_kPlayers, s_kJson));
@@ -176,7 +181,7 @@ public class GameServer
 }
 
 // One client link: requests are decoded in turn as account (SeCA), logic (SeCL) and social (SeCS) messages.
-class Session : SeCLProtocol
+partial class Session : SeCLProtocol
 {
     readonly GameServer m_kServer;
     readonly TcpClient m_kClient;
@@ -184,6 +189,11 @@ class Session : SeCLProtocol
     readonly AccountRequests m_kAccount;
     readonly SocialRequests m_kSocial;
     PlayerRecord m_kPlayer;
+
+    internal PlayerRecord Player
+    {
+        get { return m_kPlayer; }
+    }
 
     public Session(GameServer server, TcpClient client)
     {
@@ -344,7 +354,6 @@ class Session : SeCLProtocol
             m_kPlayer.Password = request.acPassword;
             m_kPlayer.Id = m_kServer.m_kPlayers.Count == 0 ? 10001 : m_kServer.m_kPlayers.Max(p => p.Id) + 1;
             m_kPlayer.Gold = 1000;
-            m_kPlayer.ClientData.Add(1);
             m_kServer.m_kPlayers.Add(m_kPlayer);
             Send(new SeLC_LoginSuccessFirst());
             return;
@@ -718,6 +727,54 @@ class Session : SeCLProtocol
         Changed();
     }
 
+    // Chat: to every player online, or to one by id or name.
+    public override void OnRecvProtocol(SeCL_Chat data)
+    {
+        SeLC_Chat chat = new SeLC_Chat();
+        chat.uAccountID = m_kPlayer.Id;
+        chat.acPlayerName = m_kPlayer.Name;
+        chat.uType = data.uType;
+        chat.acMsg = data.acMsg;
+        foreach (Session session in m_kServer.Sessions().Where(s => s.Player != null))
+        {
+            session.Send(chat);
+        }
+    }
+
+    void PrivateChat(Func<PlayerRecord, bool> to, string msg)
+    {
+        SeLC_PrivateChat chat = new SeLC_PrivateChat();
+        chat.uAccountID = m_kPlayer.Id;
+        chat.acPlayerName = m_kPlayer.Name;
+        chat.acMsg = msg;
+        foreach (Session session in m_kServer.Sessions().Where(s => s.Player != null && to(s.Player)))
+        {
+            session.Send(chat);
+        }
+    }
+
+    public override void OnRecvProtocol(SeCL_PrivateChat data) { PrivateChat(p => p.Id == data.uAccountID, data.acMsg); }
+    public override void OnRecvProtocol(SeCL_PrivateChatByName data) { PrivateChat(p => p.Name == data.acName, data.acMsg); }
+
+    public override void OnRecvProtocol(SeCL_QueryPlayerInfo data)
+    {
+        PlayerRecord player = m_kServer.m_kPlayers.FirstOrDefault(p => p.Id == data.uAccountID);
+        if (player == null)
+        {
+            SeLC_NotifyError error = new SeLC_NotifyError();
+            error.iError = (int)SeErrorCode.SEC_NO_PLAYER;
+            Send(error);
+            return;
+        }
+        SeLC_QueryPlayerInfo reply = new SeLC_QueryPlayerInfo();
+        reply.uAccountID = player.Id;
+        reply.uHeadID = player.Head;
+        reply.acPlayerName = player.Name;
+        reply.iExp = player.Exp;
+        reply.iLevel = player.Level;
+        Send(reply);
+    }
+
     // Social server requests (SeCS_*).
     internal void QueryFriends()
     {
@@ -766,7 +823,7 @@ class AccountRequests : SeCAProtocol
     public override void OnRecvProtocol(SeCA_PlayerRelogin data) { m_kSession.Relogin(data); }
 }
 
-class SocialRequests : SeCSProtocol
+partial class SocialRequests : SeCSProtocol
 {
     readonly Session m_kSession;
 

@@ -134,8 +134,8 @@ namespace UnityEngine
     {
         Material[] m_mats = new Material[0];
         public bool enabled { get; set; } = true;
-        public Material material { get { return m_mats.Length > 0 ? m_mats[0] : null; } set { if (m_mats.Length == 0) m_mats = new Material[1]; m_mats[0] = value; } }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
+        public Material material { get { if (m_mats.Length == 0) m_mats = new[] { new Material((Shader)null) }; return m_mats[0]; } set { if (m_mats.Length == 0) m_mats = new Material[1]; m_mats[0] = value; } }
+        public Material sharedMaterial { get { return m_mats.Length > 0 ? m_mats[0] : null; } set { material = value; } }
         public Material[] materials { get { return m_mats; } set { m_mats = value ?? new Material[0]; } }
         public Bounds bounds => new Bounds(transform.position, Vector3.zero);
     }

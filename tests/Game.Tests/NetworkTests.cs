@@ -11,30 +11,89 @@ using Xunit;
 using Xunit.Abstractions;
 using Xunit.Sdk;
 
-// The stand-in server on a free loopback port, DebugCfg.json pointing at it, and the start up to the
-// login screen, as Host runs it.
-public class NetworkFixture : IDisposable
+// The game starts once per process: the start's tests run first, then these, which leave it logged in
+// to town for the jobs' tests.
+[assembly: TestCollectionOrderer("StartThenNetworkFirst", "Game.Tests")]
+
+public class StartThenNetworkFirst : ITestCollectionOrderer
 {
+    public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
+    {
+        return testCollections.OrderBy(c => c.DisplayName.Contains(nameof(StartTests)) ? 0 : c.DisplayName.Contains(nameof(NetworkTests)) ? 1 : 2)
+            .ThenBy(c => c.DisplayName);
+    }
+}
+
+// The stand-in server on a free loopback port, DebugCfg.json pointing at it, and the start up to the
+// login screen, as Host runs it (or the start an earlier test class already ran, pointed at the server).
+public class NetworkFixture
+{
+    public static NetworkFixture Current;
     public GameServer Server;
     public LogInUI LogIn;
 
+    // The started game logged in to town with the server's "tester", for the jobs' tests.
+    public static NetworkFixture InTown()
+    {
+        NetworkFixture net = Current ?? new NetworkFixture();
+        if (!(UISystem.IsUIExist<TownUI>() && UISystem.GetUI<TownUI>().IsVisible()))
+        {
+            net.LogInWith("tester", "secret");
+            Assert.True(RunUntil(() => UISystem.IsUIExist<TownUI>() && UISystem.GetUI<TownUI>().IsVisible()));
+        }
+        return net;
+    }
+
+    public static bool RunUntil(Func<bool> done)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        while (!done() && clock.Elapsed.TotalSeconds < 20)
+        {
+            PlayerLoop.RunFrame();
+            Thread.Sleep(1);
+        }
+        return done();
+    }
+
+    public void LogInWith(string account, string password)
+    {
+        if (!LogIn.goLogIn.activeSelf)
+        {
+            Program.Input("click UI Root/" + LogIn.name + "/Initlogin/StartLogin_Btn");
+        }
+        string form = "UI Root/" + LogIn.name + "/goLogIn/";
+        Program.Input("type " + form + "ItxtAccount " + account);
+        Program.Input("type " + form + "ItxtPassword " + password);
+        Program.Input("click " + form + "JustPVE");
+    }
+
     public NetworkFixture()
     {
+        Current = this;
         Environment.CurrentDirectory = RepoRoot();
         string dir = Path.Combine(Path.GetTempPath(), "network_tests_" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         string players = Path.Combine(dir, "players.json");
-        File.WriteAllText(players, "[{\"account\":\"tester\",\"password\":\"secret\",\"id\":20001,\"name\":\"Tester\","
-            + "\"level\":3,\"gold\":4321,\"diamonds\":55,\"clientData\":[1]}]");
+        File.Copy(Path.Combine(RepoRoot(), "tests", "Game.Tests", "players.json"), players);
         Server = GameServer.Start(0, players);
+        string debugCfg = "{\"kIpAddr\":\"127.0.0.1:" + Server.Port + "\",\"bSkipGuide\":true}";
+        if (GameStateManager.Instance.GetCurrentStateType() == GameStateType.GST_Login && UISystem.IsUIExist<LogInUI>())
+        {
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "DebugCfg.json"), debugCfg);
+            Singleton<DebugCfg>.Instance.Init();
+            LogIn = UISystem.GetUI<LogInUI>();
+            return;
+        }
         Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", dir);
-        File.WriteAllText(Path.Combine(dir, "DebugCfg.json"), "{\"kIpAddr\":\"127.0.0.1:" + Server.Port + "\",\"bSkipGuide\":true}");
+        File.WriteAllText(Path.Combine(dir, "DebugCfg.json"), debugCfg);
 
         PlayerLoop.Reset();
         Program.CreateStartScene();
-        for (int i = 0; i < 600 && (LogIn == null || !LogIn.IsVisible()); i++)
+        // Frames in real time, as Host runs them: the tables load on a thread of their own.
+        for (int i = 0; i < 3000 && (LogIn == null || !LogIn.IsVisible()); i++)
         {
             PlayerLoop.RunFrame();
+            Thread.Sleep(10);
             if (GameStateManager.Instance.GetCurrentStateType() == GameStateType.GST_Login && UISystem.IsUIExist<LogInUI>())
             {
                 LogIn = UISystem.GetUI<LogInUI>();
@@ -42,14 +101,9 @@ public class NetworkFixture : IDisposable
         }
     }
 
-    public void Dispose()
-    {
-        Server.Stop();
-    }
-
     static string RepoRoot([CallerFilePath] string file = "")
     {
-        return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", ".."));
+        return Environment.GetEnvironmentVariable("GAME_ROOT") ?? Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", ".."));
     }
 }
 
@@ -74,21 +128,12 @@ public class NetworkTests : IClassFixture<NetworkFixture>
 
     static bool RunUntil(Func<bool> done)
     {
-        Stopwatch clock = Stopwatch.StartNew();
-        while (!done() && clock.Elapsed.TotalSeconds < 20)
-        {
-            PlayerLoop.RunFrame();
-            Thread.Sleep(1);
-        }
-        return done();
+        return NetworkFixture.RunUntil(done);
     }
 
     void LogInWith(string account, string password)
     {
-        string form = "UI Root/" + net.LogIn.name + "/goLogIn/";
-        Program.Input("type " + form + "ItxtAccount " + account);
-        Program.Input("type " + form + "ItxtPassword " + password);
-        Program.Input("click " + form + "JustPVE");
+        net.LogInWith(account, password);
     }
 
     [Fact]
