@@ -143,7 +143,7 @@ public class CameraAction
         {
             int iMapID = iLvlID;
             //节日副本获取AreaInfoTable表对应的地图
-            if(Singleton<ClientMain>.Instance.EGameState == GameState.GS_TREASURE_BARRIER || Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVE)
+            if(Singleton<ClientMain>.Instance.EGameState == GameState.GS_TREASURE_BARRIER || Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVE || Singleton<ClientMain>.Instance.EGameState == GameState.GS_EXPEDION)
                 iMapID = (int)Logic.StaticData.KBarrierTableInfo.Get((uint)iLvlID).uMapID;
               
             Table.Map KMap = Logic.StaticData.KMapTableInfo.Get(iMapID);

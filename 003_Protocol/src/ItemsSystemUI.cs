@@ -95,7 +95,7 @@ public class ItemsSystemUI : UIBase
                 {
                     ItemslotInfo m_iteminfo = m_ItemArray[TempInitCount];
                     m_iteminfo.SetItemAttribute(uid);
-                    m_iteminfo.SetItemExhib();
+                    m_iteminfo.SetItemExhib(true);
                     m_iteminfo.ONClick = OnShowItem;
                     TempInitCount++;
                 }
@@ -169,7 +169,7 @@ public class ItemsSystemUI : UIBase
             {
                 uint uid = Client.ItemDataManager.GetItemFromIGUID(id).uItemID;
                 iteminfo.SetItemAttribute(uid);
-                iteminfo.SetItemExhib();
+                iteminfo.SetItemExhib(true);
             }
             else
             {

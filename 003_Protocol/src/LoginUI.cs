@@ -110,6 +110,7 @@ public class LogInUI : UIBase
         m_AccountInput.value = LoginManager.Instance.Account;
 
         GameObject SureTheName = FindChild("SureBtn");
+        UIEventListener.Get(SureTheName).onClick = SureInitNickname;
 
         //初始化登录按钮监听
         UIEventListener.Get(m_LogIn_btn.gameObject).onClick = OnClick_LogIn;

@@ -283,6 +283,7 @@ using System;
         /// </summary>
         internal void SeLC_StartBarrierRet(Protocol.SeLC_StartBarrierRet data)
         {
+            UISystem.GetUI<WaitUI>().CloseWait(WaitUI.WaitType.WAIT_PVESTART);
             if (data.iResult == 0)
             {
                 SingletonBehaviourGO<LoadRealization>.Instance.loadLevel(

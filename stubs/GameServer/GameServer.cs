@@ -294,6 +294,7 @@ partial class Session : SeCLProtocol
         // Nothing is ever paid here.
         data.iBillInDiamond = 0;
         data.iPvpExp = m_kPlayer.PvpExp;
+        data.iPower = m_kPlayer.Power;
         return data;
     }
 
@@ -403,6 +404,9 @@ partial class Session : SeCLProtocol
     {
         SeLC_QueryPVPWeekFree reply = new SeLC_QueryPVPWeekFree();
         reply.uMatchID = data.uMatchID;
+        // This week's free hero and units.
+        reply.uHeroID = GameServer.Code("UH01");
+        reply.auUnitID = new[] { GameServer.Code("UA01"), GameServer.Code("UA02"), GameServer.Code("UB06") };
         Send(reply);
     }
 
@@ -410,12 +414,13 @@ partial class Session : SeCLProtocol
     {
         SeLC_ChallengeBossInfo reply = new SeLC_ChallengeBossInfo();
         reply.uBossID = data.uBossID;
+        reply.iBossHP = BossHP;
         Send(reply);
     }
 
     public override void OnRecvProtocol(SeCL_MailQuery data)
     {
-        Send(new SeLC_MailNtf());
+        Send(MailNtf());
     }
 
     public override void OnRecvProtocol(SeCL_QueryTreasureTimes data)
@@ -425,7 +430,7 @@ partial class Session : SeCLProtocol
 
     public override void OnRecvProtocol(SeCL_QueryPvpShopInfo data)
     {
-        Send(new SeLC_PvpShopInfoRsp());
+        Send(PvpShopInfo());
     }
 
     public override void OnRecvProtocol(SeCL_QueryExpeditionInfo data)
@@ -435,17 +440,19 @@ partial class Session : SeCLProtocol
 
     public override void OnRecvProtocol(SeCL_QueryGloryData data)
     {
-        Send(new SeLC_GloryData());
+        Send(Glories());
     }
 
     public override void OnRecvProtocol(SeCL_QueryDaily data)
     {
-        Send(new SeLC_DailyData());
+        Send(Dailies());
     }
 
     public override void OnRecvProtocol(SeCL_QueryMoneyBoxTimes data)
     {
-        Send(new SeLC_MoneyBoxTimesRsp());
+        SeLC_MoneyBoxTimesRsp reply = new SeLC_MoneyBoxTimesRsp();
+        reply.iTimes = m_kPlayer.MoneyBoxTimes;
+        Send(reply);
     }
 
     public override void OnRecvProtocol(SeCL_QueryVipGiftInfo data)
@@ -455,7 +462,9 @@ partial class Session : SeCLProtocol
 
     public override void OnRecvProtocol(SeCL_QueryEatLaunchInfo data)
     {
-        Send(new SeLC_EatLaunchInfoRsp());
+        SeLC_EatLaunchInfoRsp reply = new SeLC_EatLaunchInfoRsp();
+        reply.iInfo = m_kPlayer.EatLaunchState;
+        Send(reply);
     }
 
     public override void OnRecvProtocol(SeCL_QueryAllLeague data)
@@ -709,8 +718,10 @@ partial class Session : SeCLProtocol
             barrier.Id = m_uBarrierID;
             m_kPlayer.Barriers.Add(barrier);
         }
+        SeGameEndAward reward = LevelReward(barrier, award);
         barrier.Star |= Math.Max(award.iStar, 0);
-        m_kPlayer.Gold += award.iGold;
+        m_kPlayer.Gold += reward.iGold;
+        m_kPlayer.Exp += reward.iExp;
 
         SeLC_BarrierDataUpdate update = new SeLC_BarrierDataUpdate();
         update.kData.uAccountID = m_kPlayer.Id;
@@ -719,10 +730,7 @@ partial class Session : SeCLProtocol
         Send(update);
         SeLC_GameEnd end = new SeLC_GameEnd();
         end.iPlayerCnt = 1;
-        end.kPlayers[0] = new SeGameEndAward();
-        end.kPlayers[0].uPlayerID = m_kPlayer.Id;
-        end.kPlayers[0].iResult = award.iStar;
-        end.kPlayers[0].iGold = award.iGold;
+        end.kPlayers[0] = reward;
         Send(end);
         Changed();
     }
@@ -778,7 +786,7 @@ partial class Session : SeCLProtocol
     // Social server requests (SeCS_*).
     internal void QueryFriends()
     {
-        Send(new SeSC_FriendList());
+        Send(FriendList());
     }
 
     internal void QuerySelfToplist(SeCS_QuerySelfToplistByType request)
@@ -793,6 +801,7 @@ partial class Session : SeCLProtocol
     {
         SeSC_ChallengeBossInfo reply = new SeSC_ChallengeBossInfo();
         reply.uBossID = request.uBossID;
+        reply.iBossCurHP = reply.iBossMaxHP = BossHP;
         Send(reply);
     }
 

@@ -44,7 +44,7 @@ public class UIToggle : UIWidgetContainer
         if (mStarted) return;
         mIsActive = !startsActive;
         mStarted = true;
-        Set(startsActive, false);
+        Set(startsActive, true);
     }
 
     public void OnClick() { if (enabled) value = !value; }

@@ -46,6 +46,7 @@ namespace UnityEngine
         public int layer { get; set; }
         public AnimationClip clip { get; internal set; }
         public string name { get; set; }
+        internal float startTime;
     }
     public class Animation : Behaviour
     {
@@ -53,13 +54,15 @@ namespace UnityEngine
         public AnimationClip clip { get; set; }
         public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
-        public bool isPlaying { get { foreach (var s in m_states) if (s.enabled) return true; return false; } }
+        public bool isPlaying { get { foreach (var s in m_states) if (Running(s)) return true; return false; } }
         public AnimationState this[string name] => m_states.Find(s => s.name == name);
         public AnimationClip GetClip(string name) => this[name]?.clip;
         public void AddClip(AnimationClip c, string newName) { m_states.RemoveAll(s => s.name == newName); m_states.Add(new AnimationState { clip = c, name = newName, wrapMode = c?.wrapMode ?? WrapMode.Default }); }
-        public bool IsPlaying(string name) => this[name]?.enabled ?? false;
+        public bool IsPlaying(string name) { var s = this[name]; return s != null && Running(s); }
+        // A clip plays for its length unless it repeats; a clip the view can't hold is blank (zero length).
+        bool Running(AnimationState s) => s.enabled && ((s.wrapMode == WrapMode.Default ? wrapMode : s.wrapMode) is WrapMode.Loop or WrapMode.PingPong or WrapMode.ClampForever || Time.time - s.startTime <= s.length / s.speed);
         public bool Play() => clip != null && Play(clip.name);
-        public bool Play(string name) { var s = this[name]; if (s == null) return false; foreach (var o in m_states) o.enabled = false; s.enabled = true; s.time = 0; return true; }
+        public bool Play(string name) { if (this[name] == null) AddClip(null, name); var s = this[name]; foreach (var o in m_states) o.enabled = false; s.enabled = true; s.time = 0; s.startTime = Time.time; return true; }
         public void CrossFade(string name) => Play(name);
         public void CrossFade(string name, float fadeLength) => Play(name);
         public void Stop() { foreach (var s in m_states) s.enabled = false; }

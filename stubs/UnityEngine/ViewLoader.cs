@@ -139,6 +139,7 @@ namespace UnityEngine
                 if (mtype.IsArray) { var a = Array.CreateInstance(elem, items.Count); for (int i = 0; i < items.Count; i++) a.SetValue(items[i], i); value = a; }
                 else { var l = (IList)Activator.CreateInstance(mtype); foreach (var o in items) l.Add(o); value = l; }
             }
+            else if (mtype.IsPrimitive || mtype == typeof(string)) value = Convert.ChangeType(right, mtype, System.Globalization.CultureInfo.InvariantCulture);
             else value = Resolve(root, owner, right, mtype, assetName);
             if (f != null) f.SetValue(comp, value); else p.SetValue(comp, value);
         }

@@ -11,15 +11,18 @@ using Xunit;
 using Xunit.Abstractions;
 using Xunit.Sdk;
 
-// The game starts once per process: the start's tests run first, then these, which leave it logged in
-// to town for the jobs' tests.
+// The game starts once per process: the logic's and protocol's tests (which reset the engine) run first,
+// then the start's, then these, which leave it logged in to town for the jobs' tests (the guide's, which
+// log in as other accounts, last).
 [assembly: TestCollectionOrderer("StartThenNetworkFirst", "Game.Tests")]
 
 public class StartThenNetworkFirst : ITestCollectionOrderer
 {
     public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
     {
-        return testCollections.OrderBy(c => c.DisplayName.Contains(nameof(StartTests)) ? 0 : c.DisplayName.Contains(nameof(NetworkTests)) ? 1 : 2)
+        string[] first = { nameof(LogicTests), nameof(ProtocolTests), nameof(StartTests), nameof(NetworkTests),
+            nameof(PveTests), nameof(ShopTests), nameof(UnitsTests), nameof(SocialTests), nameof(GuideTests) };
+        return testCollections.OrderBy(c => first.Select((n, i) => c.DisplayName.Contains(n) ? i : first.Length).Min())
             .ThenBy(c => c.DisplayName);
     }
 }

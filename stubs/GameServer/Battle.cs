@@ -1,0 +1,116 @@
+// Stand-in for the game server's level answers: stamina in the record, a won level's reward and the mop-up of a cleared level (SeCL_ClearBarrier).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Protocol;
+
+class ClearRecord
+{
+    public uint Id;
+    public uint Day;
+    public int Count;
+}
+
+partial class PlayerRecord
+{
+    public int Power;
+    // Mop-ups done per level on its day.
+    public List<ClearRecord> Clears = new List<ClearRecord>();
+}
+
+partial class Session
+{
+    const uint MopUpItemID = 301;
+
+    static Table.BarrierConfig s_kBarriers;
+
+    // The game's own level table, as the server shares it with the client.
+    static Table.Barrier Barrier(uint id)
+    {
+        if (s_kBarriers == null)
+        {
+            Table.BarrierConfig barriers = new Table.BarrierConfig();
+            barriers.Load(File.ReadAllText(Path.Combine(UnityEngine.Application.dataPath, "Data", "text", "Barrier.xml")));
+            s_kBarriers = barriers;
+        }
+        return s_kBarriers.Get(id);
+    }
+
+    // A won level pays its first-clear reward once, then its repeat reward, on top of the battle's own gold.
+    SeGameEndAward LevelReward(BarrierRecord barrier, SeGameAward award)
+    {
+        SeGameEndAward reward = new SeGameEndAward();
+        reward.uPlayerID = m_kPlayer.Id;
+        reward.iResult = award.iStar;
+        reward.iGold = award.iGold;
+        Table.Barrier table = Barrier(barrier.Id);
+        if (table != null && award.iStar > 0)
+        {
+            bool first = (barrier.Star & 1) == 0;
+            reward.iGold += first ? table.iFirstRewardGold : table.iBonusRewardGold;
+            reward.iExp = first ? table.iFirstRewardExp : table.iBonusRewardExp;
+        }
+        return reward;
+    }
+
+    // Each mop-up of a level cleared with three stars takes a mop-up card and the level's stamina and gives its repeat reward.
+    public override void OnRecvProtocol(SeCL_ClearBarrier data)
+    {
+        Table.Barrier table = Barrier(data.uBarrierID);
+        BarrierRecord barrier = m_kPlayer.Barriers.FirstOrDefault(b => b.Id == data.uBarrierID);
+        ItemRecord cards = m_kPlayer.Items.FirstOrDefault(i => i.Id == MopUpItemID);
+        uint day = Now() / 86400;
+        ClearRecord clear = m_kPlayer.Clears.FirstOrDefault(c => c.Id == data.uBarrierID);
+        if (clear == null)
+        {
+            clear = new ClearRecord();
+            clear.Id = data.uBarrierID;
+            m_kPlayer.Clears.Add(clear);
+        }
+        if (clear.Day != day)
+        {
+            clear.Day = day;
+            clear.Count = 0;
+        }
+        int error = table == null || barrier == null || barrier.Star != 7 ? (int)SeErrorCode.SEC_NO_STAR
+            : data.iClearCnt <= 0 || cards == null || cards.Count < data.iClearCnt ? (int)SeErrorCode.SEC_NOT_ENOUGH_ITEM
+            : m_kPlayer.Power < table.iPower * data.iClearCnt ? (int)SeErrorCode.SEC_NO_POWER
+            : clear.Count + data.iClearCnt > table.iTimeMax ? (int)SeErrorCode.SEC_BARRIER_LIMIT
+            : 0;
+        if (error != 0)
+        {
+            SeLC_NotifyError failed = new SeLC_NotifyError();
+            failed.iError = error;
+            Send(failed);
+            return;
+        }
+
+        TakeItem(cards.Guid, data.iClearCnt);
+        m_kPlayer.Power -= table.iPower * data.iClearCnt;
+        clear.Count += data.iClearCnt;
+        SeLC_ClearBarrier reply = new SeLC_ClearBarrier();
+        reply.uBarrierID = data.uBarrierID;
+        for (int i = 0; i < data.iClearCnt; i++)
+        {
+            SeGameEndAward award = new SeGameEndAward();
+            award.uPlayerID = m_kPlayer.Id;
+            award.iResult = barrier.Star;
+            award.iGold = table.iBonusRewardGold;
+            award.iExp = table.iBonusRewardExp;
+            m_kPlayer.Gold += award.iGold;
+            m_kPlayer.Exp += award.iExp;
+            reply.kAwards[reply.iAwardCnt++] = award;
+        }
+
+        SeLC_BarrierDataUpdate update = new SeLC_BarrierDataUpdate();
+        update.kData.uAccountID = m_kPlayer.Id;
+        update.kData.uBarrierID = barrier.Id;
+        update.kData.iStar = barrier.Star;
+        update.kData.uDay = clear.Day;
+        update.kData.iCount = clear.Count;
+        Send(update);
+        Send(reply);
+        Changed();
+    }
+}

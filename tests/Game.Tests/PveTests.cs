@@ -1,0 +1,150 @@
+using System.Diagnostics;
+using System.Linq;
+using Client;
+using Protocol;
+using UnityEngine;
+using Xunit;
+
+// One session: level 201 is won from town first, then the record shows it cleared for the mop-up.
+[TestCaseOrderer("ByNameOrderer", "Game.Tests")]
+public class PveTests
+{
+    const uint Level = 201;
+    const uint MopUpCard = 301;
+
+    readonly NetworkFixture net;
+
+    public PveTests()
+    {
+        net = NetworkFixture.InTown();
+    }
+
+    static string PathOf(GameObject go)
+    {
+        string path = go.name;
+        for (Transform t = go.transform.parent; t != null; t = t.parent)
+        {
+            path = t.name + "/" + path;
+        }
+        return path;
+    }
+
+    static void Click(GameObject go)
+    {
+        Program.Input("click " + PathOf(go));
+    }
+
+    static bool Shown<T>() where T : UIBase
+    {
+        return UISystem.IsUIExist<T>() && UISystem.GetUI<T>().IsVisible();
+    }
+
+    static void OpenLevel()
+    {
+        Click(UISystem.GetUI<TownUI>().FindChild("Btn_Adventure"));
+        Assert.True(NetworkFixture.RunUntil(Shown<LevelChooseUI>));
+        Click(UISystem.GetUI<LevelChooseUI>().GetPveLevelInfoById(Level).gameObject);
+        Assert.True(NetworkFixture.RunUntil(Shown<TaskDescriptionUI>));
+    }
+
+    // The briefing's close button runs CloseUI (wired in the screen's prefab), then the map's return button.
+    static void BackToTown()
+    {
+        if (UISystem.IsUIExist<TaskDescriptionUI>())
+        {
+            UISystem.GetUI<TaskDescriptionUI>().CloseUI();
+        }
+        Click(UISystem.GetUI<LevelChooseUI>().FindChild("Btn_Return"));
+        Assert.True(NetworkFixture.RunUntil(Shown<TownUI>));
+    }
+
+    [Fact]
+    public void A_LevelWonFromTownGivesStarsAndGold()
+    {
+        int gold = CharacterDataMgr.Instance.GetGold();
+        OpenLevel();
+        Click(UISystem.GetUI<SetUnitInfoUI>().FindChild("card0"));
+        Assert.True(NetworkFixture.RunUntil(Shown<ArmsIntoUI>));
+        // Its first frame: the race tab starts and shows its cards.
+        PlayerLoop.RunFrame();
+        ArmsIntoUI arms = UISystem.GetUI<ArmsIntoUI>();
+        // The player taps cards not yet picked until the lineup is full.
+        for (int i = 0; i < 6 && arms.ArmsCurrentList.Count < 3; i++)
+        {
+            Click(arms.GetComponentsInChildren<CardArms>().First(c => !c.m_SpSelect.gameObject.activeSelf).gameObject);
+        }
+        Click(arms.FindChild("StartBtn"));
+        Assert.True(NetworkFixture.RunUntil(Shown<TaskDescriptionUI>));
+        Assert.Equal(3, Singleton<ArmsDataMgr>.Instance.SelectArmsList.Count);
+
+        Click(UISystem.GetUI<TaskDescriptionUI>().FindChild("startBtn"));
+        Assert.True(NetworkFixture.RunUntil(Shown<GameUI>));
+        Assert.False(Shown<WaitUI>());
+        GameUI game = UISystem.GetUI<GameUI>();
+        int frame = 0;
+        // A card every second, in turn, as the player taps them.
+        Assert.True(NetworkFixture.RunUntil(() =>
+        {
+            if (++frame % 30 == 0)
+            {
+                Click(game.FindChild("CardArms" + frame / 30 % 3));
+            }
+            return net.Server.Received().Contains((ushort)SeCLCmd.CMD_CL_GAMEEND);
+        }));
+        Assert.True(NetworkFixture.RunUntil(() => Shown<BattleResultUIPVE>() && BattleResultMgr.Instance.BRewardReveived));
+
+        Assert.Contains((ushort)SeCLCmd.CMD_CL_STARTBARRIER, net.Server.Received());
+        Assert.Equal(GAMERESULT.GameWin, LevelDataMgr.Instance.CurrentResultType);
+        Assert.Equal(7, LevelDataMgr.Instance.GetBarrierStar()[Level]);
+        Assert.True(BattleResultMgr.Instance.iGold > 0);
+        Assert.True(NetworkFixture.RunUntil(() => CharacterDataMgr.Instance.GetGold() == gold + BattleResultMgr.Instance.iGold));
+
+        Click(UISystem.GetUI<BattleResultUIPVE>().FindChild("exitBtn"));
+        Assert.True(NetworkFixture.RunUntil(Shown<LevelChooseUI>));
+        BackToTown();
+    }
+
+    [Fact]
+    public void B_MopUpOfClearedLevelSpendsCardAndGivesReward()
+    {
+        int gold = CharacterDataMgr.Instance.GetGold();
+        int power = CharacterDataMgr.Instance.GetPower();
+        int cards = ItemDataManager.GetItemNumFromIID(MopUpCard);
+        OpenLevel();
+
+        Click(UISystem.GetUI<TaskDescriptionUI>().FindChild("MopUpOneBtn"));
+        Assert.True(NetworkFixture.RunUntil(Shown<MopUpRewardUI>));
+
+        Assert.Contains((ushort)SeCLCmd.CMD_CL_CLEARBARRIER, net.Server.Received());
+        Table.Barrier barrier = Logic.StaticData.KBarrierTableInfo.Get(Level);
+        Assert.Equal(barrier.iBonusRewardGold.ToString(), UISystem.GetUI<MopUpRewardUI>().FindChild<UILabel>("GoldLabel").text);
+        Assert.True(NetworkFixture.RunUntil(() => CharacterDataMgr.Instance.GetGold() == gold + barrier.iBonusRewardGold));
+        Assert.Equal(cards - 1, ItemDataManager.GetItemNumFromIID(MopUpCard));
+        Assert.Equal(power - barrier.iPower, CharacterDataMgr.Instance.GetPower());
+        Assert.Equal(1, Singleton<MopUpDataMgr>.Instance.GetMopUpCount(Level));
+
+        Click(UISystem.GetUI<MopUpRewardUI>().FindChild("SureBtn"));
+        Assert.True(NetworkFixture.RunUntil(() => !UISystem.IsUIExist<MopUpRewardUI>()));
+        BackToTown();
+        Assert.False(UISystem.IsUIExist<TaskDescriptionUI>());
+    }
+
+    [Fact]
+    public void C_MopUpOfMoreTimesThanCardsIsRefusedWithoutRequest()
+    {
+        int cards = ItemDataManager.GetItemNumFromIID(MopUpCard);
+        int sent = net.Server.Received().Length;
+        OpenLevel();
+
+        Click(UISystem.GetUI<TaskDescriptionUI>().FindChild("MopUpTenBtn"));
+
+        Assert.True(cards < 10);
+        Assert.Contains(UISystem.UIRootGameObject.GetComponentsInChildren<UILabel>(), l => l.name == "msg" && l.text.Contains("扫荡卡不足"));
+        Stopwatch clock = Stopwatch.StartNew();
+        NetworkFixture.RunUntil(() => clock.ElapsedMilliseconds > 500);
+        Assert.DoesNotContain((ushort)SeCLCmd.CMD_CL_CLEARBARRIER, net.Server.Received().Skip(sent));
+        Assert.False(UISystem.IsUIExist<MopUpRewardUI>());
+        Assert.Equal(cards, ItemDataManager.GetItemNumFromIID(MopUpCard));
+        BackToTown();
+    }
+}

@@ -1,0 +1,201 @@
+using System;
+using System.Linq;
+using System.Threading;
+using Protocol;
+using UnityEngine;
+using Xunit;
+
+// Shop, items, mail, lucky draw and task rewards, each driven from town through the screens.
+public class ShopTests
+{
+    readonly NetworkFixture net;
+
+    public ShopTests()
+    {
+        net = NetworkFixture.InTown();
+    }
+
+    static bool RunUntil(Func<bool> done)
+    {
+        return NetworkFixture.RunUntil(done);
+    }
+
+    static void Click(GameObject go)
+    {
+        string path = go.name;
+        for (Transform t = go.transform.parent; t != null; t = t.parent)
+        {
+            path = t.name + "/" + path;
+        }
+        // Entries of one list share a name: those get the click Host's input would send.
+        if (GameObject.Find(path) == go)
+        {
+            Program.Input("click " + path);
+        }
+        else
+        {
+            UICamera.Notify(go, "OnClick", null);
+        }
+    }
+
+    static void ClickInTown(string button)
+    {
+        Click(UISystem.GetUI<TownUI>().FindChild(button));
+    }
+
+    bool Sent(SeCLCmd cmd)
+    {
+        return net.Server.Received().Contains((ushort)cmd);
+    }
+
+    static int ItemCount(uint id)
+    {
+        return Client.ItemDataManager.AllItemList.Values.Where(i => i.uItemID == id).Sum(i => i.iCount);
+    }
+
+    static void RunFrames(int n)
+    {
+        for (int i = 0; i < n; i++)
+        {
+            PlayerLoop.RunFrame();
+            Thread.Sleep(5);
+        }
+    }
+
+    [Fact]
+    public void PvpShopBuysGoodWithDragonCoinsAndRefusesOneTooDear()
+    {
+        ClickInTown("Btn_PvpShop");
+        Assert.True(RunUntil(() => UISystem.IsUIExist<PvpShopSystem>() && UISystem.GetUI<PvpShopSystem>().IsVisible()
+            && PvpShopMgr.Instance.PvpGoodInfoDic.Count == 2));
+        PvpShopSystem shop = UISystem.GetUI<PvpShopSystem>();
+        Assert.Equal("100", shop.FindChild<UILabel>("DragonNum").text);
+        int before = ItemCount(301);
+        PvpShopGood[] goods = shop.FindChild("GoodGrid").GetComponentsInChildren<PvpShopGood>();
+
+        PvpShopGood dear = goods.Single(g => g.uPvpGoodID == 2);
+        Click(dear.FindChild("RealGoodClick"));
+        RunFrames(5);
+        Assert.False(UISystem.IsUIExist<TopUpTips>() && UISystem.GetUI<TopUpTips>().IsVisible());
+
+        PvpShopGood cheap = goods.Single(g => g.uPvpGoodID == 1);
+        Click(cheap.FindChild("RealGoodClick"));
+        Assert.True(RunUntil(() => UISystem.IsUIExist<TopUpTips>() && UISystem.GetUI<TopUpTips>().IsVisible()));
+        Click(UISystem.GetUI<TopUpTips>().FindChild("SkipToBtn"));
+        Assert.True(RunUntil(() => PvpShopMgr.Instance.PvpGoodInfoDic[1].m_ePvpGoodState == PvpGoodState.Buys && ItemCount(301) == before + 5));
+
+        Assert.Equal(1, net.Server.Received().Count(id => id == (ushort)SeCLCmd.CMD_CL_BUYPVPITEM));
+        Assert.Equal("70", shop.FindChild<UILabel>("DragonNum").text);
+        Assert.Equal("已购买", cheap.FindChild<UILabel>("NeedMoneyLabel").text);
+        Assert.True(PvpShopMgr.Instance.bCanOperator);
+        Click(shop.FindChild("Btn_Close"));
+        Assert.True(RunUntil(() => !UISystem.IsUIExist<PvpShopSystem>()));
+    }
+
+    [Fact]
+    public void VipGiftIsNotAskedForWhileNothingIsPaid()
+    {
+        ClickInTown("Btn_VIP");
+        Assert.True(RunUntil(() => UISystem.IsUIExist<VIPUI>() && UISystem.GetUI<VIPUI>().IsVisible()));
+        VIPUI vip = UISystem.GetUI<VIPUI>();
+        Assert.Equal("VIP0", vip.FindChild<UILabel>("VipLevelLabel").text);
+        Assert.False(vip.FindChild<UIButton>("GetGiftBtn").isEnabled);
+
+        Click(vip.FindChild("GetGiftBtn"));
+        RunFrames(10);
+        Assert.False(Sent(SeCLCmd.CMD_CL_GETVIPGIFT));
+        Click(vip.FindChild("ClolseBtn"));
+        Assert.True(RunUntil(() => !UISystem.IsUIExist<VIPUI>()));
+    }
+
+    [Fact]
+    public void ItemSellTakesTheSoldCountFromTheBag()
+    {
+        int before = ItemCount(301);
+        ClickInTown("Btn_ItemSystem");
+        Assert.True(RunUntil(() => UISystem.IsUIExist<ItemsSystemUI>() && UISystem.GetUI<ItemsSystemUI>().IsVisible()
+            && UISystem.GetUI<ItemsSystemUI>().m_ItemSlotArray.ContainsKey(2)));
+        ItemsSystemUI bag = UISystem.GetUI<ItemsSystemUI>();
+
+        Click(bag.m_ItemSlotArray[2].FindChild("ItemSprite"));
+        Assert.True(RunUntil(() => bag.FindChild("ItemInfoPanel").activeInHierarchy));
+        Click(bag.FindChild("Btn_Sell"));
+        Assert.True(RunUntil(() => bag.FindChild("SellUI").activeInHierarchy));
+        Click(bag.FindChild("Btn_ConfigSell"));
+        Assert.True(RunUntil(() => ItemCount(301) == before - 1));
+
+        Assert.True(Sent(SeCLCmd.CMD_CL_ITEMSELL));
+        Assert.Equal(before - 1, bag.m_ItemSlotArray[2].ItemCount);
+        Click(bag.FindChild("Btn_Close"));
+        Assert.True(RunUntil(() => !UISystem.IsUIExist<ItemsSystemUI>() || !UISystem.GetUI<ItemsSystemUI>().IsVisible()));
+    }
+
+    [Fact]
+    public void MailRewardIsCollectedIntoTheBagAndTheMailDeleted()
+    {
+        int before = ItemCount(1002);
+        ClickInTown("Btn_MailSystem");
+        Assert.True(RunUntil(() => UISystem.IsUIExist<MailSystem>() && UISystem.GetUI<MailSystem>().IsVisible()
+            && MailSystemMgr.Instance.MailDic.ContainsKey(MailSystemMgr.MailType.Mail_System)
+            && MailSystemMgr.Instance.MailDic[MailSystemMgr.MailType.Mail_System].ContainsKey(7)));
+        MailSystem mail = UISystem.GetUI<MailSystem>();
+
+        Assert.True(RunUntil(() => mail.FindChild("Mail7") != null));
+        Click(mail.FindChild("Mail7").transform.Find("MailDrawBtn").gameObject);
+        Assert.True(RunUntil(() => ItemCount(1002) == before + 2
+            && !MailSystemMgr.Instance.MailDic[MailSystemMgr.MailType.Mail_System].ContainsKey(7)));
+
+        Assert.Equal(2, net.Server.Received().Count(id => id == (ushort)SeCLCmd.CMD_CL_MAILACTION));
+        Click(mail.FindChild("Btn_Close"));
+        Assert.True(RunUntil(() => !UISystem.IsUIExist<MailSystem>() || !UISystem.GetUI<MailSystem>().IsVisible()));
+    }
+
+    [Fact]
+    public void FreeGoldDrawBringsTheServersRewardIntoTheBag()
+    {
+        int before = ItemCount(301), gold = Singleton<CharacterDataMgr>.Instance.GetGold();
+        ClickInTown("Btn_LuckDraw");
+        Assert.True(RunUntil(() => UISystem.IsUIExist<LuckDraw>() && UISystem.GetUI<LuckDraw>().IsVisible()));
+        LuckDraw draw = UISystem.GetUI<LuckDraw>();
+        Assert.True(RunUntil(() => net.Server.Received().Count(id => id == (ushort)SeCLCmd.CMD_CL_FREESLOTQUERY) >= 2));
+        RunFrames(5);
+
+        Click(draw.FindChild("DrawBtn0"));
+        Assert.True(RunUntil(() => Client.LuckDrawMgr.Instance.LuckDrawGoodList.Count == 1 && ItemCount(301) == before + 3));
+
+        Assert.Equal(1, net.Server.Received().Count(id => id == (ushort)SeCLCmd.CMD_CL_SLOTREQ));
+        Assert.Equal(gold, Singleton<CharacterDataMgr>.Instance.GetGold());
+        GameObject sure = draw.FindChild("showPanel").transform.Find("panel/Sure_Btn").gameObject;
+        Assert.True(RunUntil(() => sure.activeInHierarchy));
+        Click(sure);
+        Click(draw.FindChild("return_Btn"));
+        Assert.True(RunUntil(() => !UISystem.IsUIExist<LuckDraw>() && UISystem.GetUI<TownUI>().IsVisible()));
+    }
+
+    [Fact]
+    public void CompletedAchievementAndDailyPayTheirRewards()
+    {
+        ClickInTown("Btn_Achievement");
+        Assert.True(RunUntil(() => UISystem.IsUIExist<AchievementUI>() && UISystem.GetUI<AchievementUI>().IsVisible()));
+        AchievementUI tasks = UISystem.GetUI<AchievementUI>();
+        int gold = Singleton<CharacterDataMgr>.Instance.GetGold();
+
+        Click(tasks.FindChild("AchievementToggleBtn"));
+        AchievementInfo glory = null;
+        Assert.True(RunUntil(() => (glory = tasks.FindChild("AchievenmentGrid").GetComponentsInChildren<AchievementInfo>()
+            .FirstOrDefault(a => a.AchievementInfoData.uGloryID == 1 && a.AchievementInfoData.iIndex == 1)) != null));
+        Click(glory.transform.Find("GetRewardBtn").gameObject);
+        Assert.True(RunUntil(() => Singleton<CharacterDataMgr>.Instance.GetGold() == gold + 100));
+        Assert.Equal(2, glory.AchievementInfoData.iIndex);
+
+        Click(tasks.FindChild("DailyToggleBtn"));
+        DailyInfo daily = null;
+        Assert.True(RunUntil(() => (daily = tasks.FindChild("DailyGrid").GetComponentsInChildren<DailyInfo>().FirstOrDefault()) != null));
+        Click(daily.transform.Find("GetRewardBtn").gameObject);
+        Assert.True(RunUntil(() => Singleton<CharacterDataMgr>.Instance.GetGold() == gold + 200));
+
+        Assert.True(Sent(SeCLCmd.CMD_CL_GLORYAWARDGET) && Sent(SeCLCmd.CMD_CL_GETDAILYAWARD));
+        Click(tasks.FindChild("Close_btn"));
+        Assert.True(RunUntil(() => !UISystem.IsUIExist<AchievementUI>() || !UISystem.GetUI<AchievementUI>().IsVisible()));
+    }
+}
