@@ -1,4 +1,4 @@
-// Stand-in for NGUI: UIButtonColor, UIButton, UIButtonScale, UIButtonMessage and UIImageButton (state, colours, onClick)
+// Stand-in for NGUI: UIButtonColor, UIButton (state, colours, onClick) and UIButtonMessage (a view's click wiring to a method by name)
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -156,5 +156,16 @@ public class UIButton : UIButtonColor
             EventDelegate.Execute(onClick);
             current = null;
         }
+    }
+}
+
+public class UIButtonMessage : MonoBehaviour
+{
+    public GameObject target;
+    public string functionName;
+
+    void OnClick()
+    {
+        if (enabled && !string.IsNullOrEmpty(functionName)) (target != null ? target : gameObject).SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
     }
 }

@@ -47,12 +47,12 @@ public class PveTests
         Assert.True(NetworkFixture.RunUntil(Shown<TaskDescriptionUI>));
     }
 
-    // The briefing's close button runs CloseUI (wired in the screen's prefab), then the map's return button.
+    // The briefing's close button, then the map's return button.
     static void BackToTown()
     {
         if (UISystem.IsUIExist<TaskDescriptionUI>())
         {
-            UISystem.GetUI<TaskDescriptionUI>().CloseUI();
+            Click(UISystem.GetUI<TaskDescriptionUI>().FindChild("BtnClose"));
         }
         Click(UISystem.GetUI<LevelChooseUI>().FindChild("Btn_Return"));
         Assert.True(NetworkFixture.RunUntil(Shown<TownUI>));

@@ -57,8 +57,7 @@ public class UnitsTests
 
         Click(info.FindChild("CloseBtn"));
         Assert.False(info.gameObject.activeInHierarchy);
-        // No code hands the back button its CloseWindow handler; send it as the prefab's button message does.
-        barracks.SendMessage("CloseWindow", barracks.gameObject);
+        Click(barracks.FindChild("BarracksToMainUI_btn"));
         Shown<TownUI>();
     }
 
@@ -82,7 +81,7 @@ public class UnitsTests
         Assert.Equal("3", info.FindChild<UILabel>("UnitLevel").text);
 
         Click(info.FindChild("CloseBtn"));
-        barracks.SendMessage("CloseWindow", barracks.gameObject);
+        Click(barracks.FindChild("BarracksToMainUI_btn"));
         Shown<TownUI>();
     }
 
