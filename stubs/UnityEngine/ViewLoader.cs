@@ -135,13 +135,22 @@ namespace UnityEngine
             if (elem != null)
             {
                 var items = new List<object>();
-                foreach (var path in right.Split(',')) items.Add(Resolve(root, owner, path.Trim(), elem, assetName));
+                foreach (var path in right.Split(',')) items.Add(elem == typeof(EventDelegate) ? NewDelegate(root, owner, path.Trim(), assetName) : Resolve(root, owner, path.Trim(), elem, assetName));
                 if (mtype.IsArray) { var a = Array.CreateInstance(elem, items.Count); for (int i = 0; i < items.Count; i++) a.SetValue(items[i], i); value = a; }
                 else { var l = (IList)Activator.CreateInstance(mtype); foreach (var o in items) l.Add(o); value = l; }
             }
             else if (mtype.IsPrimitive || mtype == typeof(string)) value = Convert.ChangeType(right, mtype, System.Globalization.CultureInfo.InvariantCulture);
             else value = Resolve(root, owner, right, mtype, assetName);
             if (f != null) f.SetValue(comp, value); else p.SetValue(comp, value);
+        }
+
+        static EventDelegate NewDelegate(GameObject root, GameObject owner, string text, string assetName)
+        {
+            int colon = text.LastIndexOf(':'), dot = text.LastIndexOf('.');
+            if (colon < 0 || dot < colon) { Debug.LogWarning("View " + assetName + ": bad delegate " + text); return null; }
+            var t = FindComponentType(text.Substring(colon + 1, dot - colon - 1));
+            if (t == null) { Debug.LogWarning("View " + assetName + ": no component type in " + text); return null; }
+            return new EventDelegate(Resolve(root, owner, text.Substring(0, colon), t, assetName) as MonoBehaviour, text.Substring(dot + 1));
         }
 
         static GameObject Find(GameObject root, string path)

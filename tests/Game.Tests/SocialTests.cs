@@ -126,11 +126,6 @@ public class SocialTests
     {
         Click(UISystem.GetUI<TownUI>().FindChild("Btn_BattleRank"));
         PVPBattleRank rank = Shown<PVPBattleRank>();
-        // The prefab's toggles call ChangeRankType on change.
-        foreach (string name in new[] { "Martialrace", "Fightrace", "Levelrace" })
-        {
-            EventDelegate.Add(rank.FindChild<UIToggle>(name).onChange, rank.ChangeRankType);
-        }
         Click(rank.FindChild("Levelrace"));
 
         Assert.True(RunUntil(() => rank.GetComponentsInChildren<PVPRanking>().Any(r => r.gameObject.activeInHierarchy)));
@@ -177,5 +172,27 @@ public class SocialTests
         FighterView.Instance.DoGameOver();
         Shown<TownUI>();
         Assert.False(UISystem.IsUIExist<GameUI>() && UISystem.GetUI<GameUI>().IsVisible());
+    }
+
+    [Fact]
+    public void F_ChatMessageComesBackThroughTheServer()
+    {
+        Click(UISystem.GetUI<TownUI>().FindChild("Btn_BuddySystem"));
+        BuddySystemUI buddy = Shown<BuddySystemUI>();
+        Click(buddy.FindChild("Btn0"));
+        Assert.True(RunUntil(() => Cards(buddy).Length == 1));
+        Click(UISystem.FindChildInGameObject(Cards(buddy)[0].gameObject, "Icon"));
+        Click(buddy.FindChild("unionBtn"));
+        UIChat chat = Shown<UIChat>();
+
+        int sent = net.Server.Received().Length;
+        Click(chat.FindChild("WorldBtn"));
+        Program.Input("type " + PathOf(chat.FindChild("ChatInput")) + " hello");
+        Click(chat.FindChild("SendBtn"));
+        Assert.True(RunUntil(() => chat.GetComponentsInChildren<MessageInfo>().Any(m => m.gameObject.activeInHierarchy
+            && UISystem.FindChildInGameObject<UILabel>(m.gameObject, "msg").text == "hello")));
+        Assert.Contains((ushort)SeCLCmd.CMD_CL_CHAT, net.Server.Received().Skip(sent));
+        Click(chat.FindChild("CloseBtn"));
+        Assert.False(UISystem.IsUIExist<UIChat>());
     }
 }
