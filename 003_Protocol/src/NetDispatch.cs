@@ -59,6 +59,13 @@ internal partial class NetReceive
     public override void OnRecvProtocol(SeLC_TeamLeaderNtf data) { Singleton<PVPMatchNetWork>.Instance.SeLC_TeamLeaderNtf(data); }
     public override void OnRecvProtocol(SeLC_TreasureHuntSuccess data)
     {
+        Singleton<PvpDataMgr>.Instance.SetTreasureHuntType((SeTreasureHuntType)data.iObjType);
+        Singleton<PvpDataMgr>.Instance.SetPVPRandomSeed(data.iRandomSeed);
+        Singleton<PvpDataMgr>.Instance.SetPvpPlayerCnt(data.iPlayerCnt);
+        for (int i = 0; i < data.iPlayerCnt; i++)
+        {
+            Singleton<PvpDataMgr>.Instance.SetPvpPlayerInfo(i, data.kPlayers[i]);
+        }
         if (UISystem.IsUIExist<TreasureUI>())
         {
             UISystem.GetUI<TreasureUI>().StartTreasure(data);
