@@ -1,6 +1,7 @@
 // The Unity player's part: the start scene's root objects, Main, and the frame loop fed by standard input.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
@@ -53,7 +54,41 @@ public static class Program
         return go;
     }
 
-    // `click <path>` sends NGUI's click; `type <path> <text>` sets that UIInput's value (paths may hold spaces).
+    // The text of the active labels under an object (itself included), as the screen shows it.
+    static string Labels(GameObject go)
+    {
+        return string.Join(" | ", go.GetComponentsInChildren<UILabel>().Where(l => l.enabled && !string.IsNullOrEmpty(l.text))
+            .Select(l => l.name + " \"" + l.text.Replace("\n", "\\n") + "\""));
+    }
+
+    // The tips and notices (TextTip's Tips, MessageBoxUI, TopUpTips, ...: UI Root's children so named) printed
+    // as each appears or its text changes.
+    static readonly Dictionary<GameObject, string> notices = new Dictionary<GameObject, string>();
+
+    static void PrintNotices()
+    {
+        GameObject uiRoot = UISystem.UIRootGameObject;
+        foreach (GameObject go in notices.Keys.ToList())
+        {
+            if (go == null || !go.activeInHierarchy) notices.Remove(go);
+        }
+        if (uiRoot == null) return;
+        foreach (Transform child in uiRoot.transform)
+        {
+            string name = child.name;
+            if (!child.gameObject.activeInHierarchy || !(name.Contains("Tip") || name.Contains("MessageBox") || name.Contains("Notice"))) continue;
+            string text = Labels(child.gameObject);
+            if (text.Length > 0 && (!notices.TryGetValue(child.gameObject, out string old) || old != text))
+            {
+                Console.WriteLine("[Host] notice " + name + ": " + text);
+            }
+            notices[child.gameObject] = text;
+        }
+    }
+
+    // `click <path>` sends NGUI's click where a touch reaches: an active object whose collider is enabled
+    // (UIButton.isEnabled = false turns its button's off); `type <path> <text>` sets that UIInput's value;
+    // `show <path>` (or `dump`) prints the text of the active labels under that object (paths may hold spaces).
     public static void Input(string line)
     {
         string[] words = line.TrimEnd('\r', '\n').Split(' ', 2);
@@ -65,7 +100,14 @@ public static class Program
         {
             GameObject go = GameObject.Find(words[1]);
             if (go == null) Console.WriteLine("[Host] not found: " + words[1]);
+            else if (go.GetComponent<Collider>() == null || !go.GetComponent<Collider>().enabled) Console.WriteLine("[Host] refused, no enabled collider: " + words[1]);
             else UICamera.Notify(go, "OnClick", null);
+        }
+        else if (words[0] == "show" || words[0] == "dump")
+        {
+            GameObject go = GameObject.Find(words[1]);
+            if (go == null) Console.WriteLine("[Host] not found: " + words[1]);
+            else Console.WriteLine("[Host] show " + words[1] + ": " + Labels(go));
         }
         else if (words[0] == "type")
         {
@@ -105,6 +147,7 @@ public static class Program
             string now = "state " + GameStateManager.Instance.GetCurrentStateType() + ", shown: "
                 + string.Join(", ", UISystem.CurUIList.Where(kv => kv.Value != null && kv.Value.IsVisible()).Select(kv => kv.Key));
             if (now != status) Console.WriteLine("[Host] frame " + n + ": " + (status = now));
+            PrintNotices();
             // Real time, as the player runs: the tables load on a thread of their own (StaticData.Init).
             int wait = (int)((n + 1) * PlayerLoop.FrameSeconds * 1000 - clock.ElapsedMilliseconds);
             if (wait > 0) Thread.Sleep(wait);

@@ -65,6 +65,9 @@ public class UIButtonColor : UIWidgetContainer
     public virtual void OnPress(bool isPressed) { if (isEnabled) SetState(isPressed ? State.Pressed : State.Normal, false); }
 }
 
+// NGUI's camera touches only an object's enabled collider, which a real prefab gives each touch receiver;
+// the views leave it out, so the stand-in brings a BoxCollider with the component.
+[RequireComponent(typeof(BoxCollider))]
 public class UIButton : UIButtonColor
 {
     public static UIButton current;
@@ -159,6 +162,7 @@ public class UIButton : UIButtonColor
     }
 }
 
+[RequireComponent(typeof(BoxCollider))]
 public class UIButtonMessage : MonoBehaviour
 {
     public GameObject target;

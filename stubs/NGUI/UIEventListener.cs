@@ -1,6 +1,8 @@
 // Stand-in for NGUI: UIEventListener (per-object event delegates fired by UICamera's messages)
 using UnityEngine;
 
+// The collider a prefab gave it, as UIButton's.
+[RequireComponent(typeof(BoxCollider))]
 public class UIEventListener : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);

@@ -2,6 +2,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+// The collider a prefab gave it, as UIButton's.
+[RequireComponent(typeof(BoxCollider))]
 public class UIToggle : UIWidgetContainer
 {
     public static BetterList<UIToggle> list = new BetterList<UIToggle>();
