@@ -88,13 +88,12 @@ public class MailSystem : UIBase
         //读取邮件的信息
         m_Mailcontent = this.FindChild("Mailcontent");
         m_MailContentInfo = m_Mailcontent.GetComponent<MailContent>();
-        // A MailContent added at runtime is initialised here; one already in the prefab is
-        // expected to have set itself up.
+        // The prefab's MailContent (or one added when it has none) is initialised here.
         if (m_MailContentInfo == null)
         {
             m_MailContentInfo = m_Mailcontent.AddComponent<MailContent>();
-            m_MailContentInfo.Initialization();
         }
+        m_MailContentInfo.Initialization();
         //物品显示的起始点和结束点
         m_ItemFromTrans = this.FindChild("ItemStartTrans");
         m_ItemToTrans = this.FindChild("ItemToTrans");
@@ -314,6 +313,7 @@ public class MailSystem : UIBase
 
         // The UID must be in MailDic for this type, or the dictionary lookup throws.
         m_MailContentInfo.InitMailInfo(MailSystemMgr.Instance.MailDic[eMailType][UID]);
+        m_MailContentInfo.DoReadMail();
         MailContentInfo(true);
     }
     /// <summary>

@@ -658,45 +658,6 @@ partial class Session : SeCLProtocol
     public override void OnRecvProtocol(SeCL_UnlockMagic data) { MagicChanged(data.uMagicID, 0); }
     public override void OnRecvProtocol(SeCL_MagicLevelUp data) { MagicChanged(data.uMagicID, 1); }
 
-    // Items: using or selling takes them from the record.
-    void TakeItem(ulong guid, int count)
-    {
-        ItemRecord item = m_kPlayer.Items.FirstOrDefault(i => i.Guid == guid);
-        if (item == null)
-        {
-            SeLC_NotifyError error = new SeLC_NotifyError();
-            error.iError = (int)SeErrorCode.SEC_NO_ITEM;
-            Send(error);
-            return;
-        }
-        item.Count -= Math.Min(count, item.Count);
-        if (item.Count == 0)
-        {
-            m_kPlayer.Items.Remove(item);
-            SeLC_ItemRemoveNtf removed = new SeLC_ItemRemoveNtf();
-            removed.uItemGUID = guid;
-            Send(removed);
-        }
-        else
-        {
-            SeLC_ItemUpdate updated = new SeLC_ItemUpdate();
-            updated.kItem.uItemGUID = guid;
-            updated.kItem.uAccountID = m_kPlayer.Id;
-            updated.kItem.uItemID = item.Id;
-            updated.kItem.iCount = item.Count;
-            Send(updated);
-        }
-        m_kServer.Save();
-    }
-
-    public override void OnRecvProtocol(SeCL_ItemUse data)
-    {
-        TakeItem(data.uItemGUID, data.iCount);
-        Send(new SeLC_ItemUseResult());
-    }
-
-    public override void OnRecvProtocol(SeCL_ItemSell data) { TakeItem(data.uItemGUID, data.iCount); }
-
     // PVE: the start barrier is accepted; the game end's reported stars and gold go to the record.
     uint m_uBarrierID;
 

@@ -1,6 +1,7 @@
-// Stand-in for the game server's shop, item reward, mail, lucky-draw and task-reward answers, from the player record.
+// Stand-in for the game server's shop, item use and sale, mail, lucky-draw and task-reward answers, from the player record and the game's own tables.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.Json;
 using Protocol;
@@ -37,11 +38,6 @@ class RewardRecord
 class SlotRecord
 {
     public ushort Type;
-    public int GoldPrice;
-    public int DiamondPrice;
-    public uint CostItemId;
-    public int FreePerDay;
-    public uint FreeInterval;
     public uint LastFree;
     public int Times;
     public List<RewardRecord> Rewards = new List<RewardRecord>();
@@ -57,12 +53,6 @@ class TaskRecord
     public int Diamonds;
 }
 
-class MoneyBoxRecord
-{
-    public int Diamonds;
-    public int Gold;
-}
-
 partial class PlayerRecord
 {
     public uint DragonItemId;
@@ -72,7 +62,6 @@ partial class PlayerRecord
     public List<SlotRecord> Slots = new List<SlotRecord>();
     public List<TaskRecord> Glories = new List<TaskRecord>();
     public List<TaskRecord> Dailies = new List<TaskRecord>();
-    public List<MoneyBoxRecord> MoneyBox = new List<MoneyBoxRecord>();
     public int MoneyBoxTimes;
     // 0 not yet time, 1 may eat, 2 eaten (SeLC_EatLaunchInfoRsp).
     public int EatLaunchState;
@@ -80,6 +69,61 @@ partial class PlayerRecord
 
 partial class Session
 {
+    static Table.ItemConfig s_kItems;
+    static Table.MoneyBoxConfig s_kMoneyBoxes;
+    static Table.SlotConfig s_kSlots;
+    static Table.GlobalConfig s_kGlobals;
+
+    // The game's own tables, as the server shares them with the client.
+    static string TableText(string name)
+    {
+        return File.ReadAllText(Path.Combine(UnityEngine.Application.dataPath, "Data", "text", name + ".xml"));
+    }
+
+    static Table.Item ItemTable(uint id)
+    {
+        if (s_kItems == null)
+        {
+            Table.ItemConfig items = new Table.ItemConfig();
+            items.Load(TableText("Item"));
+            s_kItems = items;
+        }
+        return s_kItems.Get(id);
+    }
+
+    static Table.MoneyBoxConfig MoneyBoxes()
+    {
+        if (s_kMoneyBoxes == null)
+        {
+            Table.MoneyBoxConfig boxes = new Table.MoneyBoxConfig();
+            boxes.Load(TableText("Money_Box"));
+            s_kMoneyBoxes = boxes;
+        }
+        return s_kMoneyBoxes;
+    }
+
+    static Table.Slot SlotTable(ushort type, int level)
+    {
+        if (s_kSlots == null)
+        {
+            Table.SlotConfig slots = new Table.SlotConfig();
+            slots.Load(TableText("Slot"));
+            s_kSlots = slots;
+        }
+        return s_kSlots.Get(type, level);
+    }
+
+    static Table.Global Globals()
+    {
+        if (s_kGlobals == null)
+        {
+            Table.GlobalConfig globals = new Table.GlobalConfig();
+            globals.Load(TableText("Global"));
+            s_kGlobals = globals;
+        }
+        return s_kGlobals.At(0);
+    }
+
     void Refuse(SeErrorCode error)
     {
         SeLC_NotifyError reply = new SeLC_NotifyError();
@@ -130,6 +174,68 @@ partial class Session
         TakeItem(item.Guid, count);
     }
 
+    // Items: using or selling takes them from the record; the number taken is returned.
+    int TakeItem(ulong guid, int count)
+    {
+        ItemRecord item = m_kPlayer.Items.FirstOrDefault(i => i.Guid == guid);
+        if (item == null)
+        {
+            Refuse(SeErrorCode.SEC_NO_ITEM);
+            return 0;
+        }
+        int taken = Math.Min(Math.Max(count, 0), item.Count);
+        item.Count -= taken;
+        if (item.Count == 0)
+        {
+            m_kPlayer.Items.Remove(item);
+            SeLC_ItemRemoveNtf removed = new SeLC_ItemRemoveNtf();
+            removed.uItemGUID = guid;
+            Send(removed);
+        }
+        else
+        {
+            SendItem(item);
+        }
+        m_kServer.Save();
+        return taken;
+    }
+
+    // A use gives the table's gold, diamonds, stamina and exp for each item used.
+    public override void OnRecvProtocol(SeCL_ItemUse data)
+    {
+        ItemRecord item = m_kPlayer.Items.FirstOrDefault(i => i.Guid == data.uItemGUID);
+        Table.Item table = item == null ? null : ItemTable(item.Id);
+        int used = TakeItem(data.uItemGUID, data.iCount);
+        if (table == null || used == 0)
+        {
+            return;
+        }
+        SeLC_ItemUseResult reply = new SeLC_ItemUseResult();
+        reply.iGold = table.iUseToGetGold * used;
+        reply.iDiamond = table.iUseToGetDiamond * used;
+        reply.iPower = table.iUseToGetPower * used;
+        reply.iExp = table.iUseToGetExp * used;
+        m_kPlayer.Gold += reply.iGold;
+        m_kPlayer.Diamonds += reply.iDiamond;
+        m_kPlayer.Power += reply.iPower;
+        m_kPlayer.Exp += reply.iExp;
+        Send(reply);
+        Changed();
+    }
+
+    // A sale pays the table's sell price for each item sold.
+    public override void OnRecvProtocol(SeCL_ItemSell data)
+    {
+        ItemRecord item = m_kPlayer.Items.FirstOrDefault(i => i.Guid == data.uItemGUID);
+        Table.Item table = item == null ? null : ItemTable(item.Id);
+        int sold = TakeItem(data.uItemGUID, data.iCount);
+        if (table != null && sold > 0)
+        {
+            m_kPlayer.Gold += table.iSellPrice * sold;
+            Changed();
+        }
+    }
+
     // PVP shop: goods bought with the dragon-coin item.
     SeLC_PvpShopInfoRsp PvpShopInfo()
     {
@@ -175,7 +281,8 @@ partial class Session
         Send(PvpShopInfo());
     }
 
-    // Element launcher meal, saving pot and VIP gift.
+    // Element launcher meal (the global table's stamina), saving pot (the Money_Box rows open to VIP 0,
+    // in order) and VIP gift.
     public override void OnRecvProtocol(SeCL_EatLaunch data)
     {
         if (m_kPlayer.EatLaunchState != 1)
@@ -184,27 +291,28 @@ partial class Session
             return;
         }
         m_kPlayer.EatLaunchState = 2;
+        m_kPlayer.Power += Globals().iPowercomplementary;
         SeLC_EatLaunchInfoRsp reply = new SeLC_EatLaunchInfoRsp();
         reply.iInfo = m_kPlayer.EatLaunchState;
         Send(reply);
-        m_kServer.Save();
+        Changed();
     }
 
     public override void OnRecvProtocol(SeCL_UseMoneyBox data)
     {
-        if (m_kPlayer.MoneyBoxTimes >= m_kPlayer.MoneyBox.Count)
+        if (m_kPlayer.MoneyBoxTimes >= MoneyBoxes().GetSize() || MoneyBoxes().At(m_kPlayer.MoneyBoxTimes).iNeedVIP > 0)
         {
             Refuse(SeErrorCode.SEC_NO_CONDITION);
             return;
         }
-        MoneyBoxRecord box = m_kPlayer.MoneyBox[m_kPlayer.MoneyBoxTimes];
-        if (m_kPlayer.Diamonds < box.Diamonds)
+        Table.MoneyBox box = MoneyBoxes().At(m_kPlayer.MoneyBoxTimes);
+        if (m_kPlayer.Diamonds < box.iNeedDia)
         {
             Refuse(SeErrorCode.SEC_NO_DIAMOND);
             return;
         }
-        m_kPlayer.Diamonds -= box.Diamonds;
-        m_kPlayer.Gold += box.Gold;
+        m_kPlayer.Diamonds -= box.iNeedDia;
+        m_kPlayer.Gold += box.iGetGold;
         SeLC_MoneyBoxTimesRsp reply = new SeLC_MoneyBoxTimesRsp();
         reply.iTimes = ++m_kPlayer.MoneyBoxTimes;
         Send(reply);
@@ -262,8 +370,9 @@ partial class Session
         Send(reply);
     }
 
-    // Lucky draw: a free single draw while free draws remain and the interval has passed, else one
-    // lottery ticket per draw, else the slot's gold or diamond price per draw.
+    // Lucky draw, as the Slot table's row for the type and the player's level says: a free single draw
+    // while its free draws remain and its interval has passed, else one lottery ticket per draw, else
+    // its gold or diamond price (less its discount for more than one draw).
     SlotRecord Slot(ushort type)
     {
         SlotRecord slot = m_kPlayer.Slots.FirstOrDefault(s => s.Type == type);
@@ -288,16 +397,20 @@ partial class Session
     public override void OnRecvProtocol(SeCL_SlotReq data)
     {
         SlotRecord slot = Slot(data.uType);
-        if (slot.Rewards.Count == 0 || data.iCount <= 0)
+        Table.Slot table = SlotTable(data.uType, m_kPlayer.Level);
+        if (table == null || slot.Rewards.Count == 0 || data.iCount <= 0)
         {
             Refuse(SeErrorCode.SEC_NO_CONDITION);
             return;
         }
-        bool free = data.iCount == 1 && slot.Times < slot.FreePerDay && Now() >= slot.LastFree + slot.FreeInterval;
-        bool ticket = !free && slot.CostItemId != 0 && ItemCount(slot.CostItemId) >= data.iCount;
-        if (!free && !ticket && (m_kPlayer.Gold < slot.GoldPrice * data.iCount || m_kPlayer.Diamonds < slot.DiamondPrice * data.iCount))
+        bool free = data.iCount == 1 && slot.Times < table.iMaxTimePerDay && Now() >= slot.LastFree + (uint)table.iFreeInterval;
+        bool ticket = !free && table.uCostItemID != 0 && ItemCount(table.uCostItemID) >= data.iCount;
+        int discount = data.iCount == 1 ? 0 : table.iDiscount;
+        int gold = table.iGlodPrice * (100 + discount) / 100 * data.iCount;
+        int diamonds = table.iDiamond * (100 + discount) / 100 * data.iCount;
+        if (!free && !ticket && (m_kPlayer.Gold < gold || m_kPlayer.Diamonds < diamonds))
         {
-            Refuse(slot.GoldPrice > 0 ? SeErrorCode.SEC_NO_GOLD : SeErrorCode.SEC_NO_DIAMOND);
+            Refuse(gold > 0 ? SeErrorCode.SEC_NO_GOLD : SeErrorCode.SEC_NO_DIAMOND);
             return;
         }
         if (free)
@@ -307,12 +420,12 @@ partial class Session
         }
         else if (ticket)
         {
-            SpendItem(slot.CostItemId, data.iCount);
+            SpendItem(table.uCostItemID, data.iCount);
         }
         else
         {
-            m_kPlayer.Gold -= slot.GoldPrice * data.iCount;
-            m_kPlayer.Diamonds -= slot.DiamondPrice * data.iCount;
+            m_kPlayer.Gold -= gold;
+            m_kPlayer.Diamonds -= diamonds;
         }
         SeLC_SlotRsp reply = new SeLC_SlotRsp();
         for (int i = 0; i < Math.Min(data.iCount, reply.kItems.Length); i++)

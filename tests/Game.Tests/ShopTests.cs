@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Protocol;
@@ -53,6 +54,25 @@ public class ShopTests
         return Client.ItemDataManager.AllItemList.Values.Where(i => i.uItemID == id).Sum(i => i.iCount);
     }
 
+    static int Gold()
+    {
+        return Singleton<CharacterDataMgr>.Instance.GetGold();
+    }
+
+    static bool Tip(string text)
+    {
+        return UISystem.UIRootGameObject.GetComponentsInChildren<UILabel>().Any(l => l.name == "msg" && l.text == text);
+    }
+
+    // The screen a click opens, once shown for a frame (its widgets started), as a touch finds it.
+    static T Open<T>(Action click) where T : UIBase
+    {
+        click();
+        Assert.True(RunUntil(() => UISystem.IsUIExist<T>() && UISystem.GetUI<T>().IsVisible()));
+        RunFrames(2);
+        return UISystem.GetUI<T>();
+    }
+
     static void RunFrames(int n)
     {
         for (int i = 0; i < n; i++)
@@ -69,7 +89,8 @@ public class ShopTests
         Assert.True(RunUntil(() => UISystem.IsUIExist<PvpShopSystem>() && UISystem.GetUI<PvpShopSystem>().IsVisible()
             && PvpShopMgr.Instance.PvpGoodInfoDic.Count == 2));
         PvpShopSystem shop = UISystem.GetUI<PvpShopSystem>();
-        Assert.Equal("100", shop.FindChild<UILabel>("DragonNum").text);
+        int coins = ItemCount(5001);
+        Assert.Equal(coins.ToString(), shop.FindChild<UILabel>("DragonNum").text);
         int before = ItemCount(301);
         PvpShopGood[] goods = shop.FindChild("GoodGrid").GetComponentsInChildren<PvpShopGood>();
 
@@ -85,7 +106,7 @@ public class ShopTests
         Assert.True(RunUntil(() => PvpShopMgr.Instance.PvpGoodInfoDic[1].m_ePvpGoodState == PvpGoodState.Buys && ItemCount(301) == before + 5));
 
         Assert.Equal(1, net.Server.Received().Count(id => id == (ushort)SeCLCmd.CMD_CL_BUYPVPITEM));
-        Assert.Equal("70", shop.FindChild<UILabel>("DragonNum").text);
+        Assert.Equal((coins - 30).ToString(), shop.FindChild<UILabel>("DragonNum").text);
         Assert.Equal("已购买", cheap.FindChild<UILabel>("NeedMoneyLabel").text);
         Assert.True(PvpShopMgr.Instance.bCanOperator);
         Click(shop.FindChild("Btn_Close"));
@@ -109,29 +130,53 @@ public class ShopTests
     }
 
     [Fact]
-    public void ItemSellTakesTheSoldCountFromTheBag()
+    public void ItemSellTakesTheSoldCountFromTheBagAndPaysItsPrice()
     {
-        int before = ItemCount(301);
-        ClickInTown("Btn_ItemSystem");
-        Assert.True(RunUntil(() => UISystem.IsUIExist<ItemsSystemUI>() && UISystem.GetUI<ItemsSystemUI>().IsVisible()
-            && UISystem.GetUI<ItemsSystemUI>().m_ItemSlotArray.ContainsKey(2)));
-        ItemsSystemUI bag = UISystem.GetUI<ItemsSystemUI>();
+        int before = ItemCount(301), gold = Gold();
+        ItemsSystemUI bag = Open<ItemsSystemUI>(() => ClickInTown("Btn_ItemSystem"));
+        Assert.True(RunUntil(() => bag.m_ItemSlotArray.ContainsKey(2)));
 
         Click(bag.m_ItemSlotArray[2].FindChild("ItemSprite"));
         Assert.True(RunUntil(() => bag.FindChild("ItemInfoPanel").activeInHierarchy));
         Click(bag.FindChild("Btn_Sell"));
         Assert.True(RunUntil(() => bag.FindChild("SellUI").activeInHierarchy));
         Click(bag.FindChild("Btn_ConfigSell"));
-        Assert.True(RunUntil(() => ItemCount(301) == before - 1));
+        Assert.True(RunUntil(() => ItemCount(301) == before - 1 && Gold() == gold + Logic.StaticData.KItemsInfo.Get(301).iSellPrice));
 
         Assert.True(Sent(SeCLCmd.CMD_CL_ITEMSELL));
+        Assert.Equal(Gold().ToString(), UISystem.GetUI<PlayerDateUI>().FindChild<UILabel>("Lb_PlayerGold").text);
         Assert.Equal(before - 1, bag.m_ItemSlotArray[2].ItemCount);
         Click(bag.FindChild("Btn_Close"));
         Assert.True(RunUntil(() => !UISystem.IsUIExist<ItemsSystemUI>() || !UISystem.GetUI<ItemsSystemUI>().IsVisible()));
     }
 
     [Fact]
-    public void MailRewardIsCollectedIntoTheBagAndTheMailDeleted()
+    public void ItemUseGivesTheTablesGoldAndAMaterialOpensItsDetailInstead()
+    {
+        Table.Item coin = Logic.StaticData.KItemsInfo.Get(5001);
+        int before = ItemCount(5001), gold = Gold();
+        ItemsSystemUI bag = Open<ItemsSystemUI>(() => ClickInTown("Btn_ItemSystem"));
+        Assert.True(RunUntil(() => bag.m_ItemSlotArray.ContainsKey(1) && bag.m_ItemSlotArray.ContainsKey(4)));
+
+        Click(bag.m_ItemSlotArray[1].FindChild("ItemSprite"));
+        Assert.True(RunUntil(() => bag.FindChild("ItemInfoPanel").activeInHierarchy));
+        Click(bag.FindChild("Btn_UseorIntro"));
+        Assert.True(RunUntil(() => bag.FindChild("UseUI").activeInHierarchy));
+        Assert.Equal(coin.iUseMax.ToString(), bag.FindChild<UILabel>("m_UseNumlabel").text);
+        Click(bag.FindChild("Btn_ConfigUse"));
+        Assert.True(RunUntil(() => ItemCount(5001) == before - coin.iUseMax && Gold() == gold + coin.iUseToGetGold * coin.iUseMax));
+
+        Click(bag.m_ItemSlotArray[4].FindChild("ItemSprite"));
+        Click(bag.FindChild("Btn_UseorIntro"));
+        Assert.True(RunUntil(() => bag.FindChild("DetailInfo").activeInHierarchy));
+        RunFrames(10);
+        Assert.Equal(1, net.Server.Received().Count(id => id == (ushort)SeCLCmd.CMD_CL_ITEMUSE));
+        Click(bag.FindChild("Btn_Close"));
+        Assert.True(RunUntil(() => !UISystem.IsUIExist<ItemsSystemUI>() || !UISystem.GetUI<ItemsSystemUI>().IsVisible()));
+    }
+
+    [Fact]
+    public void MailIsReadAndDeletedAndOneWithRewardCollectedFirst()
     {
         int before = ItemCount(1002);
         ClickInTown("Btn_MailSystem");
@@ -139,13 +184,24 @@ public class ShopTests
             && MailSystemMgr.Instance.MailDic.ContainsKey(MailSystemMgr.MailType.Mail_System)
             && MailSystemMgr.Instance.MailDic[MailSystemMgr.MailType.Mail_System].ContainsKey(7)));
         MailSystem mail = UISystem.GetUI<MailSystem>();
+        Dictionary<ulong, MailInfo> mails = MailSystemMgr.Instance.MailDic[MailSystemMgr.MailType.Mail_System];
 
+        Assert.True(RunUntil(() => mail.FindChild("Mail8") != null));
+        Click(mail.FindChild("Mail8").transform.Find("MailDrawBtn").gameObject);
+        Assert.True(RunUntil(() => mails[8].m_eMailState == MailSystemMgr.MailState.Readed));
+        Assert.Equal("Notice", mail.FindChild<UILabel>("MailContentName").text);
+        Click(mail.FindChild("DeleteMail"));
+        Assert.True(RunUntil(() => !mails.ContainsKey(8) && !mail.FindChild("Mailcontent").activeSelf));
+
+        Click(mail.FindChild("DeleteAllMail"));
+        Assert.True(Tip("有物品未领取"));
+        Assert.Equal(2, net.Server.Received().Count(id => id == (ushort)SeCLCmd.CMD_CL_MAILACTION));
         Assert.True(RunUntil(() => mail.FindChild("Mail7") != null));
         Click(mail.FindChild("Mail7").transform.Find("MailDrawBtn").gameObject);
         Assert.True(RunUntil(() => ItemCount(1002) == before + 2
             && !MailSystemMgr.Instance.MailDic[MailSystemMgr.MailType.Mail_System].ContainsKey(7)));
 
-        Assert.Equal(2, net.Server.Received().Count(id => id == (ushort)SeCLCmd.CMD_CL_MAILACTION));
+        Assert.Equal(4, net.Server.Received().Count(id => id == (ushort)SeCLCmd.CMD_CL_MAILACTION));
         Click(mail.FindChild("Btn_Close"));
         Assert.True(RunUntil(() => !UISystem.IsUIExist<MailSystem>() || !UISystem.GetUI<MailSystem>().IsVisible()));
     }
@@ -185,8 +241,7 @@ public class ShopTests
         Assert.True(RunUntil(() => (glory = tasks.FindChild("AchievenmentGrid").GetComponentsInChildren<AchievementInfo>()
             .FirstOrDefault(a => a.AchievementInfoData.uGloryID == 1 && a.AchievementInfoData.iIndex == 1)) != null));
         Click(glory.transform.Find("GetRewardBtn").gameObject);
-        Assert.True(RunUntil(() => Singleton<CharacterDataMgr>.Instance.GetGold() == gold + 100));
-        Assert.Equal(2, glory.AchievementInfoData.iIndex);
+        Assert.True(RunUntil(() => Singleton<CharacterDataMgr>.Instance.GetGold() == gold + 100 && glory.AchievementInfoData.iIndex == 2));
 
         Click(tasks.FindChild("DailyToggleBtn"));
         DailyInfo daily = null;
@@ -197,5 +252,60 @@ public class ShopTests
         Assert.True(Sent(SeCLCmd.CMD_CL_GLORYAWARDGET) && Sent(SeCLCmd.CMD_CL_GETDAILYAWARD));
         Click(tasks.FindChild("Close_btn"));
         Assert.True(RunUntil(() => !UISystem.IsUIExist<AchievementUI>() || !UISystem.GetUI<AchievementUI>().IsVisible()));
+    }
+
+    // The cards are listed from Good_Shop.xml; a card's click only logs: nothing is paid or granted.
+    [Fact]
+    public void GemShopListsItsCardsAndAClickPaysNothing()
+    {
+        int diamonds = Singleton<CharacterDataMgr>.Instance.GetDiamond();
+        ShopUI shop = Open<ShopUI>(() => Click(UISystem.GetUI<PlayerDateUI>().FindChild("BuyGemBtnBG")));
+
+        TopUpGemCardInfo[] cards = shop.FindChild("GemGrid").GetComponentsInChildren<TopUpGemCardInfo>();
+        Assert.Equal(4, cards.Length);
+        Assert.Equal("60", UIBase.FindChild<UILabel>(cards[0].gameObject, "GetGemCountLabel").text);
+        Assert.Equal("￥ 6", UIBase.FindChild<UILabel>(cards[0].gameObject, "NeedMoneyLabel").text);
+        Click(cards[0].gameObject);
+        RunFrames(10);
+        Assert.Equal(diamonds, Singleton<CharacterDataMgr>.Instance.GetDiamond());
+        Click(shop.FindChild("Btn_Close"));
+        Assert.True(RunUntil(() => !UISystem.IsUIExist<ShopUI>()));
+    }
+
+    // Money_Box.xml: 20 diamonds for 500 gold, then 40 for 1000; the record's 55 diamonds pay only the first.
+    [Fact]
+    public void SavingsPotPaysItsTableRowAndOffersTheShopWhenGemsLack()
+    {
+        int gold = Gold(), diamonds = Singleton<CharacterDataMgr>.Instance.GetDiamond();
+        SavingPotUI pot = Open<SavingPotUI>(() => Click(UISystem.GetUI<PlayerDateUI>().FindChild("BuyGoldBtnBG")));
+        Assert.True(RunUntil(() => pot.FindChild<UILabel>("NeedGemLabel").text == "20"));
+        Assert.Equal("500", pot.FindChild<UILabel>("GetGoldLabel").text);
+
+        Click(pot.FindChild("GetMoneyBtn"));
+        Assert.True(RunUntil(() => Gold() == gold + 500 && pot.FindChild<UILabel>("NeedGemLabel").text == "40"));
+        Assert.Equal(diamonds - 20, Singleton<CharacterDataMgr>.Instance.GetDiamond());
+        Assert.Equal("1", pot.FindChild<UILabel>("CanSavingCountLabel").text);
+
+        TopUpTips tips = Open<TopUpTips>(() => Click(pot.FindChild("GetMoneyBtn")));
+        Assert.Equal(1, net.Server.Received().Count(id => id == (ushort)SeCLCmd.CMD_CL_USEMONEYBOX));
+        Click(tips.FindChild("CancelBtn"));
+        Click(pot.FindChild("CloseBtn"));
+        Assert.True(RunUntil(() => !UISystem.IsUIExist<SavingPotUI>()));
+    }
+
+    [Fact]
+    public void EatChickenGivesTheTablesStaminaOnce()
+    {
+        int power = Singleton<CharacterDataMgr>.Instance.GetPower();
+        EatChickenUI meal = Open<EatChickenUI>(() => ClickInTown("Btn_EatChicken"));
+
+        Click(meal.FindChild("ChongzhiBtn"));
+        Assert.True(RunUntil(() => Singleton<CharacterDataMgr>.Instance.GetPower() == power + Logic.StaticData.KGlobalTableInfo.At(0).iPowercomplementary));
+        Assert.True(RunUntil(() => meal.FindChild("ChongzhiBtn").transform.Find("Label").GetComponent<UILabel>().text == "已补充"));
+        Click(meal.FindChild("ChongzhiBtn"));
+        RunFrames(10);
+        Assert.Equal(1, net.Server.Received().Count(id => id == (ushort)SeCLCmd.CMD_CL_EATLAUNCH));
+        Click(meal.FindChild("ClolseBtn"));
+        Assert.True(RunUntil(() => !UISystem.IsUIExist<EatChickenUI>()));
     }
 }
