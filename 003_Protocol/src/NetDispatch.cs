@@ -9,7 +9,11 @@ internal partial class NetReceive
 {
     public override void OnRecvProtocol(SeLC_LoginSuccess data) { Singleton<LoginNetWork>.Instance.LoginSuccess(data); }
     public override void OnRecvProtocol(SeLC_LoginSuccessFirst data) { Singleton<LoginNetWork>.Instance.LoginSuccessFirst(); }
-    public override void OnRecvProtocol(SeLC_LoginFailed data) { ReceSeLC_LoginFailed(data); }
+    public override void OnRecvProtocol(SeLC_LoginFailed data)
+    {
+        ReceSeLC_LoginFailed(data);
+        Singleton<NetControl>.Instance.kLoginNetControlPhase.OnLoginEnd(false);
+    }
     public override void OnRecvProtocol(SeLC_Matching data) { RecSeLC_Matching(data); }
     public override void OnRecvProtocol(SeLC_MatchSuccess data) { OnRecvMatchSuccess(data); }
     public override void OnRecvProtocol(SeLC_MatchAbort data) { MatchAbort(data); }
@@ -27,6 +31,18 @@ internal partial class NetReceive
     public override void OnRecvProtocol(SeLC_UnitDataUpdate data) { SeLC_UnitDataUpdate(data); }
     public override void OnRecvProtocol(SeLC_ReLoginSuccess data) { Singleton<LoginNetWork>.Instance.ReceSeLC_ReLoginSuccess(data); }
     public override void OnRecvProtocol(SeLC_ReLoginFailed data) { Singleton<LoginNetWork>.Instance.ReceSeLC_ReLoginFailed(data); }
+    public override void OnRecvProtocol(SeLC_ChangeNameNtf data)
+    {
+        Singleton<CharacterDataMgr>.Instance.SetName(data.acName);
+        if (DelegateM.kUpdatePlayerInfoHandler != null)
+        {
+            DelegateM.kUpdatePlayerInfoHandler();
+        }
+        if (UISystem.IsUIExist<SystemSetChangeNameUI>())
+        {
+            UISystem.GetUI<SystemSetChangeNameUI>().DoClose(false);
+        }
+    }
     public override void OnRecvProtocol(SeLC_NotifyError data) { NotifyError(data.iError); }
     public override void OnRecvProtocol(SeLC_ClientData data) { Singleton<LoginNetWork>.Instance.OnClientData(data); }
     public override void OnRecvProtocol(SeLC_LeagueDataUpdate data) { UpdaLeagueData(data); }

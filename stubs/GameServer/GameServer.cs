@@ -365,6 +365,7 @@ partial class Session : SeCLProtocol
 
     void LoginSuccess()
     {
+        NewAccount();
         SeLC_LoginSuccess success = new SeLC_LoginSuccess();
         success.uPlayerID = m_kPlayer.Id;
         success.uCurTime = Now();

@@ -6,7 +6,8 @@ using Protocol;
 using UnityEngine;
 using Xunit;
 
-// A new account (nickname, the guide skipped and saved), the town's Lua activity hint, the music setting, the saved lineup.
+// A new account (nickname, the guide skipped and saved), the town's Lua activity hint, the music setting, the saved lineup,
+// the rename, and a new account that follows the guide from the intro through the tutorial battle to the town.
 [TestCaseOrderer("ByNameOrderer", "Game.Tests")]
 public class GuideTests
 {
@@ -56,6 +57,9 @@ public class GuideTests
         Program.Input("type " + form + "Nickname N");
         Program.Input("click " + form + "SureBtn");
         Assert.Equal(LoginDes.m_szNameShortErr, net.LogIn.NetInfo_LB.text);
+        Program.Input("type " + form + "Nickname admin7");
+        Program.Input("click " + form + "SureBtn");
+        Assert.Equal(LoginDes.m_szNameBannedErr, net.LogIn.NetInfo_LB.text);
         Assert.Equal(sent, net.Server.Received().Count(c => c == register));
 
         Program.Input("type " + form + "Nickname Newbie");
@@ -146,5 +150,119 @@ public class GuideTests
         Relogin("tester", "secret");
         Assert.True(NetworkFixture.RunUntil(() => Shown<TownUI>() && ArmsDataMgr.Instance.SelectArmsList.Count > 0));
         Assert.Equal(new List<int> { unit }, ArmsDataMgr.Instance.SelectArmsList);
+    }
+
+    [Fact]
+    public void F_RenameShowsAtOnceAndClosesDialog()
+    {
+        NetworkFixture.InTown();
+        Click<PlayerDateUI>("Btn_SystemSet");
+        Assert.True(NetworkFixture.RunUntil(() => Shown<SystemSetUI>()));
+        Click<SystemSetUI>("Btn_ChangeName");
+        Assert.True(NetworkFixture.RunUntil(() => Shown<SystemSetChangeNameUI>()));
+        int sent = net.Server.Received().Length;
+        string form = "UI Root/" + UISystem.GetUI<SystemSetChangeNameUI>().name + "/";
+
+        // A banned word is refused without a request.
+        Program.Input("type " + form + "Nickname admin7");
+        Click<SystemSetChangeNameUI>("Btn_OK");
+        Assert.DoesNotContain((ushort)SeCLCmd.CMD_CL_CHANGENAME, net.Server.Received().Skip(sent));
+
+        Program.Input("type " + form + "Nickname Nova");
+        Click<SystemSetChangeNameUI>("Btn_OK");
+        Assert.True(NetworkFixture.RunUntil(() => !UISystem.IsUIExist<SystemSetChangeNameUI>()));
+        Assert.Equal("Nova", CharacterDataMgr.Instance.GetName());
+        Assert.Equal("Nova", UISystem.GetUI<PlayerDateUI>().FindChild<UILabel>("Lb_PlayerName").text);
+        Assert.Equal("Nova", UISystem.GetUI<SystemSetUI>().FindChild<UILabel>("Lb_Name").text);
+
+        Click<SystemSetUI>("Btn_ChangeName");
+        Assert.True(NetworkFixture.RunUntil(() => Shown<SystemSetChangeNameUI>()));
+        Program.Input("type " + form + "Nickname Tester");
+        Click<SystemSetChangeNameUI>("Btn_OK");
+        Assert.True(NetworkFixture.RunUntil(() => !UISystem.IsUIExist<SystemSetChangeNameUI>() && CharacterDataMgr.Instance.GetName() == "Tester"));
+        Click<SystemSetUI>("Btn_Close");
+    }
+
+    // What a new account sees with the guide on, in order: a story (click it on), a highlighted screen part (tap the
+    // screen), or a highlighted button (click it, count times).
+    static readonly string[] s_kTutorial =
+    {
+        "story", "story", "story", "tap timeGuide", "tap moneyGuide",
+        "story", "tap Guide_UB09", "click CardArms0 3", "tap Guide_UB18",
+        "story", "tap Guide_UB03", "click CardArms1 3", "tap GuideUnitBg", "click CardArms1 5",
+        "tap GuideShouHuShou", "tap Guide_UB18", "click CardArms2 5",
+        "click exitBtn 1", "click Btn_Return 1", "story", "story",
+    };
+
+    static void FollowGuide(string step)
+    {
+        string[] words = step.Split(' ');
+        UISpeak speak = UISystem.GetUI<UISpeak>();
+        NewGuideUI guide = UISystem.GetUI<NewGuideUI>();
+        if (words[0] == "story")
+        {
+            Assert.True(NetworkFixture.RunUntil(() => speak.gameObject.activeSelf && speak.IsSpeakActive()), step);
+            Assert.NotEqual(string.Empty, speak.FindChild<UILabel>("MainText").text);
+            Click<UISpeak>("bottomTemplate/bg");
+            return;
+        }
+        // The step's part is lifted into the guide's panel, with its hint.
+        Assert.True(NetworkFixture.RunUntil(() => guide.IsGuideActive() && guide.FindChild(words[1]) != null), step);
+        Assert.NotEqual(string.Empty, guide.FindChild<UILabel>("conductText").text);
+        if (words[0] == "tap")
+        {
+            Click<NewGuideUI>("Spt_CollTop");
+            return;
+        }
+        for (int i = 0; i < int.Parse(words[2]); i++)
+        {
+            Assert.True(NetworkFixture.RunUntil(() => guide.FindChild(words[1]) != null), step);
+            Click<NewGuideUI>("tranPanel/" + words[1]);
+            PlayerLoop.RunFrame();
+        }
+    }
+
+    static void SkipGuide(bool skip)
+    {
+        string cfg = File.ReadAllText(Path.Combine(Application.persistentDataPath, "DebugCfg.json"));
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "DebugCfg.json"), cfg.Replace("\"bSkipGuide\":" + (!skip).ToString().ToLower(), "\"bSkipGuide\":" + skip.ToString().ToLower()));
+        Singleton<DebugCfg>.Instance.Init();
+    }
+
+    [Fact]
+    public void G_NewAccountFollowsGuideThroughTutorialToTown()
+    {
+        NetworkFixture.InTown();
+        SkipGuide(false);
+        Relogin("rookie", "pw");
+        Assert.True(NetworkFixture.RunUntil(() => net.LogIn.goNickName.activeSelf));
+        Program.Input("type UI Root/" + net.LogIn.name + "/goNickName/Nickname Rookie");
+        Program.Input("click UI Root/" + net.LogIn.name + "/goNickName/SureBtn");
+
+        // The intro's pages, then the first tutorial level (10000) with the new account's hero.
+        Assert.True(NetworkFixture.RunUntil(() => Shown<StartAnimationUI>()));
+        for (int i = 0; i < 4; i++)
+        {
+            Click<StartAnimationUI>("SkipBtn");
+        }
+        Assert.True(NetworkFixture.RunUntil(() => Shown<GameUI>()));
+        Assert.Equal(10000, LevelDataMgr.Instance.ICurLevelID);
+        foreach (string step in s_kTutorial)
+        {
+            FollowGuide(step);
+        }
+
+        // In town the barracks step points at its button; the tutorial is saved as done on the server.
+        Assert.True(NetworkFixture.RunUntil(() => Shown<TownUI>() && UISystem.GetUI<NewGuideUI>().FindChild("Btn_Barracks") != null));
+        Assert.True(GuideManager.Instance.GetStepDone(1));
+        Assert.False(GuideManager.Instance.GetStepDone(2));
+        Assert.Contains((ushort)SeCLCmd.CMD_CL_SAVECLIENTDATA, net.Server.Received());
+        Relogin("rookie", "pw");
+        Assert.True(NetworkFixture.RunUntil(() => Shown<TownUI>() && UISystem.GetUI<UISpeak>().IsSpeakActive()));
+        Assert.True(GuideManager.Instance.GetStepDone(1));
+
+        SkipGuide(true);
+        Relogin("tester", "secret");
+        Assert.True(NetworkFixture.RunUntil(() => Shown<TownUI>() && CharacterDataMgr.Instance.GetName() == "Tester"));
     }
 }

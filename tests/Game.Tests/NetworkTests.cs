@@ -139,6 +139,8 @@ public class NetworkTests : IClassFixture<NetworkFixture>
         net.LogInWith(account, password);
     }
 
+    // The refusal ends the login (LoginNetControlPhase.OnLoginEnd): no wait screen stays up and the link is dropped,
+    // so the next login (B_) starts at once.
     [Fact]
     public void A_RefusedLoginShowsNoticeAndStaysOnLogin()
     {
@@ -150,6 +152,8 @@ public class NetworkTests : IClassFixture<NetworkFixture>
         Assert.Contains(((int)SeErrorCode.SEC_NO_PLAYER).ToString(), notice.text);
         Assert.True(net.LogIn.IsVisible());
         Assert.False(UISystem.IsUIExist<TownUI>());
+        Assert.False(UISystem.GetUI<WaitUI>().ContainsWaitType(WaitUI.WaitType.WAIT_LOGIN));
+        Assert.False(UISystem.GetUI<WaitUI>().IsVisible());
     }
 
     [Fact]
