@@ -1,21 +1,31 @@
 using static Logic.BeMain;
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 //寻路系统
 namespace Logic
 {
     /// <summary>
-    /// Movement and the unit queries run here on the logic's own unit list. Agent and path hooks
-    /// keep no state and return zero, false or true.
+    /// Movement and the unit queries run here on the logic's own unit list. An agent keeps only
+    /// whether it is stopped; the other agent and path hooks keep no state and return zero, false
+    /// or true.
     /// </summary>
     public class BePathFinder : IPathFinder
     {
+        // Indices of the units whose agent is stopped (attacking, stunned, rooted): UpdateMove
+        // leaves them where they stand until ResumeUnit.
+        private readonly HashSet<int> m_kStoppedUnits = new HashSet<int>();
+
         public void AddLog(string kMsg) { }
         public void UpdateLog() { }
         public void InitMapData(int iWidth, int iHeight, int iLeftX, int iTopY, int iGridSize, int[] kGridData, Boolean b4Dir = false) { }
-        public IntPtr AddAgent(int iUnitIdx, int iUnitTypeId, int iMoveSpeed, int iObsFlag, int iCollision, int iCamp, int iUnitRace) { return IntPtr.Zero; }
-        public void DelAgent(int iUnitIdx, IntPtr pkAgent) { }
+        public IntPtr AddAgent(int iUnitIdx, int iUnitTypeId, int iMoveSpeed, int iObsFlag, int iCollision, int iCamp, int iUnitRace)
+        {
+            m_kStoppedUnits.Remove(iUnitIdx);
+            return IntPtr.Zero;
+        }
+        public void DelAgent(int iUnitIdx, IntPtr pkAgent) { m_kStoppedUnits.Remove(iUnitIdx); }
         public void SetUnitCamp(int iUnitIdx, IntPtr pkAgent, int iCamp) { }
         public int FindUnitInRect(int[] kFindUnitArray, int kFindUnitArraySize, int iCenterX, int iCenterZ, int iWidth, int iHeight, int iUnitBelong, int iCamp, int iUnitInclude)
         {
@@ -95,6 +105,10 @@ namespace Logic
                 if (kUnit == null || kUnit.IsDead() || kUnit.KAttr.uUnitRace == UnitRaceType.U_Building)
                     continue;
 
+                // A stopped agent keeps its place.
+                if (m_kStoppedUnits.Contains(kUnit.KAttr.iIdx))
+                    continue;
+
                 BeUnit kAtkTar = kUnit.WantAtkUnit;
                 // Step length for this tick. Multiplying before dividing keeps precision, e.g.
                 // speed 300 and 50 ms give 300*50/1000 = 15.
@@ -171,8 +185,8 @@ namespace Logic
             pkUnit.KAttr.iPosY = iPosZ;
             pkUnit.KAttr.iPosZ = iHeight;
         }
-        public void StopUnit(int iUnitIdx, IntPtr pkAgent) { }
-        public void ResumeUnit(int iUnitIdx, IntPtr pkAgent) { }
+        public void StopUnit(int iUnitIdx, IntPtr pkAgent) { m_kStoppedUnits.Add(iUnitIdx); }
+        public void ResumeUnit(int iUnitIdx, IntPtr pkAgent) { m_kStoppedUnits.Remove(iUnitIdx); }
         public void StopAllUnit() { }
         public void FixUnitPos(int iUnitIdx, IntPtr pkAgent, ref int iX, ref int iY, int iMaxDistance = 10) { }
         public Boolean IsPosCanStay(int iX, int iY) { return true; }

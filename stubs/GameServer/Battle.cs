@@ -1,4 +1,4 @@
-// Stand-in for the game server's level answers: stamina in the record, a won level's reward and the mop-up of a cleared level (SeCL_ClearBarrier).
+// Stand-in for the game server's level answers: the start of a level, which takes its stamina from the record, a won level's reward and the mop-up of a cleared level (SeCL_ClearBarrier).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -35,6 +35,32 @@ partial class Session
             s_kBarriers = barriers;
         }
         return s_kBarriers.Get(id);
+    }
+
+    // The level being played: SeCL_StartBarrier's, or the guard a treasure hunt picked (m_bTreasureHunt).
+    uint m_uBarrierID;
+
+    // A level starts when the player has its stamina, which it takes (refused with SEC_NO_POWER when short).
+    public override void OnRecvProtocol(SeCL_StartBarrier data)
+    {
+        Table.Barrier table = Barrier(data.uBarrierID);
+        SeLC_StartBarrierRet reply = new SeLC_StartBarrierRet();
+        reply.uBarrierID = data.uBarrierID;
+        if (table != null && m_kPlayer.Power < table.iPower)
+        {
+            reply.iResult = (int)SeErrorCode.SEC_NO_POWER;
+            Send(reply);
+            return;
+        }
+        m_uBarrierID = data.uBarrierID;
+        m_bTreasureHunt = false;
+        m_kStartArmy = data.kInitData.iArmy.Where(u => u != 0).Select(u => (uint)u).ToList();
+        Send(reply);
+        if (table != null && table.iPower > 0)
+        {
+            m_kPlayer.Power -= table.iPower;
+            Changed();
+        }
     }
 
     // A won level pays its first-clear reward once, then its repeat reward, on top of the battle's own gold.

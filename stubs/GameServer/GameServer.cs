@@ -423,19 +423,9 @@ partial class Session : SeCLProtocol
         Send(MailNtf());
     }
 
-    public override void OnRecvProtocol(SeCL_QueryTreasureTimes data)
-    {
-        Send(new SeLC_TreasureTimesRsp());
-    }
-
     public override void OnRecvProtocol(SeCL_QueryPvpShopInfo data)
     {
         Send(PvpShopInfo());
-    }
-
-    public override void OnRecvProtocol(SeCL_QueryExpeditionInfo data)
-    {
-        Send(new SeLC_ExpeditionInfo());
     }
 
     public override void OnRecvProtocol(SeCL_QueryGloryData data)
@@ -697,20 +687,17 @@ partial class Session : SeCLProtocol
 
     public override void OnRecvProtocol(SeCL_ItemSell data) { TakeItem(data.uItemGUID, data.iCount); }
 
-    // PVE: the start barrier is accepted; the game end's reported stars and gold go to the record.
-    uint m_uBarrierID;
-
-    public override void OnRecvProtocol(SeCL_StartBarrier data)
-    {
-        m_uBarrierID = data.uBarrierID;
-        SeLC_StartBarrierRet reply = new SeLC_StartBarrierRet();
-        reply.uBarrierID = data.uBarrierID;
-        Send(reply);
-    }
-
+    // PVE and expedition: the game end's reported stars and gold go to the record of the level
+    // SeCL_StartBarrier started (Battle.cs); a treasure hunt's end pays its guard (Treasure.cs).
     public override void OnRecvProtocol(SeCL_GameEnd data)
     {
         SeGameAward award = data.kAwards[0];
+        if (m_bTreasureHunt)
+        {
+            TreasureHuntEnd(award);
+            return;
+        }
+        ExpeditionEnd(award);
         BarrierRecord barrier = m_kPlayer.Barriers.FirstOrDefault(b => b.Id == m_uBarrierID);
         if (barrier == null)
         {

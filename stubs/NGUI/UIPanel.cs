@@ -1,4 +1,4 @@
-// Stand-in for NGUI: UIPanel (depth, alpha, render queue and clip region kept as state) and UIDrawCall's clipping modes
+// Stand-in for NGUI: UIPanel (depth, alpha, render queue and clip region kept as state; a moved clip offset is told to onClipMove) and UIDrawCall's clipping modes
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,6 +11,8 @@ public class UIPanel : UIRect
 {
     public enum RenderQueue { Automatic, StartAt, Explicit }
 
+    public delegate void OnClippingMoved(UIPanel panel);
+
     public static List<UIPanel> list = new List<UIPanel>();
 
     public RenderQueue renderQueue = RenderQueue.Automatic;
@@ -18,13 +20,27 @@ public class UIPanel : UIRect
     public UIDrawCall.Clipping clipping = UIDrawCall.Clipping.None;
     public Vector2 clipSoftness = new Vector2(4f, 4f);
     public Vector4 baseClipRegion = Vector4.zero;
-    public Vector2 clipOffset = Vector2.zero;
+    public OnClippingMoved onClipMove;
 
+    Vector2 mClipOffset = Vector2.zero;
     float mAlpha = 1f;
     int mDepth = 0;
 
     public override float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
     public int depth { get { return mDepth; } set { mDepth = value; } }
+
+    public Vector2 clipOffset
+    {
+        get { return mClipOffset; }
+        set
+        {
+            if (Mathf.Abs(mClipOffset.x - value.x) > 0.001f || Mathf.Abs(mClipOffset.y - value.y) > 0.001f)
+            {
+                mClipOffset = value;
+                if (onClipMove != null) onClipMove(this);
+            }
+        }
+    }
 
     public Vector4 finalClipRegion
     {

@@ -140,6 +140,7 @@ namespace UnityEngine
                 else { var l = (IList)Activator.CreateInstance(mtype); foreach (var o in items) l.Add(o); value = l; }
             }
             else if (mtype.IsPrimitive || mtype == typeof(string)) value = Convert.ChangeType(right, mtype, System.Globalization.CultureInfo.InvariantCulture);
+            else if (mtype.IsEnum) value = Enum.Parse(mtype, right);
             else value = Resolve(root, owner, right, mtype, assetName);
             if (f != null) f.SetValue(comp, value); else p.SetValue(comp, value);
         }

@@ -126,6 +126,9 @@ public class LogicTests : IDisposable
     [Fact]
     public void Battle_WithoutWinningInTime_IsLostOnTimeout()
     {
+        // The enemy's tower can't be taken, so its base never opens to the player's hero.
+        FindUnit(1, "U005").ActSetUnitInvincible(true);
+
         Run(300000);
 
         Assert.True(m_kMain.BGameOver);
@@ -188,5 +191,32 @@ public class LogicTests : IDisposable
         for (int iTime = 0; iTime <= 3000; iTime += 33)
             kUnit.Update(33);
         Assert.Equal(40, kUnit.KAttr.iUnitAtkNum);
+    }
+
+    [Fact]
+    public void Move_UnitAttackingInRange_StopsWhereItStands()
+    {
+        // U005 stands at 7000 on this map; the archer (range 400) walks toward the enemy base at
+        // 7500 and stops once the tower is in range, edge to edge.
+        BeUnit kArcher = m_kMain.ActCreateUnit("UA02", 6300, 4800, 0, 0);
+        kArcher.SetUnitMoveTargetPos(7500, 4800);
+        BeUnit kTower = FindUnit(1, "U005");
+
+        Run(8000);
+
+        Assert.True(kTower.CurHp < kTower.KAttr.iUnitMaxHp);
+        Assert.InRange(kArcher.PosX, 6400, 6600);
+    }
+
+    BeUnit FindUnit(int iCamp, string sUnitType)
+    {
+        FreeList kUnits = m_kMain.GetAllUnitList();
+        for (int i = 0; i < kUnits.Count; i++)
+        {
+            BeUnit kUnit = (BeUnit)kUnits[i].v;
+            if (kUnit != null && kUnit.KAttr.ICamp == iCamp && kUnit.KAttr.iUnitTypeID == BeSupport.IDStrToInt(sUnitType))
+                return kUnit;
+        }
+        return null;
     }
 }

@@ -5,11 +5,14 @@ using Protocol;
 using UnityEngine;
 using Xunit;
 
-// One session: level 201 is won from town first, then the record shows it cleared for the mop-up.
+// One session: the adventure's first level (201) is won from town, then the record shows it cleared
+// for the mop-up and the second level (202) opens; the third is refused once the stamina is spent.
 [TestCaseOrderer("ByNameOrderer", "Game.Tests")]
 public class PveTests
 {
     const uint Level = 201;
+    const uint NextLevel = 202;
+    const uint ThirdLevel = 203;
     const uint MopUpCard = 301;
 
     readonly NetworkFixture net;
@@ -39,12 +42,54 @@ public class PveTests
         return UISystem.IsUIExist<T>() && UISystem.GetUI<T>().IsVisible();
     }
 
-    static void OpenLevel()
+    static void OpenLevel(uint level = Level)
     {
         Click(UISystem.GetUI<TownUI>().FindChild("Btn_Adventure"));
         Assert.True(NetworkFixture.RunUntil(Shown<LevelChooseUI>));
-        Click(UISystem.GetUI<LevelChooseUI>().GetPveLevelInfoById(Level).gameObject);
+        Click(UISystem.GetUI<LevelChooseUI>().GetPveLevelInfoById(level).gameObject);
         Assert.True(NetworkFixture.RunUntil(Shown<TaskDescriptionUI>));
+    }
+
+    static bool Open(uint level)
+    {
+        return UISystem.GetUI<LevelChooseUI>().GetPveLevelInfoById(level).GetComponent<UIButton>().isEnabled;
+    }
+
+    // The lineup's free cards, tapped until it is full, from the briefing's first card slot.
+    static void FillLineup()
+    {
+        Click(UISystem.GetUI<SetUnitInfoUI>().FindChild("card0"));
+        Assert.True(NetworkFixture.RunUntil(Shown<ArmsIntoUI>));
+        // Its first frame: the race tab starts and shows its cards.
+        PlayerLoop.RunFrame();
+        ArmsIntoUI arms = UISystem.GetUI<ArmsIntoUI>();
+        for (int i = 0; i < 6 && arms.ArmsCurrentList.Count < 3; i++)
+        {
+            Click(arms.GetComponentsInChildren<CardArms>().First(c => !c.m_SpSelect.gameObject.activeSelf).gameObject);
+        }
+        Click(arms.FindChild("StartBtn"));
+        Assert.True(NetworkFixture.RunUntil(Shown<TaskDescriptionUI>));
+    }
+
+    // The briefing's start, then a card every second, in turn, as the player taps them, to the result.
+    void PlayToResult()
+    {
+        int ends = net.Server.Received().Count(c => c == (ushort)SeCLCmd.CMD_CL_GAMEEND);
+        Click(UISystem.GetUI<TaskDescriptionUI>().FindChild("startBtn"));
+        Assert.True(NetworkFixture.RunUntil(Shown<GameUI>));
+        Assert.False(Shown<WaitUI>());
+        GameUI game = UISystem.GetUI<GameUI>();
+        int frame = 0;
+        Assert.True(NetworkFixture.RunUntil(() =>
+        {
+            if (++frame % 30 == 0)
+            {
+                Click(game.FindChild("CardArms" + frame / 30 % 3));
+            }
+            return net.Server.Received().Count(c => c == (ushort)SeCLCmd.CMD_CL_GAMEEND) > ends;
+        }));
+        Assert.True(NetworkFixture.RunUntil(() => Shown<BattleResultUIPVE>() && BattleResultMgr.Instance.BRewardReveived));
+        Assert.Equal(GAMERESULT.GameWin, LevelDataMgr.Instance.CurrentResultType);
     }
 
     // The briefing's close button, then the map's return button.
@@ -59,42 +104,19 @@ public class PveTests
     }
 
     [Fact]
-    public void A_LevelWonFromTownGivesStarsAndGold()
+    public void A_LevelWonFromTownGivesStarsGoldAndTakesStamina()
     {
         int gold = CharacterDataMgr.Instance.GetGold();
+        int power = CharacterDataMgr.Instance.GetPower();
         OpenLevel();
-        Click(UISystem.GetUI<SetUnitInfoUI>().FindChild("card0"));
-        Assert.True(NetworkFixture.RunUntil(Shown<ArmsIntoUI>));
-        // Its first frame: the race tab starts and shows its cards.
-        PlayerLoop.RunFrame();
-        ArmsIntoUI arms = UISystem.GetUI<ArmsIntoUI>();
-        // The player taps cards not yet picked until the lineup is full.
-        for (int i = 0; i < 6 && arms.ArmsCurrentList.Count < 3; i++)
-        {
-            Click(arms.GetComponentsInChildren<CardArms>().First(c => !c.m_SpSelect.gameObject.activeSelf).gameObject);
-        }
-        Click(arms.FindChild("StartBtn"));
-        Assert.True(NetworkFixture.RunUntil(Shown<TaskDescriptionUI>));
+        Assert.False(Open(NextLevel));
+        FillLineup();
         Assert.Equal(3, Singleton<ArmsDataMgr>.Instance.SelectArmsList.Count);
 
-        Click(UISystem.GetUI<TaskDescriptionUI>().FindChild("startBtn"));
-        Assert.True(NetworkFixture.RunUntil(Shown<GameUI>));
-        Assert.False(Shown<WaitUI>());
-        GameUI game = UISystem.GetUI<GameUI>();
-        int frame = 0;
-        // A card every second, in turn, as the player taps them.
-        Assert.True(NetworkFixture.RunUntil(() =>
-        {
-            if (++frame % 30 == 0)
-            {
-                Click(game.FindChild("CardArms" + frame / 30 % 3));
-            }
-            return net.Server.Received().Contains((ushort)SeCLCmd.CMD_CL_GAMEEND);
-        }));
-        Assert.True(NetworkFixture.RunUntil(() => Shown<BattleResultUIPVE>() && BattleResultMgr.Instance.BRewardReveived));
+        PlayToResult();
 
         Assert.Contains((ushort)SeCLCmd.CMD_CL_STARTBARRIER, net.Server.Received());
-        Assert.Equal(GAMERESULT.GameWin, LevelDataMgr.Instance.CurrentResultType);
+        Assert.Equal(power - Logic.StaticData.KBarrierTableInfo.Get(Level).iPower, CharacterDataMgr.Instance.GetPower());
         Assert.Equal(7, LevelDataMgr.Instance.GetBarrierStar()[Level]);
         Assert.True(BattleResultMgr.Instance.iGold > 0);
         Assert.True(NetworkFixture.RunUntil(() => CharacterDataMgr.Instance.GetGold() == gold + BattleResultMgr.Instance.iGold));
@@ -145,6 +167,41 @@ public class PveTests
         Assert.DoesNotContain((ushort)SeCLCmd.CMD_CL_CLEARBARRIER, net.Server.Received().Skip(sent));
         Assert.False(UISystem.IsUIExist<MopUpRewardUI>());
         Assert.Equal(cards, ItemDataManager.GetItemNumFromIID(MopUpCard));
+        BackToTown();
+    }
+
+    [Fact]
+    public void D_SecondLevelOpensAfterTheFirstIsWonAndPlaysItsOwnMap()
+    {
+        OpenLevel(NextLevel);
+        Assert.True(Open(NextLevel));
+
+        PlayToResult();
+
+        Table.Map map = Logic.StaticData.KMapTableInfo.Get((int)Logic.StaticData.KBarrierTableInfo.Get(NextLevel).uMapID);
+        Assert.Equal("MapLevel_1_2", map.sMapClass);
+        Assert.Equal(map.sMapClass, Logic.BeMain.KLogicMain.BaseMap.GetType().Name);
+        Assert.True(NetworkFixture.RunUntil(() => LevelDataMgr.Instance.GetBarrierStar().ContainsKey(NextLevel)));
+        Assert.Equal(7, LevelDataMgr.Instance.GetBarrierStar()[NextLevel]);
+        Click(UISystem.GetUI<BattleResultUIPVE>().FindChild("exitBtn"));
+        Assert.True(NetworkFixture.RunUntil(Shown<LevelChooseUI>));
+        BackToTown();
+    }
+
+    [Fact]
+    public void E_LevelWithoutStaminaIsRefused()
+    {
+        // The record's stamina (19) paid for the first level, a mop-up and the second level.
+        OpenLevel(ThirdLevel);
+        Assert.True(CharacterDataMgr.Instance.GetPower() < Logic.StaticData.KBarrierTableInfo.Get(ThirdLevel).iPower);
+        int sent = net.Server.Received().Length;
+
+        Click(UISystem.GetUI<TaskDescriptionUI>().FindChild("startBtn"));
+
+        Assert.True(NetworkFixture.RunUntil(Shown<PlayerPowerInfoUI>));
+        Assert.DoesNotContain((ushort)SeCLCmd.CMD_CL_STARTBARRIER, net.Server.Received().Skip(sent));
+        Assert.False(Shown<GameUI>());
+        Click(UISystem.GetUI<PlayerPowerInfoUI>().FindChild("CloseBtn"));
         BackToTown();
     }
 }

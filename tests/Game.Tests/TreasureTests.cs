@@ -4,7 +4,8 @@ using Protocol;
 using UnityEngine;
 using Xunit;
 
-// The treasure hunt against its level's barrier opponent and the first expedition level, each from town.
+// The treasure hunt against its level's guard, and the expedition's levels, each from town and played through.
+[TestCaseOrderer("ByNameOrderer", "Game.Tests")]
 public class TreasureTests
 {
     readonly NetworkFixture net;
@@ -29,9 +30,35 @@ public class TreasureTests
         return UISystem.IsUIExist<T>() && UISystem.GetUI<T>().IsVisible();
     }
 
-    [Fact]
-    public void TreasureHuntFromTownStartsBarrierBattle()
+    // A card every second, in turn, as the player taps them, until the result shows the server's answer.
+    void PlayToResult()
     {
+        int ends = net.Server.Received().Count(c => c == (ushort)SeCLCmd.CMD_CL_GAMEEND);
+        Assert.True(NetworkFixture.RunUntil(Shown<GameUI>));
+        GameUI game = UISystem.GetUI<GameUI>();
+        int frame = 0;
+        Assert.True(NetworkFixture.RunUntil(() =>
+        {
+            if (++frame % 30 == 0)
+            {
+                Click(game.FindChild("CardArms" + frame / 30 % 3));
+            }
+            return net.Server.Received().Count(c => c == (ushort)SeCLCmd.CMD_CL_GAMEEND) > ends;
+        }));
+        Assert.True(NetworkFixture.RunUntil(() => Shown<BattleResultUITreasure>() && UISystem.GetUI<BattleResultUITreasure>().FindChild("ReslutTreasure").activeSelf));
+        Assert.Equal(GAMERESULT.GameWin, LevelDataMgr.Instance.CurrentResultType);
+    }
+
+    static bool Open(string level)
+    {
+        return UISystem.GetUI<ExpeditionUI>().FindChild(level).GetComponent<UIButton>().isEnabled;
+    }
+
+    [Fact]
+    public void A_TreasureHuntOnAPassedCardPlaysToResultAndPaysTheGuardsReward()
+    {
+        int gold = CharacterDataMgr.Instance.GetGold();
+        int times = TreasureNetWork.m_TreasureTimes;
         Click(UISystem.GetUI<TownUI>().FindChild("Btn_Battle"));
         Assert.True(NetworkFixture.RunUntil(Shown<TreasureUI>));
         // A full lineup is needed: the player fills it from the screen's first card slot.
@@ -49,32 +76,61 @@ public class TreasureTests
 
         Click(treasure.FindChild("StartPK"));
         Assert.True(treasure.IsStartWork());
+        // The player's level (3) draws guard 402: the player waits until the reel has passed its card.
+        Transform reel = treasure.FindChild("Scroll View").transform;
+        Transform card = null;
+        Assert.True(NetworkFixture.RunUntil(() =>
+        {
+            card = card ?? treasure.FindChild("Card402")?.transform.parent;
+            return card != null && -card.localPosition.y <= reel.localPosition.y;
+        }));
         Click(treasure.FindChild("QuickStart"));
 
         Assert.True(NetworkFixture.RunUntil(() => ClientMain.Instance.EGameState == GameState.GS_TREASURE_BARRIER && Shown<GameUI>()));
-        Assert.Contains((ushort)SeCLCmd.CMD_CL_STARTTREASUREHUNT, net.Server.Received());
         Assert.Equal(402, LevelDataMgr.Instance.ICurLevelID);
+        PlayToResult();
 
-        FighterView.Instance.DoGameOver();
+        Assert.True(BattleResultMgr.Instance.iGold >= Logic.StaticData.KBarrierTableInfo.Get(402).iFirstRewardGold);
+        Assert.True(NetworkFixture.RunUntil(() => CharacterDataMgr.Instance.GetGold() == gold + BattleResultMgr.Instance.iGold));
+        Assert.Equal(times + 1, TreasureNetWork.m_TreasureTimes);
+        Click(UISystem.GetUI<BattleResultUITreasure>().FindChild("returnBtn"));
+        Assert.True(NetworkFixture.RunUntil(Shown<TreasureUI>));
+        Click(UISystem.GetUI<TreasureUI>().FindChild("CancelBtn"));
         Assert.True(NetworkFixture.RunUntil(Shown<TownUI>));
     }
 
     [Fact]
-    public void ExpeditionFirstLevelFromTownStartsBattle()
+    public void B_ExpeditionWinIsKeptOverReloginAndTheNextLevelOpens()
     {
         Click(UISystem.GetUI<TownUI>().FindChild("Btn_expedition"));
         Assert.True(NetworkFixture.RunUntil(Shown<ExpeditionUI>));
+        Assert.False(Open("Level1"));
         Click(UISystem.GetUI<ExpeditionUI>().FindChild("Level0"));
         Assert.True(NetworkFixture.RunUntil(Shown<TaskDescriptionUI>));
         Assert.Equal(ExpeditionMgr.Instance.Data.ltMapID[0], ExpeditionMgr.Instance.UCurrentLevelMapID);
 
         Click(UISystem.GetUI<TaskDescriptionUI>().FindChild("startBtn"));
         Assert.True(NetworkFixture.RunUntil(() => ClientMain.Instance.EGameState == GameState.GS_EXPEDION && Shown<GameUI>()));
-        Assert.Contains((ushort)SeCLCmd.CMD_CL_STARTBARRIER, net.Server.Received());
-        Assert.False(UISystem.GetUI<WaitUI>().ContainsWaitType(WaitUI.WaitType.WAIT_PVESTART));
-
-        FighterView.Instance.DoGameOver();
+        PlayToResult();
+        Click(UISystem.GetUI<BattleResultUITreasure>().FindChild("returnBtn"));
         Assert.True(NetworkFixture.RunUntil(Shown<ExpeditionUI>));
+        Assert.True(Open("Level1"));
+        Click(UISystem.GetUI<ExpeditionUI>().FindChild("Btn_Return"));
+        Assert.True(NetworkFixture.RunUntil(Shown<TownUI>));
+
+        // Back to the login screen through the settings' relogin, then to the expedition again.
+        Click(UISystem.GetUI<PlayerDateUI>().FindChild("Btn_SystemSet"));
+        Assert.True(NetworkFixture.RunUntil(Shown<SystemSetUI>));
+        Click(UISystem.GetUI<SystemSetUI>().FindChild("Btn_Relogin"));
+        Assert.True(NetworkFixture.RunUntil(Shown<LogInUI>));
+        net.LogIn = UISystem.GetUI<LogInUI>();
+        net.LogInWith("tester", "secret");
+        Assert.True(NetworkFixture.RunUntil(Shown<TownUI>));
+        Click(UISystem.GetUI<TownUI>().FindChild("Btn_expedition"));
+        Assert.True(NetworkFixture.RunUntil(Shown<ExpeditionUI>));
+
+        Assert.True(ExpeditionMgr.Instance.Data.DicLevelPass[ExpeditionMgr.Instance.Data.ltMapID[0]]);
+        Assert.True(Open("Level1"));
         Click(UISystem.GetUI<ExpeditionUI>().FindChild("Btn_Return"));
         Assert.True(NetworkFixture.RunUntil(Shown<TownUI>));
     }
