@@ -12,7 +12,7 @@ public class UIWrapContent : MonoBehaviour
     bool mHorizontal;
     List<Transform> mChildren = new List<Transform>();
 
-    protected virtual void Start()
+    void Start()
     {
         mTrans = transform;
         for (Transform t = mTrans.parent; t != null && mPanel == null; t = t.parent) mPanel = t.GetComponent<UIPanel>();
@@ -24,10 +24,10 @@ public class UIWrapContent : MonoBehaviour
         WrapContent();
     }
 
-    protected virtual void OnMove(UIPanel panel) { WrapContent(); }
+    void OnMove(UIPanel panel) { WrapContent(); }
 
     // Takes the children in the order of their place along the movement and lays them out itemSize apart.
-    public void SortBasedOnScrollMovement()
+    void SortBasedOnScrollMovement()
     {
         mChildren.Clear();
         for (int i = 0; i < mTrans.childCount; ++i) mChildren.Add(mTrans.GetChild(i));
@@ -38,7 +38,7 @@ public class UIWrapContent : MonoBehaviour
     }
 
     // A child further than half the content from the clip region's centre moves the whole content's length to its other side.
-    public void WrapContent()
+    void WrapContent()
     {
         float extents = itemSize * mChildren.Count * 0.5f;
         Vector3[] corners = mPanel.worldCorners;
