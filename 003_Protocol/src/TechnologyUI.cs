@@ -127,6 +127,17 @@ public class TechnologyUI : CardInfoPageUI
 	{
         m_UnlockEffect.SetActive(false);
         m_ID = (int)CardID;
+        // The card's own skills are the slots its Unit_Feature rows name; those up to its feature index are learnt.
+        kCurCardSkills.Clear();
+        int iFeatureIndex = Singleton<PlayerUnitDataMgr>.Instance.GetUnitFeature(CardID);
+        foreach (int iIndex in kAllCardSkills.Keys)
+        {
+            if (StaticData.KUnitFeatureTableInfo.Get(m_ID, iIndex) != null)
+            {
+                kCurCardSkills[iIndex] = kAllCardSkills[iIndex];
+                kCurCardSkills[iIndex].SetSkillInfo(iIndex <= iFeatureIndex ? UnitSkillState.Unit_LearnSkill : UnitSkillState.Unit_UnLearn, m_ID, iIndex);
+            }
+        }
         SetSelfSkillInfo();
     }
 
@@ -243,6 +254,9 @@ public class TechnologyUI : CardInfoPageUI
 
         m_UnLockText.SetActive(false);
         m_UnlockNeedGoldLabel.gameObject.SetActive(false);
+        Table.UnitFeature kFeature = StaticData.KUnitFeatureTableInfo.Get(iID, index, 1);
+        m_UnlockNeedMoney = kFeature == null ? 0 : kFeature.iNeedGold;
+        m_UnlockNeedGoldLabel.text = m_UnlockNeedMoney.ToString();
     }
 #endregion
 

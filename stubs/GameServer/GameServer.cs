@@ -316,6 +316,7 @@ partial class Session : SeCLProtocol
         data.uHeroID = data.uHeroTypeID = GameServer.Code(hero.Id);
         data.iLevel = hero.Level;
         data.iRank = hero.Rank;
+        HeroEquips(data);
         return data;
     }
 
@@ -472,11 +473,6 @@ partial class Session : SeCLProtocol
         Send(new SeLC_AllLeagueData());
     }
 
-    public override void OnRecvProtocol(SeCL_QueryAllSuperUnit data)
-    {
-        Send(new SeLC_AllSuperUnitData());
-    }
-
     public override void OnRecvProtocol(SeCL_QueryAllBarrier data)
     {
         SeLC_AllBarrierData reply = new SeLC_AllBarrierData();
@@ -526,16 +522,6 @@ partial class Session : SeCLProtocol
         Send(reply);
     }
 
-    public override void OnRecvProtocol(SeCL_QueryUnitData data)
-    {
-        SeLC_AllUnitData reply = new SeLC_AllUnitData();
-        foreach (UnitRecord unit in m_kPlayer.Units)
-        {
-            reply.kUnits[reply.iUnitCnt++] = UnitData(unit);
-        }
-        Send(reply);
-    }
-
     public override void OnRecvProtocol(SeCL_LoadClientData data)
     {
         SeLC_ClientData reply = new SeLC_ClientData();
@@ -561,102 +547,6 @@ partial class Session : SeCLProtocol
         m_kServer.Save();
         LoginSuccess();
     }
-
-    // Units: unlock, level-up (also sped up or ended), feature, rank; each answered with the unit's new data.
-    UnitRecord Unit(uint id)
-    {
-        UnitRecord unit = m_kPlayer.Units.FirstOrDefault(u => GameServer.Code(u.Id) == id);
-        if (unit == null)
-        {
-            unit = new UnitRecord();
-            unit.Id = id.ToString();
-            m_kPlayer.Units.Add(unit);
-        }
-        return unit;
-    }
-
-    void UnitChanged(UnitRecord unit)
-    {
-        m_kServer.Save();
-        SeLC_UnitDataUpdate reply = new SeLC_UnitDataUpdate();
-        reply.kData = UnitData(unit);
-        reply.uCurTime = Now();
-        Send(reply);
-    }
-
-    public override void OnRecvProtocol(SeCL_UnlockUnit data) { UnitChanged(Unit(data.uUnitID)); }
-    public override void OnRecvProtocol(SeCL_LevelUpUnit data) { UnitChanged(LevelUp(Unit(data.uUnitID))); }
-    public override void OnRecvProtocol(SeCL_LevelUpUnitSpeed data) { UnitChanged(LevelUp(Unit(data.uUnitID))); }
-    public override void OnRecvProtocol(SeCL_LevelUpEnd data) { UnitChanged(Unit(data.uUnitID)); }
-
-    static UnitRecord LevelUp(UnitRecord unit)
-    {
-        unit.Level++;
-        return unit;
-    }
-
-    public override void OnRecvProtocol(SeCL_UnlockUnitFeature data)
-    {
-        UnitRecord unit = Unit(data.uUnitID);
-        unit.Feature = (int)data.iFeatureIndex;
-        UnitChanged(unit);
-    }
-
-    public override void OnRecvProtocol(SeCL_StarUpUnit data)
-    {
-        UnitRecord unit = Unit(data.uUnitID);
-        unit.Rank++;
-        UnitChanged(unit);
-    }
-
-    // Heroes, keyed by their table id: unlock / compose, level-up, star-up.
-    void HeroChanged(uint id, int levels, int ranks)
-    {
-        HeroRecord hero = m_kPlayer.Heroes.FirstOrDefault(h => GameServer.Code(h.Id) == id);
-        if (hero == null)
-        {
-            hero = new HeroRecord();
-            hero.Id = id.ToString();
-            m_kPlayer.Heroes.Add(hero);
-        }
-        else
-        {
-            hero.Level += levels;
-            hero.Rank += ranks;
-        }
-        m_kServer.Save();
-        SeLC_HeroDataUpdate reply = new SeLC_HeroDataUpdate();
-        reply.kData = HeroData(hero);
-        Send(reply);
-    }
-
-    public override void OnRecvProtocol(SeCL_UnlockHero data) { HeroChanged(data.uHeroID, 0, 0); }
-    public override void OnRecvProtocol(SeCL_ComposeHero data) { HeroChanged(data.uHeroID, 0, 0); }
-    public override void OnRecvProtocol(SeCL_LevelUpHero data) { HeroChanged(data.uHeroID, 1, 0); }
-    public override void OnRecvProtocol(SeCL_StarUpHero data) { HeroChanged(data.uHeroID, 0, 1); }
-
-    // Magic cards: unlock, level-up.
-    void MagicChanged(uint id, int levels)
-    {
-        MagicRecord magic = m_kPlayer.Magics.FirstOrDefault(m => GameServer.Code(m.Id) == id);
-        if (magic == null)
-        {
-            magic = new MagicRecord();
-            magic.Id = id.ToString();
-            m_kPlayer.Magics.Add(magic);
-        }
-        else
-        {
-            magic.Level += levels;
-        }
-        m_kServer.Save();
-        SeLC_MagicDataUpdate reply = new SeLC_MagicDataUpdate();
-        reply.kData = MagicData(magic);
-        Send(reply);
-    }
-
-    public override void OnRecvProtocol(SeCL_UnlockMagic data) { MagicChanged(data.uMagicID, 0); }
-    public override void OnRecvProtocol(SeCL_MagicLevelUp data) { MagicChanged(data.uMagicID, 1); }
 
     // Items: using or selling takes them from the record.
     void TakeItem(ulong guid, int count)

@@ -110,11 +110,21 @@ namespace UnityEngine
         static readonly MethodInfo s_memberwise = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
         static void RemapFields(object c, Dictionary<Object, Object> map, int depth)
         {
+            object fresh = null;
             foreach (var f in FieldsOf(c.GetType()))
             {
                 var v = f.GetValue(c);
-                if (v != null) f.SetValue(c, CopyValue(v, map, depth));
+                if (v == null) continue;
+                // A component's value of a type Unity does not serialize is not copied: the copy holds what its own
+                // field initializer gives.
+                if (depth == 0 && c is Component && Unserialized(v)) f.SetValue(c, f.GetValue(fresh ??= Activator.CreateInstance(c.GetType(), true)));
+                else f.SetValue(c, CopyValue(v, map, depth));
             }
+        }
+        static bool Unserialized(object v)
+        {
+            var t = v.GetType();
+            return !t.IsValueType && !t.IsSerializable && !(v is Object) && !(v is Delegate) && !(v is IEnumerable);
         }
         // What Unity's serialization does to a copied field: references into the copied tree go to the copies,
         // delegates are not kept, arrays, lists and [Serializable] class values are copied.

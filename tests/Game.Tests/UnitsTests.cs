@@ -4,7 +4,9 @@ using Protocol;
 using UnityEngine;
 using Xunit;
 
-// Barracks, heroes, magic cards and super units, from town, against the stand-in server.
+// Barracks, heroes, magic cards and super units, from town, against the stand-in server: each step is paid
+// from the record at its table cost, and refused without a request when the record is short.
+[TestCaseOrderer("ByNameOrderer", "Game.Tests")]
 public class UnitsTests
 {
     readonly NetworkFixture net;
@@ -35,63 +37,134 @@ public class UnitsTests
         return UISystem.GetUI<T>();
     }
 
-    [Fact]
-    public void BarracksLevelsUpAUnitCard()
+    static int Gold()
+    {
+        return Singleton<CharacterDataMgr>.Instance.GetGold();
+    }
+
+    static int Items(uint id)
+    {
+        return Client.ItemDataManager.GetItemNumFromIID(id);
+    }
+
+    static uint Id(string code)
+    {
+        return (uint)Logic.BeSupport.IDStrToInt(code);
+    }
+
+    // A tip with this text shows, and no request of this kind goes out.
+    void Refused(string tip, SeCLCmd cmd)
+    {
+        int sent = net.Server.Received().Length;
+        Assert.True(NetworkFixture.RunUntil(() => GameObject.Find("UI Root").transform.Cast<Transform>()
+            .Any(t => t.name == "Tips(Clone)" && t.Find("msg").GetComponent<UILabel>().text == tip)));
+        Thread.Sleep(200);
+        Assert.DoesNotContain((ushort)cmd, net.Server.Received().Skip(sent));
+    }
+
+    static ChooseArmInfoUI OpenUnit(string code)
     {
         Click(UISystem.GetUI<TownUI>().FindChild("Btn_Barracks"));
-        BarracksUI barracks = Shown<BarracksUI>();
-        uint ua01 = (uint)Logic.BeSupport.IDStrToInt("UA01");
-        BarracksCard card = barracks.GetComponentsInChildren<BarracksCard>().First(c => c.CurrentID == ua01);
-        Assert.Equal("1", card.LVLabel.text);
-
+        BarracksCard card = Shown<BarracksUI>().GetComponentsInChildren<BarracksCard>().First(c => c.CurrentID == Id(code));
         Click(card.transform.Find("Card").gameObject);
-        ChooseArmInfoUI info = barracks.ChooseArmInfoUI;
-        Assert.True(info.gameObject.activeInHierarchy);
+        return UISystem.GetUI<BarracksUI>().ChooseArmInfoUI;
+    }
+
+    static void CloseBarracks()
+    {
+        Click(UISystem.GetUI<BarracksUI>().ChooseArmInfoUI.FindChild("CloseBtn"));
+        Click(UISystem.GetUI<BarracksUI>().FindChild("BarracksToMainUI_btn"));
+        Shown<TownUI>();
+    }
+
+    [Fact]
+    public void A_UnitAtThePlayersLevelIsNotLevelledUp()
+    {
+        ChooseArmInfoUI info = OpenUnit("UA02");
+
+        Click(info.FindChild("GoldUpdate_btn"));
+
+        Refused("兵种等级不能超过角色等级", SeCLCmd.CMD_CL_LEVELUPUNIT);
+        Assert.Equal("3", info.FindChild<UILabel>("UnitLevel").text);
+        CloseBarracks();
+    }
+
+    [Fact]
+    public void B_BarracksLevelsUpAUnitForItsTableCost()
+    {
+        int gold = Gold(), badges = Items(4001);
+        ChooseArmInfoUI info = OpenUnit("UA01");
+        BarracksCard card = UISystem.GetUI<BarracksUI>().GetComponentsInChildren<BarracksCard>().First(c => c.CurrentID == Id("UA01"));
         Assert.Equal("1", info.FindChild<UILabel>("UnitLevel").text);
+        Assert.Equal("100", info.FindChild<UILabel>("NeedGold").text);
+
         Click(info.FindChild("GoldUpdate_btn"));
 
         Assert.True(NetworkFixture.RunUntil(() => info.FindChild<UILabel>("UnitLevel").text == "2"));
-        Assert.Contains((ushort)SeCLCmd.CMD_CL_LEVELUPUNIT, net.Server.Received());
-        Assert.Equal(2, Singleton<PlayerUnitDataMgr>.Instance.GetLevelById(ua01));
+        Assert.Equal(2, Singleton<PlayerUnitDataMgr>.Instance.GetLevelById(Id("UA01")));
         Assert.Equal("2", card.LVLabel.text);
-
-        Click(info.FindChild("CloseBtn"));
-        Assert.False(info.gameObject.activeInHierarchy);
-        Click(barracks.FindChild("BarracksToMainUI_btn"));
-        Shown<TownUI>();
+        Assert.True(NetworkFixture.RunUntil(() => Gold() == gold - 100 && Items(4001) == badges - 1));
+        Assert.Equal((gold - 100).ToString(), UISystem.GetUI<BarracksUI>().FindChild<UILabel>("Lb_PlayerGold").text);
+        CloseBarracks();
     }
 
     [Fact]
-    public void UnitAtThePlayersLevelIsNotLevelledUp()
+    public void C_RankUpIsPaidThenRankAndLevelShortOfBadgesAreRefused()
     {
-        Click(UISystem.GetUI<TownUI>().FindChild("Btn_Barracks"));
-        BarracksUI barracks = Shown<BarracksUI>();
-        uint ua02 = (uint)Logic.BeSupport.IDStrToInt("UA02");
-        BarracksCard card = barracks.GetComponentsInChildren<BarracksCard>().First(c => c.CurrentID == ua02);
-        Click(card.transform.Find("Card").gameObject);
-        ChooseArmInfoUI info = barracks.ChooseArmInfoUI;
-        int sent = net.Server.Received().Length;
+        int gold = Gold(), badges = Items(4001);
+        ChooseArmInfoUI info = OpenUnit("UA01");
+        Click(info.FindChild("DegreeElevationBtn6"));
 
+        Click(info.FindChild("UnlockBtn"));
+
+        Assert.True(NetworkFixture.RunUntil(() => Singleton<PlayerUnitDataMgr>.Instance.GetRankLevelByID(Id("UA01")) == 2));
+        Assert.True(NetworkFixture.RunUntil(() => Gold() == gold - 500 && Items(4001) == badges - 5));
+        Click(info.FindChild("UnlockBtn"));
+        Refused("升阶材料不足！", SeCLCmd.CMD_CL_STARUPUNIT);
         Click(info.FindChild("GoldUpdate_btn"));
-
-        Assert.True(NetworkFixture.RunUntil(() => GameObject.Find("UI Root/Tips(Clone)/msg") != null));
-        Assert.Equal("兵种等级不能超过角色等级", GameObject.Find("UI Root/Tips(Clone)/msg").GetComponent<UILabel>().text);
-        Thread.Sleep(200);
-        Assert.DoesNotContain((ushort)SeCLCmd.CMD_CL_LEVELUPUNIT, net.Server.Received().Skip(sent));
-        Assert.Equal("3", info.FindChild<UILabel>("UnitLevel").text);
-
-        Click(info.FindChild("CloseBtn"));
-        Click(barracks.FindChild("BarracksToMainUI_btn"));
-        Shown<TownUI>();
+        Refused("碎片不足！", SeCLCmd.CMD_CL_LEVELUPUNIT);
+        Assert.Equal(2, Singleton<PlayerUnitDataMgr>.Instance.GetLevelById(Id("UA01")));
+        CloseBarracks();
     }
 
     [Fact]
-    public void HeroCardWithEnoughShardsRecruitsTheHero()
+    public void D_FeatureChosenOnTheTechnologyPageIsUnlockedForItsGold()
     {
+        int gold = Gold();
+        ChooseArmInfoUI info = OpenUnit("UA01");
+        Click(info.FindChild("TechnologyToggleBtn2"));
+        Click(info.FindChild("UnitSkill1"));
+        Assert.Equal("300", info.FindChild<UILabel>("UnlockNeedGoldLabel").text);
+
+        Click(info.FindChild("m_BtnSkillUnlock"));
+
+        Assert.True(NetworkFixture.RunUntil(() => Singleton<PlayerUnitDataMgr>.Instance.GetUnitFeature(Id("UA01")) == 1));
+        Assert.Contains((ushort)SeCLCmd.CMD_CL_UNLOCKUNITFEATURE, net.Server.Received());
+        Assert.True(NetworkFixture.RunUntil(() => Gold() == gold - 300));
+        CloseBarracks();
+    }
+
+    [Fact]
+    public void E_LockedUnitIsUnlockedWithItsShards()
+    {
+        Assert.False(Singleton<ArmsDataMgr>.Instance.IsUnitUnLock((int)Id("UB07")));
+        ChooseArmInfoUI info = OpenUnit("UB07");
+
+        Assert.True(NetworkFixture.RunUntil(() => Singleton<ArmsDataMgr>.Instance.IsUnitUnLock((int)Id("UB07"))));
+        Assert.Contains((ushort)SeCLCmd.CMD_CL_UNLOCKUNIT, net.Server.Received());
+        Assert.True(NetworkFixture.RunUntil(() => Items(4002) == 0));
+        Assert.True(NetworkFixture.RunUntil(() => info.gameObject.activeInHierarchy && info.IUnitID == (int)Id("UB07")));
+        Assert.Equal(1, Singleton<PlayerUnitDataMgr>.Instance.GetRankLevelByID(Id("UB07")));
+        CloseBarracks();
+    }
+
+    [Fact]
+    public void F_HeroCardWithEnoughShardsRecruitsTheHero()
+    {
+        int shards = Items(2001);
         Click(UISystem.GetUI<TownUI>().FindChild("Btn_Hero"));
         HeroSystemUI heroes = Shown<HeroSystemUI>();
-        uint ua04 = (uint)Logic.BeSupport.IDStrToInt("UA04");
-        HeroProInro card = heroes.GetComponentsInChildren<HeroProInro>().First(c => c.pyHeroData.HeroID == ua04);
+        HeroProInro card = heroes.GetComponentsInChildren<HeroProInro>().First(c => c.pyHeroData.HeroID == Id("UA04"));
         Assert.True(card.spLock.gameObject.activeSelf);
         Assert.True(card.m_zhaoSprite.enabled);
 
@@ -99,18 +172,45 @@ public class UnitsTests
 
         Click(Shown<RewardUI>().FindChild("Sure_T"));
         Assert.Contains((ushort)SeCLCmd.CMD_CL_COMPOSEHERO, net.Server.Received());
-        Assert.Equal(1, Singleton<CharacterHeroMgr>.Instance.GetPlayerHeroByID(ua04).Level);
+        Assert.Equal(1, Singleton<CharacterHeroMgr>.Instance.GetPlayerHeroByID(Id("UA04")).Level);
         Assert.False(card.spLock.gameObject.activeSelf);
+        Assert.False(card.m_zhaoSprite.enabled);
+        Assert.Equal(shards - 10, Items(2001));
         Assert.False(UISystem.IsUIExist<RewardUI>());
 
+        Click(heroes.FindChild("CloseBtn"));
         Click(heroes.FindChild("closeBtn1"));
         Shown<TownUI>();
         Assert.False(UISystem.IsUIExist<HeroSystemUI>());
     }
 
     [Fact]
-    public void MagicCardLevelsUp()
+    public void G_HeroIsLevelledAndStarredUpThenShortOfShards()
     {
+        int gold = Gold(), shards = Items(2001);
+        Click(UISystem.GetUI<TownUI>().FindChild("Btn_Hero"));
+        HeroSystemUI heroes = Shown<HeroSystemUI>();
+        Click(heroes.GetComponentsInChildren<HeroProInro>().First(c => c.pyHeroData.HeroID == Id("UA04")).transform.Find("HeroCard").gameObject);
+        Click(heroes.FindChild("UpLevelTab"));
+        Assert.Equal("200", heroes.FindChild("UpLevel").transform.Find("m_MoneyLabel").GetComponent<UILabel>().text);
+
+        Click(heroes.FindChild("m_UpBtn"));
+        Assert.True(NetworkFixture.RunUntil(() => HeroSystemUI.HeroData.Level == 2 && Gold() == gold - 200));
+        Click(heroes.FindChild("UpStarTab"));
+        Click(heroes.FindChild("m_UpStarBtn"));
+        Assert.True(NetworkFixture.RunUntil(() => HeroSystemUI.HeroData.Rank == 2 && Gold() == gold - 1200 && Items(2001) == shards - 10));
+
+        Click(heroes.FindChild("m_UpStarBtn"));
+        Refused("材料不足", SeCLCmd.CMD_CL_STARUPHERO);
+        Assert.Equal(2, Singleton<CharacterHeroMgr>.Instance.GetPlayerHeroByID(Id("UA04")).Rank);
+        Click(heroes.FindChild("closeBtn1"));
+        Shown<TownUI>();
+    }
+
+    [Fact]
+    public void H_MagicCardLevelsUpThenShortOfScrollsIsRefused()
+    {
+        int gold = Gold();
         Click(UISystem.GetUI<TownUI>().FindChild("Btn_Magic"));
         MagicPageUI page = Shown<MagicPageUI>();
         MagicCardInfo card = page.GetComponentsInChildren<MagicCardInfo>().First(c => c.GetMagicID() == 1);
@@ -120,22 +220,20 @@ public class UnitsTests
         Click(card.transform.Find("UpLevelBtn").gameObject);
 
         Assert.True(NetworkFixture.RunUntil(() => name.text.EndsWith("LV.2")));
-        Assert.Contains((ushort)SeCLCmd.CMD_CL_MAGICLEVELUP, net.Server.Received());
         Assert.Equal(2, Singleton<CharacterMagicMgr>.Instance.GetMagicLevelByID(1));
+        Assert.True(NetworkFixture.RunUntil(() => Gold() == gold - 500 && Items(3001) == 0));
+        Click(card.transform.Find("UpLevelBtn").gameObject);
+        Refused("升级条件不足~", SeCLCmd.CMD_CL_MAGICLEVELUP);
 
         Click(page.FindChild("CloseBtn"));
         Assert.True(NetworkFixture.RunUntil(() => !UISystem.IsUIExist<MagicPageUI>()));
     }
 
     [Fact]
-    public void SuperUnitCardWithEnoughShardsUnlocksTheUnit()
+    public void I_SuperUnitOpenedFromTownIsUnlockedWithItsShards()
     {
-        // No town button leads here (the barracks' super-unit tab says it is not open yet); the town's
-        // own handler opens the screen, as its prefab message would.
-        TownUI town = UISystem.GetUI<TownUI>();
-        town.SendMessage("OnOpenSuperUnitWnd", town.gameObject);
+        Click(UISystem.GetUI<TownUI>().FindChild("Btn_SuperUnit"));
         SuperUnitUI page = Shown<SuperUnitUI>();
-        int us01 = Logic.BeSupport.IDStrToInt("US01");
         SuperUnitCard card = page.GetComponentsInChildren<SuperUnitCard>().Single();
         Assert.Equal("至尊战士", card.m_NameLable.text);
         Assert.True(card.m_CallBtn.activeSelf);
@@ -143,12 +241,14 @@ public class UnitsTests
         Click(card.m_spBg.gameObject);
 
         Click(Shown<RewardUI>().FindChild("Sure_T"));
-        Assert.Contains((ushort)SeCLCmd.CMD_CL_UNLOCKSPUNIT, net.Server.Received());
-        Assert.True(SuperUnitDataMgr.Instance.IsUnLockByID(us01));
+        Assert.True(SuperUnitDataMgr.Instance.IsUnLockByID(Logic.BeSupport.IDStrToInt("US01")));
+        Assert.Equal(0, Items(6001));
         Assert.False(card.m_CallBtn.activeSelf);
         GameObject info = page.FindChild("UnitInfo");
         Assert.True(info.activeSelf);
         Assert.Equal("1", page.FindChild<UILabel>("UnitLevel").text);
+        Click(page.FindChild("UpGradeBtn"));
+        Refused("材料不足，请点击图标查看来源", SeCLCmd.CMD_CL_LEVELUPSPUNIT);
 
         Click(info.transform.Find("CloseBtn").gameObject);
         Click(page.FindChild("BarracksToMainUI_btn"));
