@@ -98,6 +98,7 @@ internal partial class NetReceive
     public override void OnRecvProtocol(SeLC_SPUnitDataUpdate data) { Singleton<SuperUnitNetWork>.Instance.SetUpdateSuperUnit(data); }
     public override void OnRecvProtocol(SeLC_GamePlayerNetDead data) { GeMain.Instance.PvpOnPlayerNetDead(data.uPlayerID, data.iFrame); }
     public override void OnRecvProtocol(SeLC_GamePlayerReEnter data) { GeMain.Instance.PvpOnPlayerReEnter(data.uPlayerID, data.iFrame); }
+    public override void OnRecvProtocol(SeLC_LuaScriptCmd data) { LuaUtil.CallMethod(data.acCmdFuction, data.acParam); }
 }
 
 /// <summary>

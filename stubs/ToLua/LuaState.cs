@@ -1,5 +1,8 @@
-// Stand-in for ToLua/uLua's LuaState, LuaTable, LuaFunction: wrappers over an NLua interpreter; scripts come through LuaStatic.Load.
+// Stand-in for ToLua/uLua's LuaState, LuaTable, LuaFunction: wrappers over an NLua interpreter; scripts come through LuaStatic.Load;
+// the C# classes reach Lua by name, as ToLua's generated binder registers them.
 using System;
+using System.Collections.Generic;
+using System.Reflection;
 using System.Text;
 
 namespace LuaInterface
@@ -11,10 +14,84 @@ namespace LuaInterface
 
         public LuaState()
         {
+            // ToLua's strings are UTF-8, as the scripts are.
+            nlua.State.Encoding = Encoding.UTF8;
             nlua.RegisterFunction("__tolua_search", this, GetType().GetMethod("Search"));
             nlua.RegisterFunction("print", typeof(LuaState).GetMethod("Print"));
             nlua.DoString("table.insert(package.searchers, 2, __tolua_search) __tolua_search = nil");
+            nlua.RegisterFunction("__tolua_type", this, GetType().GetMethod("TypeName"));
+            nlua.RegisterFunction("__tolua_table", this, GetType().GetMethod("Table"));
+            statics = (NLua.LuaFunction)nlua.DoString(Binder)[0];
         }
+
+        // ToLua's binder makes each class a global by its name, reaches static members through instances too and
+        // hands a Lua table to C# as its LuaTable; here a global no script set looks the class up on first use.
+        const string Binder = @"
+local typeName, toTable = __tolua_type, __tolua_table
+__tolua_type, __tolua_table = nil, nil
+local load_assembly, import_type = luanet.load_assembly, luanet.import_type
+local function class(assembly, full)
+    load_assembly(assembly)
+    return import_type(full)
+end
+setmetatable(_G, { __index = function(g, name)
+    local found = type(name) == 'string' and typeName(name)
+    if not found then return nil end
+    local value = class(found:match('([^\t]*)\t(.*)'))
+    rawset(g, name, value)
+    return value
+end })
+local functionMeta = debug.getregistry().luaNet_function
+local call = functionMeta.__call
+functionMeta.__call = function(f, ...)
+    if f == toTable then return call(f, ...) end
+    local args = table.pack(...)
+    for i = 1, args.n do
+        if type(args[i]) == 'table' then args[i] = toTable(args[i]) end
+    end
+    return call(f, table.unpack(args, 1, args.n))
+end
+return function(object, assembly, full)
+    local meta = getmetatable(object)
+    if type(object) ~= 'userdata' or meta == nil or meta.__tolua then return end
+    meta.__tolua = true
+    local index = meta.__index
+    meta.__index = function(o, key)
+        local ok, value = pcall(index, o, key)
+        if ok then return value end
+        local static = class(assembly, full)[key]
+        if static == nil then error(value, 2) end
+        return static
+    end
+end";
+
+        readonly NLua.LuaFunction statics;
+        readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+
+        // "assembly<tab>full name" of the class a script names (global namespace first, then UnityEngine's), or null.
+        public string TypeName(string name)
+        {
+            Type found;
+            if (!types.TryGetValue(name, out found))
+            {
+                foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+                {
+                    string assemblyName = assembly.GetName().Name;
+                    if (assembly.IsDynamic || assemblyName.StartsWith("System") || assemblyName.StartsWith("Microsoft") || assemblyName.StartsWith("NLua") || assemblyName.StartsWith("KeraLua")
+                        || assemblyName.StartsWith("xunit") || assemblyName.StartsWith("testhost") || assemblyName == "mscorlib" || assemblyName == "netstandard") continue;
+                    Type[] all;
+                    try { all = assembly.GetTypes(); } catch (ReflectionTypeLoadException e) { all = e.Types; }
+                    foreach (Type t in all)
+                        if (t != null && t.Name == name && t.DeclaringType == null && Rank(t) < Rank(found)) found = t;
+                }
+                types[name] = found;
+            }
+            return found == null ? null : found.Assembly.GetName().Name + "\t" + found.FullName;
+        }
+
+        static int Rank(Type t) { return t == null ? 3 : string.IsNullOrEmpty(t.Namespace) ? 0 : t.Namespace == "UnityEngine" ? 1 : 2; }
+
+        public LuaTable Table(NLua.LuaTable t) { return new LuaTable(t, this); }
 
         public object Search(string name)
         {
@@ -43,7 +120,13 @@ namespace LuaInterface
             set
             {
                 int dot = fullPath.LastIndexOf('.');
-                if (dot < 0) { nlua[fullPath] = ToLua(value); return; }
+                if (dot < 0)
+                {
+                    nlua[fullPath] = ToLua(value);
+                    if (value != null && !(value is string) && !value.GetType().IsPrimitive && !(value is LuaTable) && !(value is LuaFunction))
+                        statics.Call(value, value.GetType().Assembly.GetName().Name, value.GetType().FullName);
+                    return;
+                }
                 LuaTable parent = this[fullPath.Substring(0, dot)] as LuaTable;
                 if (parent == null) throw new LuaException("no table to set " + fullPath + " in");
                 parent[fullPath.Substring(dot + 1)] = value;

@@ -21,7 +21,7 @@ public class StartThenNetworkFirst : ITestCollectionOrderer
     public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
     {
         string[] first = { nameof(LogicTests), nameof(ProtocolTests), nameof(StartTests), nameof(NetworkTests),
-            nameof(PveTests), nameof(ShopTests), nameof(UnitsTests), nameof(SocialTests), nameof(GuideTests), nameof(TreasureTests) };
+            nameof(PveTests), nameof(ShopTests), nameof(UnitsTests), nameof(SocialTests), nameof(GuideTests), nameof(TreasureTests), nameof(LuaTests) };
         return testCollections.OrderBy(c => first.Select((n, i) => c.DisplayName.Contains(n) ? i : first.Length).Min())
             .ThenBy(c => c.DisplayName);
     }
