@@ -172,7 +172,7 @@ public class LuaTests
         Assert.False(take.isEnabled);
         int before = ItemCount(301);
 
-        // The first gift after thirty seconds online.
+        // The first gift after thirty seconds online (each Run waits up to twenty).
         Assert.True(Run(() => take.isEnabled) || Run(() => take.isEnabled));
         Assert.Equal("点击领奖", town.FindChild<UILabel>("OnlineLabel").text);
         Click(take.gameObject);
