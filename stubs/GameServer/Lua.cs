@@ -43,11 +43,6 @@ partial class Session
     // The time each player's online gift counts from: the last activity query (after login and at the day's change).
     static readonly Dictionary<uint, DateTime> s_kOnlineSince = new Dictionary<uint, DateTime>();
 
-    static string TableText(string name)
-    {
-        return File.ReadAllText(Path.Combine(UnityEngine.Application.dataPath, "Data", "text", name + ".xml"));
-    }
-
     static void LoadActivityTables()
     {
         if (s_kLoginGifts != null)
