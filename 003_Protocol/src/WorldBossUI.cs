@@ -117,6 +117,8 @@ public class WorldBossUI : UIBase
             TextTip.Instance.ShowTextTips("挑战冷却中");
             return;
         }
+        // The fight changes the ranking, so it is asked for again when this screen next shows.
+        Singleton<PVPRankDataMrg>.Instance.PVPFightListData.Clear();
         WorldBossNetwork.Instance.ChallengeBossReq();
     }
 

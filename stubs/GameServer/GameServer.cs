@@ -710,6 +710,7 @@ partial class Session : SeCLProtocol
 
     public override void OnRecvProtocol(SeCL_GameEnd data)
     {
+        if (EndMatch(data)) return;
         SeGameAward award = data.kAwards[0];
         BarrierRecord barrier = m_kPlayer.Barriers.FirstOrDefault(b => b.Id == m_uBarrierID);
         if (barrier == null)
@@ -793,7 +794,8 @@ partial class Session : SeCLProtocol
     {
         SeSC_QuerySelfToplistByType reply = new SeSC_QuerySelfToplistByType();
         reply.uType = request.uType;
-        reply.iValue = request.uType == (uint)SeToplistType.STT_LEVEL ? m_kPlayer.Level : m_kPlayer.PvpExp;
+        reply.iValue = ToplistValue(request.uType)(m_kPlayer);
+        reply.iIndex = ToplistIndex(request.uType);
         Send(reply);
     }
 
@@ -801,7 +803,9 @@ partial class Session : SeCLProtocol
     {
         SeSC_ChallengeBossInfo reply = new SeSC_ChallengeBossInfo();
         reply.uBossID = request.uBossID;
-        reply.iBossCurHP = reply.iBossMaxHP = BossHP;
+        reply.iBossMaxHP = BossMaxHP(request.uBossID);
+        reply.iBossCurHP = BossHPLeft(request.uBossID);
+        reply.iBossDamage = BossTotal(request.uBossID);
         Send(reply);
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the console start (`dotnet run --project stubs/GameServer -- --port N [--data file]`).
+// Stand-in for the game's server: the console start (`dotnet run --project stubs/GameServer -- --port N [--data file] [--match-speed N]`).
 using System;
 using System.Threading;
 
@@ -12,6 +12,7 @@ static class Program
         {
             if (args[i] == "--port") port = int.Parse(args[i + 1]);
             if (args[i] == "--data") dataFile = args[i + 1];
+            if (args[i] == "--match-speed") Match.Speed = int.Parse(args[i + 1]);
         }
         GameServer server = GameServer.Start(port, dataFile);
         Console.WriteLine("[GameServer] listening on 127.0.0.1:" + server.Port + ", players in " + dataFile);

@@ -1,4 +1,4 @@
-// Stand-in for the game's social server: friends (requests, answers, deletion, the list), player look-ups, rankings and renaming.
+// Stand-in for the game's social server: friends (requests, answers, deletion, the list), player look-ups, rankings (the world boss's from the damage kept) and renaming.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -132,11 +132,25 @@ partial class Session
         Send(reply);
     }
 
-    // Rankings over every player record: league by PVP points, world boss by damage (none kept here), level.
+    // Rankings over every player record: league by PVP points, world boss by the best damage done to today's boss, level.
+    internal Func<PlayerRecord, int> ToplistValue(uint type)
+    {
+        uint bossID = TodayBossID();
+        return type == (uint)SeToplistType.STT_LEVEL ? p => p.Level
+            : type == (uint)SeToplistType.STT_LEAGUE ? p => p.PvpExp
+            : p => p.BossDamages.Where(d => d.BossId == bossID).Sum(d => d.Best);
+    }
+
+    // The player's place (from 1) in a ranking.
+    internal int ToplistIndex(uint type)
+    {
+        Func<PlayerRecord, int> value = ToplistValue(type);
+        return m_kServer.m_kPlayers.Count(p => value(p) > value(m_kPlayer)) + 1;
+    }
+
     internal void QueryToplist(SeCS_QueryToplistByType request)
     {
-        Func<PlayerRecord, int> value = request.uType == (uint)SeToplistType.STT_LEVEL ? p => p.Level
-            : request.uType == (uint)SeToplistType.STT_LEAGUE ? p => p.PvpExp : p => 0;
+        Func<PlayerRecord, int> value = ToplistValue(request.uType);
         List<PlayerRecord> ranked = m_kServer.m_kPlayers.OrderByDescending(value).ToList();
         SeSC_TypeToplist reply = new SeSC_TypeToplist();
         reply.uType = request.uType;

@@ -1,6 +1,11 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
 using Protocol;
 using UnityEngine;
 using Xunit;
@@ -15,6 +20,7 @@ public class SocialTests
     public SocialTests()
     {
         net = NetworkFixture.InTown();
+        Match.Speed = 8;
     }
 
     static bool RunUntil(Func<bool> done)
@@ -137,8 +143,20 @@ public class SocialTests
         Assert.False(UISystem.IsUIExist<PVPBattleRank>());
     }
 
+    // A battle runs in real time (the match clock faster, see the constructor) until its result screen shows.
+    static T Result<T>() where T : UIBase
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        while (!(UISystem.IsUIExist<T>() && UISystem.GetUI<T>().IsVisible()) && clock.Elapsed.TotalSeconds < 120)
+        {
+            PlayerLoop.RunFrame();
+            Thread.Sleep(1);
+        }
+        return Shown<T>();
+    }
+
     [Fact]
-    public void D_WorldBossChallengeStartsBossBattle()
+    public void D_WorldBossBattleRunsToResultAndDamageIsKept()
     {
         Click(UISystem.GetUI<TownUI>().FindChild("Btn_BOSS"));
         Shown<WorldBossUI>();
@@ -146,16 +164,35 @@ public class SocialTests
         WorldBossUI boss = Shown<WorldBossUI>();
         Assert.Equal("100000", boss.FindChild<UILabel>("BossHpLabel").text);
         Click(boss.FindChild("ChallengeBtn"));
-
         Assert.True(RunUntil(() => ClientMain.Instance.EGameState == GameState.GS_WORLDBOSS && UISystem.IsUIExist<WorldBloodBar>()));
         Assert.Equal(901, LevelDataMgr.Instance.ICurLevelID);
 
-        FighterView.Instance.DoGameOver();
+        WorldBossBattleResultUI result = Result<WorldBossBattleResultUI>();
+        string damage = Logic.GeMain.Instance.IGetStar[0].ToString();
+        Assert.NotEqual("0", damage);
+        Assert.True(RunUntil(() => result.FindChild<UILabel>("AllHurtLabel").text == damage));
+        Click(result.FindChild("retryBtn"));
+
+        boss = Shown<WorldBossUI>();
+        Assert.True(RunUntil(() => boss.FindChild<UILabel>("SelfDamageLabel").text == damage && boss.FindChild("Rank0") != null));
+        Assert.Equal((100000 - int.Parse(damage)).ToString(), boss.FindChild<UILabel>("BossHpLabel").text);
+        Assert.Equal("Tester", UISystem.FindChildInGameObject<UILabel>(boss.FindChild("Rank0"), "NameLabel").text);
+        Assert.Equal(damage, UISystem.FindChildInGameObject<UILabel>(boss.FindChild("Rank0"), "DamageLabel").text);
+        Click(boss.FindChild("CloseBtn"));
         Shown<TownUI>();
     }
 
+    // The result screen shows its buttons after its opening.
+    static void LeavePvpResult()
+    {
+        BattleResultUIPVP result = Result<BattleResultUIPVP>();
+        Assert.True(RunUntil(() => result.FindChild<BoxCollider>("Before").enabled));
+        Click(result.FindChild("Before"));
+        Click(result.FindChild("exitBtn"));
+    }
+
     [Fact]
-    public void E_PvpMatchStartsBattleAgainstRobot()
+    public void E_PvpMatchAgainstRobotRunsToResultAndRecord()
     {
         Click(UISystem.GetUI<TownUI>().FindChild("Btn_PVP"));
         PVPMatchUI match = Shown<PVPMatchUI>();
@@ -167,11 +204,21 @@ public class SocialTests
         Assert.Equal(LevelDataMgr.PVPTYPE.PVPST_1V1, LevelDataMgr.Instance.PVPType);
         Assert.Equal(2, Logic.GeMain.Instance.m_kAllPlayer.Count);
         Assert.Contains(Logic.GeMain.Instance.m_kAllPlayer.Values, p => p.acName.StartsWith("电脑AI"));
+        Result<BattleResultUIPVP>();
+        Assert.Contains((ushort)SeCLCmd.CMD_CL_GAMELOADOK, net.Server.Received());
+        Assert.True(RunUntil(() => Client.BattleResultMgr.Instance.iPvpExp > 0));
+        LeavePvpResult();
 
-        // No match commands are relayed here, so the battle is left as its result screen leaves it.
-        FighterView.Instance.DoGameOver();
+        Click(Shown<TownUI>().FindChild("Btn_PVP"));
+        match = Shown<PVPMatchUI>();
+        Assert.True(RunUntil(() => PVPMatchUIDataMgr.Instance.PVPRecordList.Count == 1));
+        Click(match.FindChild("RankRecord"));
+        PvpRaceRecordUI record = Shown<PvpRaceRecordUI>();
+        Assert.Equal("Tester", UISystem.FindChild<UILabel>(record.FindChild("pvpResult0"), "BlueTeam/Player0/Name").text);
+        Assert.Equal("电脑AI", UISystem.FindChild<UILabel>(record.FindChild("pvpResult0"), "RedTeam/Player0/Name").text);
+        Click(record.FindChild("CloseBtn"));
+        Click(match.FindChild("BTN_Close"));
         Shown<TownUI>();
-        Assert.False(UISystem.IsUIExist<GameUI>() && UISystem.GetUI<GameUI>().IsVisible());
     }
 
     [Fact]
@@ -194,5 +241,106 @@ public class SocialTests
         Assert.Contains((ushort)SeCLCmd.CMD_CL_CHAT, net.Server.Received().Skip(sent));
         Click(chat.FindChild("CloseBtn"));
         Assert.False(UISystem.IsUIExist<UIChat>());
+    }
+
+    // The friend's own client: a second session on the server that reads every message it gets.
+    class FriendSession
+    {
+        readonly NetworkStream m_kStream;
+        public readonly ConcurrentQueue<byte[]> Received = new ConcurrentQueue<byte[]>();
+
+        public FriendSession(int port)
+        {
+            m_kStream = new TcpClient("127.0.0.1", port).GetStream();
+            Thread reader = new Thread(() =>
+            {
+                byte[] length = new byte[4];
+                while (Read(length))
+                {
+                    byte[] data = new byte[BitConverter.ToInt32(length, 0)];
+                    if (!Read(data)) return;
+                    Received.Enqueue(data);
+                }
+            });
+            reader.IsBackground = true;
+            reader.Start();
+            Send(new SeCA_PlayerLogin { acAccount = "friend", acPassword = "secret" });
+        }
+
+        bool Read(byte[] buffer)
+        {
+            for (int read = 0, n; read < buffer.Length; read += n)
+            {
+                try { n = m_kStream.Read(buffer, read, buffer.Length - read); } catch (IOException) { return false; }
+                if (n <= 0) return false;
+            }
+            return true;
+        }
+
+        public void Send(IProtocol message)
+        {
+            MemoryStream stream = new MemoryStream();
+            ProtocolWriter writer = new ProtocolWriter(stream);
+            writer.Write(0);
+            message.ToStream(writer);
+            writer.Flush();
+            byte[] data = stream.ToArray();
+            BitConverter.GetBytes(data.Length - 4).CopyTo(data, 0);
+            m_kStream.Write(data, 0, data.Length);
+        }
+
+        public T Wait<T>() where T : IProtocol, new()
+        {
+            T message = new T();
+            byte[] data = null;
+            Assert.True(RunUntil(() => (data = Received.FirstOrDefault(d => BitConverter.ToUInt16(d, 0) == message.kHeader.ID)) != null));
+            message.FromStream(new ProtocolReader(new MemoryStream(data)));
+            return message;
+        }
+
+        public void Close()
+        {
+            m_kStream.Close();
+        }
+    }
+
+    [Fact]
+    public void G_FriendChallengeStartsMatchOfBothSessions()
+    {
+        FriendSession friend = new FriendSession(net.Server.Port);
+        friend.Wait<SeLC_LoginSuccess>();
+        Click(UISystem.GetUI<TownUI>().FindChild("Btn_BuddySystem"));
+        BuddySystemUI buddy = Shown<BuddySystemUI>();
+        Click(buddy.FindChild("Btn0"));
+        Assert.True(RunUntil(() => Cards(buddy).Length == 1));
+        Click(UISystem.FindChildInGameObject(Cards(buddy)[0].gameObject, "PK"));
+        Click(buddy.FindChild("StartPK"));
+
+        SeLC_ChallengeRequest request = friend.Wait<SeLC_ChallengeRequest>();
+        Assert.Equal("Tester", request.acPlayerName);
+        SeCL_ChallengeJoin join = new SeCL_ChallengeJoin { uChallengeID = request.uChallengeID };
+        string[] army = { "UA01", "UA02", "UB06" };
+        for (int i = 0; i < join.kInitData.iArmy.Length; i++)
+        {
+            join.kInitData.iArmy[i] = i < army.Length ? Logic.BeSupport.IDStrToInt(army[i]) : -1;
+        }
+        join.kInitData.kHero.uHeroTypeID = (uint)Logic.BeSupport.IDStrToInt("UH01");
+        friend.Send(join);
+        Assert.Equal(2, friend.Wait<SeLC_MatchSuccess>().iPlayerCnt);
+        friend.Send(new SeCL_GameLoadOK());
+
+        Shown<GameUI>();
+        Assert.Equal(new[] { "Friend", "Tester" }, Logic.GeMain.Instance.m_kAllPlayer.Values.Select(p => p.acName).OrderBy(n => n));
+        Assert.True(RunUntil(() => Logic.GeMain.MaxGameFrame > 12));
+        friend.Wait<SeLC_GameCmd>();
+
+        // The challenger gives up; the friend is told the challenger left.
+        Click(UISystem.GetUI<GameUI>().FindChild("ExitBtn"));
+        Click(Shown<PVPStopUI>().FindChild("GiveUpBtn"));
+        Assert.Equal(20001u, friend.Wait<SeLC_GamePlayerLeave>().uPlayerID);
+        friend.Close();
+        LeavePvpResult();
+        Click(Shown<PVPMatchUI>().FindChild("BTN_Close"));
+        Shown<TownUI>();
     }
 }
