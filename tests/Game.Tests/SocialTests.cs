@@ -163,6 +163,7 @@ public class SocialTests
         ChooseArms();
         WorldBossUI boss = Shown<WorldBossUI>();
         Assert.Equal("100000", boss.FindChild<UILabel>("BossHpLabel").text);
+        Assert.True(RunUntil(() => boss.FindChild("Rank0") != null));
         Click(boss.FindChild("ChallengeBtn"));
         Assert.True(RunUntil(() => ClientMain.Instance.EGameState == GameState.GS_WORLDBOSS && UISystem.IsUIExist<WorldBloodBar>()));
         Assert.Equal(901, LevelDataMgr.Instance.ICurLevelID);
