@@ -90,12 +90,12 @@ partial class Session
     }
 
     // A new match replaces whatever match or boss fight the session was still in.
-    static void StartMatch(uint matchID, SeGamePlayerInfo[] players, List<Session> humans, object serverLock)
+    void StartMatch(uint matchID, SeGamePlayerInfo[] players, List<Session> humans)
     {
-        Match match = new Match(serverLock, matchID, players, humans);
+        Match match = new Match(m_kServer, matchID, players, humans);
         SeLC_MatchSuccess success = new SeLC_MatchSuccess();
         success.uMatchID = matchID;
-        success.iRandomSeed = humans[0].m_kServer.m_kRandom.Next();
+        success.iRandomSeed = m_kServer.m_kRandom.Next();
         success.iPlayerCnt = players.Length;
         players.CopyTo(success.kPlayers, 0);
         foreach (Session session in humans)
@@ -119,7 +119,7 @@ partial class Session
         robot.kAddedData.iLevel = m_kPlayer.Level;
         // The name the client gives a robot (ClientMain.PrepareRaceDataForAI), kept in the race history.
         robot.kAddedData.acPlayerName = "电脑AI";
-        StartMatch(data.uMatchID, new[] { PlayerInfo(data.kInitData), robot }, new List<Session> { this }, m_kServer);
+        StartMatch(data.uMatchID, new[] { PlayerInfo(data.kInitData), robot }, new List<Session> { this });
     }
 
     public override void OnRecvProtocol(SeCL_GameLoadOK data)
@@ -283,7 +283,7 @@ partial class Session
         response.uChallengeID = challenge.Id;
         challenge.Challenger.Send(response);
         StartMatch((uint)LevelDataMgr.PVPTYPE.PVPST_1V1, new[] { challenge.Player, PlayerInfo(data.kInitData) },
-            new List<Session> { challenge.Challenger, this }, m_kServer);
+            new List<Session> { challenge.Challenger, this });
     }
 
     public override void OnRecvProtocol(SeCL_ChallengeReject data)
