@@ -543,6 +543,7 @@ partial class Session : SeCLProtocol
     // SeCL_StartBarrier started (Battle.cs); a treasure hunt's end pays its guard (Treasure.cs).
     public override void OnRecvProtocol(SeCL_GameEnd data)
     {
+        if (EndMatch(data)) return;
         SeGameAward award = data.kAwards[0];
         if (m_bTreasureHunt)
         {
@@ -632,7 +633,8 @@ partial class Session : SeCLProtocol
     {
         SeSC_QuerySelfToplistByType reply = new SeSC_QuerySelfToplistByType();
         reply.uType = request.uType;
-        reply.iValue = request.uType == (uint)SeToplistType.STT_LEVEL ? m_kPlayer.Level : m_kPlayer.PvpExp;
+        reply.iValue = ToplistValue(request.uType)(m_kPlayer);
+        reply.iIndex = ToplistIndex(request.uType);
         Send(reply);
     }
 
@@ -640,7 +642,9 @@ partial class Session : SeCLProtocol
     {
         SeSC_ChallengeBossInfo reply = new SeSC_ChallengeBossInfo();
         reply.uBossID = request.uBossID;
-        reply.iBossCurHP = reply.iBossMaxHP = BossHP;
+        reply.iBossMaxHP = BossMaxHP(request.uBossID);
+        reply.iBossCurHP = BossHPLeft(request.uBossID);
+        reply.iBossDamage = BossTotal(request.uBossID);
         Send(reply);
     }
 
