@@ -658,7 +658,7 @@ public class GuideManager
 
     /// <summary>
     /// Resumes the paused game and drops frame triggers before clearing undone steps, so no guide
-    /// is left holding the game stopped.
+    /// is left holding the game stopped, nor marked in process (TownUI then queues its popups again).
     /// </summary>
     public void ClearAllState()
     {
@@ -675,6 +675,7 @@ public class GuideManager
                 kv.Value.ClearAllState();
             }
         }
+        GuideStep.SetGuideProcess(false);
     }
 
     public void AddFrameTrigger(int step)

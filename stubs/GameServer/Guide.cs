@@ -1,8 +1,14 @@
 // Stand-in for the game server's part in a new account's guide: what a new account starts with.
+using System.Linq;
+
 partial class Session
 {
-    // A new account (no hero yet) gets the hero the guide's tutorial levels send into battle (ClientMain.NewPlayerLearMap)
-    // and the units of the guide's default lineup (GameDefine.SystemGuidUnit, ArmsDataMgr.SetDefaultCard).
+    static Table.AccountlevelConfig s_kAccountLevelTable;
+
+    // A new account (no hero yet) gets the hero the guide's tutorial levels send into battle (ClientMain.NewPlayerLearMap),
+    // one the hero screen opens (HeroProInro.CanShow); the units of the guide's default lineup (GameDefine.SystemGuidUnit,
+    // ArmsDataMgr.SetDefaultCard); its level's full stamina (AccountLevel iMaxPower) for the guide's first levels; and what
+    // the guide's forced star-up of that hero costs at its rank (step 13, Hero_Rank), which no earlier level or draw pays.
     void NewAccount()
     {
         if (m_kPlayer.Heroes.Count > 0)
@@ -10,8 +16,15 @@ partial class Session
             return;
         }
         HeroRecord hero = new HeroRecord();
-        hero.Id = "UH01";
+        hero.Id = "UA04";
         m_kPlayer.Heroes.Add(hero);
+        Table.HeroRank rank = Load(ref s_kHeroRankTable).Get((int)GameServer.Code(hero.Id), hero.Rank);
+        ItemRecord item = new ItemRecord();
+        item.Guid = m_kPlayer.Items.Count == 0 ? 1 : m_kPlayer.Items.Max(i => i.Guid) + 1;
+        item.Id = rank.uCostItemID;
+        item.Count = rank.iCostItemNum;
+        m_kPlayer.Items.Add(item);
+        m_kPlayer.Gold += rank.iGold;
         foreach (string id in GameDefine.SystemGuidUnit)
         {
             if (!m_kPlayer.Units.Exists(u => u.Id == id))
@@ -21,6 +34,7 @@ partial class Session
                 m_kPlayer.Units.Add(unit);
             }
         }
+        m_kPlayer.Power = Load(ref s_kAccountLevelTable).Get((uint)m_kPlayer.Level).iMaxPower;
         m_kServer.Save();
     }
 }

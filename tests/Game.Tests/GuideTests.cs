@@ -7,7 +7,8 @@ using UnityEngine;
 using Xunit;
 
 // A new account (nickname, the guide skipped and saved), the town's Lua activity hint, the music setting, the saved lineup,
-// the rename, and a new account that follows the guide from the intro through the tutorial battle to the town.
+// the rename, and a new account that follows the guide from the intro through the tutorial battle and its town steps to
+// the mouse level (steps 1-23).
 [TestCaseOrderer("ByNameOrderer", "Game.Tests")]
 public class GuideTests
 {
@@ -184,7 +185,8 @@ public class GuideTests
     }
 
     // What a new account sees with the guide on, in order: a story (click it on), a highlighted screen part (tap the
-    // screen), or a highlighted button (click it, count times).
+    // screen), a highlighted button (click it, count times; a path under the lifted part), a unit's card in a lifted
+    // barracks grid, the battle played to its result or its next guide step, or a plain click/type on a screen.
     static readonly string[] s_kTutorial =
     {
         "story", "story", "story", "tap timeGuide", "tap moneyGuide",
@@ -193,6 +195,42 @@ public class GuideTests
         "tap GuideShouHuShou", "tap Guide_UB18", "click CardArms2 5",
         "click exitBtn 1", "click Btn_Return 1", "story", "story",
     };
+
+    // Town: the barracks (steps 2-3), the second tutorial level (4), the draws (5-7), level 1-1 (8), the hero's
+    // equipment and star (9-14), levels 1-2..1-4 with the barracks between them (15-21), the rename (22), then levels
+    // 1-5 and 1-6, after which the mouse level's story (23) points at that hidden level.
+    static readonly string[] s_kTown =
+    {
+        "click Btn_Barracks 1", "card GridShooter UA02", "click TechnologyToggleBtn2 1",
+        "click Technology/UnitSkill/UnitSkill1 1", "click Technology/m_BtnSkillUnlock 1", "tap UnitSkill1", "story",
+        "click CloseBtn 1", "click BarracksToMainUI_btn 1", "click Btn_Center 1",
+        "story", "click CardArms0 5", "tap GuideUpScience", "click ScienceBg 1", "click 1 1", "tap ShowMoJingBg",
+        "tap GuideWinBg", "play", "press BattleResultPVE(Clone)/exitBtn",
+        "click Btn_Return 1", "story", "story", "click Btn_LuckDraw 1", "click DrawBtn0 1", "click Sure_Btn 1",
+        "click DrawBtn2 1", "press RewardUI(Clone)/Sure_T", "click Sure_Btn 1", "click return_Btn 1",
+        "click Btn_Adventure 1", "click PVELevel0 1", "click startBtn 1", "story", "play", "click exitBtn 1",
+        "click Btn_Return 1", "story", "click Btn_Hero 1", "click GridHero1/card1/HeroCard 1",
+        "click Equip0 1", "click m_upLevelBtn 1", "click Equip1 1", "click m_upLevelBtn 1", "click Equip2 1",
+        "click m_upLevelBtn 1", "click Equip3 1", "click m_upLevelBtn 1", "story", "click UpStarTab 1",
+        "click m_UpStarBtn 1", "click CloseBtn 1", "click closeBtn1 1",
+        "click Btn_Adventure 1", "click PVELevel1 1", "click startBtn 1", "play", "click exitBtn 1",
+        "click Btn_Return 1", "story", "click Btn_Barracks 1", "card GridAssistor UB06", "click TechnologyToggleBtn2 1",
+        "click Technology/UnitSkill/UnitSkill1 1", "click Technology/m_BtnSkillUnlock 1", "tap UnitSkill1",
+        "click CloseBtn 1", "click BarracksToMainUI_btn 1",
+        "story", "click Btn_Adventure 1", "click PVELevel2 1", "click startBtn 1", "play", "story", "click ScienceBg 1",
+        "click 1 1", "play", "click exitBtn 1",
+        "click Btn_Return 1", "story", "click Btn_Barracks 1", "card GridTanker UB12", "click TechnologyToggleBtn2 1",
+        "click Technology/UnitSkill/UnitSkill1 1", "click Technology/m_BtnSkillUnlock 1", "tap UnitSkill1",
+        "click CloseBtn 1", "click BarracksToMainUI_btn 1",
+        "story", "click Btn_Adventure 1", "click PVELevel3 1", "click startBtn 1", "play", "click exitBtn 1",
+        "click Btn_Return 1", "story", "type SystemSetChangeNameUI(Clone)/Nickname Captain",
+        "press SystemSetChangeNameUI(Clone)/Btn_OK", "story", "press LevelUpReward(Clone)/Panel/SureBtn",
+        "press TownUI(Clone)/Btn_Adventure", "press " + Level + "PVELevel4", "press TaskDescriptionUI(Clone)/startBtn",
+        "play", "press BattleResultPVE(Clone)/exitBtn", "press " + Level + "PVELevel5",
+        "press TaskDescriptionUI(Clone)/startBtn", "play", "click exitBtn 1", "story",
+    };
+
+    const string Level = "LevelChooseUI(Clone)/PveLevelMap/MapRoot/Chapter1/LevelRoot/";
 
     static void FollowGuide(string step)
     {
@@ -206,20 +244,56 @@ public class GuideTests
             Click<UISpeak>("bottomTemplate/bg");
             return;
         }
+        if (words[0] == "press" || words[0] == "type")
+        {
+            string path = "UI Root/" + words[1];
+            Assert.True(NetworkFixture.RunUntil(() => GameObject.Find(path) != null), step);
+            Program.Input(words[0] == "press" ? "click " + path : "type " + path + " " + words[2]);
+            return;
+        }
+        if (words[0] == "play")
+        {
+            PlayUntilResultOrGuide();
+            return;
+        }
         // The step's part is lifted into the guide's panel, with its hint.
-        Assert.True(NetworkFixture.RunUntil(() => guide.IsGuideActive() && guide.FindChild(words[1]) != null), step);
+        string part = words[1].Split('/')[0];
+        Transform lifted = guide.FindChild("tranPanel").transform;
+        Assert.True(NetworkFixture.RunUntil(() => guide.IsGuideActive() && lifted.Find(part) != null), step);
         Assert.NotEqual(string.Empty, guide.FindChild<UILabel>("conductText").text);
         if (words[0] == "tap")
         {
             Click<NewGuideUI>("Spt_CollTop");
             return;
         }
+        if (words[0] == "card")
+        {
+            int unit = Logic.BeSupport.IDStrToInt(words[2]);
+            BarracksCard card = lifted.Find(part).GetComponentsInChildren<BarracksCard>().First(c => c.CurrentID == unit);
+            Click<NewGuideUI>("tranPanel/" + part + "/" + card.name + "/Card");
+            return;
+        }
         for (int i = 0; i < int.Parse(words[2]); i++)
         {
-            Assert.True(NetworkFixture.RunUntil(() => guide.FindChild(words[1]) != null), step);
+            Assert.True(NetworkFixture.RunUntil(() => lifted.Find(part) != null), step);
             Click<NewGuideUI>("tranPanel/" + words[1]);
             PlayerLoop.RunFrame();
         }
+    }
+
+    // The battle's cards tapped in turn, as PveTests plays, until its result, or until the guide shows a story or a part.
+    static void PlayUntilResultOrGuide()
+    {
+        int frame = 0;
+        Assert.True(NetworkFixture.RunUntil(() =>
+        {
+            if (++frame % 30 == 0 && Shown<GameUI>())
+            {
+                Click<GameUI>("ArmsContainer/CardArms" + frame / 30 % 3);
+            }
+            return Shown<BattleResultUIPVE>() || UISystem.GetUI<UISpeak>().IsSpeakActive() || UISystem.GetUI<NewGuideUI>().IsGuideActive();
+        }));
+        Assert.True(!Shown<BattleResultUIPVE>() || LevelDataMgr.Instance.CurrentResultType == GAMERESULT.GameWin);
     }
 
     static void SkipGuide(bool skip)
@@ -247,19 +321,22 @@ public class GuideTests
         }
         Assert.True(NetworkFixture.RunUntil(() => Shown<GameUI>()));
         Assert.Equal(10000, LevelDataMgr.Instance.ICurLevelID);
-        foreach (string step in s_kTutorial)
+        foreach (string step in s_kTutorial.Concat(s_kTown))
         {
             FollowGuide(step);
         }
 
-        // In town the barracks step points at its button; the tutorial is saved as done on the server.
-        Assert.True(NetworkFixture.RunUntil(() => Shown<TownUI>() && UISystem.GetUI<NewGuideUI>().FindChild("Btn_Barracks") != null));
-        Assert.True(GuideManager.Instance.GetStepDone(1));
-        Assert.False(GuideManager.Instance.GetStepDone(2));
-        Assert.Contains((ushort)SeCLCmd.CMD_CL_SAVECLIENTDATA, net.Server.Received());
+        // The mouse level's step points at that level; steps 1-22 come back done from the server at the next login,
+        // where the town restarts step 23 from the adventure button.
+        Assert.True(NetworkFixture.RunUntil(() => UISystem.GetUI<NewGuideUI>().FindChild("HideLevel0") != null));
+        Assert.Equal("Captain", CharacterDataMgr.Instance.GetName());
+        FollowGuide("press LevelChooseUI(Clone)/Btn_Return");
+        Assert.True(NetworkFixture.RunUntil(() => Shown<TownUI>()));
         Relogin("rookie", "pw");
-        Assert.True(NetworkFixture.RunUntil(() => Shown<TownUI>() && UISystem.GetUI<UISpeak>().IsSpeakActive()));
-        Assert.True(GuideManager.Instance.GetStepDone(1));
+        Assert.True(NetworkFixture.RunUntil(() => Shown<TownUI>() && UISystem.GetUI<NewGuideUI>().IsGuideActive()
+            && UISystem.GetUI<NewGuideUI>().FindChild("Btn_Adventure") != null));
+        Assert.True(Enumerable.Range(1, 22).All(GuideManager.Instance.GetStepDone));
+        Assert.False(GuideManager.Instance.GetStepDone(23));
 
         SkipGuide(true);
         Relogin("tester", "secret");
