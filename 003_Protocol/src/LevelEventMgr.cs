@@ -57,9 +57,9 @@ internal static class LevelEventMgr
 		
     public static void ClickMouseLevel()
     {
-        // The mouse challenge guide (step 23) only restarts when level 206 (1-6) is cleared and level
+        // The mouse challenge guide (step 23) only restarts when level 106 is cleared and level
         // 70103 is not, and the whole guide is not finished.
-        if (Singleton<LevelDataMgr>.Instance.GetLevelSuccess(206) && !Singleton<LevelDataMgr>.Instance.GetLevelSuccess(70103))
+        if (Singleton<LevelDataMgr>.Instance.GetLevelSuccess(106) && !Singleton<LevelDataMgr>.Instance.GetLevelSuccess(70103))
         {
             if (!GuideManager.Instance.BFinish)
             {
@@ -145,9 +145,9 @@ internal static class LevelEventMgr
         GuideManager.Instance.ForceCall(21, 2, true, false, true);
         ChangeNameGuideMgr.ClickReturnToTownBtn();
 
-        // Same level 206 and 70103 test as in ClickMouseLevel; here step 23 jumps to sub-step 2
+        // Same level 106 and 70103 test as in ClickMouseLevel; here step 23 jumps to sub-step 2
         // and the level-up popup is hidden so it does not cover the guide.
-        if (Singleton<LevelDataMgr>.Instance.GetLevelSuccess(206))
+        if (Singleton<LevelDataMgr>.Instance.GetLevelSuccess(106))
         {
             if (!Singleton<LevelDataMgr>.Instance.GetLevelSuccess(70103))
             {
@@ -219,8 +219,8 @@ internal static class LevelEventMgr
         GuideManager.Instance.ForceCall(15, 3, true, false, true);  //Step 16-3 点击超链接退出到城镇 
         GuideManager.Instance.ForceCall(18, 7, true, false, true);
         GuideManager.Instance.ForceCall(21, 4, true, false, true);
-        // Step 23 only starts from the result screen of level 206 (1-6).
-        if (Singleton<LevelDataMgr>.Instance.ICurLevelID == 206)
+        // Step 23 only starts from the result screen of level 106.
+        if (Singleton<LevelDataMgr>.Instance.ICurLevelID == 106)
         {
             GuideManager.Instance.ForceCall(23, 0, true, false, true);
         }

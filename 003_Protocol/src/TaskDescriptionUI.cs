@@ -564,9 +564,9 @@ public class TaskDescriptionUI:UIBase
             return;
 
         #region 新手引导10 -- 戳头像界面开始对战，关卡引导最后一步( 相机会发生角度变化，全屏遮盖挡不住像素部分，所以放在这里结束！)
-        // Level 204 (1-4) during the guide finishes the guide here, because the camera turn after start
+        // Level 104 during the guide finishes the guide here, because the camera turn after start
         // leaves pixels the full-screen mask cannot cover.
-        if (Singleton<LevelDataMgr>.Instance.ICurLevelID == 204 && GuideManager.Instance.IsInGuideProcess())
+        if (Singleton<LevelDataMgr>.Instance.ICurLevelID == 104 && GuideManager.Instance.IsInGuideProcess())
         {
             UpdateUI.Instance.bLevelUpReward = true;
         }

@@ -10,9 +10,9 @@ using Xunit;
 [TestCaseOrderer("ByNameOrderer", "Game.Tests")]
 public class PveTests
 {
-    const uint Level = 201;
-    const uint NextLevel = 202;
-    const uint ThirdLevel = 203;
+    const uint Level = 101;
+    const uint NextLevel = 102;
+    const uint ThirdLevel = 103;
     const uint MopUpCard = 301;
 
     readonly NetworkFixture net;
