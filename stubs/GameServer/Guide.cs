@@ -5,13 +5,13 @@ partial class Session
 {
     static Table.AccountlevelConfig s_kAccountLevelTable;
 
-    // A new account (no hero yet) gets the hero the guide's tutorial levels send into battle (ClientMain.NewPlayerLearMap),
+    // A new account (no hero or unit yet) gets the hero the guide's tutorial levels send into battle (ClientMain.NewPlayerLearMap),
     // one the hero screen opens (HeroProInro.CanShow); the units of the guide's default lineup (GameDefine.SystemGuidUnit,
     // ArmsDataMgr.SetDefaultCard); its level's full stamina (AccountLevel iMaxPower) for the guide's first levels; and what
     // the guide's forced star-up of that hero costs at its rank (step 13, Hero_Rank), which no earlier level or draw pays.
     void NewAccount()
     {
-        if (m_kPlayer.Heroes.Count > 0)
+        if (m_kPlayer.Heroes.Count > 0 || m_kPlayer.Units.Count > 0)
         {
             return;
         }
