@@ -228,6 +228,7 @@ public class GuideTests
         "press TownUI(Clone)/Btn_Adventure", "press " + Level + "PVELevel4", "press TaskDescriptionUI(Clone)/startBtn",
         "play", "press BattleResultPVE(Clone)/exitBtn", "press " + Level + "PVELevel5",
         "press TaskDescriptionUI(Clone)/startBtn", "play", "click exitBtn 1", "story",
+        "click HideLevel0 1", "click startBtn 1", "play",
     };
 
     const string Level = "LevelChooseUI(Clone)/PveLevelMap/MapRoot/Chapter1/LevelRoot/";
@@ -326,10 +327,21 @@ public class GuideTests
             FollowGuide(step);
         }
 
-        // The mouse level's step points at that level; steps 1-22 come back done from the server at the next login,
-        // where the town restarts step 23 from the adventure button.
-        Assert.True(NetworkFixture.RunUntil(() => UISystem.GetUI<NewGuideUI>().FindChild("HideLevel0") != null));
+        // The mouse level (Funny_Map_01_2) hands the player its magic 4, and at its frame 600 the guide stops the battle
+        // at the magic button. Its magic (MagicalID4) is cast by a press on that button and a release on the battlefield,
+        // which a click can't send: the battle is given up there.
+        NewGuideUI guide = UISystem.GetUI<NewGuideUI>();
+        Assert.True(NetworkFixture.RunUntil(() => guide.FindChild("tranPanel").transform.Find("BtnSkill") != null));
+        Assert.Equal("点击使用魔法", guide.FindChild<UILabel>("conductText").text);
+        Assert.Equal(4u, Singleton<GameUIDataMgr>.Instance.MagicData.uMagicID);
         Assert.Equal("Captain", CharacterDataMgr.Instance.GetName());
+        FollowGuide("press GameUI(Clone)/ExitBtn");
+        FollowGuide("press PVEResultUI(Clone)/exitBtn");
+
+        // Given up, the levels show the mouse level's story and pointer again. Steps 1-22 come back done from the server
+        // at the next login, where the town restarts step 23 from the adventure button.
+        FollowGuide("story");
+        Assert.True(NetworkFixture.RunUntil(() => guide.FindChild("HideLevel0") != null));
         FollowGuide("press LevelChooseUI(Clone)/Btn_Return");
         Assert.True(NetworkFixture.RunUntil(() => Shown<TownUI>()));
         Relogin("rookie", "pw");
