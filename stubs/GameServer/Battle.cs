@@ -1,4 +1,4 @@
-// Stand-in for the game server's level answers: the start of a level, which takes its stamina from the record, a won level's reward and the mop-up of a cleared level (SeCL_ClearBarrier).
+// Stand-in for the game server's level answers: the start of a level, which takes its stamina from the record, a won level's reward, the mop-up of a cleared level (SeCL_ClearBarrier), and the player's level-up from the exp these give.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -60,6 +60,22 @@ partial class Session
         {
             m_kPlayer.Power -= table.iPower;
             Changed();
+        }
+    }
+
+    // The player's level rises while its exp reaches its level's AccountLevel iNeedExp (what is left over carries on), up to
+    // the table's last level; each level adds the stamina Global iPowerlevelup gives (PlayerLevelUp shows both). Run before
+    // each base data update (Changed), which every exp the server gives (a level's end, a mop-up, an item) is sent with.
+    void LevelUpFromExp()
+    {
+        Table.AccountlevelConfig levels = Load(ref s_kAccountLevelTable);
+        for (Table.Accountlevel level = levels.Get((uint)m_kPlayer.Level);
+            level != null && levels.Get((uint)m_kPlayer.Level + 1) != null && m_kPlayer.Exp >= level.iNeedExp;
+            level = levels.Get((uint)m_kPlayer.Level))
+        {
+            m_kPlayer.Exp -= level.iNeedExp;
+            m_kPlayer.Level++;
+            m_kPlayer.Power += Globals().iPowerlevelup;
         }
     }
 

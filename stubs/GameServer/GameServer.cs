@@ -18,7 +18,7 @@ class UnitRecord
     public int Feature;
 }
 
-class HeroRecord
+partial class HeroRecord
 {
     public string Id = "";
     public int Level = 1;
@@ -316,7 +316,7 @@ partial class Session : SeCLProtocol
         data.uHeroID = data.uHeroTypeID = GameServer.Code(hero.Id);
         data.iLevel = hero.Level;
         data.iRank = hero.Rank;
-        HeroEquips(data);
+        HeroEquips(data, hero);
         return data;
     }
 
@@ -331,6 +331,7 @@ partial class Session : SeCLProtocol
 
     void Changed()
     {
+        LevelUpFromExp();
         m_kServer.Save();
         SeLC_BaseDataUpdate update = new SeLC_BaseDataUpdate();
         update.kData = BaseData();

@@ -15,6 +15,12 @@ partial class PlayerRecord
     public List<SuperUnitRecord> SuperUnits = new List<SuperUnitRecord>();
 }
 
+partial class HeroRecord
+{
+    // The equipment the hero wears, by slot, once one is refined (until then the table's starting equipment).
+    public List<uint> Equips = new List<uint>();
+}
+
 partial class Session
 {
     static Table.UnitConfig s_kUnitTable;
@@ -25,6 +31,7 @@ partial class Session
     static Table.HeroRankConfig s_kHeroRankTable;
     static Table.MagicalConfig s_kMagicTable;
     static Table.SuperunitConfig s_kSuperUnitTable;
+    static Table.HeroEquipConfig s_kHeroEquipTable;
 
     // The game's own table, as the server shares it with the client (read on first use).
     static T Load<T>(ref T table) where T : class, new()
@@ -234,8 +241,8 @@ partial class Session
         Send(reply);
     }
 
-    // A hero wears the equipment its table starts it with.
-    static void HeroEquips(SePlayerHeroData data)
+    // A hero wears the equipment its table starts it with, or what its refines made of it.
+    static void HeroEquips(SePlayerHeroData data, HeroRecord hero)
     {
         Table.Hero table = Load(ref s_kHeroTable).Get((int)data.uHeroID);
         if (table != null)
@@ -244,6 +251,33 @@ partial class Session
             data.uSkills[1] = table.uInitEquip2ID;
             data.uSkills[2] = table.uInitEquip3ID;
             data.uSkills[3] = table.uInitEquip4ID;
+        }
+        for (int i = 0; i < hero.Equips.Count; i++)
+        {
+            data.uSkills[i] = hero.Equips[i];
+        }
+    }
+
+    // A worn piece of equipment is refined into its Hero_Equip row's next piece, at that row's gold and items (with
+    // bUseDiamond, as HeroEquipmentUI sends when the items are short: its diamonds in place of the items).
+    public override void OnRecvProtocol(SeCL_RefineHeroEquip data)
+    {
+        HeroRecord hero = Hero(data.uHeroID);
+        SePlayerHeroData worn = hero == null ? null : HeroData(hero);
+        Table.HeroEquip equip = worn == null || data.uEquipIndex >= 4 ? null : Load(ref s_kHeroEquipTable).Get(worn.uSkills[data.uEquipIndex]);
+        if (equip == null || equip.uNextID == 0)
+        {
+            Refuse(hero == null ? SeErrorCode.SEC_NO_HERO : SeErrorCode.SEC_LEVEL_LIMIT);
+            return;
+        }
+        bool paid = data.bUseDiamond != 0 ? Pay(equip.iCostGold, equip.iCostDiamond)
+            : Pay(equip.iCostGold, 0, (equip.uCostItem1ID, equip.iCostItem1Num), (equip.uCostItem2ID, equip.iCostItem2Num),
+                (equip.uCostItem3ID, equip.iCostItem3Num), (equip.uCostItem4ID, equip.iCostItem4Num));
+        if (paid)
+        {
+            hero.Equips = worn.uSkills.Take(4).ToList();
+            hero.Equips[data.uEquipIndex] = equip.uNextID;
+            HeroChanged(data.uHeroID, 0, 0);
         }
     }
 

@@ -248,7 +248,8 @@ public class GuideTests
         if (words[0] == "press" || words[0] == "type")
         {
             string path = "UI Root/" + words[1];
-            Assert.True(NetworkFixture.RunUntil(() => GameObject.Find(path) != null), step);
+            Assert.True(NetworkFixture.RunUntil(() => GameObject.Find(path) != null
+                && (words[0] == "type" || GameObject.Find(path).GetComponent<Collider>().enabled)), step);
             Program.Input(words[0] == "press" ? "click " + path : "type " + path + " " + words[2]);
             return;
         }
@@ -295,6 +296,8 @@ public class GuideTests
             return Shown<BattleResultUIPVE>() || UISystem.GetUI<UISpeak>().IsSpeakActive() || UISystem.GetUI<NewGuideUI>().IsGuideActive();
         }));
         Assert.True(!Shown<BattleResultUIPVE>() || LevelDataMgr.Instance.CurrentResultType == GAMERESULT.GameWin);
+        // The server's answer, which the result's rewards wait for, records the win.
+        Assert.True(!Shown<BattleResultUIPVE>() || NetworkFixture.RunUntil(() => LevelDataMgr.Instance.GetLevelSuccess((uint)LevelDataMgr.Instance.ICurLevelID)));
     }
 
     static void SkipGuide(bool skip)
@@ -335,6 +338,8 @@ public class GuideTests
         Assert.Equal("点击使用魔法", guide.FindChild<UILabel>("conductText").text);
         Assert.Equal(4u, Singleton<GameUIDataMgr>.Instance.MagicData.uMagicID);
         Assert.Equal("Captain", CharacterDataMgr.Instance.GetName());
+        PlayerHeroData hero = CharacterHeroMgr.Instance.GetPlayerHeroByID((uint)Logic.BeSupport.IDStrToInt("UA04"));
+        Assert.All(hero.Skills.Take(4), equip => Assert.Equal(2, Logic.StaticData.KHeroEquipTableInfo.Get(equip).iEquipLevel));
         FollowGuide("press GameUI(Clone)/ExitBtn");
         FollowGuide("press PVEResultUI(Clone)/exitBtn");
 
@@ -344,6 +349,10 @@ public class GuideTests
         Assert.True(NetworkFixture.RunUntil(() => guide.FindChild("HideLevel0") != null));
         FollowGuide("press LevelChooseUI(Clone)/Btn_Return");
         Assert.True(NetworkFixture.RunUntil(() => Shown<TownUI>()));
+
+        // The levels' 120 exp (20 a first win) raised the player past level 1's 100.
+        Assert.Equal(2, CharacterDataMgr.Instance.GetLevel());
+        Assert.Equal(20, CharacterDataMgr.Instance.GetExp());
         Relogin("rookie", "pw");
         Assert.True(NetworkFixture.RunUntil(() => Shown<TownUI>() && UISystem.GetUI<NewGuideUI>().IsGuideActive()
             && UISystem.GetUI<NewGuideUI>().FindChild("Btn_Adventure") != null));
