@@ -1,4 +1,4 @@
-// Stand-in for the game server's level answers: the start of a level, which takes its stamina from the record, a won level's reward, the mop-up of a cleared level (SeCL_ClearBarrier), and the player's level-up from the exp these give.
+// Stand-in for the game server's level answers: the start of a level, which takes its stamina from the record, a won level's reward (and the magics its first win unlocks), the mop-up of a cleared level (SeCL_ClearBarrier), and the player's level-up from the exp these give.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -92,8 +92,25 @@ partial class Session
             bool first = (barrier.Star & 1) == 0;
             reward.iGold += first ? table.iFirstRewardGold : table.iBonusRewardGold;
             reward.iExp = first ? table.iFirstRewardExp : table.iBonusRewardExp;
+            if (first)
+            {
+                UnlockMagics(table);
+            }
         }
         return reward;
+    }
+
+    // A level's first win unlocks the magics its row names (uUnlockMagicID), each sent as a magic update, which the client
+    // shows as a new magic (CharacterMagicMgr.NewUnlockMagic, RewardUI) before the guide's magic level (step 24).
+    void UnlockMagics(Table.Barrier table)
+    {
+        foreach (uint id in table.uUnlockMagicID.Where(id => Magic(id) == null))
+        {
+            MagicRecord magic = new MagicRecord();
+            magic.Id = id.ToString();
+            m_kPlayer.Magics.Add(magic);
+            MagicChanged(magic);
+        }
     }
 
     // Each mop-up of a level cleared with three stars takes a mop-up card and the level's stamina and gives its repeat reward.

@@ -8,7 +8,7 @@ using Xunit;
 
 // A new account (nickname, the guide skipped and saved), the town's Lua activity hint, the music setting, the saved lineup,
 // the rename, and a new account that follows the guide from the intro through the tutorial battle and its town steps to
-// the mouse level (steps 1-23).
+// the mouse level's magic button (steps 1-23).
 [TestCaseOrderer("ByNameOrderer", "Game.Tests")]
 public class GuideTests
 {
@@ -198,7 +198,7 @@ public class GuideTests
 
     // Town: the barracks (steps 2-3), the second tutorial level (4), the draws (5-7), level 1-1 (8), the hero's
     // equipment and star (9-14), levels 1-2..1-4 with the barracks between them (15-21), the rename (22), then levels
-    // 1-5 and 1-6, after which the mouse level's story (23) points at that hidden level.
+    // 1-5 and 1-6, after which the mouse level's story (23) points at that hidden level, played up to its magic button.
     static readonly string[] s_kTown =
     {
         "click Btn_Barracks 1", "card GridShooter UA02", "click TechnologyToggleBtn2 1",
