@@ -1,7 +1,6 @@
 // Stand-in for the game server's level answers: the start of a level, which takes its stamina from the record, a won level's reward and the mop-up of a cleared level (SeCL_ClearBarrier).
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Protocol;
 
@@ -28,13 +27,7 @@ partial class Session
     // The game's own level table, as the server shares it with the client.
     static Table.Barrier Barrier(uint id)
     {
-        if (s_kBarriers == null)
-        {
-            Table.BarrierConfig barriers = new Table.BarrierConfig();
-            barriers.Load(File.ReadAllText(Path.Combine(UnityEngine.Application.dataPath, "Data", "text", "Barrier.xml")));
-            s_kBarriers = barriers;
-        }
-        return s_kBarriers.Get(id);
+        return Load(ref s_kBarriers).Get(id);
     }
 
     // The level being played: SeCL_StartBarrier's, or the guard a treasure hunt picked (m_bTreasureHunt).

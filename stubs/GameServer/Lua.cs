@@ -6,7 +6,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using Protocol;
 
@@ -45,19 +44,9 @@ partial class Session
 
     static void LoadActivityTables()
     {
-        if (s_kLoginGifts != null)
-        {
-            return;
-        }
-        Table.ActivitymainConfig activities = new Table.ActivitymainConfig();
-        activities.Load(TableText("ActivityMain"));
-        Table.ActivityrewardConfig rewards = new Table.ActivityrewardConfig();
-        rewards.Load(TableText("ActivityReward"));
-        Table.LogingiftConfig gifts = new Table.LogingiftConfig();
-        gifts.Load(TableText("LoginGift"));
-        s_kActivities = activities;
-        s_kActivityRewards = rewards;
-        s_kLoginGifts = gifts;
+        Load(ref s_kActivities);
+        Load(ref s_kActivityRewards);
+        Load(ref s_kLoginGifts);
     }
 
     static string Day(int offset)

@@ -51,17 +51,9 @@ partial class Session
         }
     }
 
-    // The game's own tables, as the server shares them with the client.
-    static T Table<T>(string name, Func<T, string, bool> load) where T : new()
-    {
-        T table = new T();
-        load(table, File.ReadAllText(Path.Combine(UnityEngine.Application.dataPath, "Data", "text", name + ".xml")));
-        return table;
-    }
-
     static Table.Pvprank Rank(int pvpExp)
     {
-        s_kRanks = s_kRanks ?? Table<Table.PvprankConfig>("PVPRank", (t, text) => t.Load(text));
+        Load(ref s_kRanks);
         Table.Pvprank rank = null;
         for (int i = 0; i < s_kRanks.GetSize() && s_kRanks.At(i).iScoreBottom <= pvpExp; i++)
         {
@@ -72,8 +64,7 @@ partial class Session
 
     static Table.Boss Boss(uint id)
     {
-        s_kBosses = s_kBosses ?? Table<Table.BossConfig>("Boss", (t, text) => t.Load(text));
-        return s_kBosses.Get(id);
+        return Load(ref s_kBosses).Get(id);
     }
 
     SeGamePlayerInfo PlayerInfo(SeGameInit initData)

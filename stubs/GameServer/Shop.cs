@@ -1,7 +1,6 @@
 // Stand-in for the game server's shop, item use and sale, mail, lucky-draw and task-reward answers, from the player record and the game's own tables.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json;
 using Protocol;
@@ -74,54 +73,24 @@ partial class Session
     static Table.SlotConfig s_kSlots;
     static Table.GlobalConfig s_kGlobals;
 
-    // The game's own tables, as the server shares them with the client.
-    static string TableText(string name)
-    {
-        return File.ReadAllText(Path.Combine(UnityEngine.Application.dataPath, "Data", "text", name + ".xml"));
-    }
-
     static Table.Item ItemTable(uint id)
     {
-        if (s_kItems == null)
-        {
-            Table.ItemConfig items = new Table.ItemConfig();
-            items.Load(TableText("Item"));
-            s_kItems = items;
-        }
-        return s_kItems.Get(id);
+        return Load(ref s_kItems).Get(id);
     }
 
     static Table.MoneyBoxConfig MoneyBoxes()
     {
-        if (s_kMoneyBoxes == null)
-        {
-            Table.MoneyBoxConfig boxes = new Table.MoneyBoxConfig();
-            boxes.Load(TableText("Money_Box"));
-            s_kMoneyBoxes = boxes;
-        }
-        return s_kMoneyBoxes;
+        return Load(ref s_kMoneyBoxes);
     }
 
     static Table.Slot SlotTable(ushort type, int level)
     {
-        if (s_kSlots == null)
-        {
-            Table.SlotConfig slots = new Table.SlotConfig();
-            slots.Load(TableText("Slot"));
-            s_kSlots = slots;
-        }
-        return s_kSlots.Get(type, level);
+        return Load(ref s_kSlots).Get(type, level);
     }
 
     static Table.Global Globals()
     {
-        if (s_kGlobals == null)
-        {
-            Table.GlobalConfig globals = new Table.GlobalConfig();
-            globals.Load(TableText("Global"));
-            s_kGlobals = globals;
-        }
-        return s_kGlobals.At(0);
+        return Load(ref s_kGlobals).At(0);
     }
 
     void Refuse(SeErrorCode error)

@@ -1,5 +1,4 @@
 // Stand-in for the game server's treasure hunt: the opponent is a barrier of the TreasureHunt row up to the player's level; a won hunt pays the guard's reward, and the day's hunts are counted against the account level's allowance.
-using System.IO;
 using Protocol;
 
 partial class PlayerRecord
@@ -12,7 +11,6 @@ partial class PlayerRecord
 partial class Session
 {
     static Table.TreasurehuntConfig s_kTreasureHunts;
-    static Table.AccountlevelConfig s_kAccountLevels;
 
     // Set while the battle in play is a treasure hunt against the guard m_uBarrierID.
     bool m_bTreasureHunt;
@@ -41,15 +39,7 @@ partial class Session
 
     public override void OnRecvProtocol(SeCL_StartTreasureHunt data)
     {
-        if (s_kTreasureHunts == null)
-        {
-            Table.TreasurehuntConfig hunts = new Table.TreasurehuntConfig();
-            hunts.Load(File.ReadAllText(Path.Combine(UnityEngine.Application.dataPath, "Data", "text", "TreasureHunt.xml")));
-            s_kTreasureHunts = hunts;
-            Table.AccountlevelConfig levels = new Table.AccountlevelConfig();
-            levels.Load(File.ReadAllText(Path.Combine(UnityEngine.Application.dataPath, "Data", "text", "AccountLevel.xml")));
-            s_kAccountLevels = levels;
-        }
+        Load(ref s_kTreasureHunts);
         Table.Treasurehunt hunt = null;
         for (int i = 0; i < s_kTreasureHunts.GetSize(); i++)
         {
@@ -58,7 +48,7 @@ partial class Session
                 hunt = s_kTreasureHunts.At(i);
             }
         }
-        Table.Accountlevel level = s_kAccountLevels.Get((uint)m_kPlayer.Level);
+        Table.Accountlevel level = Load(ref s_kAccountLevelTable).Get((uint)m_kPlayer.Level);
         if (hunt == null || hunt.auBarrierID.Count == 0 || level == null || TreasureTimesToday() >= level.iTreasureTimes)
         {
             Send(new SeLC_TreasureHuntFailed());

@@ -135,22 +135,33 @@ public class GuideTests
     public void E_FormationIsSavedAndReadBackAtNextLogin()
     {
         NetworkFixture.InTown();
-        int unit = 'U' << 24 | 'A' << 16 | '0' << 8 | '1';
-        UISystem.ShowUI<ArmsIntoUI>();
+        Click<TownUI>("Btn_Adventure");
+        Assert.True(NetworkFixture.RunUntil(() => Shown<LevelChooseUI>()));
+        Program.Input("click UI Root/LevelChooseUI(Clone)/PveLevelMap/MapRoot/Chapter1/LevelRoot/PVELevel0");
+        Assert.True(NetworkFixture.RunUntil(() => Shown<TaskDescriptionUI>()));
+        Click<SetUnitInfoUI>("card0");
         Assert.True(NetworkFixture.RunUntil(() => Shown<ArmsIntoUI>()));
-        ArmsIntoUI screen = UISystem.GetUI<ArmsIntoUI>();
-        screen.ArmsCurrentList.Clear();
-        screen.ArmsCurrentList.Add(unit);
+        PlayerLoop.RunFrame();
+        // The lineup taken off card by card, then put back in the other order.
+        ArmsIntoUI arms = UISystem.GetUI<ArmsIntoUI>();
+        List<int> lineup = arms.ArmsCurrentList.AsEnumerable().Reverse().ToList();
+        CardArms[] cards = lineup.Select(id => arms.GetComponentsInChildren<CardArms>().First(c => c.CurrentID == id)).Reverse().ToArray();
+        foreach (CardArms card in cards.Concat(cards.Reverse()))
+        {
+            Click<ArmsIntoUI>(card.transform.parent.name + "/" + card.name);
+        }
         Click<ArmsIntoUI>("StartBtn");
-        Assert.Equal(new List<int> { unit }, ArmsDataMgr.Instance.SelectArmsList);
+        Assert.Equal(lineup, ArmsDataMgr.Instance.SelectArmsList);
         string saved = Path.Combine(Application.persistentDataPath, CharacterDataMgr.Instance.GetAccountID() + ".json");
-        Assert.Contains(unit.ToString(), File.ReadAllText(saved));
+        Assert.Contains(lineup[0].ToString(), File.ReadAllText(saved));
+        Click<TaskDescriptionUI>("BtnClose");
+        Click<LevelChooseUI>("Btn_Return");
 
         // As after a restart: nothing in memory, the next login reads the saved lineup back.
         ArmsDataMgr.Instance.ClearData();
         Relogin("tester", "secret");
         Assert.True(NetworkFixture.RunUntil(() => Shown<TownUI>() && ArmsDataMgr.Instance.SelectArmsList.Count > 0));
-        Assert.Equal(new List<int> { unit }, ArmsDataMgr.Instance.SelectArmsList);
+        Assert.Equal(lineup, ArmsDataMgr.Instance.SelectArmsList);
     }
 
     [Fact]
