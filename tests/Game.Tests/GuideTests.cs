@@ -142,14 +142,18 @@ public class GuideTests
         Click<SetUnitInfoUI>("card0");
         Assert.True(NetworkFixture.RunUntil(() => Shown<ArmsIntoUI>()));
         PlayerLoop.RunFrame();
-        // The lineup taken off card by card, then put back in the other order.
+        // The lineup taken off card by card, then filled again from the last card.
         ArmsIntoUI arms = UISystem.GetUI<ArmsIntoUI>();
-        List<int> lineup = arms.ArmsCurrentList.AsEnumerable().Reverse().ToList();
-        CardArms[] cards = lineup.Select(id => arms.GetComponentsInChildren<CardArms>().First(c => c.CurrentID == id)).Reverse().ToArray();
-        foreach (CardArms card in cards.Concat(cards.Reverse()))
+        CardArms[] cards = arms.GetComponentsInChildren<CardArms>().Where(c => c.CurrentID != 0).ToArray();
+        foreach (CardArms card in cards.Where(c => arms.ArmsCurrentList.Contains(c.CurrentID)).Concat(cards.Reverse()))
         {
-            Click<ArmsIntoUI>(card.transform.parent.name + "/" + card.name);
+            if (arms.ArmsCurrentList.Count < ArmsDataMgr.Instance.NeedCardNum || arms.ArmsCurrentList.Contains(card.CurrentID))
+            {
+                Click<ArmsIntoUI>(card.transform.parent.name + "/" + card.name);
+            }
         }
+        List<int> lineup = arms.ArmsCurrentList.ToList();
+        Assert.Equal(cards.Reverse().Take(lineup.Count).Select(c => c.CurrentID), lineup);
         Click<ArmsIntoUI>("StartBtn");
         Assert.Equal(lineup, ArmsDataMgr.Instance.SelectArmsList);
         string saved = Path.Combine(Application.persistentDataPath, CharacterDataMgr.Instance.GetAccountID() + ".json");
