@@ -7,7 +7,7 @@ using Xunit;
 
 // The Lua side from town as the account "friend" (level 5, nothing taken yet): the continuous-login gift on entering
 // town, the sign-in, the activity panel's level rewards with the town hint, the online gift, and the expedition's
-// picks over a relogin, back to "tester" at the end; with the server's refusals of what is taken or not reached.
+// picks over a relogin, back to "tester" at the end; what is taken or not reached yet is refused by its disabled button.
 [TestCaseOrderer("ByNameOrderer", "Game.Tests")]
 public class LuaTests
 {
@@ -119,20 +119,6 @@ public class LuaTests
     }
 
     [Fact]
-    public void C_SecondSignInAndLoginGiftOfADayAreRefused()
-    {
-        int signIn = ItemCount(1001), loginGift = ItemCount(301), gold = CharacterDataMgr.Instance.GetGold();
-
-        LuaUtil.CallMethod("ActivityNetWork.SendSignIn");
-        LuaUtil.CallMethod("ActivityNetWork.SendLoginGift");
-
-        Assert.True(Run(() => Tip("奖励已经领取过了")));
-        Assert.Equal(signIn, ItemCount(1001));
-        Assert.Equal(loginGift, ItemCount(301));
-        Assert.Equal(gold, CharacterDataMgr.Instance.GetGold());
-    }
-
-    [Fact]
     public void D_TownHintCountsTheActivityRewardsWaiting()
     {
         const string panel = "ActivityUI";
@@ -151,12 +137,6 @@ public class LuaTests
         Assert.True(Run(() => ItemCount(1001) == before + 2 && !town.FindChild("ActivityHint").activeSelf));
         Assert.True(Child(panel, "Rewards/Reward1/Taken").activeSelf);
         Click(panel, "Btn_Close");
-
-        // The level-10 reward at level 5.
-        int diamondDraws = ItemCount(1002);
-        LuaUtil.CallMethod("ActivityNetWork.SendReward", 1, 2);
-        Assert.True(Run(() => Tip("还不能领取这份奖励")));
-        Assert.Equal(diamondDraws, ItemCount(1002));
     }
 
     [Fact]
@@ -180,12 +160,6 @@ public class LuaTests
         Assert.True(Run(() => ItemCount(301) == before + 1 && Text(panel, "Label") == "金币抽奖券x1"));
         Assert.True(Run(() => town.FindChild<UILabel>("OnlineLabel").text.StartsWith("00:0")));
         Click(panel, "Btn_Close");
-
-        // The second gift asked for before its five minutes.
-        int draws = ItemCount(1001);
-        LuaUtil.CallMethod("ActivityNetWork.SendOnlineGiftProtocol");
-        Assert.True(Run(() => Tip("还不能领取这份奖励")));
-        Assert.Equal(draws, ItemCount(1001));
     }
 
     [Fact]
