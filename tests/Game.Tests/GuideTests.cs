@@ -135,22 +135,37 @@ public class GuideTests
     public void E_FormationIsSavedAndReadBackAtNextLogin()
     {
         NetworkFixture.InTown();
-        int unit = 'U' << 24 | 'A' << 16 | '0' << 8 | '1';
-        UISystem.ShowUI<ArmsIntoUI>();
+        Click<TownUI>("Btn_Adventure");
+        Assert.True(NetworkFixture.RunUntil(() => Shown<LevelChooseUI>()));
+        Program.Input("click UI Root/LevelChooseUI(Clone)/PveLevelMap/MapRoot/Chapter1/LevelRoot/PVELevel0");
+        Assert.True(NetworkFixture.RunUntil(() => Shown<TaskDescriptionUI>()));
+        Click<SetUnitInfoUI>("card0");
         Assert.True(NetworkFixture.RunUntil(() => Shown<ArmsIntoUI>()));
-        ArmsIntoUI screen = UISystem.GetUI<ArmsIntoUI>();
-        screen.ArmsCurrentList.Clear();
-        screen.ArmsCurrentList.Add(unit);
+        PlayerLoop.RunFrame();
+        // The lineup taken off card by card, then filled again from the last card.
+        ArmsIntoUI arms = UISystem.GetUI<ArmsIntoUI>();
+        CardArms[] cards = arms.GetComponentsInChildren<CardArms>().Where(c => c.CurrentID != 0).ToArray();
+        foreach (CardArms card in cards.Where(c => arms.ArmsCurrentList.Contains(c.CurrentID)).Concat(cards.Reverse()))
+        {
+            if (arms.ArmsCurrentList.Count < ArmsDataMgr.Instance.NeedCardNum || arms.ArmsCurrentList.Contains(card.CurrentID))
+            {
+                Click<ArmsIntoUI>(card.transform.parent.name + "/" + card.name);
+            }
+        }
+        List<int> lineup = arms.ArmsCurrentList.ToList();
+        Assert.Equal(cards.Reverse().Take(lineup.Count).Select(c => c.CurrentID), lineup);
         Click<ArmsIntoUI>("StartBtn");
-        Assert.Equal(new List<int> { unit }, ArmsDataMgr.Instance.SelectArmsList);
+        Assert.Equal(lineup, ArmsDataMgr.Instance.SelectArmsList);
         string saved = Path.Combine(Application.persistentDataPath, CharacterDataMgr.Instance.GetAccountID() + ".json");
-        Assert.Contains(unit.ToString(), File.ReadAllText(saved));
+        Assert.Contains(lineup[0].ToString(), File.ReadAllText(saved));
+        Click<TaskDescriptionUI>("BtnClose");
+        Click<LevelChooseUI>("Btn_Return");
 
         // As after a restart: nothing in memory, the next login reads the saved lineup back.
         ArmsDataMgr.Instance.ClearData();
         Relogin("tester", "secret");
         Assert.True(NetworkFixture.RunUntil(() => Shown<TownUI>() && ArmsDataMgr.Instance.SelectArmsList.Count > 0));
-        Assert.Equal(new List<int> { unit }, ArmsDataMgr.Instance.SelectArmsList);
+        Assert.Equal(lineup, ArmsDataMgr.Instance.SelectArmsList);
     }
 
     [Fact]
