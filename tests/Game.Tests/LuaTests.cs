@@ -4,6 +4,7 @@ using System.Linq;
 using Client;
 using UnityEngine;
 using Xunit;
+using static NetworkFixture;
 
 // The Lua side from town as the account "friend" (level 5, nothing taken yet): the continuous-login gift on entering
 // town, the sign-in, the activity panel's level rewards with the town hint, the online gift, and the expedition's
@@ -35,12 +36,7 @@ public class LuaTests
 
     static void Click(GameObject go)
     {
-        string path = go.name;
-        for (Transform t = go.transform.parent; t != null; t = t.parent)
-        {
-            path = t.name + "/" + path;
-        }
-        Program.Input("click " + path);
+        NetworkFixture.Click(go);
     }
 
     static void Click(string uiName, string path)

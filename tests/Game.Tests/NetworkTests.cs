@@ -47,6 +47,22 @@ public class NetworkFixture
         return net;
     }
 
+    public static string PathOf(GameObject go)
+    {
+        string path = go.name;
+        for (Transform t = go.transform.parent; t != null; t = t.parent)
+        {
+            path = t.name + "/" + path;
+        }
+        return path;
+    }
+
+    // Host's click on that object, by its path from the root.
+    public static void Click(GameObject go)
+    {
+        Program.Input("click " + PathOf(go));
+    }
+
     public static bool RunUntil(Func<bool> done)
     {
         Stopwatch clock = Stopwatch.StartNew();
@@ -184,7 +200,9 @@ public class NetworkTests : IClassFixture<NetworkFixture>
         Messenger.RemoveListener("DisConnectInGame", onDrop);
         int sent = net.Server.Received().Length;
 
-        Singleton<PVPRankDataMrg>.Instance.SendQuerySelfToplist(SeToplistType.STT_LEVEL);
+        NetworkFixture.Click(UISystem.GetUI<TownUI>().FindChild("Btn_BattleRank"));
+        Assert.True(RunUntil(() => UISystem.IsUIExist<PVPBattleRank>() && UISystem.GetUI<PVPBattleRank>().IsVisible()));
+        NetworkFixture.Click(UISystem.GetUI<PVPBattleRank>().FindChild("Levelrace"));
 
         ushort query = (ushort)SeCSCmd.CMD_CS_QUERYSELFTOPLISTBYTYPE;
         Assert.True(RunUntil(() => net.Server.Received().Skip(sent).Contains(query)));
@@ -193,5 +211,6 @@ public class NetworkTests : IClassFixture<NetworkFixture>
         Assert.True(after.IndexOf((ushort)SeCACmd.CMD_CA_PLAYERRELOGIN) < after.IndexOf(query));
         Assert.True(RunUntil(() => Singleton<PVPRankDataMrg>.Instance.PVPRankSelfValue.ContainsKey((uint)SeToplistType.STT_LEVEL)));
         Assert.Equal(3, Singleton<PVPRankDataMrg>.Instance.PVPRankSelfValue[(uint)SeToplistType.STT_LEVEL]);
+        NetworkFixture.Click(UISystem.GetUI<PVPBattleRank>().FindChild("MaskingBG"));
     }
 }

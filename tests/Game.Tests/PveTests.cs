@@ -4,6 +4,7 @@ using Client;
 using Protocol;
 using UnityEngine;
 using Xunit;
+using static NetworkFixture;
 
 // One session: the adventure's first level (201) is won from town, then the record shows it cleared
 // for the mop-up and the second level (202) opens; the third is refused once the stamina is spent.
@@ -20,21 +21,6 @@ public class PveTests
     public PveTests()
     {
         net = NetworkFixture.InTown();
-    }
-
-    static string PathOf(GameObject go)
-    {
-        string path = go.name;
-        for (Transform t = go.transform.parent; t != null; t = t.parent)
-        {
-            path = t.name + "/" + path;
-        }
-        return path;
-    }
-
-    static void Click(GameObject go)
-    {
-        Program.Input("click " + PathOf(go));
     }
 
     static bool Shown<T>() where T : UIBase

@@ -5,6 +5,7 @@ using System.Threading;
 using Protocol;
 using UnityEngine;
 using Xunit;
+using static NetworkFixture;
 
 // Shop, items, mail, lucky draw and task rewards, each driven from town through the screens.
 public class ShopTests
@@ -14,29 +15,6 @@ public class ShopTests
     public ShopTests()
     {
         net = NetworkFixture.InTown();
-    }
-
-    static bool RunUntil(Func<bool> done)
-    {
-        return NetworkFixture.RunUntil(done);
-    }
-
-    static void Click(GameObject go)
-    {
-        string path = go.name;
-        for (Transform t = go.transform.parent; t != null; t = t.parent)
-        {
-            path = t.name + "/" + path;
-        }
-        // Entries of one list share a name: those get the click Host's input would send.
-        if (GameObject.Find(path) == go)
-        {
-            Program.Input("click " + path);
-        }
-        else
-        {
-            UICamera.Notify(go, "OnClick", null);
-        }
     }
 
     static void ClickInTown(string button)
@@ -82,8 +60,10 @@ public class ShopTests
         }
     }
 
+    // The goods share one name, so Host's path reaches the first: bought, refused as bought, then
+    // after a paid refresh refused as too dear.
     [Fact]
-    public void PvpShopBuysGoodWithDragonCoinsAndRefusesOneTooDear()
+    public void PvpShopBuysGoodWithDragonCoinsRefreshesAndRefusesOneTooDear()
     {
         ClickInTown("Btn_PvpShop");
         Assert.True(RunUntil(() => UISystem.IsUIExist<PvpShopSystem>() && UISystem.GetUI<PvpShopSystem>().IsVisible()
@@ -92,23 +72,28 @@ public class ShopTests
         int coins = ItemCount(5001);
         Assert.Equal(coins.ToString(), shop.FindChild<UILabel>("DragonNum").text);
         int before = ItemCount(301);
-        PvpShopGood[] goods = shop.FindChild("GoodGrid").GetComponentsInChildren<PvpShopGood>();
+        string first = "UI Root/" + shop.name + "/GoodGrid/PvpGood/RealGoodClick";
 
-        PvpShopGood dear = goods.Single(g => g.uPvpGoodID == 2);
-        Click(dear.FindChild("RealGoodClick"));
-        RunFrames(5);
-        Assert.False(UISystem.IsUIExist<TopUpTips>() && UISystem.GetUI<TopUpTips>().IsVisible());
-
-        PvpShopGood cheap = goods.Single(g => g.uPvpGoodID == 1);
-        Click(cheap.FindChild("RealGoodClick"));
+        Program.Input("click " + first);
         Assert.True(RunUntil(() => UISystem.IsUIExist<TopUpTips>() && UISystem.GetUI<TopUpTips>().IsVisible()));
         Click(UISystem.GetUI<TopUpTips>().FindChild("SkipToBtn"));
         Assert.True(RunUntil(() => PvpShopMgr.Instance.PvpGoodInfoDic[1].m_ePvpGoodState == PvpGoodState.Buys && ItemCount(301) == before + 5));
+        Assert.Equal((coins - 60).ToString(), shop.FindChild<UILabel>("DragonNum").text);
+        Assert.Equal("已购买", GameObject.Find(first).transform.parent.Find("NeedMoneyLabel").GetComponent<UILabel>().text);
+        Assert.True(PvpShopMgr.Instance.bCanOperator);
+        Program.Input("click " + first);
+        Assert.True(RunUntil(() => Tip("已经购买")));
+
+        Click(shop.FindChild("RefreshBtn"));
+        Assert.True(RunUntil(() => UISystem.IsUIExist<TopUpTips>() && UISystem.GetUI<TopUpTips>().IsVisible()));
+        Click(UISystem.GetUI<TopUpTips>().FindChild("SkipToBtn"));
+        Assert.True(RunUntil(() => PvpShopMgr.Instance.PvpGoodInfoDic[1].m_ePvpGoodState != PvpGoodState.Buys && ItemCount(5001) == coins - 80));
+        Program.Input("click " + first);
+        Assert.True(RunUntil(() => Tip(Logic.StaticData.KInfoTable.Get(48).sText)));
+        RunFrames(5);
+        Assert.False(UISystem.IsUIExist<TopUpTips>() && UISystem.GetUI<TopUpTips>().IsVisible());
 
         Assert.Equal(1, net.Server.Received().Count(id => id == (ushort)SeCLCmd.CMD_CL_BUYPVPITEM));
-        Assert.Equal((coins - 30).ToString(), shop.FindChild<UILabel>("DragonNum").text);
-        Assert.Equal("已购买", cheap.FindChild<UILabel>("NeedMoneyLabel").text);
-        Assert.True(PvpShopMgr.Instance.bCanOperator);
         Click(shop.FindChild("Btn_Close"));
         Assert.True(RunUntil(() => !UISystem.IsUIExist<PvpShopSystem>()));
     }

@@ -9,6 +9,7 @@ using System.Threading;
 using Protocol;
 using UnityEngine;
 using Xunit;
+using static NetworkFixture;
 
 // Friends, settings, rankings, world boss and PVP, each driven from town; the battles share one lineup,
 // so they run in this order.
@@ -21,26 +22,6 @@ public class SocialTests
     {
         net = NetworkFixture.InTown();
         Match.Speed = 8;
-    }
-
-    static bool RunUntil(Func<bool> done)
-    {
-        return NetworkFixture.RunUntil(done);
-    }
-
-    static string PathOf(GameObject go)
-    {
-        string path = go.name;
-        for (Transform t = go.transform.parent; t != null; t = t.parent)
-        {
-            path = t.name + "/" + path;
-        }
-        return path;
-    }
-
-    static void Click(GameObject go)
-    {
-        Program.Input("click " + PathOf(go));
     }
 
     static T Shown<T>() where T : UIBase

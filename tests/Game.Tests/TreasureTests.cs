@@ -3,6 +3,7 @@ using Client;
 using Protocol;
 using UnityEngine;
 using Xunit;
+using static NetworkFixture;
 
 // The treasure hunt against its level's guard, and the expedition's levels, each from town and played through.
 [TestCaseOrderer("ByNameOrderer", "Game.Tests")]
@@ -13,16 +14,6 @@ public class TreasureTests
     public TreasureTests()
     {
         net = NetworkFixture.InTown();
-    }
-
-    static void Click(GameObject go)
-    {
-        string path = go.name;
-        for (Transform t = go.transform.parent; t != null; t = t.parent)
-        {
-            path = t.name + "/" + path;
-        }
-        Program.Input("click " + path);
     }
 
     static bool Shown<T>() where T : UIBase

@@ -3,6 +3,7 @@ using System.Threading;
 using Protocol;
 using UnityEngine;
 using Xunit;
+using static NetworkFixture;
 
 // Barracks, heroes, magic cards and super units, from town, against the stand-in server: each step is paid
 // from the record at its table cost, and refused without a request when the record is short.
@@ -14,21 +15,6 @@ public class UnitsTests
     public UnitsTests()
     {
         net = NetworkFixture.InTown();
-    }
-
-    static string PathOf(GameObject go)
-    {
-        string path = go.name;
-        for (Transform t = go.transform.parent; t != null; t = t.parent)
-        {
-            path = t.name + "/" + path;
-        }
-        return path;
-    }
-
-    static void Click(GameObject go)
-    {
-        Program.Input("click " + PathOf(go));
     }
 
     static T Shown<T>() where T : UIBase
