@@ -63,6 +63,21 @@ public class NetworkFixture
         Program.Input("click " + PathOf(go));
     }
 
+    // A card every second, in turn, as the player taps them, until the client sends the battle's end.
+    public void TapCardsUntilGameEnd(GameUI game)
+    {
+        int ends = Server.Received().Count(c => c == (ushort)SeCLCmd.CMD_CL_GAMEEND);
+        int frame = 0;
+        Assert.True(RunUntil(() =>
+        {
+            if (++frame % 30 == 0)
+            {
+                Click(game.FindChild("CardArms" + frame / 30 % 3));
+            }
+            return Server.Received().Count(c => c == (ushort)SeCLCmd.CMD_CL_GAMEEND) > ends;
+        }));
+    }
+
     public static bool RunUntil(Func<bool> done)
     {
         Stopwatch clock = Stopwatch.StartNew();

@@ -60,20 +60,11 @@ public class PveTests
     // The briefing's start, then a card every second, in turn, as the player taps them, to the result.
     void PlayToResult()
     {
-        int ends = net.Server.Received().Count(c => c == (ushort)SeCLCmd.CMD_CL_GAMEEND);
         Click(UISystem.GetUI<TaskDescriptionUI>().FindChild("startBtn"));
         Assert.True(NetworkFixture.RunUntil(Shown<GameUI>));
         Assert.False(Shown<WaitUI>());
         GameUI game = UISystem.GetUI<GameUI>();
-        int frame = 0;
-        Assert.True(NetworkFixture.RunUntil(() =>
-        {
-            if (++frame % 30 == 0)
-            {
-                Click(game.FindChild("CardArms" + frame / 30 % 3));
-            }
-            return net.Server.Received().Count(c => c == (ushort)SeCLCmd.CMD_CL_GAMEEND) > ends;
-        }));
+        net.TapCardsUntilGameEnd(game);
         Assert.True(NetworkFixture.RunUntil(() => Shown<BattleResultUIPVE>() && BattleResultMgr.Instance.BRewardReveived));
         Assert.Equal(GAMERESULT.GameWin, LevelDataMgr.Instance.CurrentResultType);
     }

@@ -261,13 +261,7 @@ public class SocialTests
 
         public void Send(IProtocol message)
         {
-            MemoryStream stream = new MemoryStream();
-            ProtocolWriter writer = new ProtocolWriter(stream);
-            writer.Write(0);
-            message.ToStream(writer);
-            writer.Flush();
-            byte[] data = stream.ToArray();
-            BitConverter.GetBytes(data.Length - 4).CopyTo(data, 0);
+            byte[] data = GameServer.Frame(message);
             m_kStream.Write(data, 0, data.Length);
         }
 

@@ -24,18 +24,9 @@ public class TreasureTests
     // A card every second, in turn, as the player taps them, until the result shows the server's answer.
     void PlayToResult()
     {
-        int ends = net.Server.Received().Count(c => c == (ushort)SeCLCmd.CMD_CL_GAMEEND);
         Assert.True(NetworkFixture.RunUntil(Shown<GameUI>));
         GameUI game = UISystem.GetUI<GameUI>();
-        int frame = 0;
-        Assert.True(NetworkFixture.RunUntil(() =>
-        {
-            if (++frame % 30 == 0)
-            {
-                Click(game.FindChild("CardArms" + frame / 30 % 3));
-            }
-            return net.Server.Received().Count(c => c == (ushort)SeCLCmd.CMD_CL_GAMEEND) > ends;
-        }));
+        net.TapCardsUntilGameEnd(game);
         Assert.True(NetworkFixture.RunUntil(() => Shown<BattleResultUITreasure>() && UISystem.GetUI<BattleResultUITreasure>().FindChild("ReslutTreasure").activeSelf));
         Assert.Equal(GAMERESULT.GameWin, LevelDataMgr.Instance.CurrentResultType);
     }
