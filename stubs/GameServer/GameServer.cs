@@ -67,19 +67,6 @@ partial class PlayerRecord
 
 public class GameServer
 {
-    // A message as the wire carries it: its length, then its bytes.
-    public static byte[] Frame(IProtocol message)
-    {
-        MemoryStream stream = new MemoryStream();
-        ProtocolWriter writer = new ProtocolWriter(stream);
-        writer.Write(0);
-        message.ToStream(writer);
-        writer.Flush();
-        byte[] data = stream.ToArray();
-        BinaryPrimitives.WriteInt32LittleEndian(data, data.Length - 4);
-        return data;
-    }
-
     static readonly JsonSerializerOptions s_kJson = new JsonSerializerOptions
     {
         IncludeFields = true,
@@ -273,7 +260,7 @@ partial class Session : SeCLProtocol
 
     internal void Send(IProtocol message)
     {
-        byte[] data = GameServer.Frame(message);
+        byte[] data = NetWork.Pack(message);
         try
         {
             m_kStream.Write(data, 0, data.Length);

@@ -261,7 +261,7 @@ public class SocialTests
 
         public void Send(IProtocol message)
         {
-            byte[] data = GameServer.Frame(message);
+            byte[] data = NetWork.Pack(message);
             m_kStream.Write(data, 0, data.Length);
         }
 
