@@ -160,6 +160,30 @@ public class ShopTests
         Assert.True(RunUntil(() => !UISystem.IsUIExist<ItemsSystemUI>() || !UISystem.GetUI<ItemsSystemUI>().IsVisible()));
     }
 
+    // ItemDetailDesc.xml: a material's 详细 lists where it comes from; a source's icon opens that screen.
+    [Fact]
+    public void MaterialDetailListsItsSourcesAndASourceOpensItsScreen()
+    {
+        ItemsSystemUI bag = Open<ItemsSystemUI>(() => ClickInTown("Btn_ItemSystem"));
+        Assert.True(RunUntil(() => bag.m_ItemSlotArray.ContainsKey(3) && bag.m_ItemSlotArray.ContainsKey(4)));
+        Transform sources = bag.FindChild("AccessPanelGrid").transform;
+
+        Click(bag.m_ItemSlotArray[4].FindChild("ItemSprite"));
+        Click(bag.FindChild("Btn_UseorIntro"));
+        Assert.True(RunUntil(() => sources.childCount == 3));
+        Assert.Equal(new[] { "历练宝箱（历练5、10、15）", "每日签到（第5天）", "冲级奖励（15级）" },
+            sources.GetComponentsInChildren<UILabel>().Select(l => l.text));
+
+        Click(bag.m_ItemSlotArray[3].FindChild("ItemSprite"));
+        Click(bag.FindChild("Btn_UseorIntro"));
+        Assert.True(RunUntil(() => sources.childCount == 1));
+        Assert.Equal("钻石抽奖", sources.GetComponentInChildren<UILabel>().text);
+        LuckDraw draw = Open<LuckDraw>(() => Click(sources.GetChild(0).Find("Btn_Icon").gameObject));
+        Assert.False(UISystem.IsUIExist<ItemsSystemUI>());
+        Click(draw.FindChild("return_Btn"));
+        Assert.True(RunUntil(() => !UISystem.IsUIExist<LuckDraw>() && UISystem.GetUI<TownUI>().IsVisible()));
+    }
+
     [Fact]
     public void MailIsReadAndDeletedAndOneWithRewardCollectedFirst()
     {
