@@ -96,13 +96,16 @@ public class CardsSkillInfo : MonoBehaviour
     }
 
     /// <summary>
-    /// bShowHighlight is ignored, and the stored state is only sent on click.
+    /// The slot shows its feature's name and icon. bShowHighlight is ignored, and the stored state is
+    /// only sent on click.
     /// </summary>
     public void SetSkillInfo(UnitSkillState state, int iID, int index, bool bShowHighlight = false)
     {
         m_state = state;
         m_ID = iID;
         m_Index = index;
-        
+        Table.UnitFeature kFeature = Logic.StaticData.KUnitFeatureTableInfo.Get(iID, index, 1);
+        m_NameLabel.text = kFeature.acName;
+        m_SpIcon.spriteName = kFeature.sFeatureIcon;
     }
 }

@@ -252,11 +252,22 @@ public class TechnologyUI : CardInfoPageUI
         m_ID = iID;
         m_Index = index;
 
-        m_UnLockText.SetActive(false);
-        m_UnlockNeedGoldLabel.gameObject.SetActive(false);
+        // The slot's feature row shows in the skill panel; the unlock text, price and button only while unlearnt.
+        ShowSelfSkillInfo(false);
+        bool bUnLearn = state == UnitSkillState.Unit_UnLearn;
+        m_UnLockText.SetActive(bUnLearn);
+        m_UnlockNeedGoldLabel.gameObject.SetActive(bUnLearn);
+        m_BtnSkillUnlock.gameObject.SetActive(bUnLearn);
+        m_SkillUnlock.text = bUnLearn ? "尚未解锁" : "已解锁";
         Table.UnitFeature kFeature = StaticData.KUnitFeatureTableInfo.Get(iID, index, 1);
         m_UnlockNeedMoney = kFeature == null ? 0 : kFeature.iNeedGold;
         m_UnlockNeedGoldLabel.text = m_UnlockNeedMoney.ToString();
+        if (kFeature != null)
+        {
+            m_SkillName.text = kFeature.acName;
+            m_SkillText.text = kFeature.acDesc;
+            m_SkillIcon.spriteName = kFeature.sFeatureIcon;
+        }
     }
 #endregion
 

@@ -56,6 +56,16 @@ public class UnitsTests
         return UISystem.GetUI<BarracksUI>().ChooseArmInfoUI;
     }
 
+    // Back to the login screen through the settings' relogin, then in town as that account.
+    static void Relogin(string account, string name)
+    {
+        Click(UISystem.GetUI<PlayerDateUI>().FindChild("Btn_SystemSet"));
+        Click(Shown<SystemSetUI>().FindChild("Btn_Relogin"));
+        NetworkFixture.Current.LogIn = Shown<LogInUI>();
+        NetworkFixture.Current.LogInWith(account, "secret");
+        Assert.True(NetworkFixture.RunUntil(() => UISystem.GetUI<TownUI>()?.IsVisible() == true && CharacterDataMgr.Instance.GetName() == name));
+    }
+
     static void CloseBarracks()
     {
         Click(UISystem.GetUI<BarracksUI>().ChooseArmInfoUI.FindChild("CloseBtn"));
@@ -100,10 +110,14 @@ public class UnitsTests
         int gold = Gold(), badges = Items(4001);
         ChooseArmInfoUI info = OpenUnit("UA01");
         Click(info.FindChild("DegreeElevationBtn6"));
+        Assert.Equal("+1", info.FindChild<UILabel>("NextLevelLabel").text);
 
         Click(info.FindChild("UnlockBtn"));
 
         Assert.True(NetworkFixture.RunUntil(() => Singleton<PlayerUnitDataMgr>.Instance.GetRankLevelByID(Id("UA01")) == 2));
+        Assert.True(NetworkFixture.RunUntil(() => info.FindChild<UILabel>("CurrentLevelLabel").text == "+1"));
+        Assert.True(info.FindChild("CurrentLevelLabel").activeInHierarchy);
+        Assert.Equal("+2", info.FindChild<UILabel>("NextLevelLabel").text);
         Assert.True(NetworkFixture.RunUntil(() => Gold() == gold - 500 && Items(4001) == badges - 5));
         Click(info.FindChild("UnlockBtn"));
         Refused("升阶材料不足！", SeCLCmd.CMD_CL_STARUPUNIT);
@@ -119,12 +133,19 @@ public class UnitsTests
         int gold = Gold();
         ChooseArmInfoUI info = OpenUnit("UA01");
         Click(info.FindChild("TechnologyToggleBtn2"));
+        Assert.Equal("步兵强化", info.FindChild("UnitSkill1").transform.Find("SkillName").GetComponent<UILabel>().text);
         Click(info.FindChild("UnitSkill1"));
+        Assert.True(info.FindChild("m_SkillName").activeInHierarchy);
+        Assert.Equal("步兵强化", info.FindChild<UILabel>("m_SkillName").text);
+        Assert.Equal("战斗中可将步兵升级为强化形态", info.FindChild<UILabel>("m_SkillText").text);
         Assert.Equal("300", info.FindChild<UILabel>("UnlockNeedGoldLabel").text);
+        Assert.Equal("尚未解锁", info.FindChild<UILabel>("m_SkillUnlock").text);
 
         Click(info.FindChild("m_BtnSkillUnlock"));
 
         Assert.True(NetworkFixture.RunUntil(() => Singleton<PlayerUnitDataMgr>.Instance.GetUnitFeature(Id("UA01")) == 1));
+        Assert.True(NetworkFixture.RunUntil(() => info.FindChild<UILabel>("m_SkillUnlock").text == "已解锁"));
+        Assert.False(info.FindChild("UnlockNeedGoldLabel").activeInHierarchy);
         Assert.Contains((ushort)SeCLCmd.CMD_CL_UNLOCKUNITFEATURE, net.Server.Received());
         Assert.True(NetworkFixture.RunUntil(() => Gold() == gold - 300));
         CloseBarracks();
@@ -191,6 +212,21 @@ public class UnitsTests
         Assert.Equal(2, Singleton<CharacterHeroMgr>.Instance.GetPlayerHeroByID(Id("UA04")).Rank);
         Click(heroes.FindChild("closeBtn1"));
         Shown<TownUI>();
+
+        // Friend has no gold: an equipment refine shows its notice, which offers the savings pot.
+        Relogin("friend", "Friend");
+        Click(UISystem.GetUI<TownUI>().FindChild("Btn_Hero"));
+        heroes = Shown<HeroSystemUI>();
+        Click(heroes.GetComponentsInChildren<HeroProInro>().First(c => c.pyHeroData.HeroID == Id("UA04")).transform.Find("HeroCard").gameObject);
+        Click(heroes.FindChild("Equip0"));
+        int sent = net.Server.Received().Length;
+        Click(heroes.FindChild("m_upLevelBtn"));
+        GameObject notice = Shown<MessageBoxUI>().FindChild("ErrorInfoPanel");
+        Assert.Equal("金币不足，无法强化装备。", notice.transform.Find("LbTitle").GetComponent<UILabel>().text);
+        Assert.DoesNotContain((ushort)SeCLCmd.CMD_CL_REFINEHEROEQUIP, net.Server.Received().Skip(sent));
+        Click(notice.transform.Find("Btn_Center").gameObject);
+        Click(Shown<SavingPotUI>().FindChild("CloseBtn"));
+        Relogin("tester", "Tester");
     }
 
     [Fact]
@@ -240,5 +276,20 @@ public class UnitsTests
         Click(page.FindChild("BarracksToMainUI_btn"));
         Shown<TownUI>();
         Assert.False(UISystem.IsUIExist<SuperUnitUI>());
+
+        // Friend's 9 of 10 shards: no request, the panel stays with the count and the way to more.
+        Relogin("friend", "Friend");
+        Click(UISystem.GetUI<TownUI>().FindChild("Btn_SuperUnit"));
+        page = Shown<SuperUnitUI>();
+        int sent = net.Server.Received().Length;
+        Click(page.GetComponentsInChildren<SuperUnitCard>().Single().m_spBg.gameObject);
+        info = page.FindChild("UnitInfo");
+        Assert.True(info.activeInHierarchy);
+        Assert.Equal("9/10", page.FindChild<UILabel>("UnitItemlabel").text);
+        Assert.True(page.FindChild("GetTroops").activeInHierarchy);
+        Assert.DoesNotContain((ushort)SeCLCmd.CMD_CL_UNLOCKSPUNIT, net.Server.Received().Skip(sent));
+        Click(info.transform.Find("CloseBtn").gameObject);
+        Click(page.FindChild("BarracksToMainUI_btn"));
+        Relogin("tester", "Tester");
     }
 }
