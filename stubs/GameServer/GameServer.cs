@@ -76,7 +76,7 @@ public class GameServer
 
     readonly TcpListener m_kListener;
     readonly string m_szDataFile;
-    readonly List<Session> m_kSessions = new List<Session>();
+    internal readonly List<Session> m_kSessions = new List<Session>();
     internal readonly List<PlayerRecord> m_kPlayers;
     internal readonly Dictionary<uint, uint> m_kRandCodes = new Dictionary<uint, uint>();
     internal readonly Random m_kRandom = new Random();
@@ -243,6 +243,11 @@ partial class Session : SeCLProtocol
         {
         }
         m_kClient.Close();
+        // A closed link is no longer one of the server's sessions (nor its player online).
+        lock (m_kServer)
+        {
+            m_kServer.m_kSessions.Remove(this);
+        }
     }
 
     bool ReadAll(byte[] buffer)
