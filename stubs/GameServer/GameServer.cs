@@ -454,9 +454,13 @@ partial class Session : SeCLProtocol
         Send(reply);
     }
 
+    // Asked at login: the league data, in the list and as the update the client takes it from.
     public override void OnRecvProtocol(SeCL_QueryAllLeague data)
     {
-        Send(new SeLC_AllLeagueData());
+        SeLC_AllLeagueData reply = new SeLC_AllLeagueData();
+        reply.kLeagues[reply.iLeagueCnt++] = League(m_kPlayer).kLeague;
+        Send(reply);
+        Send(League(m_kPlayer));
     }
 
     public override void OnRecvProtocol(SeCL_QueryAllBarrier data)

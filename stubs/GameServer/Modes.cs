@@ -1,10 +1,12 @@
-// Stand-in for the game's match server: PVP matching pairs the player at once with a robot opponent (or a friend who
-// joins a challenge), the match runs on its clock (Match.cs), its end pays PVP points and gold and is kept in the
-// player's race history; the world boss keeps the damage done to it in the player records.
+// Stand-in for the game's match server: PVP matching pairs two players who wait for the same match (one left alone
+// gets a robot opponent after a short wait; a friend who joins a challenge plays the challenger), the match runs on
+// its clock (Match.cs), its end pays PVP points and gold, counts wins and losses in the player's league data and is
+// kept in the player's race history; the world boss keeps the damage done to it in the player records.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Protocol;
 
 class BossDamageRecord
@@ -19,6 +21,11 @@ partial class PlayerRecord
     // The last matches, newest last, each a SePvpRaceInfo as the wire writes it (base64).
     public List<string> PvpRaces = new List<string>();
     public List<BossDamageRecord> BossDamages = new List<BossDamageRecord>();
+    // The league's matches won and lost, in all and in a row.
+    public int PvpWins;
+    public int PvpLosses;
+    public int PvpWinsInRow;
+    public int PvpLossesInRow;
 }
 
 partial class Session
@@ -62,6 +69,20 @@ partial class Session
         return rank;
     }
 
+    // The player's league data (one league: the 1v1 match's), which the client shows as its PVP points and record.
+    static SeLC_LeagueDataUpdate League(PlayerRecord record)
+    {
+        SeLC_LeagueDataUpdate update = new SeLC_LeagueDataUpdate();
+        update.kLeague.uAccountID = record.Id;
+        update.kLeague.uMatchID = (uint)LevelDataMgr.PVPTYPE.PVPST_1V1;
+        update.kLeague.iExp = record.PvpExp;
+        update.kLeague.iWin = record.PvpWins;
+        update.kLeague.iLose = record.PvpLosses;
+        update.kLeague.iWinInRow = record.PvpWinsInRow;
+        update.kLeague.iLoseInRow = record.PvpLossesInRow;
+        return update;
+    }
+
     static Table.Boss Boss(uint id)
     {
         return Load(ref s_kBosses).Get(id);
@@ -98,19 +119,51 @@ partial class Session
         }
     }
 
+    // A player waiting for a match, with the player data the match starts with.
+    class Waiting
+    {
+        public Session Session;
+        public uint MatchID;
+        public SeGamePlayerInfo Player;
+    }
+
+    static readonly List<Waiting> s_kWaiting = new List<Waiting>();
+    // How long (ms) a player waits alone before the robot comes.
+    const int RobotWait = 3000;
+
+    // A player who joins while another waits for the same match is matched with that one; one left waiting gets the robot.
     public override void OnRecvProtocol(SeCL_JoinMatching data)
     {
         SeLC_Matching matching = new SeLC_Matching();
         matching.iPlayerNum = 1;
         Send(matching);
 
-        SeGamePlayerInfo robot = new SeGamePlayerInfo();
-        robot.uPlayerID = RobotID;
-        robot.iPlayerType = (int)SeGamePlayerType.SGPT_ROBOT;
-        robot.kAddedData.iLevel = m_kPlayer.Level;
-        // The name the client gives a robot (ClientMain.PrepareRaceDataForAI), kept in the race history.
-        robot.kAddedData.acPlayerName = "电脑AI";
-        StartMatch(data.uMatchID, new[] { PlayerInfo(data.kInitData), robot }, new List<Session> { this });
+        s_kWaiting.RemoveAll(w => w.Session == this || !w.Session.Connected);
+        Waiting other = s_kWaiting.FirstOrDefault(w => w.MatchID == data.uMatchID);
+        if (other != null)
+        {
+            s_kWaiting.Remove(other);
+            StartMatch(data.uMatchID, new[] { other.Player, PlayerInfo(data.kInitData) }, new List<Session> { other.Session, this });
+            return;
+        }
+        Waiting waiting = new Waiting { Session = this, MatchID = data.uMatchID, Player = PlayerInfo(data.kInitData) };
+        s_kWaiting.Add(waiting);
+        Task.Delay(RobotWait).ContinueWith(_ =>
+        {
+            lock (m_kServer)
+            {
+                if (s_kWaiting.Remove(waiting) && Connected)
+                {
+                    SeGamePlayerInfo robot = new SeGamePlayerInfo();
+                    robot.uPlayerID = RobotID;
+                    robot.iPlayerType = (int)SeGamePlayerType.SGPT_ROBOT;
+                    robot.kAddedData.iLevel = m_kPlayer.Level;
+                    // The name the client gives a robot (ClientMain.PrepareRaceDataForAI), kept in the race history.
+                    robot.kAddedData.acPlayerName = "电脑AI";
+                    StartMatch(waiting.MatchID, new[] { waiting.Player, robot }, new List<Session> { this });
+                }
+            }
+        });
     }
 
     public override void OnRecvProtocol(SeCL_GameLoadOK data)
@@ -175,6 +228,10 @@ partial class Session
                 award.iGold = star > 0 && rank != null ? rank.iBattleGoldBonus : 0;
                 record.PvpExp += award.iPvpExp;
                 record.Gold += award.iGold;
+                record.PvpWins += star > 0 ? 1 : 0;
+                record.PvpLosses += star == 0 ? 1 : 0;
+                record.PvpWinsInRow = star > 0 ? record.PvpWinsInRow + 1 : 0;
+                record.PvpLossesInRow = star == 0 ? record.PvpLossesInRow + 1 : 0;
             }
             end.kPlayers[i] = award;
             race.kPlayers[i] = player;
@@ -201,6 +258,7 @@ partial class Session
             SeLC_BaseDataUpdate update = new SeLC_BaseDataUpdate();
             update.kData = session.BaseData();
             session.Send(update);
+            session.Send(League(session.m_kPlayer));
         }
     }
 

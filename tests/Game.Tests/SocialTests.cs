@@ -1,10 +1,8 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net.Sockets;
 using System.Threading;
 using Protocol;
 using UnityEngine;
@@ -173,11 +171,25 @@ public class SocialTests
         Click(result.FindChild("exitBtn"));
     }
 
+    // The settings screen's PVP rank name, points and 1v1 record.
+    static string[] PvpSettings()
+    {
+        Click(UISystem.GetUI<PlayerDateUI>().FindChild("Btn_SystemSet"));
+        SystemSetUI settings = Shown<SystemSetUI>();
+        string[] shown = new[] { "PVPLevel/Lb_PVPLevel", "WinPiont", "PVPLevel/PVP1V1/Lb_PVPLevel" }
+            .Select(p => UISystem.FindChild<UILabel>(settings.gameObject, p).text).ToArray();
+        Click(settings.FindChild("Btn_Close"));
+        return shown;
+    }
+
+    // A player who waits alone gets the robot; the lost match's points and record show on the settings and PVP screens.
     [Fact]
     public void E_PvpMatchAgainstRobotRunsToResultAndRecord()
     {
+        Assert.Equal(new[] { "白银", "170", "0胜0负 (0%)" }, PvpSettings());
         Click(UISystem.GetUI<TownUI>().FindChild("Btn_PVP"));
         PVPMatchUI match = Shown<PVPMatchUI>();
+        Assert.Equal("170", match.FindChild<UILabel>("myCount").text);
         ChooseArms();
         Shown<PVPMatchUI>();
         Click(match.FindChild("BTN_PVP1V1"));
@@ -188,11 +200,13 @@ public class SocialTests
         Assert.Contains(Logic.GeMain.Instance.m_kAllPlayer.Values, p => p.acName.StartsWith("电脑AI"));
         Result<BattleResultUIPVP>();
         Assert.Contains((ushort)SeCLCmd.CMD_CL_GAMELOADOK, net.Server.Received());
-        Assert.True(RunUntil(() => Client.BattleResultMgr.Instance.iPvpExp > 0));
+        Assert.True(RunUntil(() => Client.BattleResultMgr.Instance.iPvpExp == 5));
         LeavePvpResult();
 
+        Assert.Equal(new[] { "白银", "175", "0胜1负 (0%)" }, PvpSettings());
         Click(Shown<TownUI>().FindChild("Btn_PVP"));
         match = Shown<PVPMatchUI>();
+        Assert.Equal("175", match.FindChild<UILabel>("myCount").text);
         Assert.True(RunUntil(() => PVPMatchUIDataMgr.Instance.PVPRecordList.Count == 1));
         Click(match.FindChild("RankRecord"));
         PvpRaceRecordUI record = Shown<PvpRaceRecordUI>();
@@ -225,98 +239,160 @@ public class SocialTests
         Assert.False(UISystem.IsUIExist<UIChat>());
     }
 
-    // The friend's own client: a second session on the server that reads every message it gets.
-    class FriendSession
+    // The friend's own client: a second Host on the server, logged in as "friend", fed Host's input lines; what it
+    // prints is kept.
+    class OtherHost
     {
-        readonly NetworkStream m_kStream;
-        public readonly ConcurrentQueue<byte[]> Received = new ConcurrentQueue<byte[]>();
+        readonly Process m_kProcess;
+        readonly List<string> m_kPrinted = new List<string>();
+        int m_iRead;
 
-        public FriendSession(int port)
+        public OtherHost(int port)
         {
-            m_kStream = new TcpClient("127.0.0.1", port).GetStream();
-            Thread reader = new Thread(() =>
+            string dir = Path.Combine(Path.GetTempPath(), "other_host_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "DebugCfg.json"), "{\"kIpAddr\":\"127.0.0.1:" + port + "\",\"bSkipGuide\":true}");
+            ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + typeof(Program).Assembly.Location + "\"");
+            start.Environment["GAME_PERSISTENT_DATA_PATH"] = dir;
+            start.RedirectStandardInput = true;
+            start.RedirectStandardOutput = true;
+            m_kProcess = Process.Start(start);
+            m_kProcess.OutputDataReceived += (s, e) => { lock (m_kPrinted) m_kPrinted.Add(e.Data ?? ""); };
+            m_kProcess.BeginOutputReadLine();
+            WaitFor("LogInUI");
+            Input("click UI Root/LogInUI(Clone)/Initlogin/StartLogin_Btn");
+            Input("type UI Root/LogInUI(Clone)/goLogIn/ItxtAccount friend");
+            Input("type UI Root/LogInUI(Clone)/goLogIn/ItxtPassword secret");
+            Input("click UI Root/LogInUI(Clone)/goLogIn/JustPVE");
+            WaitFor("TownUI/TownUI");
+        }
+
+        public void Input(string line)
+        {
+            m_kProcess.StandardInput.WriteLine(line);
+        }
+
+        // This game's frames run (its battle goes on) until the other Host prints a line holding text, after the last
+        // line waited for.
+        public string WaitFor(string text)
+        {
+            string line = null;
+            Stopwatch clock = Stopwatch.StartNew();
+            while (line == null && clock.Elapsed.TotalSeconds < 60)
             {
-                byte[] length = new byte[4];
-                while (Read(length))
+                PlayerLoop.RunFrame();
+                Thread.Sleep(1);
+                lock (m_kPrinted)
                 {
-                    byte[] data = new byte[BitConverter.ToInt32(length, 0)];
-                    if (!Read(data)) return;
-                    Received.Enqueue(data);
+                    int i = m_kPrinted.FindIndex(m_iRead, l => l.Contains(text));
+                    line = i >= 0 ? m_kPrinted[i] : null;
+                    m_iRead = i >= 0 ? i + 1 : m_iRead;
                 }
-            });
-            reader.IsBackground = true;
-            reader.Start();
-            Send(new SeCA_PlayerLogin { acAccount = "friend", acPassword = "secret" });
-        }
-
-        bool Read(byte[] buffer)
-        {
-            for (int read = 0, n; read < buffer.Length; read += n)
-            {
-                try { n = m_kStream.Read(buffer, read, buffer.Length - read); } catch (IOException) { return false; }
-                if (n <= 0) return false;
             }
-            return true;
+            Assert.True(line != null, "the other Host printed no line holding " + text);
+            return line;
         }
 
-        public void Send(IProtocol message)
+        // The labels the other Host shows under that path, asked again until they hold text.
+        public void Show(string path, string text)
         {
-            byte[] data = NetWork.Pack(message);
-            m_kStream.Write(data, 0, data.Length);
+            Stopwatch clock = Stopwatch.StartNew();
+            string shown;
+            do
+            {
+                Input("show " + path);
+                shown = WaitFor("[Host] show " + path + ":");
+            }
+            while (!shown.Contains(text) && clock.Elapsed.TotalSeconds < 20);
+            Assert.Contains(text, shown);
         }
 
-        public T Wait<T>() where T : IProtocol, new()
+        // The PVP screen with the friend's three units chosen.
+        public void OpenPvpWithLineup()
         {
-            T message = new T();
-            byte[] data = null;
-            Assert.True(RunUntil(() => (data = Received.FirstOrDefault(d => BitConverter.ToUInt16(d, 0) == message.kHeader.ID)) != null));
-            message.FromStream(new ProtocolReader(new MemoryStream(data)));
-            return message;
+            Input("click UI Root/TownUI(Clone)/Btn_PVP");
+            WaitFor("PVPUI/SinglePVP");
+            Input("click UI Root/SinglePVP(Clone)/SetUnitInfoUI(Clone)/card0");
+            WaitFor("ArmsIntoUI");
+            foreach (string card in new[] { "TankGrid/Card0", "AttackGrid/Card1", "AssistorGrid/Card2", "StartBtn" })
+            {
+                Input("click UI Root/ArmsIntoUI(Clone)/" + card);
+            }
+            WaitFor("PVPUI/SinglePVP");
         }
 
         public void Close()
         {
-            m_kStream.Close();
+            m_kProcess.Kill();
+            m_kProcess.WaitForExit();
+        }
+    }
+
+    // Both players see the other's name; this player taps cards and wins the one result both screens show.
+    void PlayToOneResult(OtherHost friend)
+    {
+        GameUI game = Shown<GameUI>();
+        Assert.Equal(new[] { "Friend", "Tester" }, game.GetComponentsInChildren<UILabel>().Where(l => l.name == "Lb_Name").Select(l => l.text).OrderBy(n => n));
+        friend.WaitFor("GameUI/GameUI");
+        friend.Show("UI Root/GameUI(Clone)", "Lb_Name \"Tester\"");
+        net.TapCardsUntilGameEnd(game);
+
+        BattleResultUIPVP result = Result<BattleResultUIPVP>();
+        Assert.Equal(GAMERESULT.GameWin, LevelDataMgr.Instance.CurrentResultType);
+        Assert.True(RunUntil(() => result.FindChild<UILabel>("GoldLabel").text == "+20"));
+        friend.WaitFor("BattleResultPVP_IOS");
+        friend.Show("UI Root/BattleResultPVP_IOS(Clone)", "GoldLabel \"+5\"");
+        LeavePvpResult();
+    }
+
+    // Two players who press match while both wait are matched with each other, not with the robot.
+    [Fact]
+    public void G_PvpMatchOfTwoWaitingPlayersPlaysThemAgainstEachOther()
+    {
+        OtherHost friend = new OtherHost(net.Server.Port);
+        try
+        {
+            friend.OpenPvpWithLineup();
+            Click(UISystem.GetUI<TownUI>().FindChild("Btn_PVP"));
+            PVPMatchUI match = Shown<PVPMatchUI>();
+            friend.Input("click UI Root/SinglePVP(Clone)/BTN_PVP1V1");
+            Click(match.FindChild("BTN_PVP1V1"));
+            PlayToOneResult(friend);
+            Shown<TownUI>();
+        }
+        finally
+        {
+            friend.Close();
         }
     }
 
     [Fact]
-    public void G_FriendChallengeStartsMatchOfBothSessions()
+    public void H_FriendAcceptsChallengeFromInviteAndBothPlayToOneResult()
     {
-        FriendSession friend = new FriendSession(net.Server.Port);
-        friend.Wait<SeLC_LoginSuccess>();
-        Click(UISystem.GetUI<TownUI>().FindChild("Btn_BuddySystem"));
-        BuddySystemUI buddy = Shown<BuddySystemUI>();
-        Click(buddy.FindChild("Btn0"));
-        Assert.True(RunUntil(() => Cards(buddy).Length == 1));
-        Click(UISystem.FindChildInGameObject(Cards(buddy)[0].gameObject, "PK"));
-        Click(buddy.FindChild("StartPK"));
-
-        SeLC_ChallengeRequest request = friend.Wait<SeLC_ChallengeRequest>();
-        Assert.Equal("Tester", request.acPlayerName);
-        SeCL_ChallengeJoin join = new SeCL_ChallengeJoin { uChallengeID = request.uChallengeID };
-        string[] army = { "UA01", "UA02", "UB06" };
-        for (int i = 0; i < join.kInitData.iArmy.Length; i++)
+        OtherHost friend = new OtherHost(net.Server.Port);
+        try
         {
-            join.kInitData.iArmy[i] = i < army.Length ? Logic.BeSupport.IDStrToInt(army[i]) : -1;
+            friend.OpenPvpWithLineup();
+            friend.Input("click UI Root/SinglePVP(Clone)/BTN_Close");
+            Click(UISystem.GetUI<TownUI>().FindChild("Btn_BuddySystem"));
+            BuddySystemUI buddy = Shown<BuddySystemUI>();
+            Click(buddy.FindChild("Btn0"));
+            Assert.True(RunUntil(() => Cards(buddy).Length == 1));
+            Click(UISystem.FindChildInGameObject(Cards(buddy)[0].gameObject, "PK"));
+            Click(buddy.FindChild("StartPK"));
+
+            friend.WaitFor("PVPUI/PVPChallgeInviteUI");
+            friend.Show("UI Root/PVPChallgeInviteUI(Clone)", "Tester");
+            friend.Input("click UI Root/PVPChallgeInviteUI(Clone)/challenge(Clone)/agree");
+            friend.WaitFor("TownUI/BuddySystemUI");
+            friend.Input("click UI Root/BuddySystemUI(Clone)/StartPK");
+            PlayToOneResult(friend);
+            Click(Shown<PVPMatchUI>().FindChild("BTN_Close"));
+            Shown<TownUI>();
         }
-        join.kInitData.kHero.uHeroTypeID = (uint)Logic.BeSupport.IDStrToInt("UH01");
-        friend.Send(join);
-        Assert.Equal(2, friend.Wait<SeLC_MatchSuccess>().iPlayerCnt);
-        friend.Send(new SeCL_GameLoadOK());
-
-        Shown<GameUI>();
-        Assert.Equal(new[] { "Friend", "Tester" }, Logic.GeMain.Instance.m_kAllPlayer.Values.Select(p => p.acName).OrderBy(n => n));
-        Assert.True(RunUntil(() => Logic.GeMain.MaxGameFrame > 12));
-        friend.Wait<SeLC_GameCmd>();
-
-        // The challenger gives up; the friend is told the challenger left.
-        Click(UISystem.GetUI<GameUI>().FindChild("ExitBtn"));
-        Click(Shown<PVPStopUI>().FindChild("GiveUpBtn"));
-        Assert.Equal(20001u, friend.Wait<SeLC_GamePlayerLeave>().uPlayerID);
-        friend.Close();
-        LeavePvpResult();
-        Click(Shown<PVPMatchUI>().FindChild("BTN_Close"));
-        Shown<TownUI>();
+        finally
+        {
+            friend.Close();
+        }
     }
 }
