@@ -86,9 +86,10 @@ public static class Program
         }
     }
 
-    // `click <path>` sends NGUI's click where a touch reaches: an active object whose collider is enabled
-    // (UIButton.isEnabled = false turns its button's off); `type <path> <text>` sets that UIInput's value;
-    // `show <path>` (or `dump`) prints the text of the active labels under that object (paths may hold spaces).
+    // `click <path>` sends NGUI's tap (OnPress(true), OnPress(false), OnClick) where a touch reaches: an active
+    // object whose collider is enabled (UIButton.isEnabled = false turns its button's off); `type <path> <text>`
+    // sets that UIInput's value; `show <path>` (or `dump`) prints the text of the active labels under that
+    // object (paths may hold spaces).
     public static void Input(string line)
     {
         string[] words = line.TrimEnd('\r', '\n').Split(' ', 2);
@@ -101,7 +102,12 @@ public static class Program
             GameObject go = GameObject.Find(words[1]);
             if (go == null) Console.WriteLine("[Host] not found: " + words[1]);
             else if (go.GetComponent<Collider>() == null || !go.GetComponent<Collider>().enabled) Console.WriteLine("[Host] refused, no enabled collider: " + words[1]);
-            else UICamera.Notify(go, "OnClick", null);
+            else
+            {
+                UICamera.Notify(go, "OnPress", true);
+                UICamera.Notify(go, "OnPress", false);
+                UICamera.Notify(go, "OnClick", null);
+            }
         }
         else if (words[0] == "show" || words[0] == "dump")
         {

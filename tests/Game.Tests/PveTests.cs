@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using Client;
@@ -6,8 +7,9 @@ using UnityEngine;
 using Xunit;
 using static NetworkFixture;
 
-// One session: the adventure's first level (201) is won from town, then the record shows it cleared
-// for the mop-up and the second level (202) opens; the third is refused once the stamina is spent.
+// One session: the adventure's first level (201) is won from town, the fire magic cast in it by a click on
+// the battle's magic button, then the record shows it cleared for the mop-up and the second level (202)
+// opens; the third is refused once the stamina is spent.
 [TestCaseOrderer("ByNameOrderer", "Game.Tests")]
 public class PveTests
 {
@@ -57,13 +59,36 @@ public class PveTests
         Assert.True(NetworkFixture.RunUntil(Shown<TaskDescriptionUI>));
     }
 
+    // The enemy's units, as the logic holds them.
+    static List<Logic.BeUnit> Enemies()
+    {
+        return ((List<ObjSlot>)Logic.BeMain.KLogicMain.GetAllUnitList()).Select(s => s.v as Logic.BeUnit)
+            .Where(u => u != null && u.KAttr.ICamp == (int)Logic.UnitType.Enemy).ToList();
+    }
+
+    // The battle's magic button, clicked once it is ready: the fire magic's sweep (3 s) burns each enemy
+    // unit on the field, and the button counts the use.
+    static void CastFireMagic(GameUI game)
+    {
+        Assert.True(NetworkFixture.RunUntil(() => game.kBtnSkill.GetComponent<UIButton>().isEnabled && Enemies().Count > 0));
+        int life = Enemies().Sum(u => u.KAttr.IUnitHp), burnt = Enemies().Count * Logic.StaticData.KSkillTableInfo.Get(103).iSkillDamageNum;
+        int cast = Logic.BeMain.KLogicMain.IGameTime;
+
+        Click(game.kBtnSkill.gameObject);
+
+        Assert.True(NetworkFixture.RunUntil(() => game.FindChild<UILabel>("MagicNum").text == "(2/3)"));
+        NetworkFixture.RunUntil(() => Enemies().Sum(u => u.KAttr.IUnitHp) <= life - burnt || Logic.BeMain.KLogicMain.IGameTime > cast + 4000);
+        Assert.True(Enemies().Sum(u => u.KAttr.IUnitHp) <= life - burnt);
+    }
+
     // The briefing's start, then a card every second, in turn, as the player taps them, to the result.
-    void PlayToResult()
+    void PlayToResult(bool castMagic = false)
     {
         Click(UISystem.GetUI<TaskDescriptionUI>().FindChild("startBtn"));
         Assert.True(NetworkFixture.RunUntil(Shown<GameUI>));
         Assert.False(Shown<WaitUI>());
         GameUI game = UISystem.GetUI<GameUI>();
+        if (castMagic) CastFireMagic(game);
         net.TapCardsUntilGameEnd(game);
         Assert.True(NetworkFixture.RunUntil(() => Shown<BattleResultUIPVE>() && BattleResultMgr.Instance.BRewardReveived));
         Assert.Equal(GAMERESULT.GameWin, LevelDataMgr.Instance.CurrentResultType);
@@ -81,7 +106,7 @@ public class PveTests
     }
 
     [Fact]
-    public void A_LevelWonFromTownGivesStarsGoldAndTakesStamina()
+    public void A_LevelWonFromTownWithTheFireMagicCastGivesStarsGoldAndTakesStamina()
     {
         int gold = CharacterDataMgr.Instance.GetGold();
         int power = CharacterDataMgr.Instance.GetPower();
@@ -89,8 +114,12 @@ public class PveTests
         Assert.False(Open(NextLevel));
         FillLineup();
         Assert.Equal(3, Singleton<ArmsDataMgr>.Instance.SelectArmsList.Count);
+        // The briefing's magic list: its first card, the record's first magic, the fire magic.
+        Click(UISystem.GetUI<SetUnitInfoUI>().FindChild("MagicBtn"));
+        Click(UISystem.GetUI<SetUnitInfoUI>().FindChild("GoodGrid").transform.GetChild(0).gameObject);
+        Assert.Equal(3u, Singleton<GameUIDataMgr>.Instance.MagicData.uMagicID);
 
-        PlayToResult();
+        PlayToResult(true);
 
         Assert.Contains((ushort)SeCLCmd.CMD_CL_STARTBARRIER, net.Server.Received());
         Assert.Equal(power - Logic.StaticData.KBarrierTableInfo.Get(Level).iPower, CharacterDataMgr.Instance.GetPower());

@@ -114,6 +114,7 @@ public class ShopTests
         Assert.True(RunUntil(() => !UISystem.IsUIExist<VIPUI>()));
     }
 
+    // Each click on Add (a tap: its press counts one up) adds one to the count sold.
     [Fact]
     public void ItemSellTakesTheSoldCountFromTheBagAndPaysItsPrice()
     {
@@ -125,12 +126,15 @@ public class ShopTests
         Assert.True(RunUntil(() => bag.FindChild("ItemInfoPanel").activeInHierarchy));
         Click(bag.FindChild("Btn_Sell"));
         Assert.True(RunUntil(() => bag.FindChild("SellUI").activeInHierarchy));
+        Click(bag.FindChild("SellUI").transform.Find("SelectNum/Btn_Add").gameObject);
+        Click(bag.FindChild("SellUI").transform.Find("SelectNum/Btn_Add").gameObject);
+        Assert.Equal("3", bag.FindChild<UILabel>("m_SellNumlabel").text);
         Click(bag.FindChild("Btn_ConfigSell"));
-        Assert.True(RunUntil(() => ItemCount(301) == before - 1 && Gold() == gold + Logic.StaticData.KItemsInfo.Get(301).iSellPrice));
+        Assert.True(RunUntil(() => ItemCount(301) == before - 3 && Gold() == gold + 3 * Logic.StaticData.KItemsInfo.Get(301).iSellPrice));
 
         Assert.True(Sent(SeCLCmd.CMD_CL_ITEMSELL));
         Assert.Equal(Gold().ToString(), UISystem.GetUI<PlayerDateUI>().FindChild<UILabel>("Lb_PlayerGold").text);
-        Assert.Equal(before - 1, bag.m_ItemSlotArray[2].ItemCount);
+        Assert.Equal(before - 3, bag.m_ItemSlotArray[2].ItemCount);
         Click(bag.FindChild("Btn_Close"));
         Assert.True(RunUntil(() => !UISystem.IsUIExist<ItemsSystemUI>() || !UISystem.GetUI<ItemsSystemUI>().IsVisible()));
     }
