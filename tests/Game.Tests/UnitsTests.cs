@@ -101,6 +101,9 @@ public class UnitsTests
         Assert.Equal("2", card.LVLabel.text);
         Assert.True(NetworkFixture.RunUntil(() => Gold() == gold - 100 && Items(4001) == badges - 1));
         Assert.Equal((gold - 100).ToString(), UISystem.GetUI<BarracksUI>().FindChild<UILabel>("Lb_PlayerGold").text);
+        Click(info.FindChild("GetWayToggleBtn4"));
+        Assert.Equal(new[] { "钻石抽奖", "每日签到（第3天）", "冲级奖励（10级）" }, info.FindChild("UpdateGetWay").transform.Find("WayGrid")
+            .GetComponentsInChildren<UnitMissionItem>().Select(m => m.m_NameLabel.text));
         CloseBarracks();
     }
 
@@ -210,6 +213,8 @@ public class UnitsTests
         Click(heroes.FindChild("m_UpStarBtn"));
         Refused("材料不足", SeCLCmd.CMD_CL_STARUPHERO);
         Assert.Equal(2, Singleton<CharacterHeroMgr>.Instance.GetPlayerHeroByID(Id("UA04")).Rank);
+        Click(heroes.FindChild("MaterialSlot"));
+        Assert.Equal("钻石抽奖", heroes.FindChild<HeroGetWayUI>("StarGetWay").m_getWarRoot.GetComponentInChildren<MaterialItemUI>().m_nameLabel.text);
         Click(heroes.FindChild("closeBtn1"));
         Shown<TownUI>();
 
@@ -288,6 +293,8 @@ public class UnitsTests
         Assert.Equal("9/10", page.FindChild<UILabel>("UnitItemlabel").text);
         Assert.True(page.FindChild("GetTroops").activeInHierarchy);
         Assert.DoesNotContain((ushort)SeCLCmd.CMD_CL_UNLOCKSPUNIT, net.Server.Received().Skip(sent));
+        Click(page.FindChild("GetTroops"));
+        Assert.Equal("钻石抽奖", page.FindChild<HeroGetWayUI>("getWayObj").m_getWarRoot.GetComponentInChildren<MaterialItemUI>().m_nameLabel.text);
         Click(info.transform.Find("CloseBtn").gameObject);
         Click(page.FindChild("BarracksToMainUI_btn"));
         Relogin("tester", "Tester");
