@@ -74,7 +74,7 @@ public class UnitsTests
     }
 
     [Fact]
-    public void A_UnitAtThePlayersLevelIsNotLevelledUp()
+    public void A_UnitAtThePlayersLevelIsNotLevelledUpNorALockedUnitUnlockedShortOfDiamonds()
     {
         ChooseArmInfoUI info = OpenUnit("UA02");
 
@@ -82,6 +82,13 @@ public class UnitsTests
 
         Refused("兵种等级不能超过角色等级", SeCLCmd.CMD_CL_LEVELUPUNIT);
         Assert.Equal("3", info.FindChild<UILabel>("UnitLevel").text);
+        CloseBarracks();
+        info = OpenUnit("UB12");
+        Click(info.FindChild("GetWayToggleBtn4"));
+        UnitMissionItem gem = info.FindChild("UnlockGetWay").transform.Find("WayInfoGem").GetComponent<UnitMissionItem>();
+        Assert.Equal("花费200钻石解锁", gem.m_NameLabel.text);
+        Click(gem.m_GoButton);
+        Refused("钻石不足！", SeCLCmd.CMD_CL_UNLOCKUNIT);
         CloseBarracks();
     }
 
