@@ -477,6 +477,12 @@ partial class Session : SeCLProtocol
             item.uAccountID = m_kPlayer.Id;
             item.uBarrierID = barrier.Id;
             item.iStar = barrier.Star;
+            ClearRecord clear = m_kPlayer.Clears.FirstOrDefault(c => c.Id == barrier.Id);
+            if (clear != null)
+            {
+                item.uDay = clear.Day;
+                item.iCount = clear.Count;
+            }
             reply.kBarriers[reply.iBarrierCnt++] = item;
         }
         Send(reply);
@@ -648,7 +654,7 @@ partial class Session : SeCLProtocol
         reply.uBossID = request.uBossID;
         reply.iBossMaxHP = BossMaxHP(request.uBossID);
         reply.iBossCurHP = BossHPLeft(request.uBossID);
-        reply.iBossDamage = BossTotal(request.uBossID);
+        reply.iBossDamage = m_kPlayer.BossDamages.Where(d => d.BossId == request.uBossID).Sum(d => d.Total);
         Send(reply);
     }
 

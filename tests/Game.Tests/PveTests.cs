@@ -8,8 +8,8 @@ using Xunit;
 using static NetworkFixture;
 
 // One session: the adventure's first level (201) is won from town, the fire magic cast in it by a click on
-// the battle's magic button, then the record shows it cleared for the mop-up and the second level (202)
-// opens; the third is refused once the stamina is spent.
+// the battle's magic button, then the record shows it cleared for the mop-up (counted over a relogin) and
+// the second level (202) opens; the third is refused once the stamina is spent.
 [TestCaseOrderer("ByNameOrderer", "Game.Tests")]
 public class PveTests
 {
@@ -133,7 +133,7 @@ public class PveTests
     }
 
     [Fact]
-    public void B_MopUpOfClearedLevelSpendsCardAndGivesReward()
+    public void B_MopUpOfClearedLevelSpendsCardGivesRewardAndIsCountedAfterRelogin()
     {
         int gold = CharacterDataMgr.Instance.GetGold();
         int power = CharacterDataMgr.Instance.GetPower();
@@ -155,6 +155,18 @@ public class PveTests
         Assert.True(NetworkFixture.RunUntil(() => !UISystem.IsUIExist<MopUpRewardUI>()));
         BackToTown();
         Assert.False(UISystem.IsUIExist<TaskDescriptionUI>());
+
+        // After a relogin the level still shows today's mop-ups left.
+        Click(UISystem.GetUI<PlayerDateUI>().FindChild("Btn_SystemSet"));
+        Assert.True(NetworkFixture.RunUntil(Shown<SystemSetUI>));
+        Click(UISystem.GetUI<SystemSetUI>().FindChild("Btn_Relogin"));
+        Assert.True(NetworkFixture.RunUntil(Shown<LogInUI>));
+        net.LogIn = UISystem.GetUI<LogInUI>();
+        net.LogInWith("tester", "secret");
+        Assert.True(NetworkFixture.RunUntil(Shown<TownUI>));
+        OpenLevel();
+        Assert.Equal(barrier.iTimeMax - 1 + "/" + barrier.iTimeMax, UISystem.GetUI<TaskDescriptionUI>().FindChild<UILabel>("SurplusCountLabel").text);
+        BackToTown();
     }
 
     [Fact]

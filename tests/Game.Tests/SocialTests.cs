@@ -135,13 +135,15 @@ public class SocialTests
     }
 
     [Fact]
-    public void D_WorldBossBattleRunsToResultAndDamageIsKept()
+    public void D_WorldBossBattleRunsToResultAndSecondFighterSeesOwnDamage()
     {
+        // The record's friend fought today's boss first (100 damage): the player sees only their own.
         Click(UISystem.GetUI<TownUI>().FindChild("Btn_BOSS"));
         Shown<WorldBossUI>();
         ChooseArms();
         WorldBossUI boss = Shown<WorldBossUI>();
-        Assert.Equal("100000", boss.FindChild<UILabel>("BossHpLabel").text);
+        Assert.Equal("99900", boss.FindChild<UILabel>("BossHpLabel").text);
+        Assert.Equal("0", boss.FindChild<UILabel>("SelfDamageLabel").text);
         Assert.True(RunUntil(() => boss.FindChild("Rank0") != null));
         Click(boss.FindChild("ChallengeBtn"));
         Assert.True(RunUntil(() => ClientMain.Instance.EGameState == GameState.GS_WORLDBOSS && UISystem.IsUIExist<WorldBloodBar>()));
@@ -154,10 +156,10 @@ public class SocialTests
         Click(result.FindChild("retryBtn"));
 
         boss = Shown<WorldBossUI>();
-        Assert.True(RunUntil(() => boss.FindChild<UILabel>("SelfDamageLabel").text == damage && boss.FindChild("Rank0") != null));
-        Assert.Equal((100000 - int.Parse(damage)).ToString(), boss.FindChild<UILabel>("BossHpLabel").text);
+        Assert.True(RunUntil(() => boss.FindChild<UILabel>("SelfDamageLabel").text == damage && boss.FindChild("Rank0") != null
+            && UISystem.FindChildInGameObject<UILabel>(boss.FindChild("Rank0"), "DamageLabel").text == damage));
+        Assert.Equal((99900 - int.Parse(damage)).ToString(), boss.FindChild<UILabel>("BossHpLabel").text);
         Assert.Equal("Tester", UISystem.FindChildInGameObject<UILabel>(boss.FindChild("Rank0"), "NameLabel").text);
-        Assert.Equal(damage, UISystem.FindChildInGameObject<UILabel>(boss.FindChild("Rank0"), "DamageLabel").text);
         Click(boss.FindChild("CloseBtn"));
         Shown<TownUI>();
     }
