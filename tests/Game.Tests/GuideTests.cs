@@ -34,23 +34,12 @@ public class GuideTests
         Program.Input("click " + path);
     }
 
-    // Back to the login screen through the settings' relogin, then logs in.
-    void Relogin(string account, string password)
-    {
-        Click<PlayerDateUI>("Btn_SystemSet");
-        Assert.True(NetworkFixture.RunUntil(() => Shown<SystemSetUI>()));
-        Click<SystemSetUI>("Btn_Relogin");
-        Assert.True(NetworkFixture.RunUntil(() => Shown<LogInUI>()));
-        net.LogIn = UISystem.GetUI<LogInUI>();
-        net.LogInWith(account, password);
-    }
-
     [Fact]
     public void A_NewAccountPicksNicknameThenGetsGuide()
     {
         ushort register = (ushort)SeCLCmd.CMD_CL_FIRSTREGISTER;
         int sent = net.Server.Received().Count(c => c == register);
-        Relogin("newbie", "pw");
+        net.Relogin("newbie", "pw");
         Assert.True(NetworkFixture.RunUntil(() => net.LogIn.goNickName.activeSelf));
         Assert.False(net.LogIn.goLogIn.activeSelf);
 
@@ -85,12 +74,12 @@ public class GuideTests
         Assert.True(NetworkFixture.RunUntil(() => net.Server.Received().Contains((ushort)SeCLCmd.CMD_CL_SAVECLIENTDATA)));
 
         // The server's saved bytes now end the guide: the next login goes straight to town.
-        Relogin("newbie", "pw");
+        net.Relogin("newbie", "pw");
         Assert.True(NetworkFixture.RunUntil(() => Shown<TownUI>()));
         Assert.False(UISystem.IsUIExist<SkipGuideUI>());
         Assert.Equal("Newbie", CharacterDataMgr.Instance.GetName());
 
-        Relogin("tester", "secret");
+        net.Relogin("tester", "secret");
         Assert.True(NetworkFixture.RunUntil(() => Shown<TownUI>() && CharacterDataMgr.Instance.GetName() == "Tester"));
     }
 
@@ -163,7 +152,7 @@ public class GuideTests
 
         // As after a restart: nothing in memory, the next login reads the saved lineup back.
         ArmsDataMgr.Instance.ClearData();
-        Relogin("tester", "secret");
+        net.Relogin("tester", "secret");
         Assert.True(NetworkFixture.RunUntil(() => Shown<TownUI>() && ArmsDataMgr.Instance.SelectArmsList.Count > 0));
         Assert.Equal(lineup, ArmsDataMgr.Instance.SelectArmsList);
     }
@@ -327,7 +316,7 @@ public class GuideTests
     {
         NetworkFixture.InTown();
         SkipGuide(false);
-        Relogin("rookie", "pw");
+        net.Relogin("rookie", "pw");
         Assert.True(NetworkFixture.RunUntil(() => net.LogIn.goNickName.activeSelf));
         Program.Input("type UI Root/" + net.LogIn.name + "/goNickName/Nickname Rookie");
         Program.Input("click UI Root/" + net.LogIn.name + "/goNickName/SureBtn");
@@ -368,14 +357,14 @@ public class GuideTests
         // The levels' 120 exp (20 a first win) raised the player past level 1's 100.
         Assert.Equal(2, CharacterDataMgr.Instance.GetLevel());
         Assert.Equal(20, CharacterDataMgr.Instance.GetExp());
-        Relogin("rookie", "pw");
+        net.Relogin("rookie", "pw");
         Assert.True(NetworkFixture.RunUntil(() => Shown<TownUI>() && UISystem.GetUI<NewGuideUI>().IsGuideActive()
             && UISystem.GetUI<NewGuideUI>().FindChild("Btn_Adventure") != null));
         Assert.True(Enumerable.Range(1, 22).All(GuideManager.Instance.GetStepDone));
         Assert.False(GuideManager.Instance.GetStepDone(23));
 
         SkipGuide(true);
-        Relogin("tester", "secret");
+        net.Relogin("tester", "secret");
         Assert.True(NetworkFixture.RunUntil(() => Shown<TownUI>() && CharacterDataMgr.Instance.GetName() == "Tester"));
     }
 }

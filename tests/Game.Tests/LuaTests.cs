@@ -59,15 +59,10 @@ public class LuaTests
         return NetworkFixture.RunUntil(done);
     }
 
-    // Back to the login screen through the settings' relogin, then logs in and waits for the activity state.
+    // The settings' relogin, then waits for the activity state.
     void Relogin(string account)
     {
-        Click(UISystem.GetUI<PlayerDateUI>().FindChild("Btn_SystemSet"));
-        Assert.True(Run(() => UISystem.IsUIExist<SystemSetUI>() && UISystem.GetUI<SystemSetUI>().IsVisible()));
-        Click(UISystem.GetUI<SystemSetUI>().FindChild("Btn_Relogin"));
-        Assert.True(Run(() => UISystem.IsUIExist<LogInUI>() && UISystem.GetUI<LogInUI>().IsVisible()));
-        net.LogIn = UISystem.GetUI<LogInUI>();
-        net.LogInWith(account, "secret");
+        net.Relogin(account);
         Assert.True(Run(() => Shown("TownUI/TownUI") && LuaScriptMgr.Instance.lua["ActivityData.kState"] != null));
     }
 

@@ -101,6 +101,17 @@ public class NetworkFixture
         Program.Input("click " + form + "JustPVE");
     }
 
+    // Back to the login screen through the settings' relogin, then logs in as that account.
+    public void Relogin(string account, string password = "secret")
+    {
+        Click(UISystem.GetUI<PlayerDateUI>().FindChild("Btn_SystemSet"));
+        Assert.True(RunUntil(() => UISystem.IsUIExist<SystemSetUI>() && UISystem.GetUI<SystemSetUI>().IsVisible()));
+        Click(UISystem.GetUI<SystemSetUI>().FindChild("Btn_Relogin"));
+        Assert.True(RunUntil(() => UISystem.IsUIExist<LogInUI>() && UISystem.GetUI<LogInUI>().IsVisible()));
+        LogIn = UISystem.GetUI<LogInUI>();
+        LogInWith(account, password);
+    }
+
     public NetworkFixture()
     {
         Current = this;

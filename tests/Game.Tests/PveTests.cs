@@ -157,12 +157,7 @@ public class PveTests
         Assert.False(UISystem.IsUIExist<TaskDescriptionUI>());
 
         // After a relogin the level still shows today's mop-ups left.
-        Click(UISystem.GetUI<PlayerDateUI>().FindChild("Btn_SystemSet"));
-        Assert.True(NetworkFixture.RunUntil(Shown<SystemSetUI>));
-        Click(UISystem.GetUI<SystemSetUI>().FindChild("Btn_Relogin"));
-        Assert.True(NetworkFixture.RunUntil(Shown<LogInUI>));
-        net.LogIn = UISystem.GetUI<LogInUI>();
-        net.LogInWith("tester", "secret");
+        net.Relogin("tester");
         Assert.True(NetworkFixture.RunUntil(Shown<TownUI>));
         OpenLevel();
         Assert.Equal(barrier.iTimeMax - 1 + "/" + barrier.iTimeMax, UISystem.GetUI<TaskDescriptionUI>().FindChild<UILabel>("SurplusCountLabel").text);

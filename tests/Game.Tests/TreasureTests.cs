@@ -101,12 +101,7 @@ public class TreasureTests
         Assert.True(NetworkFixture.RunUntil(Shown<TownUI>));
 
         // Back to the login screen through the settings' relogin, then to the expedition again.
-        Click(UISystem.GetUI<PlayerDateUI>().FindChild("Btn_SystemSet"));
-        Assert.True(NetworkFixture.RunUntil(Shown<SystemSetUI>));
-        Click(UISystem.GetUI<SystemSetUI>().FindChild("Btn_Relogin"));
-        Assert.True(NetworkFixture.RunUntil(Shown<LogInUI>));
-        net.LogIn = UISystem.GetUI<LogInUI>();
-        net.LogInWith("tester", "secret");
+        net.Relogin("tester");
         Assert.True(NetworkFixture.RunUntil(Shown<TownUI>));
         Click(UISystem.GetUI<TownUI>().FindChild("Btn_expedition"));
         Assert.True(NetworkFixture.RunUntil(Shown<ExpeditionUI>));

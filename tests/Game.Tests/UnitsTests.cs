@@ -59,10 +59,7 @@ public class UnitsTests
     // Back to the login screen through the settings' relogin, then in town as that account.
     static void Relogin(string account, string name)
     {
-        Click(UISystem.GetUI<PlayerDateUI>().FindChild("Btn_SystemSet"));
-        Click(Shown<SystemSetUI>().FindChild("Btn_Relogin"));
-        NetworkFixture.Current.LogIn = Shown<LogInUI>();
-        NetworkFixture.Current.LogInWith(account, "secret");
+        NetworkFixture.Current.Relogin(account);
         Assert.True(NetworkFixture.RunUntil(() => UISystem.GetUI<TownUI>()?.IsVisible() == true && CharacterDataMgr.Instance.GetName() == name));
     }
 
