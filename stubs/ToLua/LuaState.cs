@@ -21,14 +21,15 @@ namespace LuaInterface
             nlua.DoString("table.insert(package.searchers, 2, __tolua_search) __tolua_search = nil");
             nlua.RegisterFunction("__tolua_type", this, GetType().GetMethod("TypeName"));
             nlua.RegisterFunction("__tolua_table", this, GetType().GetMethod("Table"));
+            nlua.RegisterFunction("__tolua_static", this, GetType().GetMethod("IsStatic"));
             statics = (NLua.LuaFunction)nlua.DoString(Binder)[0];
         }
 
         // ToLua's binder makes each class a global by its name, reaches static members through instances too and
         // hands a Lua table to C# as its LuaTable; here a global no script set looks the class up on first use.
         const string Binder = @"
-local typeName, toTable = __tolua_type, __tolua_table
-__tolua_type, __tolua_table = nil, nil
+local typeName, toTable, isStatic = __tolua_type, __tolua_table, __tolua_static
+__tolua_type, __tolua_table, __tolua_static = nil, nil, nil
 local load_assembly, import_type = luanet.load_assembly, luanet.import_type
 local function class(assembly, full)
     load_assembly(assembly)
@@ -57,11 +58,8 @@ return function(object, assembly, full)
     meta.__tolua = true
     local index = meta.__index
     meta.__index = function(o, key)
-        local ok, value = pcall(index, o, key)
-        if ok then return value end
-        local static = class(assembly, full)[key]
-        if static == nil then error(value, 2) end
-        return static
+        if type(key) == 'string' and isStatic(o, key) then return class(assembly, full)[key] end
+        return index(o, key)
     end
 end";
 
@@ -87,6 +85,15 @@ end";
                 types[name] = found;
             }
             return found == null ? null : found.Assembly.GetName().Name + "\t" + found.FullName;
+        }
+
+        // Whether o.key names only static members of o's class: NLua's own instance lookup would hand back such a
+        // method bound to the instance, whose call NLua refuses by raising a Lua error through C#.
+        public bool IsStatic(object o, string key)
+        {
+            MemberInfo[] members = o.GetType().GetMember(key, BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance | BindingFlags.FlattenHierarchy);
+            return members.Length > 0 && Array.TrueForAll(members, m => m is MethodInfo ? ((MethodInfo)m).IsStatic
+                : m is FieldInfo ? ((FieldInfo)m).IsStatic : m is PropertyInfo && ((PropertyInfo)m).GetAccessors()[0].IsStatic);
         }
 
         static int Rank(Type t) { return t == null ? 3 : string.IsNullOrEmpty(t.Namespace) ? 0 : t.Namespace == "UnityEngine" ? 1 : 2; }

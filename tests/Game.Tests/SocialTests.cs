@@ -192,6 +192,7 @@ public class SocialTests
         Click(UISystem.GetUI<TownUI>().FindChild("Btn_PVP"));
         PVPMatchUI match = Shown<PVPMatchUI>();
         Assert.Equal("170", match.FindChild<UILabel>("myCount").text);
+        Assert.True(RunUntil(() => match.FindChild("BuffEffect").activeSelf));
         ChooseArms();
         Shown<PVPMatchUI>();
         Click(match.FindChild("BTN_PVP1V1"));
