@@ -369,6 +369,18 @@ public class SocialTests
         }
     }
 
+    // This player challenges the one friend of the friend list.
+    static void ChallengeFriend()
+    {
+        Click(UISystem.GetUI<TownUI>().FindChild("Btn_BuddySystem"));
+        BuddySystemUI buddy = Shown<BuddySystemUI>();
+        Click(buddy.FindChild("Btn0"));
+        Assert.True(RunUntil(() => Cards(buddy).Length == 1));
+        Click(UISystem.FindChildInGameObject(Cards(buddy)[0].gameObject, "PK"));
+        Click(buddy.FindChild("StartPK"));
+    }
+
+    // The friend refuses the first challenge, which this player is told of, and accepts the second.
     [Fact]
     public void H_FriendAcceptsChallengeFromInviteAndBothPlayToOneResult()
     {
@@ -377,13 +389,15 @@ public class SocialTests
         {
             friend.OpenPvpWithLineup();
             friend.Input("click UI Root/SinglePVP(Clone)/BTN_Close");
-            Click(UISystem.GetUI<TownUI>().FindChild("Btn_BuddySystem"));
-            BuddySystemUI buddy = Shown<BuddySystemUI>();
-            Click(buddy.FindChild("Btn0"));
-            Assert.True(RunUntil(() => Cards(buddy).Length == 1));
-            Click(UISystem.FindChildInGameObject(Cards(buddy)[0].gameObject, "PK"));
-            Click(buddy.FindChild("StartPK"));
+            ChallengeFriend();
+            friend.WaitFor("PVPUI/PVPChallgeInviteUI");
+            friend.Input("click UI Root/PVPChallgeInviteUI(Clone)/challenge(Clone)/disAgree");
+            GameObject notice = Shown<MessageBoxUI>().FindChild("ErrorInfoPanel");
+            Assert.Equal("好友拒绝了你的挑战。", notice.transform.Find("LbTitle").GetComponent<UILabel>().text);
+            Click(notice.transform.Find("Btn_Center").gameObject);
+            Assert.False(UISystem.GetUI<PVPChallgeInviteUI>().IsVisible());
 
+            ChallengeFriend();
             friend.WaitFor("PVPUI/PVPChallgeInviteUI");
             friend.Show("UI Root/PVPChallgeInviteUI(Clone)", "Tester");
             friend.Input("click UI Root/PVPChallgeInviteUI(Clone)/challenge(Clone)/agree");
