@@ -260,11 +260,31 @@ public class ShopTests
         DailyInfo daily = null;
         Assert.True(RunUntil(() => (daily = tasks.FindChild("DailyGrid").GetComponentsInChildren<DailyInfo>().FirstOrDefault()) != null));
         Click(daily.transform.Find("GetRewardBtn").gameObject);
-        Assert.True(RunUntil(() => Singleton<CharacterDataMgr>.Instance.GetGold() == gold + 200));
+        Assert.True(RunUntil(() => Singleton<CharacterDataMgr>.Instance.GetGold() == gold + 200 && daily.TempData.iDailyTaskState == DailyState.HAS_AWARD));
 
         Assert.True(Sent(SeCLCmd.CMD_CL_GLORYAWARDGET) && Sent(SeCLCmd.CMD_CL_GETDAILYAWARD));
         Click(tasks.FindChild("Close_btn"));
         Assert.True(RunUntil(() => !UISystem.IsUIExist<AchievementUI>() || !UISystem.GetUI<AchievementUI>().IsVisible()));
+
+        // 前往 on the next, unfinished row closes the screen and opens the adventure's level screen
+        // (the rows' sLink ToBattle); its return leads back to town.
+        tasks = Open<AchievementUI>(() => ClickInTown("Btn_Achievement"));
+        Click(tasks.FindChild("AchievementToggleBtn"));
+        glory = tasks.FindChild("AchievenmentGrid").GetComponentsInChildren<AchievementInfo>().First(a => a.AchievementInfoData.uGloryID == 1);
+        Assert.Equal(AchievementState.UNCOMPLETE, glory.AchievementInfoData.iAchievementState);
+        LevelChooseUI levels = Open<LevelChooseUI>(() => Click(glory.transform.Find("FulfilTaskBtn").gameObject));
+        Assert.False(UISystem.IsUIExist<AchievementUI>());
+        Click(levels.FindChild("Btn_Return"));
+        Assert.True(RunUntil(() => UISystem.GetUI<TownUI>().IsVisible()));
+
+        tasks = Open<AchievementUI>(() => ClickInTown("Btn_Achievement"));
+        Click(tasks.FindChild("DailyToggleBtn"));
+        daily = tasks.FindChild("DailyGrid").GetComponentsInChildren<DailyInfo>().First(d => d.TempData.iIndex == 2);
+        Assert.Equal(DailyState.UNCOMPLETE, daily.TempData.iDailyTaskState);
+        levels = Open<LevelChooseUI>(() => Click(daily.transform.Find("FulfilTaskBtn").gameObject));
+        Assert.False(UISystem.IsUIExist<AchievementUI>());
+        Click(levels.FindChild("Btn_Return"));
+        Assert.True(RunUntil(() => UISystem.GetUI<TownUI>().IsVisible()));
     }
 
     // The cards are listed from Good_Shop.xml; a card's click only logs: nothing is paid or granted.
