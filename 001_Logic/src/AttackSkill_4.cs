@@ -116,7 +116,9 @@ namespace Logic
             }
 
             // If there's only one unit in range, just pick that
-            if (allEnemies.Count == 1)
+            if (allEnemies.Count == 1
+                && !allEnemies[0].HasStatus(BeBufferStatus.BBS_INVINCIBLE)
+                && !(!IsUnitRanged(m_kBaseUnit) && IsUnitFly(allEnemies[0])))
             {
                 backup2 = allEnemies[0];
             }
@@ -448,6 +450,12 @@ namespace Logic
             }
 
             m_iAttackPoint = m_iAttackTime * m_iAnimationPoint / m_iAnimationTime;
+        }
+
+        public override void Enter()
+        {
+            m_bIsAttacked = false;
+            base.Enter();
         }
 
         public override void Update(int iDeltaTime)
