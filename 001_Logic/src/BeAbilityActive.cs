@@ -49,7 +49,7 @@ namespace Logic
                     break;
                 case AbilityState.CASTING:
                     // update state beforeHit/step1/step2/step3/afterHit/cast/
-                    if (Interrupted()) m_iStateTime = 0;
+                    if (m_iStateTime < m_kTimeInfo.castPoint && Interrupted()) m_iStateTime = 0;
                     if (m_iStateTime < m_kTimeInfo.castPoint) return;
 
                     // 不能中断
