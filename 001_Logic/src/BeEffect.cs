@@ -144,10 +144,10 @@ namespace Logic
 
                 if (iMoveMaxHeight != 0)
                 {
-                    double dbOffsetX = iDis;
+                    double dbOffsetX = iDis - 50;
                     double dbTemp = dbOffsetX - dR;
                     // Height is a parabola over the remaining distance, peaking when that distance
-                    // equals dR. Its slope becomes the vertical pitch angle.
+                    // less the 50-unit hit radius equals dR. Its slope becomes the vertical pitch angle.
                     dHeight = dA*dbTemp*dbTemp + dMaxHeight;
                     double dbV = 2*dA*dbTemp;
 
@@ -229,7 +229,7 @@ namespace Logic
                 dEffectFace = dbFace;
                 if (iMoveMaxHeight != 0)
                 {
-                    double dbOffsetX = iDis;
+                    double dbOffsetX = iDis - 50;
                     double dbTemp = dbOffsetX - dR;
                     dHeight = dA*dbTemp*dbTemp + dMaxHeight;
                     double dbV = 2*dA*dbTemp;
