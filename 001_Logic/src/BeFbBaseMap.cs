@@ -170,10 +170,10 @@ namespace Logic
 
         public virtual void OnUnitDead(BeUnit kDeadUnit,BeUnit kKillerUnit, int iSkillTypeID)
         {
-            // The right base dying is a win even when the game is already over; the left base
-            // dying only counts as a loss if no result has been set yet.
+            // The right base dying counts as a win and the left base dying as a loss, each only
+            // if no result has been set yet.
             if (m_RightBase != null)
-                if (kDeadUnit.ActGetUnitID() == m_RightBase.ActGetUnitID() )
+                if (kDeadUnit.ActGetUnitID() == m_RightBase.ActGetUnitID() && !BMapGameOver)
                 {
                     WinGame();
 
