@@ -30,7 +30,7 @@ namespace Logic
                             UpdateCasting(iDeltaTime);
                             if (!m_bIsCasted)
                             {
-                                m_bIsCasted = false;
+                                m_bIsCasted = true;
                                 CastSkill();
                             }
                         }
