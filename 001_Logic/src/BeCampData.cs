@@ -13,6 +13,7 @@ namespace Logic
         public int iUnitNum;
         public int iMoveSpeed;
         public int iCollision;
+        public int iPlayerIndex;
 
         public int CompareTo(CreateUnitData other)
         {

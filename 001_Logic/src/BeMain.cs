@@ -581,6 +581,7 @@ namespace Logic
             public int iUnitTypeID;
             public int iUnitNum;
             public int iCollision;
+            public int iPlayerIndex;
             public int CompareTo(CreateUnitData other)
             {
                 // Reversed order (other minus this) sorts descending by speed, so faster units
@@ -760,8 +761,11 @@ namespace Logic
                             {
                                 kData.iSuperUnitCDTime = kSkillTable.iSkillCdTime;
                             }
-                            // kSkillTable is dereferenced even when the lookup above returned
-                            // null.
+                            // Without a skill row the super skill stays unset.
+                            if (kSkillTable == null)
+                            {
+                                continue;
+                            }
                             Type kSkillClassType = Type.GetType(kSkillTable.sSkillClass);
                             if (kSkillClassType == null)
                             {
@@ -965,15 +969,15 @@ namespace Logic
             for (int i=0;i<m_kPlayers.Count;i++)
             {
                 BePlayerData data = m_kPlayers[i];
-                // Any player failing a check ends the whole pass with return. This includes being
-                // at the top level, having no cap, auto-upgrade being off, or the timer not being
-                // due. Later players are not checked this second.
+                // Any player failing a check is skipped. This includes being at the top level,
+                // having no cap, auto-upgrade being off, or the timer not being due. Later players
+                // are still checked this second.
                 if (data == null || StaticData.KEconomicInfo.GetSize() <= data.kEconomicInfo.iEconomicIndex 
                     || data.kEconomicInfo.iMaxMoney < 0
                     || !data.kEconomicInfo.bAutoUpgradeMoney
                     || data.kEconomicInfo.iAutoUpgradeSeconds + iStartWaitTime > m_iGameTime)
                 {
-                    return;
+                    continue;
                 }
 
                 Economic economicData = StaticData.KEconomicInfo.Get(data.kEconomicInfo.iEconomicIndex + 1);
@@ -1657,9 +1661,9 @@ namespace Logic
                         m_kPlayers[i].kEconomicInfo.iUpgradeNeedMoney = economicData.iLevelGold;
                     }
 
-                    if(m_kPlayers[i].kEconomicInfo.bAutoUpgradeMoney)
+                    if(economicData != null && m_kPlayers[i].kEconomicInfo.bAutoUpgradeMoney)
                     {
-                        // economicData is used here without the null check done just above.
+                        // The timer is set only when the level-1 row exists.
                         m_kPlayers[i].kEconomicInfo.iAutoUpgradeSeconds = economicData.iLevelTime*1000;
                     }
                 }
@@ -1954,6 +1958,7 @@ namespace Logic
                             int iUnitTypeID = player.kCards[j].iUnitTypeID;
                             data.iIndex = j;
                             data.iMoveSpeed = StaticData.KUnitTableInfo.Get(iUnitTypeID).iSpawnPriority;
+                            data.iPlayerIndex = m_kPlayers.IndexOf(player);
                             data.iUnitTypeID = iUnitTypeID;
                             data.iCollision = StaticData.KUnitTableInfo.Get(iUnitTypeID).iCollision;
 
@@ -2086,7 +2091,7 @@ namespace Logic
                     }
 
                     BeUnit unit = m_kUnitMgr.CreateUnit(sortData.iUnitTypeID,
-                        iBornX, iBornY, i, campData.iCurTurnPlayerIndex, campData.kCurTurnPlayer.kCards[sortData.iIndex].iCardLevel, campData.kCurTurnPlayer.kCards[sortData.iIndex].iRank);
+                        iBornX, iBornY, i, sortData.iPlayerIndex, m_kPlayers[sortData.iPlayerIndex].kCards[sortData.iIndex].iCardLevel, m_kPlayers[sortData.iPlayerIndex].kCards[sortData.iIndex].iRank);
                     unit.SetUnitMoveTargetPos(campData.iAttackX, campData.iAttackY);
                     unit.SetUnitRoadPoint(campData.kPlayerRoadPoint);
 
@@ -2131,6 +2136,7 @@ namespace Logic
                             int iUnitTypeID = campData.kCurTurnPlayer.kCards[j].iUnitTypeID;
                             data.iIndex = j;
                             data.iMoveSpeed = StaticData.KUnitTableInfo.Get(iUnitTypeID).iMoveSpeed;
+                            data.iPlayerIndex = campData.iCurTurnPlayerIndex;
                             data.iUnitTypeID = iUnitTypeID;
                             data.iCollision = StaticData.KUnitTableInfo.Get(iUnitTypeID).iCollision;
                             MAX_UNIT_PER_QUEUE = GetColummMaxNum(data.iCollision);
@@ -3110,17 +3116,16 @@ namespace Logic
 
                 if (m_bInFinalBattle)
                 {
-                    // Inside the final battle, AI casting stops the whole loop at the first hero
-                    // not ready or not choosing to cast. Players after it are not checked this
-                    // step.
+                    // Inside the final battle, AI casting skips a hero not ready or not choosing
+                    // to cast. Players after it are still checked this step.
                     if (data.kHeroSkill.eSkillState != BeSkill.SkillState.SS_READY)
                     {
-                        break;
+                        continue;
                     }
 
                     if (!data.kHeroSkill.ShouldUseSkill())
                     {
-                        break;
+                        continue;
                     }
 
                     UseHeroSkill(i);
