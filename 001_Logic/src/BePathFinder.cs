@@ -149,6 +149,8 @@ namespace Logic
                     {
                         int iNewX = kUnit.KAttr.iPosX;
                         int iNewY = kUnit.KAttr.iPosY;
+                        // Clamp so the unit stops on the target instead of overshooting it.
+                        iDis = Math.Min(iDis, iHypote);
                         // Moves one step along the direction to the target, truncated toward zero,
                         // e.g. dx 30, dy 40, hyp 50, step 10 gives +6, +8.
                         iNewX += iXDis * iDis / iHypote;
