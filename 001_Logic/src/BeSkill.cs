@@ -208,7 +208,8 @@ namespace Logic
             if (Interrupted())
             {
                 // An interrupt during casting goes straight to cooldown. EndCast is not called,
-                // and m_bIsCasted is not reset here.
+                // and m_bIsCasted is reset here.
+                m_bIsCasted = false;
                 ChangeToState(SkillState.SS_UNUSABLE);
             }
             else
@@ -221,7 +222,10 @@ namespace Logic
                     // A failed cast returns the skill to SS_READY and resets the state timer. The
                     // ShouldUnusable check below then runs against the new state time of 0.
                     if (!CastSkill())
+                    {
+                        m_bIsCasted = false;
                         ChangeToState(SkillState.SS_READY);
+                    }
                 }
 
                 // This uses > m_iCastTime. Example: with a cast time of 500 and 100 ms frames, the
