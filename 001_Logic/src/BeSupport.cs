@@ -36,11 +36,11 @@ namespace Logic
                 return true;
             }
             double cosA = (d12 * d12 + d13 * d13 - d23 * d23) / (2 * d12 * d13);
-            // Integer distances can push cosA outside [-1, 1]. Such a case is rejected instead of
-            // being passed to Acos.
+            // Integer distances can push cosA outside [-1, 1]. Such a case is clamped to that range
+            // before being passed to Acos.
             if (cosA > 1 || cosA < -1)
             {
-                return false;
+                cosA = Math.Max(-1.0, Math.Min(1.0, cosA));
             }
             // The angle is in whole degrees from 0 to 180, rounded toward zero. Example: cosA =
             // 0.5 gives 60, which is inside when iAngle is 60 or more.
