@@ -1332,7 +1332,7 @@ namespace Logic
 
         void InitEquip(BePlayerData kPlayer)
         {
-            if (m_kAttr.uUnitRace == UnitRaceType.U_Hero)
+            if (m_kAttr.uUnitRace == UnitRaceType.U_Hero && !m_kAttr.bWaitReborn)
             {
                 int iSpeedAdd = 0;
                 int iAtkNumAdd = 0;
