@@ -340,6 +340,10 @@ namespace Logic
 
                 BeMain.KIPathFinder.DelAgent(kBeUnit.KAttr.iIdx, kBeUnit.KAttr.pkAgent);
 
+                BeMain.KLogicMain.AllUnitCount--;
+                m_kAllUnit.del(i);
+                kBeUnit.Clear();
+
                 BeUnit kBeUnitNew = CreateUnit(iNewCardToUnit, kBeUnit.KAttr.iPosX, kBeUnit.KAttr.iPosY, kBeUnit.KAttr.ICamp, kBeUnit.KAttr.iPlayerIndex, kBeUnit.KAttr.iLevel, kBeUnit.KAttr.iRank);
 
                 if (kBeUnitNew != null)
