@@ -51,8 +51,8 @@ namespace Logic
             BeMain.KIClientUIInteractiveEx.SetGameMaigc(4, 1, 0);
             // All three stars start at zero progress.
             BeMain.KLogicMain.ActSetStarActive(0,0,StarArray[0]);
-            BeMain.KLogicMain.ActSetStarActive(0, 0, StarArray[1]);
-            BeMain.KLogicMain.ActSetStarActive(0, 0, StarArray[2]);
+            BeMain.KLogicMain.ActSetStarActive(1, 0, StarArray[1]);
+            BeMain.KLogicMain.ActSetStarActive(2, 0, StarArray[2]);
             ShowBanner(5);
             BeMain.KIClientUIInteractiveEx.SetFinalTurnCamerPo(true);
             BeMain.KIClientMain.SetMapDragArea(43,43);
