@@ -61,9 +61,6 @@ namespace Logic
                 iOwnDeadUnitCount += 1;
             }
 
-            base.OnUnitDead(kDeadUnit, kKillerUnit, iSkillTypeID);
-
-
             // The alert and the U010 spawn both key on the same building's death.
             if (iArmBase == kDeadUnit.ActGetUnitID())
             {
