@@ -66,7 +66,6 @@ namespace Logic
             {
                 this.iOwnDeadUnitCount++;
             }
-            base.OnUnitDead(kDeadUnit, kKillerUnit, iSkillTypeID);
             if (iArmBase == kDeadUnit.ActGetUnitID())
             {
                 BeMain.KIClientMain.AddGameAssist(6);
