@@ -80,9 +80,6 @@ namespace Logic
                 this.kMan = BeMain.KLogicMain.ActCreateUnit("U010", this.m_iRightBaseX - 1500, this.m_iRightBaseZ, 3.1415926535897931d, 1, this.m_iLevel, -1, 1);
                 this.kMan.ActSetFinalPos(this.m_iLeftBasePosX, this.m_iLeftBasePosZ);
             }
-            // base.OnUnitDead already ran above, so every death passes through the base handler
-            // twice here.
-            base.OnUnitDead(kDeadUnit, kKillerUnit, iSkillTypeID);
         }
 
         /// <summary>
