@@ -86,7 +86,6 @@ namespace Logic
                 kMan.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
             }
             
-            base.OnUnitDead(kDeadUnit, kKillerUnit, iSkillTypeID);
         }
 
         //完成目标
