@@ -68,7 +68,6 @@ namespace Logic
             {
                 ++iOwnDeadUnitCount;
             }
-            base.OnUnitDead(kDeadUnit, kKillerUnit, iSkillTypeID);
 
 
             if (iArmBase == kDeadUnit.ActGetUnitID())
