@@ -75,7 +75,6 @@ namespace Logic
                 iOwnDeadUnitCount++;
             }
 
-            base.OnUnitDead(kDeadUnit, kKillerUnit, iSkillTypeID);
             if (iArmBase == kDeadUnit.ActGetUnitID())
             {
                 BeMain.KIClientMain.AddGameAssist(6);
