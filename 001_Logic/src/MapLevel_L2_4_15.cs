@@ -188,6 +188,7 @@ namespace Logic
                 kMan_4.ActSetUnitCanNotMove(false);
                 kMan_4.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
                 kMan_5.ActSetUnitCanNotMove(false);
+                kMan_5.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
             }
 
             // Shows the attack banner at the moment the wait period ends.
