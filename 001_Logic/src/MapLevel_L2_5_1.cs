@@ -83,10 +83,6 @@ namespace Logic
                 kMan = BeMain.KLogicMain.ActCreateUnit("UY04", m_iRightBaseX - 1500, m_iRightBaseZ, System.Math.PI, 1, m_iLevel);
                 kMan.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
             }
-
-            // Runs the base handler a second time for the same death, so whatever it does happens
-            // twice per unit.
-            base.OnUnitDead(kDeadUnit, kKillerUnit, iSkillTypeID);
         }
 
         protected override void WinGame()
