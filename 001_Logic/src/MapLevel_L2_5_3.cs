@@ -93,9 +93,6 @@ namespace Logic
             }
 
             
-            // Runs the base handler a second time for the same death, so whatever it does happens
-            // twice per unit.
-            base.OnUnitDead(kDeadUnit, kKillerUnit, iSkillTypeID);
         }
 
         protected override void WinGame()
