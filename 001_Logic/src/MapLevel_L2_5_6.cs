@@ -64,7 +64,6 @@ namespace Logic
             {
                 ++iOwnDeadUnitCount;
             }
-            base.OnUnitDead(kDeadUnit, kKillerUnit, iSkillTypeID);
             if (iArmBase == kDeadUnit.ActGetUnitID())
             {
                 BeMain.KIClientMain.AddGameAssist(6);
