@@ -95,21 +95,18 @@ namespace Logic
                 Monster = BeMain.KLogicMain.ActCreateUnit("UY04", m_iRightBaseX - 1300, m_iRightBaseZ + 300, Math.PI, 1, m_iLevel);
                 Monster.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
             }
-            base.OnUnitDead(kDeadUnit, kKillerUnit, iSkillTypeID);
 
             if (kDeadUnit.ActGetUnitID() == Num3)
             {
                 Monster = BeMain.KLogicMain.ActCreateUnit("UY04", m_iRightBaseX - 1300, m_iRightBaseZ - 300, Math.PI, 1, m_iLevel);
                 Monster.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
             }
-            base.OnUnitDead(kDeadUnit, kKillerUnit, iSkillTypeID);
 
             if (kDeadUnit.ActGetUnitID() == Num2)
             {
                 Monster = BeMain.KLogicMain.ActCreateUnit("UY04", m_iRightBaseX - 2600, m_iRightBaseZ + 300, Math.PI, 1, m_iLevel);
                 Monster.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
             }
-            base.OnUnitDead(kDeadUnit, kKillerUnit, iSkillTypeID);
 
             if (kDeadUnit.ActGetUnitID() == Num4)
             {
@@ -133,7 +130,7 @@ namespace Logic
 
                 case 1:
                     {
-                        iRet[0] = m_iLeftBasePosZ;
+                        iRet[0] = m_iRightBaseX;
                         iRet[1] = 1000;
                         break;
                     }
