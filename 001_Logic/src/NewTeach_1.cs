@@ -93,11 +93,11 @@ namespace Logic
             centerPos = new Vector3();
             BeMain.KIClientMain.GetCenterPos(ref centerPos);
             List<Vector3> PosList;
-            // The third point's Z is not divided by 100, unlike the other two.
+            // Each point's X and Z are divided by 100.
             PosList = new List<Vector3>() { 
                                 new Vector3(kDog.KAttr.iPosX / 100, 0, kDog.KAttr.iPosY / 100),
                                 new Vector3(m_LeftBase.KAttr.iPosX / 100, 0, m_LeftBase.KAttr.iPosY / 100),
-                                new Vector3(m_RightBase.KAttr.iPosX / 100, 0, m_RightBase.KAttr.iPosY),
+                                new Vector3(m_RightBase.KAttr.iPosX / 100, 0, m_RightBase.KAttr.iPosY / 100),
             };
             // The three lists match up index by index: camera targets, then two per-point timing
             // lists.
@@ -171,7 +171,7 @@ namespace Logic
             // Killing the guardian beast is the win condition for this stage.
             if (kShouhushou != null)
             {
-                if (kDeadUnit.ActGetUnitID() == kShouhushou.ActGetUnitID())
+                if (kDeadUnit.ActGetUnitID() == kShouhushou.ActGetUnitID() && !BMapGameOver)
                 {
                     BeMain.KIClientMain.PlayAssistSound("YanShi1-13");
                     WinGame();
@@ -241,9 +241,11 @@ namespace Logic
                     kCurUnit.ActAddBufferAppend(BeBufferPropType.BBA_UPPER_HP, 180000, iAddHp, false);
                 }
 
-                // These two lines run for every non-null unit in the scan, not only the hero.
-                BeMain.KIClientMain.SetUnitInGuide(kCurUnit);
-                BeMain.KIClientMain.PlayAssistSound("YanShi1-12");
+                if (kCurUnit.KAttr.uUnitRace == UnitRaceType.U_Hero && kCurUnit.KAttr.ICamp == 0)
+                {
+                    BeMain.KIClientMain.SetUnitInGuide(kCurUnit);
+                    BeMain.KIClientMain.PlayAssistSound("YanShi1-12");
+                }
             }
         }
 
