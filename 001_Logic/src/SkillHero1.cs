@@ -229,6 +229,7 @@ namespace Logic
             ShowSkillName();
             m_iRushDirection = GetUnitDirection(m_kBaseUnit);
             m_iDistanceCount = 0;
+            m_kRushEnemyList.Clear();
         }
 
         protected override void UpdateCasting(int iDeltaTime)
@@ -281,6 +282,15 @@ namespace Logic
 
         protected override void EndCast()
         {
+            for (int i = 0; i < m_kRushEnemyList.Count; i++)
+            {
+                BeUnit unit = GetUnitByID(m_kRushEnemyList[i]);
+                if (unit != null)
+                {
+                    DamageUnit(unit);
+                }
+            }
+            m_kRushEnemyList.Clear();
         }
 	}
 	
