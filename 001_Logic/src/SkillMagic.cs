@@ -124,6 +124,7 @@ namespace Logic
             bFirstUse = false;
             bCanUse = false;
             bInPersistent = false;
+            iEnterCDTime = iSkillAllTime;
             BeMain.KLogicMain.SetMagicEnable(false,iPlayerIndex);
         }
 
@@ -254,6 +255,7 @@ namespace Logic
             bFirstUse = false;
             bCanUse = false;
             bInPersistent = false;
+            iEnterCDTime = iSkillAllTime;
             BeMain.KLogicMain.SetMagicEnable(false, iPlayerIndex);
         }
 
