@@ -98,7 +98,7 @@ namespace Logic
 
         public override void SetBaseUnit(BeUnit kUnit)
         {
-            InitSkill(kUnit, 300503);
+            InitSkill(kUnit, 300504);
             DelegateMethod.kDelegateOnMissileHitTarget += OnMissileHit;
             DelegateMethod.kDelegateOnUnitAfterDamage += OnAfterHit;
             m_kBaseUnit.AddUnitBuff(m_kBaseUnit, KAttackFarBuff);
