@@ -83,7 +83,7 @@ namespace Logic
                     }
                 case (int)BeCampType.BCT_RIGHT:
                     {
-                        piPos[0] = this.m_iLeftBasePosZ;
+                        piPos[0] = this.m_iRightBaseX;
                         piPos[1] = 1000;
                         break;
                     }
