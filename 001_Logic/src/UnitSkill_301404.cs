@@ -17,8 +17,7 @@ namespace Logic
 
 		public override void SetBaseUnit(BeUnit kUnit)
 		{
-			// Initialises with ID 301403, the same as the previous level, rather than 301404.
-			InitSkill(kUnit, 301403);
+			InitSkill(kUnit, 301404);
 				
 			DelegateMethod.kDelegateOnUnitAfterDamage+=new DelegateMethod.OnUnitAfterDamage(OnAfterHit);
 
@@ -50,7 +49,7 @@ namespace Logic
 			ShowSkillName();
 
 			// The attacker, not the target, gets the cannot-attack buff.
-			kSrcUnit.AddUnitBuff(m_kBaseUnit, KCannotAttackBuff);
+			if(kSrcUnit != null) kSrcUnit.AddUnitBuff(m_kBaseUnit, KCannotAttackBuff);
 		}
 
 
