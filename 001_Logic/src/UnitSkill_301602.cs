@@ -30,13 +30,13 @@ namespace Logic
         /// </summary>
         protected virtual void OnUnitPreHit(BeUnit kSrcUnit, BeUnit kTarUnit, int iDamage, int iFlag = 0)
         {
-            if (kTarUnit != m_kBaseUnit)
+            if (kTarUnit != m_kBaseUnit || kSrcUnit == null)
             {
                 return;
             }
 
-            // The buff goes onto this unit itself, not the attacker.
-            AddUnitBuff(m_kBaseUnit, m_kBaseUnit, m_iBuffID);
+            // The buff goes onto the attacker, not this unit itself.
+            AddUnitBuff(m_kBaseUnit, kSrcUnit, m_iBuffID);
         }
     }
 }
