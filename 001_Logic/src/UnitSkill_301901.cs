@@ -55,8 +55,12 @@ namespace Logic
             long iId = kTarUnit.ActGetUnitID();
             int lastTime = iTargetDict[iId];
 
-            // The bonus grows by a fixed step per hit with no cap.
+            // The bonus grows by a fixed step per hit, capped at 100%.
             lastTime += m_iAddDamage;
+            if (lastTime > 100)
+            {
+                lastTime = 100;
+            }
 
             iTargetDict[iId] = lastTime;
 
