@@ -208,6 +208,7 @@ namespace Logic
             DelegateMethod.kDelegateUnitDead += OnUnitDead;
             DelegateMethod.kDelegateUnitReborn += OnUnitReborn;
             m_iHealthPercent = 23;
+            m_kBaseUnit.KAttr.bCanReborn = true;
         }
 
         void ShouldWave()
