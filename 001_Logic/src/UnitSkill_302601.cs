@@ -85,7 +85,7 @@ namespace Logic
                 return;
             if (!_bShouldStun)
                 return;
-            if (kTarUnit.KAttr.uUnitRace != UnitRaceType.U_Ani || kTarUnit.KAttr.uUnitRace != UnitRaceType.U_Summoned)
+            if (kTarUnit.KAttr.uUnitRace != UnitRaceType.U_Ani && kTarUnit.KAttr.uUnitRace != UnitRaceType.U_Summoned)
                 return;
             kTarUnit.AddUnitBuff(m_kBaseUnit, KStunBuff);
             _bShouldStun = false;
