@@ -89,12 +89,19 @@ namespace Logic
     }
 
     /// <summary>
-    /// The base level keeps its default skill ID; on each due spawn this level adds a second copy
-    /// with m_iDoubleRate percent chance and plays no spawn effect.
+    /// On each due spawn this level adds a second copy with m_iDoubleRate percent chance and plays
+    /// no spawn effect.
     /// </summary>
     class UnitSkill_303102 : UnitSkill_303101
     {
         protected int m_iDoubleRate = 30;
+
+        public override void SetBaseUnit(BeUnit kUnit)
+        {
+            InitSkill(kUnit, 303102);
+            m_sChildID = BeSupport.IDIntToStr(m_kBaseUnit.ActGetUnitTypeID());
+            DelegateMethod.kDelegateUnitDead += OnUnitDead;
+        }
 
         protected override void UpdateOther(int iDeltaTime)
         {
@@ -120,6 +127,7 @@ namespace Logic
         public override void SetBaseUnit(BeUnit kUnit)
         {
             InitSkill(kUnit, 303103);
+            m_sChildID = BeSupport.IDIntToStr(m_kBaseUnit.ActGetUnitTypeID());
             // Set after InitSkill so skill data loading cannot override it.
             m_iDoubleRate = 60;
             DelegateMethod.kDelegateUnitDead += OnUnitDead;
