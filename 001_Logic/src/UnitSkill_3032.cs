@@ -57,6 +57,13 @@ namespace Logic
     {
         int m_iDiff = 100;
 
+        public override void SetBaseUnit(BeUnit kUnit)
+        {
+            InitSkill(kUnit, 303203);
+            m_sChildID = "UD22";
+            DelegateMethod.kDelegateUnitDead += OnUnitDead;
+        }
+
         protected override void OnUnitDead(BeUnit kDeadUnit, BeUnit kKillerUnit, int iSkillTypeID = -1)
         {
             if (kDeadUnit != m_kBaseUnit)
