@@ -69,8 +69,8 @@ namespace Logic
         private const int KCritBuff = 3037041;
         public override void SetBaseUnit(BeUnit kUnit)
         {
-            // Reuses the level-3 skill ID.
-            InitSkill(kUnit, 303703);
+            // Uses the level-4 skill ID.
+            InitSkill(kUnit, 303704);
             DelegateMethod.kDelegateOnUnitAfterDamage += OnAfterHit;
             DelegateMethod.kDelegateOnUnitPreDamage += OnBeforeHit;
             m_kBaseUnit.AddUnitBuff(m_kBaseUnit, KCritHitBuff);
