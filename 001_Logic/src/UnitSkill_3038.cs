@@ -117,6 +117,7 @@ namespace Logic
         public override void SetBaseUnit(BeUnit kUnit)
         {
             InitSkill(kUnit, 303802);
+            iShieldHealth = GetSkillValue(m_kBaseUnit, m_kBaseUnit);
             DelegateMethod.kDelegateOnUnitAfterDamage += OnUnitAfterHit;
             DelegateMethod.kDelegateUnitDead += OnUnitDead;
         }
@@ -136,6 +137,7 @@ namespace Logic
         public override void SetBaseUnit(BeUnit kUnit)
         {
             InitSkill(kUnit, 303803);
+            iShieldHealth = GetSkillValue(m_kBaseUnit, m_kBaseUnit);
             DelegateMethod.kDelegateOnUnitAfterDamage += OnUnitAfterHit;
             DelegateMethod.kDelegateUnitDead += OnUnitDead;
         }
