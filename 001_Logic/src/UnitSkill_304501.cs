@@ -70,6 +70,13 @@ namespace Logic
     class UnitSkill_304502 : UnitSkill_304501
     {
         protected int  m_iAttackSpeedBuff = 85;
+        public override void SetBaseUnit(BeUnit kUnit)
+        {
+            InitSkill(kUnit, 304502);
+            m_iDropHP = m_kBaseUnit.MaxHp * m_iDropRate / 100;
+            DelegateMethod.kDelegateOnUnitAfterDamage +=
+                   new DelegateMethod.OnUnitAfterDamage(OnUnitAfterHit);
+        }
         protected override void CreatePig()
         {
             int iPosX = m_kBaseUnit.PosX;
