@@ -100,7 +100,7 @@ namespace Logic
         private const int KTrueDamageBuff = 3046041;
         public override void SetBaseUnit(BeUnit kUnit)
         {
-            InitSkill(kUnit, 304603);
+            InitSkill(kUnit, 304604);
             //单位有攻击增加一次眩晕
             m_kBaseUnit.AddUnitBuff(m_kBaseUnit, KAttackNumberBuff);
             // Adds the true damage buff on top of everything the parent grants.
