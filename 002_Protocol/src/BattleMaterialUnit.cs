@@ -8,7 +8,7 @@ using System.Collections.Generic;
 public class BattleMaterialUnit:MonoBehaviour {
 	private Material  InMagicalMat;
 	private Material   OrginMat;
-	private BattleMatType  CurrentMatType;
+	private BattleMatType  CurrentMatType = BattleMatType.NOIN_MAGICAL;
 	private bool bInit = false;
     private string ShaderName = string.Empty;
     /// <summary>
