@@ -58,7 +58,17 @@ public class DownResResponse
             return;
         }
 
-        HttpWebResponse resp = req.EndGetResponse(ar) as HttpWebResponse;
+        HttpWebResponse resp = null;
+        try
+        {
+            resp = req.EndGetResponse(ar) as HttpWebResponse;
+        }
+        catch
+        {
+            Log.Debug("Restart");
+            m_eResponseState = ResponseState.Restart;
+            return;
+        }
         if ((resp.StatusCode != HttpStatusCode.OK) && (resp.StatusCode != HttpStatusCode.PartialContent))
         {
             Log.Debug("Restart");
@@ -85,6 +95,9 @@ public class DownResResponse
         {
 			
             Log.Debug("read Error!!");
+            m_eResponseState = ResponseState.Restart;
+            rwstate.Close();
+            return;
         }
         for (int i = 0; i < n; i++)
         {
@@ -112,6 +125,10 @@ public class DownResResponse
             {
                 m_eResponseState = ResponseState.Restart;
                 rwstate.Close();
+            }
+            else
+            {
+                rwstate.OrginalStream.BeginRead(rwstate.Buffer, 0, rwstate.Buffer.Length, new AsyncCallback(ReadDataCallback), rwstate);
             }
         }
     }
