@@ -392,7 +392,7 @@ public class RTSCamera : CameraBase
         // The ratios come from the old limits before they are overwritten. They then rescale the
         // zoomed-in limits, so 200 to 100 halves MaxMoveXInMinDis.
         float fMaxScale = fMax_x / this.MaxMoveX;
-        float fMinScale = fMin_x / this.MinMoveX;
+        float fMinScale = this.MinMoveX != 0 ? fMin_x / this.MinMoveX : 1f;
 
         this.MaxMoveX = fMax_x;
         this.MinMoveX = fMin_x;
