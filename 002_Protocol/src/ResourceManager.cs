@@ -54,7 +54,7 @@ public class ResourceManager : MonoBehaviour
 
     public static void OnPreHGABMemCreate(byte[] kBytes)
     {
-        long nLength = kBytes.Length;
+        long nLength = kBytes != null ? kBytes.Length : 0;
         try
         {
             // A static invoke with the raw bundle bytes, run before
@@ -322,7 +322,7 @@ public class ResourceManager : MonoBehaviour
                 // copied out, so nothing stays cached.
                 byte[] kBytes = LoadFile(kWWWLoaderData);
                 OnPreHGABMemCreate(kBytes);
-                kAssetBundle = AssetBundle.CreateFromMemoryImmediate(kBytes);
+                kAssetBundle = kBytes != null ? AssetBundle.CreateFromMemoryImmediate(kBytes) : null;
                 if (kAssetBundle != null)
                 {
                     TextAsset textAssets = kAssetBundle.mainAsset as TextAsset;
