@@ -246,9 +246,9 @@ namespace Table
 				cell.iDeathMoney = xmlNode.Attributes ["iDeathMoney"] == null ? 0 : int.Parse(xmlNode.Attributes ["iDeathMoney"].Value);
 				cell.iPosX = xmlNode.Attributes ["iPosX"] == null ? 0 : int.Parse(xmlNode.Attributes ["iPosX"].Value);
 				cell.iPosY = xmlNode.Attributes ["iPosY"] == null ? 0 : int.Parse(xmlNode.Attributes ["iPosY"].Value);
-				// float.Parse uses the current culture, so a decimal point may be rejected or
-				// misread where the culture uses a comma.
-				cell.fFace = xmlNode.Attributes ["fFace"] == null ? 0.0f : float.Parse(xmlNode.Attributes ["fFace"].Value);
+				// Float fields are parsed with the invariant culture, so a dot is always the
+				// decimal separator.
+				cell.fFace = xmlNode.Attributes ["fFace"] == null ? 0.0f : float.Parse(xmlNode.Attributes ["fFace"].Value, System.Globalization.CultureInfo.InvariantCulture);
 				cell.iCollision = xmlNode.Attributes ["iCollision"] == null ? 0 : int.Parse(xmlNode.Attributes ["iCollision"].Value);
 				cell.iUnitRace = xmlNode.Attributes ["iUnitRace"] == null ? 0 : int.Parse(xmlNode.Attributes ["iUnitRace"].Value);
 				{
@@ -300,17 +300,17 @@ namespace Table
 				 cell.iIsRange = xmlNode.Attributes ["iIsRange"] == null ? 0 : int.Parse(xmlNode.Attributes ["iIsRange"].Value);
 				 cell.sModelFile = xmlNode.Attributes ["sModelFile"] == null ? string.Empty : xmlNode.Attributes ["sModelFile"].Value ; 
 				 cell.iModelScale = xmlNode.Attributes ["iModelScale"] == null ? 0 : int.Parse(xmlNode.Attributes ["iModelScale"].Value);
-				 // Parsed with the current culture, like every other float field here.
-				 cell.fMoveStep = xmlNode.Attributes ["fMoveStep"] == null ? 0.0f : float.Parse(xmlNode.Attributes ["fMoveStep"].Value);
+				 // Parsed with the invariant culture, like every other float field here.
+				 cell.fMoveStep = xmlNode.Attributes ["fMoveStep"] == null ? 0.0f : float.Parse(xmlNode.Attributes ["fMoveStep"].Value, System.Globalization.CultureInfo.InvariantCulture);
 				 cell.iModelShowHeight = xmlNode.Attributes ["iModelShowHeight"] == null ? 0 : int.Parse(xmlNode.Attributes ["iModelShowHeight"].Value);
-				 cell.fCameraMoveY = xmlNode.Attributes ["fCameraMoveY"] == null ? 0.0f : float.Parse(xmlNode.Attributes ["fCameraMoveY"].Value);
-				 cell.fCameraMoveZ = xmlNode.Attributes ["fCameraMoveZ"] == null ? 0.0f : float.Parse(xmlNode.Attributes ["fCameraMoveZ"].Value);
-				 cell.fModelcamerax = xmlNode.Attributes ["fModelcamerax"] == null ? 0.0f : float.Parse(xmlNode.Attributes ["fModelcamerax"].Value);
-				 cell.fModelcameray = xmlNode.Attributes ["fModelcameray"] == null ? 0.0f : float.Parse(xmlNode.Attributes ["fModelcameray"].Value);
-				 cell.fModelcameraz = xmlNode.Attributes ["fModelcameraz"] == null ? 0.0f : float.Parse(xmlNode.Attributes ["fModelcameraz"].Value);
-				 cell.fModelPositionx = xmlNode.Attributes ["fModelPositionx"] == null ? 0.0f : float.Parse(xmlNode.Attributes ["fModelPositionx"].Value);
-				 cell.fModelPositiony = xmlNode.Attributes ["fModelPositiony"] == null ? 0.0f : float.Parse(xmlNode.Attributes ["fModelPositiony"].Value);
-				 cell.fModelPositionz = xmlNode.Attributes ["fModelPositionz"] == null ? 0.0f : float.Parse(xmlNode.Attributes ["fModelPositionz"].Value);
+				 cell.fCameraMoveY = xmlNode.Attributes ["fCameraMoveY"] == null ? 0.0f : float.Parse(xmlNode.Attributes ["fCameraMoveY"].Value, System.Globalization.CultureInfo.InvariantCulture);
+				 cell.fCameraMoveZ = xmlNode.Attributes ["fCameraMoveZ"] == null ? 0.0f : float.Parse(xmlNode.Attributes ["fCameraMoveZ"].Value, System.Globalization.CultureInfo.InvariantCulture);
+				 cell.fModelcamerax = xmlNode.Attributes ["fModelcamerax"] == null ? 0.0f : float.Parse(xmlNode.Attributes ["fModelcamerax"].Value, System.Globalization.CultureInfo.InvariantCulture);
+				 cell.fModelcameray = xmlNode.Attributes ["fModelcameray"] == null ? 0.0f : float.Parse(xmlNode.Attributes ["fModelcameray"].Value, System.Globalization.CultureInfo.InvariantCulture);
+				 cell.fModelcameraz = xmlNode.Attributes ["fModelcameraz"] == null ? 0.0f : float.Parse(xmlNode.Attributes ["fModelcameraz"].Value, System.Globalization.CultureInfo.InvariantCulture);
+				 cell.fModelPositionx = xmlNode.Attributes ["fModelPositionx"] == null ? 0.0f : float.Parse(xmlNode.Attributes ["fModelPositionx"].Value, System.Globalization.CultureInfo.InvariantCulture);
+				 cell.fModelPositiony = xmlNode.Attributes ["fModelPositiony"] == null ? 0.0f : float.Parse(xmlNode.Attributes ["fModelPositiony"].Value, System.Globalization.CultureInfo.InvariantCulture);
+				 cell.fModelPositionz = xmlNode.Attributes ["fModelPositionz"] == null ? 0.0f : float.Parse(xmlNode.Attributes ["fModelPositionz"].Value, System.Globalization.CultureInfo.InvariantCulture);
 				 cell.sAtkSound = xmlNode.Attributes ["sAtkSound"] == null ? string.Empty : xmlNode.Attributes ["sAtkSound"].Value ; 
 				 cell.sImpSound = xmlNode.Attributes ["sImpSound"] == null ? string.Empty : xmlNode.Attributes ["sImpSound"].Value ; 
 				 cell.sDeathSound = xmlNode.Attributes ["sDeathSound"] == null ? string.Empty : xmlNode.Attributes ["sDeathSound"].Value ; 
