@@ -96,7 +96,7 @@ public class TimeManager
     public static int ConvertToANSITime(DateTime dt)
     {
         // Truncates toward zero; dates past 2038 overflow the int cast.
-        return (int)dt.ToUniversalTime().Subtract(TimeManager.s_PrivateTime).TotalSeconds;
+        return (int)dt.ToUniversalTime().Subtract(TimeManager.s_PrivateTime.ToUniversalTime()).TotalSeconds;
     }
 
     // 根据时间戳(秒)，获得客户端的本地时间
