@@ -36,6 +36,7 @@ public class UnityObjectWrap
         if (m_kUnityObjectRoot != null)
         {
             m_kUnityObjectRoot.m_kUnityObjectWrap = this;
+            m_kUnityObjectRoot.Init();
         }
 
         m_kUnityObjectPool = kUnityObjectPool;
