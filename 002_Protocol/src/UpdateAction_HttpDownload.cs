@@ -137,7 +137,18 @@ public class UpdateAction_HttpDownload : UpdateAction
                 {
                     if (GetStatus)
                     {
-                        if(GetUrl(szServerAppPath))
+                        bool bUrlOk = false;
+                        bool bUrlChecked = false;
+                        System.Threading.ThreadPool.QueueUserWorkItem(delegate
+                        {
+                            bUrlOk = GetUrl(szServerAppPath);
+                            bUrlChecked = true;
+                        });
+                        while (!bUrlChecked)
+                        {
+                            yield return 0;
+                        }
+                        if(bUrlOk)
                         {
                             bDone = true;
                             mMyResponseStream.Close();
@@ -148,7 +159,14 @@ public class UpdateAction_HttpDownload : UpdateAction
                         continue;
                     }
 
-                    iDownloadposition = mMyResponseStream.Read(szContentOut, 0, 65536);
+                    try
+                    {
+                        iDownloadposition = mMyResponseStream.Read(szContentOut, 0, 65536);
+                    }
+                    catch (Exception)
+                    {
+                        iDownloadposition = 0;
+                    }
                     yield return 0 ;
 
                     Log.Debug("iDownloadposition:"+iDownloadposition);
