@@ -48,6 +48,7 @@ public static class UpdateErrorDes
         UpdateErrorDic[UpdateError.UpdateError_ReadDependFile] = pUpdateError_ReadDependFile;
         UpdateErrorDic[UpdateError.UpdateError_AppDownloadMD5] = pUpdateError_AppDownloadMD5;
         UpdateErrorDic[UpdateError.UpdateError_SerAppNoMD5] = pUpdateError_SerAppNoMD5;
+        UpdateErrorDic[UpdateError.UpdateError_ReadDomainConfig] = pUpdateError_ReadDomainConfig;
         
     }
 }
