@@ -34,7 +34,7 @@ public static class ABDefine
         {
             return ResourceGroup.ResourceGroupAudio;
         }
-        else if (szResPath.Contains("text") || szResPath.Contains("Text"))
+        else if ((szResPath.Contains("text") || szResPath.Contains("Text")) && !szResPath.Contains("exture"))
         {
             return ResourceGroup.ResourceGroupText;
         }
@@ -276,7 +276,7 @@ public class ArchivePath
 
     public static string WriteLocalPath
     {
-        get { return m_szWriteLocalDataPath; }
+        get { return m_szWriteLocalPath; }
     }
 
     public static string WriteLocalDataPath
