@@ -471,6 +471,9 @@ public class WWWLoader : IEnumerator
                         if (www == null)
                         {
                             Log.Error("OnWWWLoaded: www is null");
+                            m_szError = "Load Error File " + FullPath;
+                            Dispose();
+                            return;
                         }
                         m_AB = www.assetBundle;//默认的www返回的assetbundle
 
