@@ -15,8 +15,8 @@ public class AchievementMgr : Singleton<AchievementMgr>
     /// </summary>
     private List<List<AchievemnetData>> m_AchievementData = new List<List<AchievemnetData>>();            //存储从表格中读取的所有配置数据
     /// <summary>
-    /// At most one entry per group, except that a HAS_AWARD record within range appends the next
-    /// tier to the end.
+    /// At most one entry per group; a HAS_AWARD record within range replaces it with the next
+    /// tier.
     /// </summary>
     private List<AchievemnetData> m_ShowAchievementData = new List<AchievemnetData>();                    //存储用角色数据中保存的成就信息
     private int iAchievementTypeCount;
@@ -100,9 +100,8 @@ public class AchievementMgr : Singleton<AchievementMgr>
             m_AchievementData.Add(listAchievementData);
         }
 
-        // The starting id is read from At(1), not At(0); if the first two rows differ in id, row 0
-        // opens a second group and group 0 stays empty.
-        ushort uTempAchievemnetType = StaticData.KTaskAchievement.At(1).uGloryID;
+        // The starting id is read from At(0), so row 0 always lands in group 0.
+        ushort uTempAchievemnetType = StaticData.KTaskAchievement.At(0).uGloryID;
         int iCount = StaticData.KTaskAchievement.GetSize();
 
         for (int i = 0; i < iCount; ++i)
@@ -193,14 +192,15 @@ public class AchievementMgr : Singleton<AchievementMgr>
                     // claimed; with 3 tiers, index 3 has no next entry.
                     if (m_AchievementData[i].Count <= data[j].iIndex) //当索引超过成就表里的上限时代表这个成就已经做完了
                     {
+                        m_ShowAchievementData[i] = data[j];
                         RemoveServerData.Add(j);
                         break;
                     }
                     else
                     {
-                        // The next tier is appended to the end of the list, not placed at slot i,
-                        // so list positions no longer match group positions.
-                        m_ShowAchievementData.Add(m_AchievementData[i][(int)data[j].iIndex]);
+                        // The next tier is placed at slot i, so list positions keep matching
+                        // group positions.
+                        m_ShowAchievementData[i] = m_AchievementData[i][(int)data[j].iIndex];
                     }
                 }
                 
