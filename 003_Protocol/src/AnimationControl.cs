@@ -212,9 +212,9 @@ public class AnimationControl : MonoBehaviour
             }
 
             float fCD = (float)m_iAttackCD;
-            if (fCD > 0)
+            if (fCD < m_fAttackAnimLen && fCD > 0)
             {
-                // Clip length over cooldown. A length of 800 and a CD of 1600 play at 0.5. This
+                // Clip length over cooldown, only when the cooldown is shorter. A length of 800 and a CD of 400 play at 2x. This
                 // ratio and the waits in UpdateAttackAction treat both values as the same unit.
                 m_kAnimationState[(int)UnitActionType.Attack_A].speed = m_fAttackAnimLen / fCD;
             }
@@ -420,7 +420,7 @@ public class AnimationControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Unlike Init, this only speeds the clip up. A clip of 1000 with a CD of 500 plays at 2x. A CD
+    /// Like Init, this only speeds the clip up. A clip of 1000 with a CD of 500 plays at 2x. A CD
     /// of 1500 plays at 1x, and UpdateAttackAction fills the rest with stand.
     /// </summary>
     void UpdateAttackSpeed()
