@@ -88,7 +88,8 @@ public class ArmsCardPro : MonoBehaviour
 	{
 		// Coroutines cannot start on an inactive object, so an inactive card gets its data but no
 		// flip.
-		if (gameObject.activeInHierarchy == true)
+		bool bFlip = gameObject.activeInHierarchy;
+		if (bFlip == true)
 		{
 			StartCoroutine(Tween(bShow));
 		}
@@ -105,13 +106,14 @@ public class ArmsCardPro : MonoBehaviour
 			if (mTableUnit != null)
 			{
 				SetIconName(mTableUnit.sIcon);
-				// The icon stays hidden until the flip finishes and IconTween shows it.
-				m_SpIcon.gameObject.SetActive(false);
+				// With a flip, the icon stays hidden until the flip finishes and IconTween shows it.
+				m_SpIcon.gameObject.SetActive(!bFlip);
 				SetPopulation();
 			}
 		}
 		else
 		{
+			m_UnitID = -1;
 			ShowCard(true);
 			SetCardExist(false);
 			SetBtnState(UIButtonColor.State.Disabled);
