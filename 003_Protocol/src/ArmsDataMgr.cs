@@ -86,13 +86,16 @@ public class ArmsDataMgr : Singleton<ArmsDataMgr>
 	/// </summary>
 	public void Clear()
 	{
-        // Resets selections, race counters and the unlock list. m_ArmsTable, m_LockList, the
-        // Tanker/Shooter/Assistor lists, the new-unit lists and the card map are left as they are.
+        // Resets selections, race counters, the unlock list and the Tanker/Shooter/Assistor lists.
+        // m_ArmsTable, m_LockList, the new-unit lists and the card map are left as they are.
         ClearData();
         iAnimalUnlockCount = 0;
         iHumanUnlockCount = 0;
         iMonsterCount = 0;	
         m_UnLockList.Clear();
+        m_UnlockTankerData.Clear();
+        m_UnlockAttacerkData.Clear();
+        m_UnlockAssistorData.Clear();
 	}
 
     public void ClearData()
