@@ -30,8 +30,8 @@ public class ArmsDrag : MonoBehaviour
         }
         goCurrent = DragCont[0];
         goNext = DragCont[1];
-        // Page width comes from the collider; it overrides the 900 default, though OnDrag still
-        // offsets by 900.
+        // Page width comes from the collider; it overrides the 900 default, and OnDrag offsets
+        // by it too.
         fWidth = this.GetComponent<BoxCollider>().size.x;
     }
     void onItemDrag(GameObject go, Vector2 delta)
@@ -138,12 +138,12 @@ public class ArmsDrag : MonoBehaviour
 
         goNext = goCurrent == DragCont[0] ? DragCont[1] : DragCont[0];
 
-        // The neighbour panel trails one fixed width behind, on the side the finger moved away
+        // The neighbour panel trails one page width behind, on the side the finger moved away
         // from.
         if (Input.mousePosition.x - offset.x > 0)
-            curPos.x -= 900;
+            curPos.x -= fWidth;
         else
-            curPos.x += 900;
+            curPos.x += fWidth;
         goNext.transform.localPosition = curPos;
     }
 }
