@@ -520,6 +520,7 @@ public class BarracksUI : UIBase
         m_ArmsCenter.iMaxPage = listCount / s_MaxPerPage;
         if (listCount % s_MaxPerPage > 0)
             m_ArmsCenter.iMaxPage++;
+        iMaxpage = m_ArmsCenter.iMaxPage;
     }
 
     private void ResetBounds()
@@ -529,7 +530,7 @@ public class BarracksUI : UIBase
     }
 
     /// <summary>
-    /// Never assigned here, so it stays 0 unless set elsewhere. IsFinalPage and IsCanMove compare
+    /// Copied from the drag page count in SetDragPageNum. IsFinalPage and IsCanMove compare
     /// iCurrPage against it.
     /// </summary>
     int iMaxpage = 0;
