@@ -199,7 +199,7 @@ public class BuddySystemUI : UIBase
             }
             else if (m_CurrentBuddyType == Enum_Buddy_Type.Add)
             {
-                InitPlayerCard(FriendsData.ReceiveApplyList, Enum_Buddy_Type.Add, TempPlayerCount, TempPlayerCount + UPdateNum);
+                InitPlayerCard(m_CurrentFriendType == Enum_Friend_Type.QQFriendOrSend ? FriendsData.SendApplyList : FriendsData.ReceiveApplyList, Enum_Buddy_Type.Add, TempPlayerCount, TempPlayerCount + UPdateNum);
             }
         }
     }
@@ -246,11 +246,11 @@ public class BuddySystemUI : UIBase
             if (Singleton<PVPMatchUIDataMgr>.Instance.SelectArmsList.Count == Singleton<ArmsDataMgr>.Instance.NeedCardNum)
             {
                 Singleton<ClientMain>.Instance.IsChallenge = false;
-             if (UISystem.IsUIExist<PlayerDateUI>())
+             if (UISystem.IsUIExist<PVPChallgeInviteUI>())
                 {
                     // Every other pending challenge is declined before joining, so only the
                     // accepted one (matching uPVPID) stays open on the server.
-                    foreach (ChallengeInfo challenge in UISystem.GetUI<PlayerDateUI>().ChallengeInfoList)
+                    foreach (ChallengeInfo challenge in UISystem.GetUI<PVPChallgeInviteUI>().ChallengeInfoList)
                     {
                         if (challenge.challengeID != FriendsData.Challenge.uPVPID)
                         {
