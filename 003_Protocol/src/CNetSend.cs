@@ -1020,7 +1020,7 @@ public class LoginState : CGameState
 
         if ( LuaScriptMgr.Instance != null )
         {
-            LuaScriptMgr.Instance.FixedUpdate ();
+            LuaScriptMgr.Instance.Update ();
         }
     }
 
