@@ -72,7 +72,7 @@ public class CameraAction
         {
             Log.Debug("CameraManager.Instance.goScCamera.transform.position:" + CameraManager.Instance.goScCamera.transform.position);
             List<Vector4> MoveParam = GetActionPos(iLvlID);
-            if(MoveParam.Count < 3)
+            if(MoveParam.Count < 2)
                 return;
 
             if (KLogicMain.GetPlayerCamp(GeMain.Instance.iPvPLocalIndex) == 0)
@@ -161,14 +161,14 @@ public class CameraAction
                     Log.Error(string.Format("ID {0} sCameraEndPos format is error", iMapID));
                     return MoveParam;
                 }
-                MoveParam.Add(new Vector4(float.Parse(strarray0[0]), //x
-                                        float.Parse(strarray0[1]), //y
-                                        float.Parse(strarray0[2]), //z
-                                        float.Parse(strarray0[3]))); //移动的动画时间
-                MoveParam.Add(new Vector4(float.Parse(strarray1[0]), //x
-                                        float.Parse(strarray1[1]), //y
-                                        float.Parse(strarray1[2]), //z
-                                        float.Parse(strarray1[3])));   //是否强制写死
+                MoveParam.Add(new Vector4(float.Parse(strarray0[0], System.Globalization.CultureInfo.InvariantCulture), //x
+                                        float.Parse(strarray0[1], System.Globalization.CultureInfo.InvariantCulture), //y
+                                        float.Parse(strarray0[2], System.Globalization.CultureInfo.InvariantCulture), //z
+                                        float.Parse(strarray0[3], System.Globalization.CultureInfo.InvariantCulture))); //移动的动画时间
+                MoveParam.Add(new Vector4(float.Parse(strarray1[0], System.Globalization.CultureInfo.InvariantCulture), //x
+                                        float.Parse(strarray1[1], System.Globalization.CultureInfo.InvariantCulture), //y
+                                        float.Parse(strarray1[2], System.Globalization.CultureInfo.InvariantCulture), //z
+                                        float.Parse(strarray1[3], System.Globalization.CultureInfo.InvariantCulture)));   //是否强制写死
             }
             else
             {
