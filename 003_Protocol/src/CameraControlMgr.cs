@@ -367,7 +367,7 @@ public sealed class CameraControlMgr
             bScenceStartDrag = true;
 
             //开始拖动
-            LevelCameraFollow.Instance.ReDragScreenSet();
+            LevelCameraFollow.Instance.ClickOnSet();
 
             //关闭初始镜头移动
             CameraAction.Instance.StopGameStartCamaraMove();
@@ -379,6 +379,8 @@ public sealed class CameraControlMgr
         }
         else if (Input.touchCount == 0)
         {
+            if (bScenceStartDrag)
+                LevelCameraFollow.Instance.ReDragScreenSet();
             bScenceStartDrag = false;
         }
 
