@@ -51,6 +51,8 @@ public class CameraManager : MonoBehaviour
     }
     private static CameraManager m_CameraManager = null;
 	float m_modleDepth;
+	private bool m_bModCamZSaved = false;
+	private float m_fModCamBaseZ;
 	
 	Camera m_GuideCamera;
 
@@ -100,7 +102,12 @@ public class CameraManager : MonoBehaviour
         float aspect = camUIModCamera.aspect;
         
 
-        float distance = camUIModCamera.transform.localPosition.z;
+        if (!m_bModCamZSaved)
+        {
+            m_fModCamBaseZ = camUIModCamera.transform.localPosition.z;
+            m_bModCamZSaved = true;
+        }
+        float distance = m_fModCamBaseZ;
         // Scales the camera's local z by the screen aspect relative to 1024x768; at 1024x768
         // height equals distance, and at 1280x720 it is distance * 1024*720/(768*1280) = 0.75 *
         // distance.
@@ -109,8 +116,8 @@ public class CameraManager : MonoBehaviour
         float heightHalf = height * Mathf.Tan(halfFov);
         float widthHalf = heightHalf * aspect;
 
-        // The camera's local z is overwritten with the derived height, so each call compounds on
-        // the previous result unless the screen is exactly 4:3.
+        // The camera's local z is overwritten with the derived height, which is always computed
+        // from the camera's original local z, so repeated calls give the same result.
         camUIModCamera.transform.localPosition = new Vector3(camUIModCamera.transform.localPosition.x, camUIModCamera.transform.localPosition.y, height);
 
         Transform t = camUIModCamera.transform;
