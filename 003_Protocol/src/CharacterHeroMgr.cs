@@ -109,6 +109,7 @@ public class CharacterHeroMgr : Singleton<CharacterHeroMgr> {
     public void InitHeroList()
     {
         ALLHeroList.Clear();
+        LockHeroList.Clear();
         for (int i = 0; i < Logic.StaticData.KHeroTableInfo.GetSize(); i++)
         {
             int id = Logic.StaticData.KHeroTableInfo.At(i).iHeroID;
