@@ -216,7 +216,16 @@ public class ChooseList : MonoBehaviour
         {
             int iCnt = Singleton<CharacterHeroMgr>.Instance.GetHeroCnt();
             // The free hero goes into the pool slot just after the owned heroes, so with 3 heroes
-            // it uses item 3. This needs fewer than MAX_COUNT heroes.
+            // it uses item 3. The pool gets one more item when that slot does not exist yet.
+            if (iCnt >= m_GoodList.Count)
+            {
+                GameObject dupNode = (GameObject)Instantiate(m_ItemTemplate);
+                dupNode.transform.parent = m_HideRoot.transform;
+                dupNode.transform.localScale = new Vector3(1, 1, 1);
+                ChooseSet type = dupNode.GetComponent<ChooseSet>();
+                type.SetChooseListHandler(m_kIChooseListHandler);
+                m_GoodList.Add(type);
+            }
             m_Grid.AddChild(m_GoodList[iCnt].transform, false);
             m_GoodList[iCnt].SetHeroWeekFree((int)id, iShowType);
         }
