@@ -299,12 +299,21 @@ namespace Client
         /// <param name="chatInfoRecord"></param>
         public static void AddHistoryChat(List<List<ChatMessageInfo>> chatInfoRecord)
         {
-            // Replaces the record list reference but leaves the separate channel lists as they
-            // are, so after this the record and those lists may no longer be the same objects. A
-            // null argument is ignored.
+            // Copies the loaded lists into the channel lists in place, so the record and the
+            // channel lists stay the same objects. A null argument is ignored.
             if (chatInfoRecord != null)
             {
-                m_ChatInfoRecord = chatInfoRecord;
+                List<ChatMessageInfo>[] channels = { m_WorldChat, m_UnionChat, m_PrivateChat, m_SystemNotice };
+                List<List<ChatMessageInfo>> loaded = new List<List<ChatMessageInfo>>(chatInfoRecord);
+                m_ChatInfoRecord.Clear();
+                for (int i = 0; i < channels.Length; i++)
+                {
+                    List<ChatMessageInfo> src = (i < loaded.Count && loaded[i] != null) ? new List<ChatMessageInfo>(loaded[i]) : null;
+                    channels[i].Clear();
+                    if (src != null)
+                        channels[i].AddRange(src);
+                    m_ChatInfoRecord.Add(channels[i]);
+                }
             }
         }
 
