@@ -246,7 +246,7 @@ public class ClientMain : Singleton<ClientMain>
         SetNetIP();
         // Back on Android, or Escape, lets the SDK handle quitting first. The game's own exit
         // prompt is shown only when OnQuit returns false.
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             if ((UISystem.IsUIExist<NewGuideUI>() && UISystem.GetUI<NewGuideUI>().IsGuideActive()) ||
                 (UISystem.IsUIExist<UISpeak>() && UISystem.GetUI<UISpeak>().IsSpeakActive()))
