@@ -15,6 +15,7 @@ public class CurtainEffect : UIBase
     private const string s_close = "mubu_close";
     Animation m_ClothAnimator;
     bool bOpen = false;
+    bool m_bCurtainPlayed = false;
     bool m_bRewardResult = false;
     bool m_bCurtainEnd = false;
     bool m_bCartoonEnd = false;
@@ -49,8 +50,8 @@ public class CurtainEffect : UIBase
         }
         if (m_bCartoonEnd == true)
             return;
-        // IsCurtainEnd returns true while the clip is still playing, so this flag is set as soon
-        // as playback is seen, not when it stops.
+        // IsCurtainEnd returns true once the started clip has stopped playing, so this flag is set
+        // when playback stops.
         if (IsCurtainEnd() && m_bCurtainEnd == false)
         {
             m_bCurtainEnd = true;
@@ -91,6 +92,7 @@ public class CurtainEffect : UIBase
                 m_ClothAnimator.Play(s_Open);
             else
                 m_ClothAnimator.Play(s_close);
+            m_bCurtainPlayed = true;
 
             this.gameObject.SetActive(true);
         }
@@ -103,8 +105,8 @@ public class CurtainEffect : UIBase
         if (m_ClothAnimator != null)
         {
             if (bOpen)
-                return m_ClothAnimator.IsPlaying(s_Open);
-            return m_ClothAnimator.IsPlaying(s_close);
+                return m_bCurtainPlayed && !m_ClothAnimator.IsPlaying(s_Open);
+            return m_bCurtainPlayed && !m_ClothAnimator.IsPlaying(s_close);
         }
         return false;
     }
