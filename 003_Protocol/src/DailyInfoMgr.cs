@@ -8,8 +8,8 @@ using Logic;
 public class DailyInfoMgr:Singleton<DailyInfoMgr>
 {
 	/// <summary>
-	/// Holds at most one entry per type after InitDailyTaskDataByTable; InitDailyTaskData can
-	/// append more for awarded tasks.
+	/// Holds at most one entry per type after InitDailyTaskDataByTable; InitDailyTaskData replaces
+	/// awarded tasks with their next step.
 	/// </summary>
 	private List<DailyTaskData> m_ShowDailyTaskData = new List<DailyTaskData>();//今日每个大类中的一个小任务
 	private List<List<DailyTaskData>> m_DailyTaskData = new List<List<DailyTaskData>>();//每日全部任务
@@ -199,16 +199,16 @@ public class DailyInfoMgr:Singleton<DailyInfoMgr>
                 }
                 else if (data[j].iDailyTaskState == DailyState.HAS_AWARD)
                 {
-                    // Here i indexes the visible list but also selects the type list, which lines
-                    // up only while each type contributed one visible entry in table order.
-                    if (m_DailyTaskData[i].Count <= data[j].iIndex)
+                    // uID is one-based, so list uID - 1 holds that type.
+                    if (m_DailyTaskData[data[j].uID - 1].Count <= data[j].iIndex)
                     {
+                        m_ShowDailyTaskData[i] = data[j];
                         removeIndex.Add(j);
                         break;
                     }
-                    // Appends the next step, so the visible list can grow beyond one entry per
-                    // type.
-                    m_ShowDailyTaskData.Add(m_DailyTaskData[i][data[j].iIndex]);
+                    // Replaces the awarded step with the next step of its type.
+                    m_ShowDailyTaskData[i] = m_DailyTaskData[data[j].uID - 1][data[j].iIndex];
+                    break;
                 }
             }
         }
