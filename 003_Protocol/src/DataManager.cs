@@ -14,7 +14,7 @@ public class DataManager
 
     public NetData NetData
     {
-        get { return m_NetData;}
+        get { m_NetData = NetData.Instance; return m_NetData;}
     }
 
     public UIData UIData
