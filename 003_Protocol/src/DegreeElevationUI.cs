@@ -474,6 +474,8 @@ public class DegreeElevationUI : CardInfoPageUI
         }
         else if (m_OpenLevel > m_Level)
         {
+            m_UnlockRoot.SetActive(true);
+
             m_UnlockMaterialRoot.SetActive(true);
 
             // Gold comes from the current rank's row, the same value ClickUpgrade checks against
@@ -484,6 +486,8 @@ public class DegreeElevationUI : CardInfoPageUI
         }
         else
         {
+            m_UnlockRoot.SetActive(true);
+
             m_OpenTitleLabel.SetActive(true);
 
             m_UnlockMaterialRoot.SetActive(false);
