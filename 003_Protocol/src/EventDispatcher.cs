@@ -67,7 +67,7 @@ public class EventDispatcher
         // Listeners that are Type objects get static methods called; other objects get instance
         // methods. A method is called only if its name matches, and a listener without that method
         // is skipped.
-        foreach (object obj in m_FuncList)
+        foreach (object obj in m_FuncList.ToArray())
         {
             try
             {
