@@ -61,9 +61,9 @@ public class EventDispatcherWrap {
 	static int DispatchEvent(System.IntPtr L) {
 		int count = LuaDLL.lua_gettop(L);
 
-		// Exactly two arguments go straight to the instance call without a type check, so Lua must
+		// Exactly two arguments go to the instance call when the first is an EventDispatcher, so Lua must
 		// call this with colon syntax.
-		if (count == 2) {
+		if (count == 2 && LuaScriptMgr.CheckTypes(L, 1, typeof(EventDispatcher), typeof(string))) {
 			EventDispatcher obj = (EventDispatcher)LuaScriptMgr.GetNetObjectSelf(L, 1, "EventDispatcher");
 			string arg0 = LuaScriptMgr.GetLuaString(L, 2);
 			obj.DispatchEvent(arg0);
