@@ -86,9 +86,11 @@ public class ExpeditionMap : UIBase
 				break;
 			}
 		}
-		// If every level is passed and the index is still -1, the array lookup in
-		// SetCameraPosition throws.
-		SetCameraPosition(Singleton<ExpeditionMgr>.Instance.ICurrentLevelIndex);
+		// If every level is passed and the index is still -1, the camera is left where it is.
+		if (Singleton<ExpeditionMgr>.Instance.ICurrentLevelIndex >= 0)
+		{
+			SetCameraPosition(Singleton<ExpeditionMgr>.Instance.ICurrentLevelIndex);
+		}
 	}
 
 	void SetCameraPosition( int iIndex )
