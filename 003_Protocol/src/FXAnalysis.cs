@@ -89,7 +89,7 @@ public class FXAnalysis : MonoBehaviour
                 if (m_EffectContents[i] == null)
                 {
                     m_EffectContents[i] = new GUIContent();
-                    m_EffectContents[i].text = PrefabList[m_index[i]].name;
+                    m_EffectContents[i].text = PrefabList[m_index[i]] != null ? PrefabList[m_index[i]].name : Path.GetFileNameWithoutExtension(m_index[i]);
 
                 }
                 if (m_EffectContents[i].image == null)
@@ -203,6 +203,13 @@ public class FXAnalysis : MonoBehaviour
         RemoveAllChildObject(gameObject, true);
 
         GameObject obj = PrefabList[m_index[m_CurrentIndex]];
+        if (obj == null)
+        {
+            m_intstPrefab = null;
+            mParticleSystem = null;
+            m_currentName = Path.GetFileNameWithoutExtension(m_index[m_CurrentIndex]);
+            return;
+        }
       
         m_intstPrefab = Instantiate(obj) as GameObject;
         
@@ -394,11 +401,12 @@ public class FXAnalysis : MonoBehaviour
         }
         // GetComponentsInChildren also returns the root's own component and skips inactive
         // objects.
-        ParticleSystem[] systemList = m_intstPrefab.GetComponentsInChildren<ParticleSystem>();
+        ParticleSystem[] systemList = m_intstPrefab != null ? m_intstPrefab.GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[0];
         for (int i = 0; i < systemList.Length; i++)
         {
 
-            ptclNum += systemList[i].particleCount;
+            if (systemList[i] != mParticleSystem)
+                ptclNum += systemList[i].particleCount;
 
         }
         systemNum = systemList.Length.ToString();
