@@ -40,10 +40,11 @@ public class FighterSound : IResetable
 
     void IResetable.Store()
     {
-        // Assumes InitAudioSource got past both of its early returns; otherwise m_kAudioSource is
-        // null here and the loop throws.
-        foreach (var v in m_kAudioSource)
-            v.clip = null;
+        // If InitAudioSource took one of its early returns, m_kAudioSource is
+        // null here and the loop is skipped.
+        if (m_kAudioSource != null)
+            foreach (var v in m_kAudioSource)
+                v.clip = null;
         m_kFighterSoundGoWrap = null;
         m_kAudioSource = null;
 
