@@ -159,16 +159,18 @@ public class FighterSoundMgr
         foreach (var Udata in m_kFighterSoundTypeDict)
         {
             int iUnitTypeId = Udata.Key;
-            // Indexer throws if a unit type was registered without a table row.
-            SoundPlayNum num = m_kSoundPlayMaxDict[iUnitTypeId];
-            num.Clear();
+            // A unit type registered without a table row has no play limit entry, and its sounds
+            // have no audio sources, so they are not asked whether they play.
+            SoundPlayNum num = null;
+            m_kSoundPlayMaxDict.TryGetValue(iUnitTypeId, out num);
+            if (num != null) num.Clear();
             var data = Udata.Value;
             foreach (var kPair in data)
             {
                 long unitid = kPair.Key;
                 FighterSound kFighterSound = kPair.Value;
                 int playingNum = 0;
-                for (int i = 0; i < s_iSoundTypeCount; i++)
+                for (int i = 0; num != null && i < s_iSoundTypeCount; i++)
                 {
                     if (kFighterSound.IsPlaying((SoundType)i))
                     {
