@@ -57,7 +57,7 @@ public class FlyEffect : MonoBehaviour
 
             // The step is capped at the remaining distance, so it never overshoots: at 60 fps 5 *
             // 0.0167 is about 0.083 per frame.
-            transform.Translate(Vector3.Normalize(targetPos - transform.position) * Mathf.Min(5 * Time.deltaTime, currentDist));
+            transform.Translate(Vector3.Normalize(targetPos - transform.position) * Mathf.Min(5 * Time.deltaTime, currentDist), Space.World);
             yield return null;
         }
     }
