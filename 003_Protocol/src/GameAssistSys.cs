@@ -248,7 +248,8 @@ public class GameAssistSys : MonoBehaviour
 
     public void SetAssistGuideFalse()
     {
-        kTweenAlpha.ResetToBeginning();
+        if (kTweenAlpha != null)
+            kTweenAlpha.ResetToBeginning();
         SetAssistGuide();
     }
 }
