@@ -218,8 +218,9 @@ public class GameGuideSystemMgr : Singleton<GameGuideSystemMgr>
 
     public void UpdataEquipData()
     {
-        // Despite the name, only the hero upgrade list is rebuilt here; the equipment list is not.
+        // Rebuilds the hero upgrade list and the equipment upgrade list.
         InitCanUpdradeHeroData();
+        InitHeroEquipmentData();
         BroadcastUpdateInfo();
     }
 
