@@ -528,6 +528,11 @@ public class HeroEquipmentUI : MonoBehaviour
             m_ReliveLabel.text = string.Empty;
             m_NextReliveLabel.text = string.Empty;
 
+            m_CurHpNum = prop.iHp;
+            m_CurAttackNum = prop.iAttackNum;
+            m_CurAttackCD = prop.iAttackCD;
+            m_CurReliveTime = prop.iReliveTime;
+
             return;
         }
     
@@ -542,8 +547,7 @@ public class HeroEquipmentUI : MonoBehaviour
         // nextprop is not null-checked before the comparisons below.
         Table.Prop nextprop = Logic.StaticData.KPropTableInfo.Get(nextpropID);
 
-        // These cached values are only updated on the non-max path. At max rank they keep their
-        // last values.
+        // These cached values are also updated on the max-rank path above before it returns.
         m_CurHpNum = prop.iHp;
         m_CurAttackNum = prop.iAttackNum;
         m_CurAttackCD = prop.iAttackCD;
