@@ -156,6 +156,11 @@ public class HeroHeartMissionUI : MonoBehaviour
         if (m_heroData.HeroID == 0)
         {
             Table.Hero m_heroInfo = Logic.StaticData.KHeroTableInfo.Get((int)m_heroData.HeroID);
+            if (null == m_heroInfo)
+            {
+                m_missionTmp.SetActive(false);
+                return;
+            }
             itemId = m_heroInfo.uUnlockItemID;
         }
         else
