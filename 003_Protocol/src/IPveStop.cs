@@ -6,13 +6,15 @@ public class IPveStop : UIBaseInterface
 {
     public void DoEnterNextLevel()
     {
-        // The battle is torn down without returning to level choice, because the next level is
-        // picked below.
+        // The battle is torn down and level choice shown again, because the next level is picked
+        // below from its screen.
         DoGameOver(true);        
 
-        // Next level is the current ID plus one; without a table entry for it, the player is told
-        // that every level is cleared.
-        if (StaticData.KBarrierTableInfo.Get((uint)(Singleton<LevelDataMgr>.Instance.ICurLevelID + 1)) != null)
+        // After a win the next level is uNextID of the current entry; without a table entry for it,
+        // the player is told that every level is cleared.
+        if (Singleton<LevelDataMgr>.Instance.CurrentResultType != GAMERESULT.GameWin ||
+            StaticData.KBarrierTableInfo.Get((uint)StaticData.KBarrierTableInfo.
+                Get((uint)Singleton<LevelDataMgr>.Instance.ICurLevelID).uNextID) != null)
         {
             if (Singleton<LevelDataMgr>.Instance.CurrentResultType == GAMERESULT.GameWin)
             {
