@@ -325,13 +325,14 @@ public class ItemslotInfo : UIBase
         switch (eRewardGoodType)
         {
             case Client.RewardGoodType.Item:
+                uID2 = 0;
                 m_ItemName = StaticData.KItemsInfo.Get(uID).acName;
                 m_icon.spriteName = StaticData.KItemsInfo.Get(uID).acIcon;
                 break;
             case Client.RewardGoodType.Hero:
             case Client.RewardGoodType.Arms:
-                // uID2 is never reset for the Item type, so a slot that is reused after a hero
-                // reward still shows the unit tooltip.
+                // uID2 is reset for the Item type, so a slot that is reused after a hero
+                // reward shows the item tooltip.
                 uID2 = _uID2;
                 m_ItemName = StaticData.KUnitTableInfo.Get((int)_uID2).sName;
                 m_icon.spriteName = StaticData.KItemsInfo.Get(uID).acUnitIcon;
@@ -422,6 +423,7 @@ public class ItemslotInfo : UIBase
 
         SetItemExhib(false);
         guid = 0;
+        uID2 = 0;
     }
 
     /// <summary>
