@@ -202,10 +202,10 @@ public class LevelChooseUI : UIBase
         // Both materials are copies of the line's material, so recolouring them leaves the shared
         // asset unchanged.
         m_UnlockMaterial = new Material(m_LevelLine.material);
-        m_UnlockMaterial.SetColor(0, Color.white);
+        m_UnlockMaterial.color = Color.white;
 
         m_LockMaterial = new Material(m_LevelLine.material);
-        m_LockMaterial.SetColor(0, Color.gray);
+        m_LockMaterial.color = Color.gray;
 
         // The table value replaces the default of 11. Row 0 of the global table must exist.
         iOpenDifficultPlayerLevel = Logic.StaticData.KGlobalTableInfo.At(0).iSaveWorldDifficultOpenLevel;
