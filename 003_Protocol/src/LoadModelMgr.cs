@@ -36,7 +36,8 @@ public class LoadModelMgr : SingletonBehaviourGO<LoadModelMgr>
     }
     public void ShowModel(GameObject go , int uModleID , LoadModelUIType Type , bool bShowSound = false)
     {
-        // Any earlier model is destroyed first, so only one preview exists at a time.
+        // Any earlier load is stopped and any earlier model is destroyed first, so only one preview exists at a time.
+        StopLoad();
         DestoryModel();
         m_Type = Type;
         m_ModelID = uModleID;
@@ -45,7 +46,7 @@ public class LoadModelMgr : SingletonBehaviourGO<LoadModelMgr>
 
         m_bShow = true;
         m_ShowSound = bShowSound;
-        // Coroutines from earlier calls keep running; StopLoad cancels all of them.
+        // Coroutines from earlier calls were stopped above; StopLoad cancels all of them.
         StartCoroutine(LoadModel(bShowSound));
     }
 
