@@ -15,6 +15,7 @@ namespace Logic
         /// them until the pool loads.
         /// </summary>
         private Dictionary<int, GeEffectData> m_kDelayEffectDict = new Dictionary<int,GeEffectData>();
+        private Dictionary<int, int> m_kDelayEffectPosY = new Dictionary<int, int>();
         private Dictionary<string, int> m_kEffectPersistentTime = new Dictionary<string, int>();
 
         private static GeEffectMgr kEffectMgr = null;
@@ -139,6 +140,7 @@ namespace Logic
             if (kPool == null)
             {
                 m_kDelayEffectDict[iID] = kData;
+                m_kDelayEffectPosY[iID] = iPosY;
                 return;
             }
             if (m_kDelayEffectDict.ContainsKey(iID))
@@ -262,7 +264,9 @@ namespace Logic
                 }
                 else
                 {
-                    AddEffect(kData.iID, kData.kFileName, kData.iPosX, kData.iPosZ, kData.iUnitID, kData.kAttachTo, true, kData.dbFace, 0);
+                    int iDelayPosY = 0;
+                    m_kDelayEffectPosY.TryGetValue(iID, out iDelayPosY);
+                    AddEffect(kData.iID, kData.kFileName, kData.iPosX, kData.iPosZ, kData.iUnitID, kData.kAttachTo, true, kData.dbFace, iDelayPosY);
                 }
                 return;
             }
@@ -313,6 +317,7 @@ namespace Logic
         internal void Clear()
         {
             m_kDelayEffectDict.Clear();
+            m_kDelayEffectPosY.Clear();
             foreach (var kPair in m_kEffectDict)
             {
                 kPair.Value.OnRemove();
