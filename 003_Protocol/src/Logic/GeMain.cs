@@ -39,7 +39,7 @@ namespace Logic
 			MemoryStream ms = new MemoryStream(kCmd.kPackage.byData);
 			Protocol.ProtocolWriter w = new Protocol.ProtocolWriter(ms);
 			p.ToStream(w);
-			kCmd.kPackage.sBytes = (short)ms.Length;
+			kCmd.kPackage.sBytes = (short)ms.Position;
 			
 			OnStartSendRaceCmd(kCmd);
 		}
