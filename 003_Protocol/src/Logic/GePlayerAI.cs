@@ -401,11 +401,12 @@ namespace Logic
             {
                 for (int i = 0; i < 3; i++)
                 {
-                    if (m_iArmyLeftNum[i] == 0)
+                    int iCard = i < m_kCardPriceIdx.Count ? m_kCardPriceIdx[i].iIdx : -1;
+                    if (iCard < 0 || m_iArmyLeftNum[iCard] == 0)
                     {
                         m_iArmyGroup[i] = 0;
                     }
-                    else if (kPlayerData.kCards[i].iUnitTypeID <= 0)
+                    else if (kPlayerData.kCards[iCard].iUnitTypeID <= 0)
                     {
                         m_iArmyGroup[i] = 0;
                     }
@@ -428,7 +429,7 @@ namespace Logic
                     isum += m_iArmyGroup[i];
                     if (temp < isum)
                     {
-                        int iUnitTypeID = kPlayerData.kCards[i].iUnitTypeID;
+                        int iUnitTypeID = kPlayerData.kCards[m_kCardPriceIdx[i].iIdx].iUnitTypeID;
                         if (iUnitTypeID > 0)
                         {
                             m_iArmyGroup[i] -=  1;
