@@ -376,7 +376,7 @@ namespace Logic
 
                     // bShowBlood overrides the visibility set above. It runs last so the board
                     // stays hidden.
-                    if (!KAttr.bShowBlood)
+                    if (!KAttr.bShowBlood && Board != null)
                         Board.SetVisiable(false );
                 }
 			}
