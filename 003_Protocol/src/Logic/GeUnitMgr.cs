@@ -328,7 +328,8 @@ namespace Logic
         public void ChangeBoardCamp(BeUnit kBeUnit)
         {
             GeUnit kGeUnit = Instance.GetUnitByID(kBeUnit.ActGetUnitID());
-            kGeUnit.Board.SetBloodSprite(kBeUnit.KAttr);
+            if (kGeUnit != null && kGeUnit.Board != null)
+                kGeUnit.Board.SetBloodSprite(kBeUnit.KAttr);
         }
 
 		#endregion
