@@ -55,7 +55,7 @@ public class MagicalID3 : MgicalRealization
 
     public override void OnPress(bool bPress)
     {
-        if (m_MagicState == Enum_MagicState.Enum_Normal)
+        if (bPress && m_MagicState == Enum_MagicState.Enum_Normal)
         {
             GuideEventMgr.UseFireMagic();
             // Sends no target: both coordinates are 0.
