@@ -160,6 +160,11 @@ public class MagicalID4 : MgicalRealization
     // 释放魔法判断，法术状态，发送命令，显示
     public void ReleaseMagic()
     {
+        if (goMagicRing == null)
+        {
+            DataSet();
+            return;
+        }
         // Only Normal moves to InUsed; any other state stays as it is.
         if (m_MagicState == Enum_MagicState.Enum_Normal)
         {
