@@ -226,9 +226,9 @@ public class MailSystemMgr
         //清掉附件
         m_MailDic[eMailType][UID].m_MailItemInfoLt = null;
         UpdateMailGrid(eMailType);
-        // Only goes through while CanOperater is true; the caller sets it true just before this
-        // handler runs.
-        DoMailAction(eMailType, UID, MailAction.Delete);
+        // Sent directly so the pending reply count of a batch is kept; locks like a single action.
+        m_CanOperater = false;
+        MailSystemNetwork.Instance.SeCL_MailAction(UID, MailAction.Delete);
         //如果这个界面是开启的，就刷新它的领取状态
         if (UISystem.GetUI<MailSystem>().kMailContentInfo.gameObject.activeSelf)
         {
