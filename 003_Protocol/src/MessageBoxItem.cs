@@ -40,43 +40,43 @@ public class MessageBoxItem : MonoBehaviour
     }
 
     /// <summary>
-    /// The panel is hidden before the handler runs, so a handler that opens a new message of this
-    /// type reactivates it; the HideMessageBox call afterwards then hides the whole host again.
+    /// The panel and its host are hidden before the handler runs, so a handler that opens a new
+    /// message reactivates them and the new message stays visible.
     /// </summary>
     void OnLeftBtnClick(GameObject go)
     {
         gameObject.SetActive(false);
-
-        if (m_MessageInfo != null && m_MessageInfo.LeftHandler != null)
-        {
-            m_MessageInfo.LeftHandler.Invoke();
-        }
-
+        MessageBoxInfo info = m_MessageInfo;
         UISystem.GetUI<MessageBoxUI>().HideMessageBox();
+
+        if (info != null && info.LeftHandler != null)
+        {
+            info.LeftHandler.Invoke();
+        }
     }
 
     void OnRightBtnClick(GameObject go)
     {
         gameObject.SetActive(false);
-
-        if (m_MessageInfo != null && m_MessageInfo.RightHandler != null)
-        {
-            m_MessageInfo.RightHandler.Invoke();
-        }
-
+        MessageBoxInfo info = m_MessageInfo;
         UISystem.GetUI<MessageBoxUI>().HideMessageBox();
+
+        if (info != null && info.RightHandler != null)
+        {
+            info.RightHandler.Invoke();
+        }
     }
 
     void OnCenterBtnClick(GameObject go)
     {
         gameObject.SetActive(false);
-
-        if (m_MessageInfo != null && m_MessageInfo.CenterHandler != null)
-        {
-            m_MessageInfo.CenterHandler.Invoke();
-        }
-
+        MessageBoxInfo info = m_MessageInfo;
         UISystem.GetUI<MessageBoxUI>().HideMessageBox();
+
+        if (info != null && info.CenterHandler != null)
+        {
+            info.CenterHandler.Invoke();
+        }
     }
 
     
