@@ -85,6 +85,8 @@ public class MopUpButton : UIBase
         DelegateM.kSubTractCountDelegate = ClickSubTractCountBtn;
 
 
+        DelegateM.kBarrierDataUpdate -= SetLabel;
+        DelegateM.kBarrierDataUpdate -= UpdateMopUpBtnState;
         DelegateM.kBarrierDataUpdate += SetLabel;
         DelegateM.kBarrierDataUpdate += UpdateMopUpBtnState;
 
