@@ -82,12 +82,12 @@ public class OccupySchedule : UIBase
         {
             bOn = true;
             m_TimeLb.text = szDes;    
+            m_TimeLb.gameObject.SetActive(true);
         }
         else
         {
             bOn = false;
-            // The label is only hidden here, never shown again, so a later start shows text on an
-            // inactive label.
+            // The label is hidden while no battle is on and shown again when one starts.
             m_TimeLb.gameObject.SetActive(false);
         }
     }
