@@ -365,8 +365,10 @@ public class PVELevel : MonoBehaviour
 
         Vector3 v = this.transform.position;
 
-        // m_SpCloud1 and m_SpCloud2 are never assigned in this class, so this method needs them
-        // set first or it throws.
+        // m_SpCloud1 and m_SpCloud2 are taken from the Cloud1 and Cloud2 children that RemoveCloud
+        // destroys.
+        m_SpCloud1 = this.transform.Find("Cloud1").GetComponent<UISprite>();
+        m_SpCloud2 = this.transform.Find("Cloud2").GetComponent<UISprite>();
         m_SpCloud1.gameObject.SetActive(true);
         m_SpCloud1.spriteName = ltCloudSprit[rand1];
         m_SpCloud1.transform.position = new Vector3(v.x, v.y + 0.2f, v.z);
