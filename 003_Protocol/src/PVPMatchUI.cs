@@ -364,13 +364,13 @@ public class PVPMatchUI : UIBase
             {
                 totalCount = tPlayerinfo.iArmysArray.Count;
             }
-            // Slots from totalCount up to index 2 get their card sprite hidden; with five unlocked
-            // cards the loop never runs, and with an empty army list all three card0..card2 are
-            // hidden.
-            for (int i = totalCount; i < 3; i++)
+            // Slots from totalCount up to index 2 get their card sprite hidden and earlier ones shown;
+            // with five unlocked cards all three are shown, and with an empty army list all three
+            // card0..card2 are hidden.
+            for (int i = 0; i < 3; i++)
             {
                 UISprite spCard = UISystem.FindChildInGameObject(trPlayerRoot.gameObject, "card" + i).GetComponent<UISprite>();
-                spCard.enabled = false;
+                spCard.enabled = i < totalCount;
             }
             //早就规定，队长都有英雄，其它 pvp 才更新英雄和技能数据
             if (tPlayerinfo.kHero != 0)
