@@ -158,14 +158,16 @@ public class PVPPlayerInfoUI : UIBase
             RedPlayer[0].SetIcon(Singleton<UIData>.Instance.UserHeadPic);
             RedPlayer[0].SetGrade(string.Empty);
         }
-        else if(count == 2 && PlayerInfo[0].iPlayerIndex == 0)
+        else if(count == 2)
         {
-            BluePlayer[0].InitTreasurePlayerInfo(PlayerInfo[0]);
+            int blue = PlayerInfo[0].iPlayerIndex == 0 ? 0 : 1;
+            int red = 1 - blue;
+            BluePlayer[0].InitTreasurePlayerInfo(PlayerInfo[blue]);
             BluePlayer[0].SetIcon(Singleton<UIData>.Instance.UserHeadPic);
-            BluePlayer[0].SetGrade("pvplv" + (PlayerInfo[0].iLevel + 1).ToString());
-            RedPlayer[0].InitTreasurePlayerInfo(PlayerInfo[1]);
+            BluePlayer[0].SetGrade("pvplv" + (PlayerInfo[blue].iLevel + 1).ToString());
+            RedPlayer[0].InitTreasurePlayerInfo(PlayerInfo[red]);
             RedPlayer[0].SetIcon(Singleton<UIData>.Instance.UserHeadPic);
-            RedPlayer[0].SetGrade("pvplv" + (PlayerInfo[1].iLevel + 1).ToString());
+            RedPlayer[0].SetGrade("pvplv" + (PlayerInfo[red].iLevel + 1).ToString());
         }
         else
         {
