@@ -27,6 +27,10 @@ public class PVPTickExitConfig : MonoBehaviour
         UIEventListener.Get(m_Cancel.gameObject).onClick = TickExitConcel;
         _groot = gRoot;
     }
+    void OnEnable()
+    {
+        _groot = gRoot;
+    }
     /// <summary>
     /// 踢出队员时初始化界面
     /// </summary>
@@ -45,7 +49,7 @@ public class PVPTickExitConfig : MonoBehaviour
     {
         // The parent is read but not used. The confirm handler needs _groot to be set only when
         // kicking.
-        Transform parent = _groot.transform.parent;
+        Transform parent = _groot != null ? _groot.transform.parent : null;
         if (gExitType == EXITTEAMTYPE.TICK_PLAYER)
         {
             // The target's root is hidden before the kick is sent, so the row disappears without
