@@ -59,6 +59,7 @@ public class OccupyScheduleData
     {
         DateTime kNow = TimeManager.Now;
         int iDayOfWeek = (int)kNow.DayOfWeek;
+        int iDay = m_iDay;
         // Sunday is renumbered 7 so the week runs Monday..Sunday. A Monday schedule becomes day 8,
         // so its distance is counted to the next Monday and not back to the one already gone.
         if (kNow.DayOfWeek == DayOfWeek.Sunday)
@@ -66,14 +67,13 @@ public class OccupyScheduleData
             iDayOfWeek = 7;
             if (m_iDay == 1)
             {
-                // This rewrites the stored field, so once it has run on a Sunday the schedule
-                // stays on day 8 from then on.
-                m_iDay = 8;
+                // Only a local copy is changed, so the stored day stays as it was.
+                iDay = 8;
             }
         }
         // Seconds from now until this week's opening; negative once it has passed. Example: day 3,
         // hour 20, now Wednesday 18:30:00 gives 2 * 3600 - 30 * 60 = 5400.
-        int iSecond = (m_iDay - iDayOfWeek) * 24 * 3600 + (m_iOpenHour - kNow.Hour) * 3600 + (0 - kNow.Minute) * 60 + (0 - kNow.Second);
+        int iSecond = (iDay - iDayOfWeek) * 24 * 3600 + (m_iOpenHour - kNow.Hour) * 3600 + (0 - kNow.Minute) * 60 + (0 - kNow.Second);
         return iSecond;
     }
 
@@ -92,9 +92,13 @@ public class OccupyScheduleData
         }
         else
         {
-            // When not open, this is the time to the next opening. After a window has closed it is
-            // negative, because the offset is not moved to next week.
+            // When not open, this is the time to the next opening. After a window has closed the
+            // offset is negative, so it is moved to next week.
             iSecond = GetSecond();
+            if (iSecond < 0)
+            {
+                iSecond += 7 * 24 * 3600;
+            }
             szResult += "下一次开启的剩余时间：";
         }
 
