@@ -85,6 +85,7 @@ namespace Protocol
         {
             uint uLastID = 0;
             uint uCurID = 0;
+            uNextID = 0;
             List<Boss> kSort = new List<Boss>();
 
             DateTime datetime = TimeManager.Now;
@@ -117,8 +118,7 @@ namespace Protocol
 
                 if (iNow_Hour_Time <= startTime)
                 {
-                    // Set only while it is 0, so the first upcoming boss found stays for later
-                    // calls.
+                    // Set only while it is 0, so the first upcoming boss found today is kept.
                     if (uNextID == 0)
                     {
                         uNextID = boss.uID;
@@ -210,7 +210,7 @@ namespace Protocol
             }
             else
             {
-                boss = StaticData.KBossInfo.Get(uBossID);
+                boss = StaticData.KBossInfo.Get(uBossID + 1);
                 cha = boss.iStartWeekDay - StaticData.KBossInfo.Get(uBossID).iStartWeekDay;
             }
 
