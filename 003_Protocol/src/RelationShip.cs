@@ -35,7 +35,7 @@ public class RelationShip : MonoBehaviour
 
         Dictionary<int, Table.HeroRank> hr = KHeroRankTableInfo.Get((int)HeroSystemUI.HeroData.HeroID);
         //五品脚是第一品级
-        if (hr[5] == null)
+        if (hr == null || !hr.ContainsKey(5) || hr[5] == null)
         {
             return ;
         }
