@@ -30,6 +30,9 @@ public class RewardUI : UIBase
     //当前展示对象的id
     private int iID;
 
+    //模型加载序号，只有最新一次加载的结果会被使用
+    private int m_iLoadSeq;
+
     //魔法效果
     private GameObject m_MagicEffect;
 
@@ -222,11 +225,22 @@ public class RewardUI : UIBase
     private IEnumerator ShowModel()
     {
         string name = Logic.StaticData.KUnitTableInfo.Get(iID).sModelFile;
+        int iLoadSeq = ++m_iLoadSeq;
 
         Logic.UnityObjectOutWrap kUnityObjectOutWrap;
         // Loads the model asynchronously; a model from an earlier call is removed only after the
         // load finishes.
         yield return SingletonBehaviourGO<LoadRealization>.Instance.CoroutineLoadCharacterRes(name, out kUnityObjectOutWrap);
+
+        // A newer load has started meanwhile; its result replaces this one.
+        if (iLoadSeq != m_iLoadSeq)
+        {
+            if (kUnityObjectOutWrap.m_kUnityObjectWrap.m_kGO != null)
+            {
+                DestroyImmediate(kUnityObjectOutWrap.m_kUnityObjectWrap.m_kGO);
+            }
+            yield break;
+        }
 
         if (Model != null)
         {
