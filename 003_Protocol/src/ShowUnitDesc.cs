@@ -68,6 +68,7 @@ public class ShowUnitDesc : MonoBehaviour
     public void SetCardSkillsShow()
     {
         PlayerUnitData data = Singleton<PlayerUnitDataMgr>.Instance.GetUnitDataById((uint)iID);
+        ShowTempCount = 0;
         if (data != null)
         {
             // Feature level is the count of unlocked card skills; negative values become 0 and
