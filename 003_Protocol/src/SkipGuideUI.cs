@@ -33,7 +33,7 @@ public class SkipGuideUI : UIBase
 	public static void NotSkipGuide()
 	{
 		// If guides 1 or 2 are missing, the tutorial map is started. It also starts when guide 1
-		// is not done. It reads entries 3 and 4 without checking that they exist.
+		// is not done. It reads entries 3 and 4 only when they exist.
 		if (GuideData.GuideList.ContainsKey(1) && GuideData.GuideList.ContainsKey(2))
 		{
 			if (!GuideData.GuideList[1].IsDone)
@@ -42,7 +42,8 @@ public class SkipGuideUI : UIBase
 			}
 			else
 			{
-				if (GuideData.GuideList[3].IsDone && !GuideData.GuideList[4].IsDone)
+				if (GuideData.GuideList.ContainsKey(3) && GuideData.GuideList.ContainsKey(4)
+					&& GuideData.GuideList[3].IsDone && !GuideData.GuideList[4].IsDone)
 				{
 					Singleton<ClientMain>.Instance.EnterSecondLearnMap();
 				}
