@@ -78,8 +78,16 @@ public class SpeakInfo : MonoBehaviour
 	IEnumerator LoadModel(int size)
 	{
         UnityObjectOutWrap kUnityObjectOutWrap;
-        yield return SingletonBehaviourGO<LoadRealization>.Instance.CoroutineLoadCharacterRes(m_ModelName, out kUnityObjectOutWrap);
-        m_ModelLink = kUnityObjectOutWrap.m_kUnityObjectWrap.m_kGO;
+        string loadName = m_ModelName;
+        yield return SingletonBehaviourGO<LoadRealization>.Instance.CoroutineLoadCharacterRes(loadName, out kUnityObjectOutWrap);
+        GameObject loaded = kUnityObjectOutWrap.m_kUnityObjectWrap.m_kGO;
+        if (m_ModelLink != null || loadName != m_ModelName)
+        {
+            if (loaded != null)
+                DestroyImmediate(loaded);
+            yield break;
+        }
+        m_ModelLink = loaded;
 		
 		m_ModelLink.transform.parent = UIModelMgr.Instance.GetGuideLink().transform;
 		m_ModelLink.transform.localScale = new Vector3(1f,1f,1f);
