@@ -297,6 +297,7 @@ public class SuperUnitShowUI : MonoBehaviour
             // there is no next upgrade row.
             if (lv < 10)
             {
+                m_UpgradeIconList[0].transform.parent.gameObject.SetActive(true);
                 
                 m_UpgradeIconList[0].spriteName = StaticData.KItemsInfo.Get((uint)(table[lv].iUpgradeItemID1)).acIcon;
                 m_UpgradeIconList[1].spriteName = StaticData.KItemsInfo.Get((uint)(table[lv].iUpgradeItemID2)).acIcon;
