@@ -297,7 +297,7 @@ public class SuperUnitUI : UIBase
         }
 
         // 不符合这一页的条件 全部关闭
-        for (int i = showCount - begineIndex; i < m_CardList.Count; ++i )
+        for (int i = Mathf.Max(0, showCount - begineIndex); i < m_CardList.Count; ++i )
         {
             m_CardList[i].gameObject.SetActive(false);
         }
