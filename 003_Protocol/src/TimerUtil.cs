@@ -19,8 +19,8 @@ static class TimerUtil
         // 10:20:00 gives 1200 s.
         TimeSpan nowTtimeSpan = new TimeSpan(0, 0, (now.Hour * 3600 + now.Minute * 60 + now.Second) % nRstCycle);
 
-        // Uses TimeManager.Now rather than the now argument for the base time.
-        return TimeManager.Now.AddSeconds(nRstCycle) - nowTtimeSpan;
+        // Uses the now argument for the base time.
+        return now.AddSeconds(nRstCycle) - nowTtimeSpan;
     }
 
     /// <summary>
