@@ -83,7 +83,7 @@ public class UICardBase : MonoBehaviour
         UIToggle toggle = GetComponent<UIToggle>();
         if (toggle != null)
         {
-            toggle.value = true;
+            toggle.value = bCheck;
         }
     }
     public virtual void SetIconName(string name) { }
