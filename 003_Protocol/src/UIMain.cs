@@ -99,7 +99,10 @@ using System;
             {
                 // int.Parse throws if the stored day is not a number.
                 int iTime = int.Parse(ArrStrUserInfo[3]);
-                if (time.DayOfYear - iTime < 7)
+                int iDays = time.DayOfYear - iTime;
+                if (iDays < 0)
+                    iDays += DateTime.IsLeapYear(time.Year - 1) ? 366 : 365;
+                if (iDays < 7)
                 {
                     LoginTime = time.DayOfYear.ToString();
                     Protocol.SeCA_PlayerLogin LoginAutoData = new Protocol.SeCA_PlayerLogin();
