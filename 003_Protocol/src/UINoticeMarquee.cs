@@ -102,6 +102,8 @@ public class UINoticeMarquee : UIBase
         // from the old label position.
         if (SecondTween != null)
         {
+            SecondTween.RemoveOnFinished(SecondTweenEventDelegate);
+            SecondTween.enabled = false;
             SecondTween.ResetToBeginning();
         }
         goNoticeTween.ResetToBeginning();
