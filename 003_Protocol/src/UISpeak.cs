@@ -136,7 +136,7 @@ public class UISpeak : UIBase
 	//播放对话框向上的动作完成后的回调函数，使对话框一次性消失	
 	private void OnFinishTween()
 	{
-		m_bTalking = false;
+		m_nCurrSpeechID = m_nEndSpeechID;
 		OnClickBottom(null);
 	}
 
