@@ -336,14 +336,17 @@ public static class UISystem
         {
             UIBase ui = m_CurFullMutexList[m_CurFullMutexList.Count - 1];
             string szName = ui.GetUIName();
-            // A screen already dropped from the registry is left on the stack. Later calls keep
-            // finding it on top and do nothing.
+            // A screen already dropped from the registry is only removed from the stack.
             if (m_CurUIList.ContainsKey(szName))
             {
                 ui.DestroyUI();
                 m_CurFullMutexList.Remove(ui);
                 if (m_CurFullMutexList.Count > 0)
                     m_CurFullMutexList[m_CurFullMutexList.Count - 1].Show();
+            }
+            else
+            {
+                m_CurFullMutexList.Remove(ui);
             }
         }
     }
@@ -367,6 +370,7 @@ public static class UISystem
                 //把以前的Mutex界面关掉
                 if (null != m_CurMutexUI && m_CurMutexUI != tUI)
                 {
+                    m_CurFullMutexList.Remove(m_CurMutexUI);
                     m_CurMutexUI.DestroyUI();
                     m_CurMutexUI = null;
                 }
