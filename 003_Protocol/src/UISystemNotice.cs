@@ -25,6 +25,7 @@ public class UISystemNotice : UIBase
 
     private Vector3 start_Pos;
     private Vector3 tips_Pos;
+    private Vector3 tips_Scale;
     private GameObject tweenPos;
     private UISprite TipsIcon;
 
@@ -64,11 +65,12 @@ public class UISystemNotice : UIBase
         }
         TipsIcon = FindChild<UISprite>("TipsShow");
         tips_Pos = TipsIcon.transform.localPosition;
+        tips_Scale = TipsIcon.transform.localScale;
 
         tweenPos = FindChild("noticeText");
         start_Pos = tweenPos.transform.localPosition;
-        // Hidden until a banner is requested. SetNoticeVisible toggles this whole UI object, not
-        // only the banner.
+        // Hidden until a banner is requested. SetNoticeVisible toggles only the banner's container,
+        // not this whole UI object.
         SetNoticeVisible(false);
     }
 
@@ -154,10 +156,12 @@ public class UISystemNotice : UIBase
     {
         TipsIcon.gameObject.SetActive(false);
         TipsIcon.transform.localPosition = tips_Pos;
+        TipsIcon.transform.localScale = tips_Scale;
+        TipsIcon.alpha = 1.0f;
     }
 
     /// <summary>
-    /// Reads active state two levels above the banner, which is not the object SetNoticeVisible
+    /// Reads active state two levels above the banner, which is the object SetNoticeVisible
     /// toggles.
     /// </summary>
     public bool IsNoticeVisible()
@@ -173,7 +177,7 @@ public class UISystemNotice : UIBase
     {
         if (tweenPos != null)
         {
-            NGUITools.SetActive(gameObject, bShow);
+            NGUITools.SetActive(tweenPos.transform.parent.parent.gameObject, bShow);
         }
     }
 
