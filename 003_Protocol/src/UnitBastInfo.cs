@@ -86,7 +86,7 @@ public class UnitBastInfo : CardInfoPageUI
         {
             // For unlocked units the current rank's first buff damage scales attack and HP: 20
             // damage gives 1.2 times, so 500 attack shows 600.
-            int TempID = (int)StaticData.KUnitStarTable.Get(m_ID, Singleton<PlayerUnitDataMgr>.Instance.GetRankLevelByID((uint)m_ID)).uBuffID1;
+            int TempID = (int)StaticData.KUnitStarTable.Get(m_ID, m_RankLevel).uBuffID1;
             int iBufferDamage = StaticData.KBufferTableInfo.Get(TempID).iBufferDamage;
             float fRatio = 1 + iBufferDamage * 1.0f / 100f;
             m_AttackLabel.text = (int)(StaticData.KUnitLevelTableInfo.Get(m_ID, m_UnitLevel).iAttackNum * fRatio) + "";
