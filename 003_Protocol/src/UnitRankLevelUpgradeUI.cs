@@ -137,7 +137,7 @@ public class UnitRankLevelUpgradeUI : UIBase
 
     /// <summary>
     /// The old buff is read from the current rank minus one, not from iRankLevel, so this assumes a
-    /// rank-up of exactly one step. The old stats use UnitOldRankLevel as the unit level.
+    /// rank-up of exactly one step. The old stats use the unit's current level.
     /// </summary>
     private void SetOldRankInfo(int iRankLevel)
     {
@@ -159,7 +159,7 @@ public class UnitRankLevelUpgradeUI : UIBase
         m_OldLockBG.spriteName = GetSpriteName(iColor);
 
 
-        int iLevel = Singleton<PlayerUnitDataMgr>.Instance.UnitOldRankLevel;
+        int iLevel = Singleton<PlayerUnitDataMgr>.Instance.GetLevelById((uint)m_UnitID);
         float fAdd = StaticData.KBufferTableInfo.Get((int)StaticData.KUnitStarTable.Get(m_UnitID, Singleton<PlayerUnitDataMgr>.Instance.GetRankLevelByID((uint)m_UnitID) - 1).uBuffID1).iBufferDamage / 100.0f + 1;
         m_OldHPLabel.text = ((int)(StaticData.KUnitLevelTableInfo.Get(m_UnitID, iLevel).iHp * fAdd)).ToString();
         m_OldAttackLabel.text = ((int)(StaticData.KUnitLevelTableInfo.Get(m_UnitID, iLevel).iAttackNum * fAdd)).ToString();
