@@ -134,7 +134,7 @@ public class WaitUI : UIBase
         m_fDeleTime = 0.0f;
         m_lastWaitType = wType;
 
-        m_Return_btn.gameObject.SetActive(m_lastWaitType == WaitType.WAIT_FAILED);
+        m_Return_btn.gameObject.SetActive(ltWaitType.Contains(WaitType.WAIT_FAILED));
         Show();
         SetText();
     }
