@@ -133,6 +133,10 @@ public class WorldBloodBar : UIBase
                 m_BloodCout[j].spriteName = iUnit.ToString();
                 ++j;
             }
+            for (int i = 0; i < j; i++)
+            {
+                m_BloodCout[i].gameObject.SetActive(true);
+            }
             for (int i = j; i < m_BloodCout.Length;i++)
             {
                 m_BloodCout[i].gameObject.SetActive(false);
