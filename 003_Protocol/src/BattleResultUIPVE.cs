@@ -340,9 +340,9 @@ public class BattleResultUIPVE : UIBase
                 loseUpdate.SetActive(false);
                 SetStar();
                 m_EnergyLabel.transform.parent.gameObject.SetActive(false);
-                // The button text switches to next level only when a level with the following id
-                // exists in the table; otherwise it keeps its prior text.
-                if (Logic.StaticData.KBarrierTableInfo.Get(uID + 1) != null)
+                // The button text switches to next level only when the level's uNextID exists in
+                // the table; otherwise it keeps its prior text.
+                if (Logic.StaticData.KBarrierTableInfo.Get(Logic.StaticData.KBarrierTableInfo.Get(uID).uNextID) != null)
                 {
                     m_SpStart.text = "下一关";
                     m_SpStart.MakePixelPerfect();
