@@ -534,7 +534,7 @@ public class DragControl : MonoBehaviour
 
         goNext = goCurrent == DragCont[0] ? DragCont[1] : DragCont[0];
 
-        // Here the neighbour offset uses the collider width, unlike the fixed 900 in ArmsDrag.
+        // Here the neighbour offset uses the collider width, as in ArmsDrag.
         if (Input.mousePosition.x - offset.x > 0)
             curPos.x -= fWidth;
         else
