@@ -8,6 +8,12 @@ namespace Logic
      */
     class UnitSkill_304002 : UnitSkill_304001
     {
+        public override void SetBaseUnit(BeUnit kUnit)
+        {
+            InitSkill(kUnit, 304002);
+            DelegateMethod.kDelegateOnUnitAfterDamage +=
+                new DelegateMethod.OnUnitAfterDamage(OnUnitAfterHit);
+        }
         protected override void OnUnitAfterHit(BeUnit kSrcUnit, BeUnit kTarUnit, int iDamage, int iFlag = 0)
         {
             // Damage carrying the mirror flag was produced by this handler itself; ignoring it
