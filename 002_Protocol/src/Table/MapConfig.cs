@@ -74,13 +74,12 @@ namespace Table
                 kInfo. iCardHoleAdd = xe.Attributes["iCardHoleAdd"] == null ? 0 :  Int32.Parse(xe.Attributes["iCardHoleAdd"].Value);
                 kInfo. icameraminPos = xe.Attributes["icameraminPos"] == null ? 0 :  Int32.Parse(xe.Attributes["icameraminPos"].Value);
                 kInfo. icameramaxPos = xe.Attributes["icameramaxPos"] == null ? 0 :  Int32.Parse(xe.Attributes["icameramaxPos"].Value);
-                // Single.Parse follows the current culture, so under a culture whose decimal
-                // separator is a comma, text like "1.5" can fail or read differently. A missing
-                // attribute gives 0.
-                kInfo. fMapShowLeftX = xe.Attributes["fMapShowLeftX"] == null ? 0 :  Single.Parse(xe.Attributes["fMapShowLeftX"].Value);
-                kInfo. fMapShowLeftY = xe.Attributes["fMapShowLeftY"] == null ? 0 :  Single.Parse(xe.Attributes["fMapShowLeftY"].Value);
-                kInfo. fMapShowRightX = xe.Attributes["fMapShowRightX"] == null ? 0 :  Single.Parse(xe.Attributes["fMapShowRightX"].Value);
-                kInfo. fMapShowRightY = xe.Attributes["fMapShowRightY"] == null ? 0 :  Single.Parse(xe.Attributes["fMapShowRightY"].Value);
+                // Parsed with the invariant culture, so a dot is always the decimal separator. A
+                // missing attribute gives 0.
+                kInfo. fMapShowLeftX = xe.Attributes["fMapShowLeftX"] == null ? 0 :  Single.Parse(xe.Attributes["fMapShowLeftX"].Value, System.Globalization.CultureInfo.InvariantCulture);
+                kInfo. fMapShowLeftY = xe.Attributes["fMapShowLeftY"] == null ? 0 :  Single.Parse(xe.Attributes["fMapShowLeftY"].Value, System.Globalization.CultureInfo.InvariantCulture);
+                kInfo. fMapShowRightX = xe.Attributes["fMapShowRightX"] == null ? 0 :  Single.Parse(xe.Attributes["fMapShowRightX"].Value, System.Globalization.CultureInfo.InvariantCulture);
+                kInfo. fMapShowRightY = xe.Attributes["fMapShowRightY"] == null ? 0 :  Single.Parse(xe.Attributes["fMapShowRightY"].Value, System.Globalization.CultureInfo.InvariantCulture);
                 // The camera position strings are kept raw and are not split here.
                 kInfo. sCameraMovePos = xe.Attributes["sCameraMovePos"] == null ?  string.Empty : xe.Attributes["sCameraMovePos"].Value;
                 kInfo. sCameraEndPos = xe.Attributes["sCameraEndPos"] == null ?  string.Empty : xe.Attributes["sCameraEndPos"].Value;
