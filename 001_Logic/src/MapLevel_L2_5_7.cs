@@ -75,8 +75,6 @@ namespace Logic
                 kMan = BeMain.KLogicMain.ActCreateUnit("UY04", m_iRightBaseX - 1500, m_iRightBaseZ, System.Math.PI, 1, m_iLevel, -1, 1);
                 kMan.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
             }
-
-            base.OnUnitDead(kDeadUnit, kKillerUnit, iSkillTypeID);
         }
 
         protected override void WinGame()
