@@ -110,7 +110,6 @@ namespace Logic
                 kMan = BeMain.KLogicMain.ActCreateUnit("UY04", m_iRightBaseX - 1500, m_iRightBaseZ, System.Math.PI, 1, m_iLevel);
                 kMan.ActSetFinalPos(this.m_iLeftBasePosX, this.m_iLeftBasePosZ);
             }
-            base.OnUnitDead(kDeadUnit, kKillerUnit, iSkillTypeID);
         }
 
         protected override void WinGame()
