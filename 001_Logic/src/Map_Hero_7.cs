@@ -96,7 +96,7 @@ namespace Logic
 					break;
 				case 1:
 
-					iPos[0] = m_iLeftBasePosZ;
+					iPos[0] = m_iRightBaseX;
 					iPos[1] = 1000;
 					break;
 			}
