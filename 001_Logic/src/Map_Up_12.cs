@@ -77,7 +77,7 @@ namespace Logic
                 array[1] = 1000;
                 break;
             case 1:
-                array[0] = this.m_iLeftBasePosZ;
+                array[0] = this.m_iRightBaseX;
                 array[1] = 1000;
                 break;
             }
