@@ -121,14 +121,14 @@ namespace Logic {
                 this.kMan_2.ActSetUnitCanNotMove(false);
                 this.kMan_2.ActSetFinalPos(this.m_iLeftBasePosX, this.m_iLeftBasePosZ);
             }
-            // The second group follows 40 ticks later. kMan_5 is only unlocked and gets no final
-            // position.
+            // The second group follows 40 ticks later.
             if (this.iGtime == (this.m_iWaitTime + 80)) {
                 this.kMan_3.ActSetUnitCanNotMove(false);
                 this.kMan_3.ActSetFinalPos(this.m_iLeftBasePosX, this.m_iLeftBasePosZ);
                 this.kMan_4.ActSetUnitCanNotMove(false);
                 this.kMan_4.ActSetFinalPos(this.m_iLeftBasePosX, this.m_iLeftBasePosZ);
                 this.kMan_5.ActSetUnitCanNotMove(false);
+                this.kMan_5.ActSetFinalPos(this.m_iLeftBasePosX, this.m_iLeftBasePosZ);
             }
             // The banner appears on the tick when the wait time ends.
             if (this.iGtime == this.m_iWaitTime) {
