@@ -134,7 +134,7 @@ public class HeroStarUpUI : MonoBehaviour
         var listHeroRankInfo = StaticData.KHeroRankTableInfo.Get((int)HeroSystemUI.HeroData.HeroID);
 	    // Without a rank-5 row nothing further is drawn, leaving the cost and bonus labels as they
 	    // were.
-	    if( listHeroRankInfo [5] == null ) return;
+	    if( listHeroRankInfo == null || !listHeroRankInfo.ContainsKey(5) || listHeroRankInfo [5] == null ) return;
         if (listHeroRankInfo[5] != null)
         {
             for (int i = 0; i < listHeroRankInfo[5].auRelationPropIDs.Count; ++i)
