@@ -95,6 +95,14 @@ namespace Logic
 			return shouldend || base.ShouldUnusable();
 		}
 
+		protected override void OnCasting(int iDeltaTime)
+		{
+			// A stunned caster loses the cast, so the controlled unit is released here.
+			if (Interrupted())
+				EndCast();
+			base.OnCasting(iDeltaTime);
+		}
+
 		protected override void EndCast()
 		{
 			BeUnit kUnit = GetUnitByID(m_iSkillTarget);
