@@ -62,6 +62,14 @@ namespace Logic
             }
         }
 
+        protected override void OnCasting(int iDeltaTime)
+        {
+            // A stunned caster loses the cast, so the held enemy is released here.
+            if (Interrupted())
+                EndCast();
+            base.OnCasting(iDeltaTime);
+        }
+
         protected override void EndCast()
         {
             ReleaseEnemy();
