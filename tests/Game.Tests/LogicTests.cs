@@ -40,7 +40,12 @@ public class LogicTests : IDisposable
             }
         }
 
-        // One player with two cards and a hero; the enemy camp gets the map's waves.
+        Begin(m_kMain, Player());
+    }
+
+    // One player with two cards and a hero; the enemy camp gets the map's waves.
+    static SeGamePlayerInfo Player()
+    {
         SeGamePlayerInfo kPlayer = new SeGamePlayerInfo();
         kPlayer.iPlayerType = 1;
         kPlayer.kInitData.iArmy[0] = BeSupport.IDStrToInt("UA01");
@@ -52,18 +57,22 @@ public class LogicTests : IDisposable
             kPlayer.kAddedData.iArmyRank[i] = 1;
         }
         kPlayer.kAddedData.iHeroLevel = 1;
+        return kPlayer;
+    }
 
-        m_kMain.SetLogicMain(m_kMain);
-        m_kMain.SetClientMain(m_kClient);
+    void Begin(BeMain kMain, SeGamePlayerInfo kPlayer)
+    {
+        kMain.SetLogicMain(kMain);
+        kMain.SetClientMain(m_kClient);
         BeInitLogicParam kParam = new BeInitLogicParam();
         kParam.iMap = MapLevel_2_1;
         kParam.iSeed = 55555;
         kParam.akPlayer = new SeGamePlayerInfo[] { kPlayer };
         kParam.uBID = MapLevel_2_1;
         kParam.iPlayerRank = 1;
-        m_kMain.InitLogic(kParam);
-        m_kMain.SetControlPlayer(0);
-        m_kMain.GameBegin();
+        kMain.InitLogic(kParam);
+        kMain.SetControlPlayer(0);
+        kMain.GameBegin();
     }
 
     public void Dispose()
@@ -137,6 +146,36 @@ public class LogicTests : IDisposable
         // 180 s of waves after the 4 s wait, with the player's base still standing.
         Assert.InRange(m_kMain.IGameTime, 184000, 186000);
         Assert.Equal(1, CountAlive(0, "U001"));
+    }
+
+    [Fact]
+    public void Battle_LostOnTimeout_StaysLostWhenTheEnemyBaseFallsBeforeTheResultIsSent()
+    {
+        FindUnit(1, "U005").ActSetUnitInvincible(true);
+        while (!m_kMain.BaseMap.BMapGameOver)
+            m_kMain.UpdateLogic(33);
+
+        FindUnit(1, "U006").KAttr.IUnitHp = 0;
+        Run(300000);
+
+        Assert.Equal(1, m_kClient.iWinCamp);
+        Assert.True(m_kMain.BaseMap.BMapGameLose);
+    }
+
+    [Fact]
+    public void Battle_PlayerWithASuperUnitWhoseScriptHasNoSkillRow_Starts()
+    {
+        // SuperUnit.xml's US01 names no script skill.
+        SeGamePlayerInfo kPlayer = Player();
+        kPlayer.kInitData.uSuperID = (uint)BeSupport.IDStrToInt("US01");
+        kPlayer.kAddedData.iSuperLevel = 1;
+        BeMain kMain = new BeMain();
+
+        Begin(kMain, kPlayer);
+        for (int i = 0; i < 100; i++)
+            kMain.UpdateLogic(33);
+
+        Assert.False(kMain.BGameOver);
     }
 
     [Fact]

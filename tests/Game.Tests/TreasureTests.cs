@@ -111,4 +111,23 @@ public class TreasureTests
         Click(UISystem.GetUI<ExpeditionUI>().FindChild("Btn_Return"));
         Assert.True(NetworkFixture.RunUntil(Shown<TownUI>));
     }
+
+    [Fact]
+    public void C_ExpeditionWithEveryLevelPassedOpensWithItsChestSpentUntilReset()
+    {
+        // The record's friend has won the expedition's 15 levels.
+        net.Relogin("friend");
+        Assert.True(NetworkFixture.RunUntil(Shown<TownUI>));
+        Click(UISystem.GetUI<TownUI>().FindChild("Btn_expedition"));
+        Assert.True(NetworkFixture.RunUntil(Shown<ExpeditionUI>));
+        Assert.Equal("刷新后可再次填满宝箱", UISystem.GetUI<ExpeditionUI>().FindChild<UILabel>("TreasureChestLabel").text);
+
+        Click(UISystem.GetUI<ExpeditionUI>().FindChild("ResetBtn"));
+        Click(UISystem.GetUI<TopUpTips>().FindChild("SkipToBtn"));
+        Assert.True(NetworkFixture.RunUntil(() => Open("Level0") && !Open("Level1")));
+        Click(UISystem.GetUI<ExpeditionUI>().FindChild("Btn_Return"));
+        Assert.True(NetworkFixture.RunUntil(Shown<TownUI>));
+        net.Relogin("tester");
+        Assert.True(NetworkFixture.RunUntil(Shown<TownUI>));
+    }
 }

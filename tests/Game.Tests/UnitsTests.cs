@@ -126,6 +126,9 @@ public class UnitsTests
         Assert.True(info.FindChild("CurrentLevelLabel").activeInHierarchy);
         Assert.Equal("+2", info.FindChild<UILabel>("NextLevelLabel").text);
         Assert.True(NetworkFixture.RunUntil(() => Gold() == gold - 500 && Items(4001) == badges - 5));
+        // The rank-up's popup: the old stats are those of the unit's level 2 (Unit_Level 440 HP) at rank 1.
+        Assert.True(NetworkFixture.RunUntil(() => UISystem.IsUIExist<UnitRankLevelUpgradeUI>() && UISystem.GetUI<UnitRankLevelUpgradeUI>().IsVisible()));
+        Assert.Equal("440", UISystem.GetUI<UnitRankLevelUpgradeUI>().FindChild<UILabel>("OldHPLabel").text);
         Click(info.FindChild("UnlockBtn"));
         Refused("升阶材料不足！", SeCLCmd.CMD_CL_STARUPUNIT);
         Click(info.FindChild("GoldUpdate_btn"));
