@@ -134,9 +134,9 @@ namespace Logic
             //敌方士兵全部阵亡，赢得游戏
             if (kDeadUnit.ActGetUnitTypeID() == BeSupport.IDStrToInt("U101") || kDeadUnit.ActGetUnitTypeID() == BeSupport.IDStrToInt("U102"))
             {
-                // Despite the name, this stays true only when no unit of the dead unit's camp is
-                // still alive, and true is the condition for winning.
-                bool bIsHaveAlive = true;
+                // This stays true only when no unit of the dead unit's camp is still alive, and
+                // true is the condition for winning.
+                bool bAllDead = true;
                 List<BeUnit> all = BeMain.KLogicMain.GetSameCampAllUnit(kDeadUnit.KAttr.ICamp);
                 BeUnit kOther = null;
                 for (int i = 0; i < all.Count; i++)
@@ -144,12 +144,12 @@ namespace Logic
                     kOther = all[i];
                     if (kOther.IsAlive())
                     {
-                        bIsHaveAlive = false;
+                        bAllDead = false;
                         break;
                     }
                 }
                 // BMapGameOver stops a second win if another enemy dies after the game has ended.
-                if (bIsHaveAlive && !BMapGameOver)
+                if (bAllDead && !BMapGameOver)
                 {
                     WinGame();
                 }

@@ -75,7 +75,7 @@ namespace Logic
             if (kDeadUnit.ActGetUnitTypeID() == BeSupport.IDStrToInt("U101")
                 || kDeadUnit.ActGetUnitTypeID() == BeSupport.IDStrToInt("U102"))
             {
-                bool bAlive = true;
+                bool bAllDead = true;
                 // Scans the dead unit's camp. WinGame is reached only when no living unit is found
                 // in it.
                 List<BeUnit> kAllUnitList = BeMain.KLogicMain.GetSameCampAllUnit(kDeadUnit.KAttr.ICamp);
@@ -84,13 +84,13 @@ namespace Logic
                     BeUnit kCurUnit = kAllUnitList[i];
                     if (kCurUnit.IsAlive() == true)
                     {
-                        bAlive = false;
+                        bAllDead = false;
                         break;
                     }
                 }
                 // BMapGameOver guards against WinGame being called again after the match has
                 // ended.
-                if (bAlive == true && this.BMapGameOver == false)
+                if (bAllDead == true && this.BMapGameOver == false)
                 {
                     WinGame();
                 }
