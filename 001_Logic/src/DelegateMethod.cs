@@ -105,17 +105,17 @@ namespace Logic
                     return;
                 }
 
-                // The lookup is keyed by the dead unit's type, despite the variable name.
-                Table.Unit kKillerUnitTableInfo = StaticData.KUnitTableInfo.Get(kUnit.KAttr.iUnitTypeID);
+                // The lookup is keyed by the dead unit's type.
+                Table.Unit kDeadUnitTableInfo = StaticData.KUnitTableInfo.Get(kUnit.KAttr.iUnitTypeID);
 
-                if (kKillerUnitTableInfo == null)
+                if (kDeadUnitTableInfo == null)
                 {
                     return;
                 }
 
                 // If iAddToAllSeat is 0 and the killer has an owner, gold goes to that player.
                 // Otherwise it is shared with the killer's whole camp.
-                if (kKillerUnitTableInfo.iAddToAllSeat == 0 && kKillerUnit.KAttr.iPlayerIndex >= 0)
+                if (kDeadUnitTableInfo.iAddToAllSeat == 0 && kKillerUnit.KAttr.iPlayerIndex >= 0)
                 {
                     BeMain.KLogicMain.AddPlayerMoney(kKillerUnit.KAttr.iPlayerIndex, kUnit.KAttr.kUnitRes.iDeathMoney
 					                                 ,true);
