@@ -7,9 +7,9 @@ namespace Logic
     class SpecialLevel_1 : BeFbBaseMap
     {
         /// <summary>
-        /// Holds the unit ID of the U002 guard, not a count.
+        /// Holds the unit ID of the U002 guard.
         /// </summary>
-        private long iCount = 0;
+        private long iGuardID = 0;
         public override void OnGameBegin()
         {
             this.iGtime = 0;
@@ -25,8 +25,8 @@ namespace Logic
             this.m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", this.m_iLeftBasePosX + 500, this.m_iLeftBasePosZ, 0, (int)BeCampType.BCT_LEFT, this.m_iLevel, -1, 1).ActGetUnitID());
 
             // The U002 guard's ID is kept separately so its death can be recognised.
-            this.iCount = BeMain.KLogicMain.ActCreateUnit("U002", this.m_iLeftBasePosX + 1500, this.m_iLeftBasePosZ, 0, (int)BeCampType.BCT_LEFT, this.m_iLevel, -1, 1).ActGetUnitID();
-            this.m_LeftBaseID.Add(iCount);
+            this.iGuardID = BeMain.KLogicMain.ActCreateUnit("U002", this.m_iLeftBasePosX + 1500, this.m_iLeftBasePosZ, 0, (int)BeCampType.BCT_LEFT, this.m_iLevel, -1, 1).ActGetUnitID();
+            this.m_LeftBaseID.Add(iGuardID);
 
             this.m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", this.m_iLeftBasePosX + 2000, this.m_iLeftBasePosZ, 0, (int)BeCampType.BCT_LEFT, this.m_iLevel, -1, 1).ActGetUnitID());
            
@@ -47,7 +47,7 @@ namespace Logic
         public override void OnUnitDead(BeUnit kDeadUnit, BeUnit kKillerUnit,int iSkillTypeID)
         {
             // Left spawn moves back to 1000 + 300 = 1300, before base death handling runs.
-            if (kDeadUnit.ActGetUnitID() == iCount)
+            if (kDeadUnit.ActGetUnitID() == iGuardID)
             {
                 BeMain.KLogicMain.SetSoliderPos(this.m_iLeftBasePosX + 300, this.m_iLeftBasePosZ, this.m_iRightBaseX, this.m_iRightBaseZ);
             }
