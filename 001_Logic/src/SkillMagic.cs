@@ -329,12 +329,12 @@ namespace Logic
 
                 // The camp sets the flight direction. Camp 0 starts left of the centre and flies
                 // right; other camps mirror it.
-                int cd = iCamp == 0 ? -1 : 1;
+                int iDir = iCamp == 0 ? -1 : 1;
                 Vector3 pos = new Vector3();
                 BeMain.KIClientMain.GetCenterPos(ref pos);
                 // World units are multiplied by 100 to match logic coordinates.
-                int startPosX = (int)(pos.x * 100) + KEffectStart * cd;
-                int endPosX = startPosX - KEffectDistance * cd;
+                int startPosX = (int)(pos.x * 100) + KEffectStart * iDir;
+                int endPosX = startPosX - KEffectDistance * iDir;
                 int startPosY = (int)(pos.z*100);
 
                 _iCamp = iCamp;

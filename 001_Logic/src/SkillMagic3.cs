@@ -131,18 +131,18 @@ namespace Logic
                 _iStateTime = 0;
                 curState = SkillState.SS_CASTING;
 
-                // This is a ±1 direction factor, not the camp index.
-                int playerCamp = iCamp == 0?1:-1;
+                // A ±1 direction factor.
+                int iDir = iCamp == 0?1:-1;
                 Vector3 pos = new Vector3();
                 BeMain.KIClientMain.GetCenterPos(ref pos);
                 // The center is scaled by 100 into logic units, then offset 4200 units behind it
                 // on the caster's side so the sweep crosses the field.
-                _iBoomPosX = (int)(pos.x * 100) + BOOM_POS_REVISE * playerCamp;
+                _iBoomPosX = (int)(pos.x * 100) + BOOM_POS_REVISE * iDir;
                 _iBoomPosZ= (int)(pos.z * 100);
 
                 // The visual rotation is ±π/2, matching the sweep direction.
                 BeMain.KLogicMain.KEffectMgr.AddEffect(_iBoomPosX, _iBoomPosZ, 0, m_kBaseUnit, 
-                    BOOM_EFFECT, BOOM_TIME, Math.PI / 2 * playerCamp, false, "");
+                    BOOM_EFFECT, BOOM_TIME, Math.PI / 2 * iDir, false, "");
 
                 return true;
             }

@@ -120,15 +120,15 @@ namespace Logic
                 curState = SkillState.SS_CASTING;
 
                 // This is a ±1 direction factor.
-                int playerCamp = iCamp == 0?1:-1;
+                int iDir = iCamp == 0?1:-1;
                 Vector3 pos = new Vector3();
                 BeMain.KIClientMain.GetCenterPos(ref pos);
                 // The center is scaled ×100 and offset 4200 units behind it on the caster's side.
-                _iBoomPosX = (int)(pos.x * 100) + BOOM_POS_REVISE * playerCamp;
+                _iBoomPosX = (int)(pos.x * 100) + BOOM_POS_REVISE * iDir;
                 _iBoomPosZ= (int)(pos.z * 100);
 
                 BeMain.KLogicMain.KEffectMgr.AddEffect(_iBoomPosX, _iBoomPosZ, 0, m_kBaseUnit, 
-                    BOOM_EFFECT, BOOM_TIME, Math.PI / 2 * playerCamp, false, "");
+                    BOOM_EFFECT, BOOM_TIME, Math.PI / 2 * iDir, false, "");
 
                 return true;
             }
