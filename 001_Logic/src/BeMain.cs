@@ -1624,13 +1624,13 @@ namespace Logic
             // next call, and at most one step runs per call, so a delta of 70 runs one step and
             // keeps 37.
             m_iCurCountTime += iDealTime;
-            if (m_iCurCountTime < 33)
+            if (m_iCurCountTime < BeDefine.LOGIC_FRAMEINTERVAL)
             {
                 return;
             }
-            m_iCurCountTime -= 33;
+            m_iCurCountTime -= BeDefine.LOGIC_FRAMEINTERVAL;
 
-            DoUpdateLogic(33);
+            DoUpdateLogic(BeDefine.LOGIC_FRAMEINTERVAL);
         }
 
         private void UpdateUnit(int iDealTime)
