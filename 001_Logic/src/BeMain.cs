@@ -1945,7 +1945,7 @@ namespace Logic
                 for (int playerIndex = 0; playerIndex < campData.kPlayers.Count; playerIndex++)
                 {
                     player = campData.kPlayers[playerIndex];
-                    for (int j = 0; j < 8; j++)
+                    for (int j = 0; j < BeDefine.MAX_CARD_NUM; j++)
                     {
                         if (player.kCards[j].iCreateUnitNum <= 0)
                         {
@@ -2120,7 +2120,7 @@ namespace Logic
                     continue;
                 }
               
-                for (int j = 0; j < 8; j++)
+                for (int j = 0; j < BeDefine.MAX_CARD_NUM; j++)
                 {
                     // Only the camp's current-turn player's cards are read. Other players in the
                     // same camp do not spawn in normal turns.
