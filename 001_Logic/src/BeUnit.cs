@@ -929,7 +929,7 @@ namespace Logic
         {
             // 1002 and 1004 are the skill ids treated as normal attacks, along with -1, the
             // default for damage with no skill.
-            return iSkillID == 1004 || iSkillID == -1 || iSkillID == 1002;
+            return iSkillID == AttackSkill.KTargetAttackID || iSkillID == -1 || iSkillID == AttackSkill.KPositionAttackID;
         }
 
         //添加了iFlag 1 为非强制准确处理 2 为强制准确
@@ -979,7 +979,7 @@ namespace Logic
             }
 
             // 免疫魔法
-            if(HasStatus(BeBufferStatus.BBS_MAGIC_IMMUNE) && (iSkillTypeID != 1002 && iSkillTypeID != 1004))
+            if(HasStatus(BeBufferStatus.BBS_MAGIC_IMMUNE) && (iSkillTypeID != AttackSkill.KPositionAttackID && iSkillTypeID != AttackSkill.KTargetAttackID))
                 iDamage = 0;
 
             // The pre-damage callback sees the damage before the DAMAGE_APPEND modifier. The
