@@ -33,7 +33,7 @@ namespace Logic
         private BeUnit m_kWantAtkUnit = null; //跟随目标
         private int m_iFollowTargetTime = 0;
 
-        private int m_iBufferUpdateTime = 1000;
+        private int m_iBufferUpdateTime = BufferCDUpdateTime;
 
         private bool m_bRecalcUnitAttrNow = false;//策划配置问题
 
