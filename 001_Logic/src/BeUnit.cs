@@ -676,7 +676,7 @@ namespace Logic
 
             // Searches are throttled to one every 60 ms of game time. A throttled call returns
             // null even if targets exist, so callers treat null as "try later".
-            if (BeMain.KLogicMain.IGameTime - m_iLastFindUnitTime < 60) //查找频率每0.06秒一次
+            if (BeMain.KLogicMain.IGameTime - m_iLastFindUnitTime < BeDefine.LOGIC_FINDUNIT_INTERVAL) //查找频率每0.06秒一次
                 return null;
             m_iLastFindUnitTime = BeMain.KLogicMain.IGameTime;
 
