@@ -92,7 +92,7 @@ namespace Logic
 
                 _iCamp = iCamp;
 
-                BeMain.KLogicMain.KEffectMgr.AddPositionEffect(iBeginX, iFlyHeight, null, iDestX, iFlyHeight, 0, 2000, 0, 10000, KDogEffect, BeEffect.BeEffectAttackType.BET_SKILL);
+                BeMain.KLogicMain.KEffectMgr.AddPositionEffect(iBeginX, iFlyHeight, null, iDestX, iFlyHeight, 0, KEffectSpeed, 0, 10000, KDogEffect, BeEffect.BeEffectAttackType.BET_SKILL);
 
                 return true;
             }
