@@ -13,7 +13,7 @@ namespace Logic
         /// </summary>
         int iFaBingTime = 3000;
         //第一波兵出生后的等待时间
-        int iStartWaitTime = 3000;
+        int iStartWaitTime = StaticData.iStartWaitTime;
         BeGameState m_eGameState = BeGameState.GameOver;
         int m_iGameTime = 0;//游戏开始后的时间
         int m_iCurCountTime = 0;//当前累加更新时间
@@ -157,8 +157,8 @@ namespace Logic
 
         int iSecondCountTime = 0;
 
-        int iTurnTime = 180000;//派兵时间
-        int iMaxTurn = 1;
+        int iTurnTime = StaticData.iTurnTime;//派兵时间
+        int iMaxTurn = StaticData.iTurnMax;
 
         int iCreateUnitCountTime = 0;
 
@@ -171,8 +171,8 @@ namespace Logic
 
         BeBaseMap m_kBaseMap = null;
 
-        int iBaseMoney = 200;
-        int iMaxPopulation = 300;
+        int iBaseMoney = StaticData.iStartMoney;
+        int iMaxPopulation = StaticData.iMaxPopolation;
 
         int m_iCurTurn = 0;
         int m_iPlayerRank = 0;
@@ -1103,7 +1103,7 @@ namespace Logic
             m_kCamps = new List<BeCampData>();
             m_kRand = new BeRandNumber();
             iFaBingTime = 3000;
-            iStartWaitTime = 3000;
+            iStartWaitTime = StaticData.iStartWaitTime;
             m_iCurCountTime = 0;
             m_eGameState = BeGameState.GameOver;
             m_iGameTime = 0;
@@ -1117,8 +1117,8 @@ namespace Logic
 
             iSecondCountTime = 0;
 
-            iTurnTime = 180000;//派兵时间
-            iMaxTurn = 1;
+            iTurnTime = StaticData.iTurnTime;//派兵时间
+            iMaxTurn = StaticData.iTurnMax;
             
             iCreateUnitCountTime = 0;
             m_bFinalBattleOn = true;
@@ -1130,8 +1130,8 @@ namespace Logic
             m_iMapID = -1;
             m_kBaseMap = null;
 
-            iBaseMoney = 200;
-            iMaxPopulation = 300;
+            iBaseMoney = StaticData.iStartMoney;
+            iMaxPopulation = StaticData.iMaxPopolation;
 
             m_iCurTurn = 0;
             m_uBarrierID = 0;
