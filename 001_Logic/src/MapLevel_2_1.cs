@@ -33,9 +33,9 @@ namespace Logic {
             
             BeMain.KLogicMain.SetSoliderPos(m_iLeftBasePosX + 300, m_iLeftBasePosZ, m_iRightBaseX - 300, m_iRightBaseZ, true);
             BarrierPubFunc.SetBarrierInfo(m_iWaveTime, m_iWaitTime, m_iMaxTurn, m_bFinalTurn, m_iSecondMoney);
-            BeMain.KLogicMain.ActSetStarActive(0, (int)0, -1);
-            BeMain.KLogicMain.ActSetStarActive(1, (int)0, 30);
-            BeMain.KLogicMain.ActSetStarActive(2, (int)0, 15);
+            BeMain.KLogicMain.ActSetStarActive(0, 0, -1);
+            BeMain.KLogicMain.ActSetStarActive(1, 0, 30);
+            BeMain.KLogicMain.ActSetStarActive(2, 0, 15);
             BeMain.KLogicMain.AddHeroOnStart(-300);
             Log.Debug("Level_1_2");
         }

@@ -41,9 +41,9 @@ namespace Logic {
             BarrierPubFunc.SetBarrierInfo(m_iWaveTime, m_iWaitTime, m_iMaxTurn, m_bFinalTurn, m_iSecondMoney);
             // Stars are set up as inactive at the start. Thresholds 30 and 15 must match the
             // limits checked in SetStart.
-            BeMain.KLogicMain.ActSetStarActive(0, (int)0, -1);
-            BeMain.KLogicMain.ActSetStarActive(1, (int)0, 30);
-            BeMain.KLogicMain.ActSetStarActive(2, (int)0, 15);
+            BeMain.KLogicMain.ActSetStarActive(0, 0, -1);
+            BeMain.KLogicMain.ActSetStarActive(1, 0, 30);
+            BeMain.KLogicMain.ActSetStarActive(2, 0, 15);
             BeMain.KLogicMain.AddHeroOnStart(-300);
             Log.Debug("Level_1_2");
         }

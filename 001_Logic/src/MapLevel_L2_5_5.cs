@@ -50,8 +50,8 @@ namespace Logic
             BarrierPubFunc.SetBarrierInfo(m_iWaveTime, m_iWaitTime, m_iMaxTurn, m_bFinalTurn, m_iSecondMoney);
             BeMain.KLogicMain.ActSetStarActive(0, 0, -1);
             // The star limits of 30 and 15 here are the ones SetStart applies at victory.
-            BeMain.KLogicMain.ActSetStarActive(1, 0, (int)(30));
-            BeMain.KLogicMain.ActSetStarActive(2, 0, (int)(15));
+            BeMain.KLogicMain.ActSetStarActive(1, 0, 30);
+            BeMain.KLogicMain.ActSetStarActive(2, 0, 15);
             BeMain.KLogicMain.AddHeroOnStart(-300);
             global::Log.Debug("Level_1_2");
         }
@@ -92,12 +92,12 @@ namespace Logic
             BeMain.KLogicMain.ActSetStarActive(0, -1, -1);
             if (iOwnDeadUnitCount <= 15)
             {
-                BeMain.KLogicMain.ActSetStarActive(1, -1, (int)(30));
-                BeMain.KLogicMain.ActSetStarActive(2, -1, (int)(15));
+                BeMain.KLogicMain.ActSetStarActive(1, -1, 30);
+                BeMain.KLogicMain.ActSetStarActive(2, -1, 15);
             }
             else if (iOwnDeadUnitCount > 15 && iOwnDeadUnitCount <= 30)
             {
-                BeMain.KLogicMain.ActSetStarActive(1, -1, (int)(30));
+                BeMain.KLogicMain.ActSetStarActive(1, -1, 30);
             }
         }
         public override void OnSecondEvent()

@@ -57,10 +57,10 @@ namespace Logic {
             // inherited value.
             m_iWaveTime = 600;
             BarrierPubFunc.SetBarrierInfo(m_iWaveTime, m_iWaitTime, m_iMaxTurn, m_bFinalTurn, m_iSecondMoney);
-            BeMain.KLogicMain.ActSetStarActive(0, (int)0, -1);
+            BeMain.KLogicMain.ActSetStarActive(0, 0, -1);
             // Thresholds are 100 and 50 here, matching SetStart.
-            BeMain.KLogicMain.ActSetStarActive(1, (int)0, 100);
-            BeMain.KLogicMain.ActSetStarActive(2, (int)0, 50);
+            BeMain.KLogicMain.ActSetStarActive(1, 0, 100);
+            BeMain.KLogicMain.ActSetStarActive(2, 0, 50);
             BeMain.KLogicMain.AddHeroOnStart(-300);
             Log.Debug("Level_1_2");
         }
