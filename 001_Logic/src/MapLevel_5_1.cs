@@ -27,22 +27,22 @@ namespace Logic
             m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", m_iLeftBasePosX, m_iLeftBasePosZ, 0, 0, m_iLevel);
             m_LeftBase.ActSetUnitInvincible(true);
             m_LeftBase.ActSetUnitBaseBuilding(true);
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", (int)(m_iLeftBasePosX + 500), (int)(m_iLeftBasePosZ + 300), 0.0, 0, m_iLevel).ActGetUnitID());
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", (int)(m_iLeftBasePosX + 500), (int)(m_iLeftBasePosZ - 300), 0.0, 0, m_iLevel).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500, m_iLeftBasePosZ + 300, 0.0, 0, m_iLevel).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500, m_iLeftBasePosZ - 300, 0.0, 0, m_iLevel).ActGetUnitID());
             //刷对方基地
             m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, Math.PI, 1, m_iLevel);
             m_RightBase.ActSetUnitBaseBuilding(true);
             m_RightBase.ActSetUnitInvincible(true);
             // Kept as a separate ID because OnUnitDead matches on it. It is 1500 in front of the
             // enemy base, the spot where the U010 later appears.
-            iArmBase = BeMain.KLogicMain.ActCreateUnit("U004", (int)(m_iRightBaseX - 1500), m_iRightBaseZ, Math.PI, 1, m_iLevel).ActGetUnitID();
+            iArmBase = BeMain.KLogicMain.ActCreateUnit("U004", m_iRightBaseX - 1500, m_iRightBaseZ, Math.PI, 1, m_iLevel).ActGetUnitID();
             m_RightBaseID.Add(iArmBase);
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", (int)(m_iRightBaseX - 500), m_iRightBaseZ + 300, Math.PI, 1, m_iLevel).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", (int)(m_iRightBaseX - 500), m_iRightBaseZ - 300, Math.PI, 1, m_iLevel).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", (int)(m_iRightBaseX - 2000), m_iRightBaseZ + 300, Math.PI, 1, m_iLevel).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", (int)(m_iRightBaseX - 2000), m_iRightBaseZ - 300, Math.PI, 1, m_iLevel).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", (int)(m_iRightBaseX - 3000), m_iRightBaseZ + 300, Math.PI, 1, m_iLevel).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", (int)(m_iRightBaseX - 3000), m_iRightBaseZ - 300, Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500, m_iRightBaseZ + 300, Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500, m_iRightBaseZ - 300, Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 2000, m_iRightBaseZ + 300, Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 2000, m_iRightBaseZ - 300, Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 3000, m_iRightBaseZ + 300, Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 3000, m_iRightBaseZ - 300, Math.PI, 1, m_iLevel).ActGetUnitID());
             // Soldiers appear 300 in front of each base, facing the other side.
             BeMain.KLogicMain.SetSoliderPos(m_iLeftBasePosX + 300, m_iLeftBasePosZ, m_iRightBaseX - 300, m_iRightBaseZ, true);
             BarrierPubFunc.SetBarrierInfo(m_iWaveTime, m_iWaitTime, m_iMaxTurn, m_bFinalTurn, m_iSecondMoney);
@@ -69,7 +69,7 @@ namespace Logic
 
             if (kDeadUnit.ActGetUnitID() == iArmBase)
             {
-                kMan = BeMain.KLogicMain.ActCreateUnit("U010", (int)(m_iRightBaseX - 1500), m_iRightBaseZ, Math.PI, 1, m_iLevel);
+                kMan = BeMain.KLogicMain.ActCreateUnit("U010", m_iRightBaseX - 1500, m_iRightBaseZ, Math.PI, 1, m_iLevel);
                 kMan.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
             }
             base.OnUnitDead(kDeadUnit, kKillerUnit, iSkillTypeID);

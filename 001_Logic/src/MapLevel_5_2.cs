@@ -30,25 +30,25 @@ namespace Logic
             m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", m_iLeftBasePosX, m_iLeftBasePosZ, 0, 0, m_iLevel);
             m_LeftBase.ActSetUnitInvincible(true);
             m_LeftBase.ActSetUnitBaseBuilding(true);
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", (int)(m_iLeftBasePosX + 500), (int)(m_iLeftBasePosZ + 300), 0.0, 0, m_iLevel).ActGetUnitID());
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", (int)(m_iLeftBasePosX + 500), (int)(m_iLeftBasePosZ - 300), 0.0, 0, m_iLevel).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500, m_iLeftBasePosZ + 300, 0.0, 0, m_iLevel).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500, m_iLeftBasePosZ - 300, 0.0, 0, m_iLevel).ActGetUnitID());
             //刷对方基地
             m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, Math.PI, 1, m_iLevel);
             m_RightBase.ActSetUnitBaseBuilding(true);
             m_RightBase.ActSetUnitInvincible(true);
             // This ID is kept separately because its death triggers the alert and the U010 spawn
             // in OnUnitDead. It is still added to m_RightBaseID like the other towers.
-            iArmBase = BeMain.KLogicMain.ActCreateUnit("U004", (int)(m_iRightBaseX - 1500), m_iRightBaseZ, Math.PI, 1, m_iLevel).ActGetUnitID();
+            iArmBase = BeMain.KLogicMain.ActCreateUnit("U004", m_iRightBaseX - 1500, m_iRightBaseZ, Math.PI, 1, m_iLevel).ActGetUnitID();
             m_RightBaseID.Add(iArmBase);
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", (int)(m_iRightBaseX - 500), m_iRightBaseZ + 300, Math.PI, 1, m_iLevel).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", (int)(m_iRightBaseX - 500), m_iRightBaseZ - 300, Math.PI, 1, m_iLevel).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", (int)(m_iRightBaseX - 2000), m_iRightBaseZ + 300, Math.PI, 1, m_iLevel).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", (int)(m_iRightBaseX - 2000), m_iRightBaseZ - 300, Math.PI, 1, m_iLevel).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", (int)(m_iRightBaseX - 3000), m_iRightBaseZ + 300, Math.PI, 1, m_iLevel).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", (int)(m_iRightBaseX - 3000), m_iRightBaseZ - 300, Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500, m_iRightBaseZ + 300, Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500, m_iRightBaseZ - 300, Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 2000, m_iRightBaseZ + 300, Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 2000, m_iRightBaseZ - 300, Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 3000, m_iRightBaseZ + 300, Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 3000, m_iRightBaseZ - 300, Math.PI, 1, m_iLevel).ActGetUnitID());
             // Placed 400 in front of the enemy base and held in place. OnSecondEvent frees it at
             // m_iWaitTime + 19.
-            kMan_1 = BeMain.KLogicMain.ActCreateUnit("U502", (int)(m_iRightBaseX - 400), (int)(m_iRightBaseZ), Math.PI, 1, m_iLevel);
+            kMan_1 = BeMain.KLogicMain.ActCreateUnit("U502", m_iRightBaseX - 400, m_iRightBaseZ, Math.PI, 1, m_iLevel);
             kMan_1.ActSetUnitCanNotMove(true);
 
             // Soldiers appear 300 in front of each base, on the side facing the other base.
@@ -81,7 +81,7 @@ namespace Logic
 
             if (kDeadUnit.ActGetUnitID() == iArmBase)
             {
-                kMan = BeMain.KLogicMain.ActCreateUnit("U010", (int)(m_iRightBaseX - 1500), m_iRightBaseZ, Math.PI, 1, m_iLevel);
+                kMan = BeMain.KLogicMain.ActCreateUnit("U010", m_iRightBaseX - 1500, m_iRightBaseZ, Math.PI, 1, m_iLevel);
                 // Sent to the player's base position.
                 kMan.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
             }

@@ -40,31 +40,31 @@ namespace Logic
             m_LeftBase.ActSetUnitBaseBuilding(true);
             // Columns stand at +500, +1400, +2300 and +3200 from the base, each 400 either side of
             // the base row.
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U009", (int)(m_iLeftBasePosX + 500), (int)(m_iLeftBasePosZ + 400), 0.0, 0, m_iLevel).ActGetUnitID());
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U009", (int)(m_iLeftBasePosX + 500), (int)(m_iLeftBasePosZ - 400), 0.0, 0, m_iLevel).ActGetUnitID());
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", (int)(m_iLeftBasePosX + 500 + 900), (int)(m_iLeftBasePosZ + 400), 0.0, 0, m_iLevel).ActGetUnitID());
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", (int)(m_iLeftBasePosX + 500 + 900), (int)(m_iLeftBasePosZ - 400), 0.0, 0, m_iLevel).ActGetUnitID());
-            Num1 = BeMain.KLogicMain.ActCreateUnit("U002", (int)(m_iLeftBasePosX + 500 + 1800), (int)(m_iLeftBasePosZ), 0.0, 0, m_iLevel).ActGetUnitID();
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U009", m_iLeftBasePosX + 500, m_iLeftBasePosZ + 400, 0.0, 0, m_iLevel).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U009", m_iLeftBasePosX + 500, m_iLeftBasePosZ - 400, 0.0, 0, m_iLevel).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500 + 900, m_iLeftBasePosZ + 400, 0.0, 0, m_iLevel).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500 + 900, m_iLeftBasePosZ - 400, 0.0, 0, m_iLevel).ActGetUnitID());
+            Num1 = BeMain.KLogicMain.ActCreateUnit("U002", m_iLeftBasePosX + 500 + 1800, m_iLeftBasePosZ, 0.0, 0, m_iLevel).ActGetUnitID();
             m_LeftBaseID.Add(Num1);
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", (int)(m_iLeftBasePosX + 500 + 1800), (int)(m_iLeftBasePosZ + 400), 0.0, 0, m_iLevel).ActGetUnitID());
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", (int)(m_iLeftBasePosX + 500 + 1800), (int)(m_iLeftBasePosZ - 400), 0.0, 0, m_iLevel).ActGetUnitID());
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", (int)(m_iLeftBasePosX + 500 + 2700), (int)(m_iLeftBasePosZ + 400), 0.0, 0, m_iLevel).ActGetUnitID());
-            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", (int)(m_iLeftBasePosX + 500 + 2700), (int)(m_iLeftBasePosZ - 400), 0.0, 0, m_iLevel).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500 + 1800, m_iLeftBasePosZ + 400, 0.0, 0, m_iLevel).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500 + 1800, m_iLeftBasePosZ - 400, 0.0, 0, m_iLevel).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500 + 2700, m_iLeftBasePosZ + 400, 0.0, 0, m_iLevel).ActGetUnitID());
+            m_LeftBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U003", m_iLeftBasePosX + 500 + 2700, m_iLeftBasePosZ - 400, 0.0, 0, m_iLevel).ActGetUnitID());
 
             //刷对方基地
             m_RightBase = BeMain.KLogicMain.ActCreateUnit("U006", m_iRightBaseX, m_iRightBaseZ, Math.PI, 1, m_iLevel);
             m_RightBase.ActSetUnitBaseBuilding(true);
             m_RightBase.ActSetUnitInvincible(true);
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U007", (int)(m_iRightBaseX - 500), (int)(m_iRightBaseZ + 400), Math.PI, 1, m_iLevel).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U007", (int)(m_iRightBaseX - 500), (int)(m_iRightBaseZ - 400), Math.PI, 1, m_iLevel).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", (int)(m_iRightBaseX - 500 - 900), (int)(m_iRightBaseZ + 400), Math.PI, 1, m_iLevel).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", (int)(m_iRightBaseX - 500 - 900), (int)(m_iRightBaseZ - 400), Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U007", m_iRightBaseX - 500, m_iRightBaseZ + 400, Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U007", m_iRightBaseX - 500, m_iRightBaseZ - 400, Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500 - 900, m_iRightBaseZ + 400, Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500 - 900, m_iRightBaseZ - 400, Math.PI, 1, m_iLevel).ActGetUnitID());
             // This ID is also put into m_RightBaseID, after the other towers.
-            Num2 = BeMain.KLogicMain.ActCreateUnit("U004", (int)(m_iRightBaseX - 500 - 1800), m_iRightBaseZ, Math.PI, 1, m_iLevel).ActGetUnitID();
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", (int)(m_iRightBaseX - 500 - 1800), (int)(m_iRightBaseZ + 400), Math.PI, 1, m_iLevel).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", (int)(m_iRightBaseX - 500 - 1800), (int)(m_iRightBaseZ - 400), Math.PI, 1, m_iLevel).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", (int)(m_iRightBaseX - 500 - 2700), (int)(m_iRightBaseZ + 400), Math.PI, 1, m_iLevel).ActGetUnitID());
-            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", (int)(m_iRightBaseX - 500 - 2700), (int)(m_iRightBaseZ - 400), Math.PI, 1, m_iLevel).ActGetUnitID());
+            Num2 = BeMain.KLogicMain.ActCreateUnit("U004", m_iRightBaseX - 500 - 1800, m_iRightBaseZ, Math.PI, 1, m_iLevel).ActGetUnitID();
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500 - 1800, m_iRightBaseZ + 400, Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500 - 1800, m_iRightBaseZ - 400, Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500 - 2700, m_iRightBaseZ + 400, Math.PI, 1, m_iLevel).ActGetUnitID());
+            m_RightBaseID.Add(BeMain.KLogicMain.ActCreateUnit("U005", m_iRightBaseX - 500 - 2700, m_iRightBaseZ - 400, Math.PI, 1, m_iLevel).ActGetUnitID());
             m_RightBaseID.Add(Num2);
 
 
@@ -97,7 +97,7 @@ namespace Logic
             {
                 // A camp-0 U010 appears at base + 2200, just behind the fallen building, and heads
                 // to the enemy base.
-                Monster = BeMain.KLogicMain.ActCreateUnit("U010", m_iLeftBasePosX + 500 + 1700, (int)(m_iLeftBasePosZ), 0, 0, m_iLevel);
+                Monster = BeMain.KLogicMain.ActCreateUnit("U010", m_iLeftBasePosX + 500 + 1700, m_iLeftBasePosZ, 0, 0, m_iLevel);
                 Monster.ActSetFinalPos(m_iRightBaseX, m_iRightBaseZ);
                 // Only the player's spawn moves back. The enemy spawn keeps its current value.
                 m_iLeftBornPosX = m_iLeftBasePosX + 300;
@@ -108,7 +108,7 @@ namespace Logic
             {
                 // An enemy U010 appears 2200 in front of the enemy base and heads for the player's
                 // base.
-                Monster = BeMain.KLogicMain.ActCreateUnit("U010", (int)(m_iRightBaseX - 500 - 1700), (int)(m_iRightBaseZ), Math.PI, 1, m_iLevel);
+                Monster = BeMain.KLogicMain.ActCreateUnit("U010", m_iRightBaseX - 500 - 1700, m_iRightBaseZ, Math.PI, 1, m_iLevel);
                 Monster.ActSetFinalPos(m_iLeftBasePosX, m_iLeftBasePosZ);
                 // Only the enemy spawn moves back. The player's spawn keeps whatever Num1's death
                 // left it at.

@@ -27,7 +27,7 @@ namespace Logic
 
             // The Z values are 37 * 100 = 3700 and 38.0 * 100 = 3800, which puts the left base at
             // (1700, 3700) and the right base at (7500, 3800).
-            SetBasePos(1700, (int)(37 * 100), 7500, (int)(38.0 * 100));
+            SetBasePos(1700, 37 * 100, 7500, (int)(38.0 * 100));
             m_LeftBase = BeMain.KLogicMain.ActCreateUnit("U001", m_iLeftBasePosX, m_iLeftBasePosZ, 0, 0, m_iLevel);
             m_LeftBase.ActSetUnitInvincible(true);
             m_LeftBase.ActSetUnitBaseBuilding(true);

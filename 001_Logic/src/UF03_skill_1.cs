@@ -138,16 +138,16 @@ namespace Logic
             int iPosX = m_kBaseUnit.PosX;
             int iPosZ = m_kBaseUnit.PosZ;
 
-            var left = CreateUnit(kMirrorImage, (int)(iPosX - 100), iPosZ, m_kBaseUnit);
+            var left = CreateUnit(kMirrorImage, iPosX - 100, iPosZ, m_kBaseUnit);
             PlayEffectAtPoint(left, m_sEffectTo, 1000);
 
-            var right = CreateUnit(kMirrorImage, (int)(iPosX + 100), iPosZ, m_kBaseUnit);
+            var right = CreateUnit(kMirrorImage, iPosX + 100, iPosZ, m_kBaseUnit);
             PlayEffectAtPoint(right, m_sEffectTo, 1000);
 
-            var top = CreateUnit(kMirrorImage, iPosX, (int)(iPosZ -100), m_kBaseUnit);
+            var top = CreateUnit(kMirrorImage, iPosX, iPosZ -100, m_kBaseUnit);
             PlayEffectAtPoint(top, m_sEffectTo, 1000);
 
-            var buttom = CreateUnit(kMirrorImage, iPosX, (int)(iPosZ + 100), m_kBaseUnit);
+            var buttom = CreateUnit(kMirrorImage, iPosX, iPosZ + 100, m_kBaseUnit);
             PlayEffectAtPoint(buttom, m_sEffectTo, 1000);
         }
 

@@ -81,7 +81,7 @@ namespace Logic
         {
             InitSkill(kUnit, 303502);
             // Computed once at setup, so later max health changes do not affect it.
-            m_iHealNum = (int)(m_kBaseUnit.MaxHp * m_iHealRate / 100);
+            m_iHealNum = m_kBaseUnit.MaxHp * m_iHealRate / 100;
             DelegateMethod.kDelegateOnUnitAfterDamage += OnUnitAfterHit;
         }
 
