@@ -572,7 +572,7 @@ namespace Logic
 					for (int i = 0; i < m_kTargets.Count; i++)
 					{
 						int value = GetAbilityValue(resultDamage.Value, m_kAbility.caster, m_kTargets[i]);
-						m_kTargets[i].OnBeDamaged(value, m_kAbility.caster, (int)(m_kAbility.id), 0);
+						m_kTargets[i].OnBeDamaged(value, m_kAbility.caster, m_kAbility.id, 0);
 					}
 				}
 			}

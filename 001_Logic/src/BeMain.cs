@@ -1872,7 +1872,7 @@ namespace Logic
                 m_kUnitMgr.UpgradeUnit(iPlayerIndex, data.kCards[iScienceIdx].iUnitTypeID, kUnitF.uFeatureID);
                 // The card now spawns the upgraded type, while iOrgUnitTypeID keeps the original
                 // for feature and relation lookups.
-                data.kCards[iScienceIdx].iUnitTypeID = (int)kUnitF.uFeatureID;
+                data.kCards[iScienceIdx].iUnitTypeID = kUnitF.uFeatureID;
             }
             KIClientUIComponents.SetGold();
             kFeatureData.bSelected = true;

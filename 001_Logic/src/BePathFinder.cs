@@ -97,7 +97,7 @@ namespace Logic
             // Units are read by slot order up to the count taken once before the loop.
             for (int i = 0; i < iCount; ++i)
             {
-                BeUnit kUnit = (BeUnit)(object)akListSlot[i].v;
+                BeUnit kUnit = (BeUnit)akListSlot[i].v;
                 if (kUnit == null)
                     continue;
 

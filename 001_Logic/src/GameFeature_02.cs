@@ -88,7 +88,7 @@ namespace Logic
                         iBornY = (-j % kCreateUnitData.iUnitNum) * BeMain.KLogicMain.GetColumnDis(kCreateUnitData.iCollision) + iBornY;
                     // Card level and rank are read from the current turn player's card at iIndex,
                     // which SetUnitData never sets, so it keeps its default.
-                    BeUnit pkUnit = BeMain.KLogicMain.KUnitMgr.CreateUnit((int)kCreateUnitData.iUnitTypeID, iBornX, iBornY, iCamp, kCampData.iCurTurnPlayerIndex, kCampData.kCurTurnPlayer.kCards[kCreateUnitData.iIndex].iCardLevel, kCampData.kCurTurnPlayer.kCards[kCreateUnitData.iIndex].iRank);
+                    BeUnit pkUnit = BeMain.KLogicMain.KUnitMgr.CreateUnit(kCreateUnitData.iUnitTypeID, iBornX, iBornY, iCamp, kCampData.iCurTurnPlayerIndex, kCampData.kCurTurnPlayer.kCards[kCreateUnitData.iIndex].iCardLevel, kCampData.kCurTurnPlayer.kCards[kCreateUnitData.iIndex].iRank);
                     // Every spawned unit is sent toward the camp's attack point along the player's
                     // road points.
                     pkUnit.SetUnitMoveTargetPos(kCampData.iAttackX, kCampData.iAttackY);
