@@ -206,7 +206,7 @@ end";
             get
             {
                 owner.nlua.Push(table);
-                int n = (int)owner.nlua.State.RawLen(-1);
+                int n = owner.nlua.State.RawLen(-1);
                 owner.nlua.State.Pop(1);
                 return n;
             }
