@@ -62,7 +62,7 @@ public class PveTests
     // The enemy's units, as the logic holds them.
     static List<Logic.BeUnit> Enemies()
     {
-        return ((List<ObjSlot>)Logic.BeMain.KLogicMain.GetAllUnitList()).Select(s => s.v as Logic.BeUnit)
+        return Logic.BeMain.KLogicMain.GetAllUnitList().Select(s => s.v as Logic.BeUnit)
             .Where(u => u != null && u.KAttr.ICamp == (int)Logic.UnitType.Enemy).ToList();
     }
 
