@@ -78,8 +78,7 @@ namespace UnityEngine
             m_startQueued = false;
             if (m_started || m_destroyed || !m_onEnabled) return;
             m_started = true;
-            var r = EngineState.Call(hooks.Start, this, null);
-            if (r is IEnumerator e) StartCoroutine(e);
+            if (EngineState.Call(hooks.Start, this, null) is IEnumerator e) StartCoroutine(e);
         }
 
         public Coroutine StartCoroutine(IEnumerator routine)
