@@ -328,7 +328,7 @@ public class GuideTests
             Click<StartAnimationUI>("SkipBtn");
         }
         Assert.True(NetworkFixture.RunUntil(() => Shown<GameUI>()));
-        Assert.Equal(10000, LevelDataMgr.Instance.ICurLevelID);
+        Assert.Equal(GameDefine.ILEVELTEACHID, LevelDataMgr.Instance.ICurLevelID);
         foreach (string step in s_kTutorial.Concat(s_kTown))
         {
             FollowGuide(step);
