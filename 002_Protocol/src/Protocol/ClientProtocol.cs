@@ -30,7 +30,7 @@ namespace Protocol
             // Seeks to absolute offset 4, past the two header fields that ToStream writes first,
             // so the body is read the same way wherever the stream was left. The message must
             // start at offset 0 of the stream.
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             kInitData.FromStream(r);
         }
     }
@@ -56,7 +56,7 @@ namespace Protocol
         {
             // There is no body, so FromStream only moves past the header. The message is
             // identified by its header alone.
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
         }
     }    
     /// <summary>
@@ -83,7 +83,7 @@ namespace Protocol
         {
             // Same layout as SeCL_TeamReady, a header then SeGameInit, with a different command
             // ID.
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             kInitData.FromStream(r);
         }
     }
@@ -106,7 +106,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
         }
     }
     /// <summary>
@@ -128,7 +128,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
         }
     }
     //////////////////////////////////////////////////////////////////////////
@@ -155,7 +155,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             uTime = r.ReadUInt32();
         }
     }
@@ -183,7 +183,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             // ReadUInt64 must match the ulong written. Reading it as 32 bits would make uType take
             // the GUID's upper half.
             uMailGUID = r.ReadUInt64();
@@ -207,7 +207,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
         }
     }
     //魔法升级
@@ -230,7 +230,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             uMagicID = r.ReadUInt32();
         }
     }
@@ -253,7 +253,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
         }
     }
     /// <summary>
@@ -275,7 +275,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
         }
     }
     /// <summary>
@@ -299,7 +299,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             uID = r.ReadUInt32();
         }
     }
@@ -321,7 +321,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
         }
     }
     public class SeCL_ChallengeBoss : IProtocol
@@ -347,7 +347,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             // Reversing these two reads would make SeGameInit start 4 bytes early and misread
             // everything after it.
             uBossID = r.ReadUInt32();
@@ -373,7 +373,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             uBossID = r.ReadUInt32();
         }
     }
@@ -398,7 +398,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
         }
     }
 
@@ -418,7 +418,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
         }
     }
     //////////////////////////////////////////////////////////////////////////
@@ -440,7 +440,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             uMatchID = r.ReadUInt32();
         }
     }
@@ -462,7 +462,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
         }
     }
     public class SeCL_UseMoneyBox               : IProtocol
@@ -481,7 +481,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
         }
     }
     //////////////////////////////////////////////////////////////////////////
@@ -501,7 +501,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
         }
     }
     public class SeCL_EatLaunch : IProtocol
@@ -520,7 +520,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
         }
     }
      ///////////////////////////////////////////////////////////
@@ -547,7 +547,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             uBarrierID = r.ReadUInt32();
             iClearCnt = r.ReadInt32();
         }
@@ -572,7 +572,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
         }
     }
     /// <summary>
@@ -597,7 +597,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             iVipLevel = r.ReadInt32();
         }
     }
@@ -619,7 +619,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             uMatchID = r.ReadUInt32();
         }
     }
@@ -639,7 +639,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
         }
     }
     /////////////////////////////////////////////////////
@@ -658,7 +658,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
         }
     }
     public class SeCL_QueryAllLeague            : IProtocol
@@ -676,7 +676,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
         }
     }
     public class SeCL_ReEnterRace : IProtocol
@@ -700,7 +700,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             iStartCmdIndex = r.ReadInt32();
         }
     }
@@ -723,7 +723,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
         }
     }
 
@@ -750,7 +750,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             uUnitID = r.ReadUInt32();
         }
     }
@@ -781,7 +781,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             uUnitID = r.ReadUInt32();
             // ReadUInt16 matches the ushort field. Both sides must agree on its width.
             uType = r.ReadUInt16();
@@ -817,7 +817,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             uHeroID = r.ReadUInt32();
             uEquipIndex = r.ReadUInt16();
             bUseDiamond = r.ReadUInt16();
@@ -843,7 +843,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             uUnitID = r.ReadUInt32();
         }
     }
@@ -872,7 +872,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             uHeroID = r.ReadUInt32();
             uType = r.ReadUInt16();
         }
@@ -903,7 +903,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             uUnitID = r.ReadUInt32();
             uType = r.ReadUInt16();
         }
@@ -934,7 +934,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             // The widths here must equal the ones in ToStream.
             acCmdFuction = r.ReadString(64);
             acParam = r.ReadString(4096);
@@ -960,7 +960,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             iNode = r.ReadInt32();
         }
     }
@@ -986,7 +986,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             uUnitID = r.ReadUInt32();
         }
     }
@@ -1014,7 +1014,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             // The head ID is read only after the full 64-wide name, matching ToStream.
             acName = r.ReadString(64);
             uHeadID = r.ReadUInt32();
@@ -1037,7 +1037,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
         }
     }
     //////////////////////////////////////////////////////////////////////////
@@ -1061,7 +1061,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             iHeroSkillUseCnt = r.ReadInt32();
         }
     }

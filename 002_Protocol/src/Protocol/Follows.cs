@@ -27,7 +27,7 @@ namespace Protocol
             // Skips the 4-byte header (ID then Flag) that ToStream writes first; both readers and
             // writers must agree on this fixed offset, so any change to the header size moves
             // every payload in this file.
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.uAccountID = r.ReadUInt32();
         }
@@ -52,7 +52,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.uDynmcID = r.ReadUInt32();
         }
@@ -91,7 +91,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.iRandomSeed = r.ReadInt32();
             this.iObjType = r.ReadInt32();
@@ -136,7 +136,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.iFailedType = r.ReadInt32();
         }
@@ -173,7 +173,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             // The count is a 16-bit value on the wire here, unlike the 32-bit counts elsewhere, so
             // the field type and the ReadInt16 call must change together.
@@ -219,7 +219,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.iMailCount = r.ReadInt32();
             // Bounds the untrusted count by MAX_MAIL_COUNT (100) before filling slots; the same
@@ -259,7 +259,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.uMailGUID = r.ReadUInt64();
             this.iState = r.ReadInt32();
@@ -286,7 +286,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.kData.FromStream(r);
         }
@@ -318,7 +318,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.iMagicCnt = r.ReadInt32();
             if (this.iMagicCnt > this.kMagics.Length)
@@ -372,7 +372,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.iPvpIDCnt = r.ReadInt32();
             // Both parallel arrays are checked because the single count indexes each of them; both
@@ -414,7 +414,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.uID = r.ReadUInt32();
         }
@@ -439,7 +439,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.iTimes = r.ReadInt32();
         }
@@ -476,7 +476,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.uBossID = r.ReadUInt32();
             this.iRandomSeed = r.ReadInt32();
@@ -521,7 +521,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.uBossID = r.ReadUInt32();
             this.iCD = r.ReadInt32();
@@ -551,7 +551,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.uBossID = r.ReadUInt32();
             this.iBossHP = r.ReadInt32();
@@ -602,7 +602,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.iUnitCamp = r.ReadInt32();
             this.iTodayCount = r.ReadInt32();
@@ -665,7 +665,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.uMatchID = r.ReadUInt32();
             this.iRaceCnt = r.ReadInt32();
@@ -703,7 +703,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.iTimes = r.ReadInt32();
         }
@@ -728,7 +728,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.iInfo = r.ReadInt32();
         }
@@ -763,7 +763,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.uBarrierID = r.ReadUInt32();
             this.iAwardCnt = r.ReadInt32();
@@ -808,7 +808,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.iVipCnt = r.ReadInt32();
             if (this.iVipCnt > this.kVipGiftAry.Length)
@@ -855,7 +855,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.uMatchID = r.ReadUInt32();
             this.uHeroID = r.ReadUInt32();
@@ -893,7 +893,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.iBarrierCnt = r.ReadInt32();
             if (this.iBarrierCnt > this.kBarriers.Length)
@@ -937,7 +937,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.iHeroCnt = r.ReadInt32();
             if (this.iHeroCnt > this.kHeros.Length)
@@ -981,7 +981,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.iLeagueCnt = r.ReadInt32();
             if (this.iLeagueCnt > this.kLeagues.Length)
@@ -1026,7 +1026,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.iCmdCnt = r.ReadInt32();
             if (this.iCmdCnt > this.kCmds.Length)
@@ -1063,7 +1063,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.iState = r.ReadInt32();
         }
@@ -1095,7 +1095,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.iSPUCnt = r.ReadInt32();
             if (this.iSPUCnt > this.kUnits.Length)
@@ -1137,7 +1137,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.kData.FromStream(r);
         }
@@ -1164,7 +1164,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.uPlayerID = r.ReadUInt32();
             this.iFrame = r.ReadInt32();
@@ -1192,7 +1192,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.uPlayerID = r.ReadUInt32();
             this.iFrame = r.ReadInt32();
@@ -1224,7 +1224,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
             // Widths must match WriteString exactly: FUNC_LEN then PARM_LEN.
             acCmdFuction = r.ReadString(FUNC_LEN);
             acParam = r.ReadString(PARM_LEN);
@@ -1253,7 +1253,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
             // Reads the same 64-width name slot before the 4-byte head ID.
             acName = r.ReadString(64);
             uHeadID = r.ReadUInt32();
@@ -1279,7 +1279,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             this.iResult = r.ReadInt32();
         }
@@ -1305,7 +1305,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
             acName = r.ReadString(64);
         }
     }
@@ -1329,7 +1329,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 
             uTime = r.ReadUInt32();
         }

@@ -811,7 +811,7 @@ namespace Protocol
 			// writes first. ProcessData hands over a reader still positioned at 0, so without this
 			// seek the header would be read as iCmd. The same rule holds for every SeRA_ and SeSC_
 			// FromStream.
-			r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+			r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 			iCmd = r.ReadInt32();
 		}
 	}
@@ -832,7 +832,7 @@ namespace Protocol
 		}
 		public override void FromStream(ProtocolReader r)
 		{
-			r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+			r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 			iCardIndex = r.ReadInt32();
 			iLevel = r.ReadInt32();
 		}
@@ -854,7 +854,7 @@ namespace Protocol
 		}
 		public override void FromStream(ProtocolReader r)
 		{
-			r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+			r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 			iX = r.ReadInt32();
 			iY = r.ReadInt32();
 		}
@@ -876,7 +876,7 @@ namespace Protocol
 		}
 		public override void FromStream(ProtocolReader r)
 		{
-			r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+			r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 			iUnitID = r.ReadInt64();
 		}
 	}
@@ -897,7 +897,7 @@ namespace Protocol
 		}
 		public override void FromStream(ProtocolReader r)
 		{
-			r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+			r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 			iX = r.ReadInt32();
 			iY = r.ReadInt32();
 		}
@@ -916,7 +916,7 @@ namespace Protocol
 		public override void FromStream(ProtocolReader r)
 		{
 			// There is no payload. Seeking only confirms that the header is skipped.
-			r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+			r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 		}
 	}
 	public class SeRA_Shopping: IProtocol
@@ -934,7 +934,7 @@ namespace Protocol
 		}
 		public override void FromStream(ProtocolReader r)
 		{
-			r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+			r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 			uScienceID = r.ReadInt32();
 		}
 	}
@@ -951,7 +951,7 @@ namespace Protocol
 		}
 		public override void FromStream(ProtocolReader r)
 		{
-			r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+			r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 		}
 	}
 	public class SeRA_UseFriendHelp: IProtocol
@@ -967,7 +967,7 @@ namespace Protocol
 		}
 		public override void FromStream(ProtocolReader r)
 		{
-			r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+			r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 		}
 	}
 	public class SeRA_HeroReborn: IProtocol
@@ -983,7 +983,7 @@ namespace Protocol
 		}
 		public override void FromStream(ProtocolReader r)
 		{
-			r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+			r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 		}
 	}
 	public class SeRA_UseHeroSkill: IProtocol
@@ -999,7 +999,7 @@ namespace Protocol
 		}
 		public override void FromStream(ProtocolReader r)
 		{
-			r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+			r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 		}
 	}
 	public class SeRA_UpgradeGoldLevel: IProtocol
@@ -1015,7 +1015,7 @@ namespace Protocol
 		}
 		public override void FromStream(ProtocolReader r)
 		{
-			r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+			r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 		}
 	}
 
@@ -1145,7 +1145,7 @@ namespace Protocol
 		}
 		public override void FromStream(ProtocolReader r)
 		{
-			r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+			r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 			iPlayerCnt = r.ReadInt32();
 			// Rejects negative counts and counts over 100 before indexing kPlayers.
 			if (iPlayerCnt < 0 || iPlayerCnt > kPlayers.Length)

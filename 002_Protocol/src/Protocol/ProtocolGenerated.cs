@@ -29,7 +29,7 @@ namespace Protocol {
 			// Skips the 4-byte header (ID and Flag) that ToStream writes first, so the reader must
 			// be positioned on a message that starts at offset 0 of its stream. Reading without
 			// this seek would load the header bytes into uType.
-			r.BaseStream.Seek(4, SeekOrigin.Begin);
+			r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 			uType = r.ReadUInt32();
 			iStart = r.ReadInt32();
 			iCount = r.ReadInt32();
@@ -50,7 +50,7 @@ namespace Protocol {
 			w.Write(uBossID);
 		}
 		public override void FromStream(ProtocolReader r) {
-			r.BaseStream.Seek(4, SeekOrigin.Begin);
+			r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 			uBossID = r.ReadUInt32();
 		}
 	}
@@ -69,7 +69,7 @@ namespace Protocol {
 			w.Write(uType);
 		}
 		public override void FromStream(ProtocolReader r) {
-			r.BaseStream.Seek(4, SeekOrigin.Begin);
+			r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 			uType = r.ReadUInt32();
 		}
 	}
@@ -87,7 +87,7 @@ namespace Protocol {
 		public override void FromStream(ProtocolReader r) {
 			// No body follows the header; the seek only keeps this message consistent with the
 			// others.
-			r.BaseStream.Seek(4, SeekOrigin.Begin);
+			r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
 		}
 	}
 	/// <summary>

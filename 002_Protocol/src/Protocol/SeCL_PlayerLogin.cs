@@ -10,6 +10,6 @@ namespace Protocol {
 	/// <summary>
 	/// Skips the first four bytes, which ToStream fills with the header ID and Flag.
 	/// </summary>
-	public override void FromStream( ProtocolReader r ) {  r.BaseStream.Seek( 4, SeekOrigin.Begin );acAccount = r.ReadString(64);acPassword = r.ReadString(64);} 
+	public override void FromStream( ProtocolReader r ) {  r.BaseStream.Seek( ProtocolHeader.HeadSize, SeekOrigin.Begin );acAccount = r.ReadString(64);acPassword = r.ReadString(64);} 
 	} 
 }

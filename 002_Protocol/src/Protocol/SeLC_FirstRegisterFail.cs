@@ -25,7 +25,7 @@ namespace Protocol
         public override void FromStream(ProtocolReader r) 
         {
             // Only skips the 4-byte header; this message carries no payload.
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
         }
     
     }

@@ -28,7 +28,7 @@ namespace Protocol
         public override void FromStream(ProtocolReader r) 
         {
             // Skips the 4-byte header from the stream start, then reads the single error code.
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
             iError = r.ReadInt32();
         }
     

@@ -133,7 +133,7 @@ namespace Protocol
             // The seek is absolute from the start of the stream, so this only works when the
             // message begins at offset 0, as it does in ProcessData. The header is skipped, not
             // read back into kHeader.
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
             uPlayerID = r.ReadUInt32();
             uCurTime = r.ReadUInt32();
             uRandCode = r.ReadUInt32();

@@ -25,7 +25,7 @@ namespace Protocol
         public override void FromStream(ProtocolReader r) 
         {
             // Nothing follows the header, so skipping it is the whole parse.
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
         }
     
     }

@@ -40,7 +40,7 @@ namespace Protocol
     
         public override void FromStream(ProtocolReader r) 
         {
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
             uMatchID = r.ReadUInt32();
             iRandomSeed = r.ReadInt32();
             iPlayerCnt = r.ReadInt32();

@@ -29,7 +29,7 @@ namespace Protocol
         {
             // Same absolute 4-byte header skip as the other messages, so the stream must start at
             // the header.
-            r.BaseStream.Seek(4, SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, SeekOrigin.Begin);
             iPlayerNum = r.ReadInt32();
         }
     

@@ -226,7 +226,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
         }
     }
     public class SeCS_QueryFriendList : IProtocol
@@ -246,7 +246,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
         }
     }
     /// <summary>
@@ -274,7 +274,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             uAccountID = r.ReadUInt32();
         }
     }
@@ -304,7 +304,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             // The width must match ToStream's 32.
             acPlayerName = r.ReadString(32);
         }
@@ -339,7 +339,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             uAccountID = r.ReadUInt32();
             // Read after the account ID, in the same order it was written.
             bAgree = r.ReadUInt16();
@@ -369,7 +369,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             uAccountID = r.ReadUInt32();
         }
     }
@@ -397,7 +397,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             uAccountID = r.ReadUInt32();
         }
     }
@@ -426,7 +426,7 @@ namespace Protocol
 
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             acPlayerName = r.ReadString(32);
         }
     }

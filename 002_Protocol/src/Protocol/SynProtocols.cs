@@ -21,7 +21,7 @@ namespace Protocol
             // that ToStream writes first. This assumes the reader's stream starts at this
             // message's header. If the stream held several messages back to back, the seek would
             // land inside the first one.
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
         }
     }
 
@@ -49,7 +49,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.dwPlayerID = r.ReadUInt32();
             this.iFrame = r.ReadInt32();
@@ -80,7 +80,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.uBarrierID = r.ReadUInt32();
             this.iResult = r.ReadInt32();
@@ -116,7 +116,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.iPlayerCnt = r.ReadInt32();
             // This check runs before the loop, so a bad count throws InvalidDataException with
@@ -154,7 +154,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.uPlayerID = r.ReadUInt32();
             this.iFrame = r.ReadInt32();
@@ -183,7 +183,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             kData.FromStream(r);
         }
@@ -206,7 +206,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             kData.FromStream(r);
         }
@@ -229,7 +229,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             kData.FromStream(r);
         }
@@ -251,7 +251,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.uHeroID = r.ReadUInt32();
         }
@@ -279,7 +279,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             kData.FromStream(r);
             this.uCurTime = r.ReadUInt32();
@@ -304,7 +304,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             kData.FromStream(r);
         }
@@ -326,7 +326,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.uScienceID = r.ReadUInt32();
         }
@@ -355,7 +355,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             this.uPlayerID = r.ReadUInt32();
             this.uRandCode = r.ReadUInt32();
             kPlayer.FromStream(r);
@@ -380,7 +380,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             this.iError = r.ReadInt32();
         }
         public int iError;
@@ -401,7 +401,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             this.iError = r.ReadInt32();
         }
         public int iError;
@@ -423,7 +423,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             kSavedData.FromStream(r);
         }
         public SeClientData kSavedData;
@@ -444,7 +444,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             this.uUnitID = r.ReadUInt32();
         }
         public uint uUnitID;
@@ -466,7 +466,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             kLeague.FromStream(r);
         }
         public SePlayerLeagueData kLeague;
@@ -498,7 +498,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.uAccountID = r.ReadUInt32();
             this.acPlayerName = r.ReadString(64);
@@ -529,7 +529,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.uAccountID = r.ReadUInt32();
             this.acPlayerName = r.ReadString(64);
@@ -564,7 +564,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.iGloryCnt = r.ReadInt32();
             if (iGloryCnt < 0 || iGloryCnt > kGlories.Length)
@@ -597,7 +597,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             kGlory.FromStream(r);
         }
@@ -622,7 +622,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.uAccountID = r.ReadUInt32();
             this.uHeadID = r.ReadUInt32();
@@ -657,7 +657,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.iDailyCnt = r.ReadInt32();
             if (iDailyCnt < 0 || iDailyCnt > kDailies.Length)
@@ -693,7 +693,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             kGlory.FromStream(r);
         }
@@ -717,7 +717,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.uAccountID = r.ReadUInt32();
             this.uHeadID = r.ReadUInt32();
@@ -744,7 +744,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.uChallengeID = r.ReadUInt32();
         }
@@ -768,7 +768,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.uAccountID = r.ReadUInt32();
             this.uHeadID = r.ReadUInt32();
@@ -794,7 +794,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
         }
     };
@@ -822,7 +822,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.iUnitCnt = r.ReadInt32();
             if (iUnitCnt < 0 || iUnitCnt > kUnits.Length)
@@ -855,7 +855,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.wCmd = r.ReadUInt16();
             this.wFlag = r.ReadUInt16();
@@ -881,7 +881,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             kItem.FromStream(r);
         }
@@ -906,7 +906,7 @@ namespace Protocol
         /// </summary>
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.uItemGUID = r.ReadUInt64();
         }
@@ -929,7 +929,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             kItem.FromStream(r);
         }
@@ -960,7 +960,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.iItemCnt = r.ReadInt32();
             if (iItemCnt < 0 || iItemCnt > kItems.Length)
@@ -999,7 +999,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.iItemCnt = r.ReadInt32();
             if (iItemCnt < 0 || iItemCnt > kItems.Length)
@@ -1038,7 +1038,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.uType = r.ReadUInt16();
             this.uTime = r.ReadUInt32();
@@ -1081,7 +1081,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.iExp = r.ReadInt32();
             this.iGold = r.ReadInt32();
@@ -1123,7 +1123,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
             this.uTime = r.ReadUInt32();
         }
         public uint uTime;
@@ -1147,7 +1147,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.uAccountID = r.ReadUInt32();
             this.uHeadID = r.ReadUInt32();
@@ -1180,7 +1180,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.uAccountID = r.ReadUInt32();
             this.uHeadID = r.ReadUInt32();
@@ -1210,7 +1210,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             kPlayer.FromStream(r);
 
@@ -1245,7 +1245,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.uTeamID = r.ReadUInt32();
             // The count is read as a 16-bit value here, while every other list message reads a
@@ -1289,7 +1289,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.uAccountID = r.ReadUInt32();
             // bKick is read as a 16-bit value, not a byte or a bool, so it takes 2 bytes on the
@@ -1323,7 +1323,7 @@ namespace Protocol
         }
         public override void FromStream(ProtocolReader r)
         {
-            r.BaseStream.Seek(4, System.IO.SeekOrigin.Begin);
+            r.BaseStream.Seek(ProtocolHeader.HeadSize, System.IO.SeekOrigin.Begin);
 
             this.uAccountID = r.ReadUInt32();
             kInitData.FromStream(r);
