@@ -24,8 +24,8 @@ namespace Protocol
 		{
 			// Offset: Protocol ID and Protocol Flag
 			r.BaseStream.Seek(sizeof(UInt16) + sizeof(UInt16), SeekOrigin.Begin);
-		  	uAccountID = (UInt32)r.ReadUInt32();
-		  	acPlayerName = (String)r.ReadString(64);
+		  	uAccountID = r.ReadUInt32();
+		  	acPlayerName = r.ReadString(64);
 		}
     }
 }

@@ -28,10 +28,10 @@ namespace Protocol
 		{
 			// Offset: Protocol ID and Protocol Flag
 			r.BaseStream.Seek(sizeof(UInt16) + sizeof(UInt16), SeekOrigin.Begin);
-		  	uBossID = (UInt32)r.ReadUInt32();
-		  	iBossDamage = (Int32)r.ReadInt32();
-		  	iBossMaxHP = (Int32)r.ReadInt32();
-		  	iBossCurHP = (Int32)r.ReadInt32();
+		  	uBossID = r.ReadUInt32();
+		  	iBossDamage = r.ReadInt32();
+		  	iBossMaxHP = r.ReadInt32();
+		  	iBossCurHP = r.ReadInt32();
 		}
     }
 }

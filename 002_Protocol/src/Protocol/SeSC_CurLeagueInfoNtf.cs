@@ -29,9 +29,9 @@ namespace Protocol
 		{
 			// Offset: Protocol ID and Protocol Flag
 			r.BaseStream.Seek(sizeof(UInt16) + sizeof(UInt16), SeekOrigin.Begin);
-		  	uLeagueID = (UInt32)r.ReadUInt32();
-		  	uLeagueStartTime = (UInt32)r.ReadUInt32();
-		  	uLeagueEndTime = (UInt32)r.ReadUInt32();
+		  	uLeagueID = r.ReadUInt32();
+		  	uLeagueStartTime = r.ReadUInt32();
+		  	uLeagueEndTime = r.ReadUInt32();
 		}
     }
 }

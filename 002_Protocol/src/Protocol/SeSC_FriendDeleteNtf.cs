@@ -24,8 +24,8 @@ namespace Protocol
 		{
 			// Offset: Protocol ID and Protocol Flag
 			r.BaseStream.Seek(sizeof(UInt16) + sizeof(UInt16), SeekOrigin.Begin);
-		  	uAccountID = (UInt32)r.ReadUInt32();
-		  	uIsActive = (UInt32)r.ReadUInt32();
+		  	uAccountID = r.ReadUInt32();
+		  	uIsActive = r.ReadUInt32();
 		}
     }
 }

@@ -28,7 +28,7 @@ namespace Protocol
 		{
 			// Offset: Protocol ID and Protocol Flag
 			r.BaseStream.Seek(sizeof(UInt16) + sizeof(UInt16), SeekOrigin.Begin);
-		  	iPlayerCnt = (Int32)r.ReadInt32();
+		  	iPlayerCnt = r.ReadInt32();
 			if (iPlayerCnt < 0 || iPlayerCnt > kPlayers.Length)
 			{
 				throw new InvalidDataException("Invalid player count: " + iPlayerCnt);

@@ -22,7 +22,7 @@ namespace Protocol
 		{
 			// Offset: Protocol ID and Protocol Flag
 			r.BaseStream.Seek(sizeof(UInt16) + sizeof(UInt16), SeekOrigin.Begin);
-		  	iError = (Int32)r.ReadInt32();
+		  	iError = r.ReadInt32();
 		}
     }
 }

@@ -26,9 +26,9 @@ namespace Protocol
 		{
 			// Offset: Protocol ID and Protocol Flag
 			r.BaseStream.Seek(sizeof(UInt16) + sizeof(UInt16), SeekOrigin.Begin);
-		  	uType = (UInt32)r.ReadUInt32();
-		  	iIndex = (Int32)r.ReadInt32();
-		  	iValue = (Int32)r.ReadInt32();
+		  	uType = r.ReadUInt32();
+		  	iIndex = r.ReadInt32();
+		  	iValue = r.ReadInt32();
 		}
     }
 }

@@ -36,10 +36,10 @@ namespace Protocol
 		{
 			// Offset: Protocol ID and Protocol Flag
 			r.BaseStream.Seek(sizeof(UInt16) + sizeof(UInt16), SeekOrigin.Begin);
-		  	uType = (UInt32)r.ReadUInt32();
-		  	iTotal = (Int32)r.ReadInt32();
-		  	iStart = (Int32)r.ReadInt32();
-		  	iPlayerCnt = (Int32)r.ReadInt32();
+		  	uType = r.ReadUInt32();
+		  	iTotal = r.ReadInt32();
+		  	iStart = r.ReadInt32();
+		  	iPlayerCnt = r.ReadInt32();
 			if (iPlayerCnt < 0 || iPlayerCnt > kPlayers.Length)
 			{
 				throw new InvalidDataException("Invalid player count: " + iPlayerCnt);
@@ -52,7 +52,7 @@ namespace Protocol
 				}
 			  	kPlayers[kIdx].FromStream(r);
 			}
-		  	uTime = (UInt32)r.ReadUInt32();
+		  	uTime = r.ReadUInt32();
 		}
     }
 }
