@@ -64,18 +64,18 @@ namespace Table
 			    // 0. A present value that fails to parse throws, which stops Load with earlier
 			    // rows already added.
 			    kData.uID = node.Attributes["uID"] == null ? (uint)0 : uint.Parse(node.Attributes["uID"].Value);
-			    kData.iLevel = node.Attributes["iLevel"] == null ? (int)0 : int.Parse(node.Attributes["iLevel"].Value);
-			    kData.iNeedExp = node.Attributes["iNeedExp"] == null ? (int)0 : int.Parse(node.Attributes["iNeedExp"].Value);
-			    kData.iCardHoleAdd = node.Attributes["iCardHoleAdd"] == null ? (int)0 : int.Parse(node.Attributes["iCardHoleAdd"].Value);
+			    kData.iLevel = node.Attributes["iLevel"] == null ? 0 : int.Parse(node.Attributes["iLevel"].Value);
+			    kData.iNeedExp = node.Attributes["iNeedExp"] == null ? 0 : int.Parse(node.Attributes["iNeedExp"].Value);
+			    kData.iCardHoleAdd = node.Attributes["iCardHoleAdd"] == null ? 0 : int.Parse(node.Attributes["iCardHoleAdd"].Value);
 			    // ushort.Parse throws OverflowException for values above 65535 or below 0.
 			    kData.uType = node.Attributes["uType"] == null ? (ushort)0 : ushort.Parse(node.Attributes["uType"].Value);
 			    kData.sLink = node.Attributes["sLink"] == null ? String.Empty : node.Attributes["sLink"].Value;
 			    kData.sIcon = node.Attributes["sIcon"] == null ? String.Empty : node.Attributes["sIcon"].Value;
 			    kData.sSystemName = node.Attributes["sSystemName"] == null ? String.Empty : node.Attributes["sSystemName"].Value;
 			    kData.sSystemDescribe = node.Attributes["sSystemDescribe"] == null ? String.Empty : node.Attributes["sSystemDescribe"].Value;
-			    kData.iTreasureTimes = node.Attributes["iTreasureTimes"] == null ? (int)0 : int.Parse(node.Attributes["iTreasureTimes"].Value);
-			    kData.iScienceCD = node.Attributes["iScienceCD"] == null ? (int)0 : int.Parse(node.Attributes["iScienceCD"].Value);
-			    kData.iMaxPower = node.Attributes["iMaxPower"] == null ? (int)0 : int.Parse(node.Attributes["iMaxPower"].Value);
+			    kData.iTreasureTimes = node.Attributes["iTreasureTimes"] == null ? 0 : int.Parse(node.Attributes["iTreasureTimes"].Value);
+			    kData.iScienceCD = node.Attributes["iScienceCD"] == null ? 0 : int.Parse(node.Attributes["iScienceCD"].Value);
+			    kData.iMaxPower = node.Attributes["iMaxPower"] == null ? 0 : int.Parse(node.Attributes["iMaxPower"].Value);
  
 			    // Duplicates still go into the list, so At and GetSize count them, while Get
 			    // returns only the first row with that uID.
@@ -158,18 +158,18 @@ namespace Table
 		    foreach (XmlElement node in nl)
 		    {
 			    Activitycdkey kData = new Activitycdkey();
-			    kData.iID = node.Attributes["iID"] == null ? (int)0 : int.Parse(node.Attributes["iID"].Value);
+			    kData.iID = node.Attributes["iID"] == null ? 0 : int.Parse(node.Attributes["iID"].Value);
 			    kData.uItemID1 = node.Attributes["uItemID1"] == null ? (uint)0 : uint.Parse(node.Attributes["uItemID1"].Value);
-			    kData.iNum1 = node.Attributes["iNum1"] == null ? (int)0 : int.Parse(node.Attributes["iNum1"].Value);
+			    kData.iNum1 = node.Attributes["iNum1"] == null ? 0 : int.Parse(node.Attributes["iNum1"].Value);
 			    kData.uItemID2 = node.Attributes["uItemID2"] == null ? (uint)0 : uint.Parse(node.Attributes["uItemID2"].Value);
-			    kData.iNum2 = node.Attributes["iNum2"] == null ? (int)0 : int.Parse(node.Attributes["iNum2"].Value);
+			    kData.iNum2 = node.Attributes["iNum2"] == null ? 0 : int.Parse(node.Attributes["iNum2"].Value);
 			    kData.uItemID3 = node.Attributes["uItemID3"] == null ? (uint)0 : uint.Parse(node.Attributes["uItemID3"].Value);
-			    kData.iNum3 = node.Attributes["iNum3"] == null ? (int)0 : int.Parse(node.Attributes["iNum3"].Value);
+			    kData.iNum3 = node.Attributes["iNum3"] == null ? 0 : int.Parse(node.Attributes["iNum3"].Value);
 			    kData.uItemID4 = node.Attributes["uItemID4"] == null ? (uint)0 : uint.Parse(node.Attributes["uItemID4"].Value);
-			    kData.iNum4 = node.Attributes["iNum4"] == null ? (int)0 : int.Parse(node.Attributes["iNum4"].Value);
+			    kData.iNum4 = node.Attributes["iNum4"] == null ? 0 : int.Parse(node.Attributes["iNum4"].Value);
 			    kData.uItemID5 = node.Attributes["uItemID5"] == null ? (uint)0 : uint.Parse(node.Attributes["uItemID5"].Value);
-			    kData.iNum5 = node.Attributes["iNum5"] == null ? (int)0 : int.Parse(node.Attributes["iNum5"].Value);
-			    kData.iGiftbagNum = node.Attributes["iGiftbagNum"] == null ? (int)0 : int.Parse(node.Attributes["iGiftbagNum"].Value);
+			    kData.iNum5 = node.Attributes["iNum5"] == null ? 0 : int.Parse(node.Attributes["iNum5"].Value);
+			    kData.iGiftbagNum = node.Attributes["iGiftbagNum"] == null ? 0 : int.Parse(node.Attributes["iGiftbagNum"].Value);
 			    kData.acDesc = node.Attributes["acDesc"] == null ? String.Empty : node.Attributes["acDesc"].Value;
  
 			    m_kDatas.Add(kData);
@@ -240,20 +240,20 @@ namespace Table
 		    foreach (XmlElement node in nl)
 		    {
 			    Activitymain kData = new Activitymain();
-			    kData.iID = node.Attributes["iID"] == null ? (int)0 : int.Parse(node.Attributes["iID"].Value);
-			    kData.iTextCant = node.Attributes["iTextCant"] == null ? (int)0 : int.Parse(node.Attributes["iTextCant"].Value);
-			    kData.iTurn = node.Attributes["iTurn"] == null ? (int)0 : int.Parse(node.Attributes["iTurn"].Value);
+			    kData.iID = node.Attributes["iID"] == null ? 0 : int.Parse(node.Attributes["iID"].Value);
+			    kData.iTextCant = node.Attributes["iTextCant"] == null ? 0 : int.Parse(node.Attributes["iTextCant"].Value);
+			    kData.iTurn = node.Attributes["iTurn"] == null ? 0 : int.Parse(node.Attributes["iTurn"].Value);
 			    kData.sName = node.Attributes["sName"] == null ? String.Empty : node.Attributes["sName"].Value;
-			    kData.iOrder = node.Attributes["iOrder"] == null ? (int)0 : int.Parse(node.Attributes["iOrder"].Value);
+			    kData.iOrder = node.Attributes["iOrder"] == null ? 0 : int.Parse(node.Attributes["iOrder"].Value);
 			    kData.acTitle = node.Attributes["acTitle"] == null ? String.Empty : node.Attributes["acTitle"].Value;
 			    kData.acTipFirst = node.Attributes["acTipFirst"] == null ? String.Empty : node.Attributes["acTipFirst"].Value;
 			    kData.acTipSecond = node.Attributes["acTipSecond"] == null ? String.Empty : node.Attributes["acTipSecond"].Value;
-			    kData.iSecondCondition = node.Attributes["iSecondCondition"] == null ? (int)0 : int.Parse(node.Attributes["iSecondCondition"].Value);
+			    kData.iSecondCondition = node.Attributes["iSecondCondition"] == null ? 0 : int.Parse(node.Attributes["iSecondCondition"].Value);
 			    // Begin and end times are kept as raw attribute text with no parsing, so their
 			    // format is not checked here.
 			    kData.iTimeBegin = node.Attributes["iTimeBegin"] == null ? String.Empty : node.Attributes["iTimeBegin"].Value;
 			    kData.iTimeOver = node.Attributes["iTimeOver"] == null ? String.Empty : node.Attributes["iTimeOver"].Value;
-			    kData.iSchedule = node.Attributes["iSchedule"] == null ? (int)0 : int.Parse(node.Attributes["iSchedule"].Value);
+			    kData.iSchedule = node.Attributes["iSchedule"] == null ? 0 : int.Parse(node.Attributes["iSchedule"].Value);
  
 			    m_kDatas.Add(kData);
 			    if ( !m_kMapDatas.ContainsKey(kData.iID) )
@@ -324,15 +324,15 @@ namespace Table
 		    foreach (XmlElement node in nl)
 		    {
 			    Activitypvp kData = new Activitypvp();
-			    kData.iID = node.Attributes["iID"] == null ? (int)0 : int.Parse(node.Attributes["iID"].Value);
+			    kData.iID = node.Attributes["iID"] == null ? 0 : int.Parse(node.Attributes["iID"].Value);
 			    kData.acTitle = node.Attributes["acTitle"] == null ? String.Empty : node.Attributes["acTitle"].Value;
-			    kData.iLevel = node.Attributes["iLevel"] == null ? (int)0 : int.Parse(node.Attributes["iLevel"].Value);
-			    kData.iTimeYear = node.Attributes["iTimeYear"] == null ? (int)0 : int.Parse(node.Attributes["iTimeYear"].Value);
-			    kData.iTimeMouth = node.Attributes["iTimeMouth"] == null ? (int)0 : int.Parse(node.Attributes["iTimeMouth"].Value);
-			    kData.iTimeDay = node.Attributes["iTimeDay"] == null ? (int)0 : int.Parse(node.Attributes["iTimeDay"].Value);
-			    kData.iTime = node.Attributes["iTime"] == null ? (int)0 : int.Parse(node.Attributes["iTime"].Value);
+			    kData.iLevel = node.Attributes["iLevel"] == null ? 0 : int.Parse(node.Attributes["iLevel"].Value);
+			    kData.iTimeYear = node.Attributes["iTimeYear"] == null ? 0 : int.Parse(node.Attributes["iTimeYear"].Value);
+			    kData.iTimeMouth = node.Attributes["iTimeMouth"] == null ? 0 : int.Parse(node.Attributes["iTimeMouth"].Value);
+			    kData.iTimeDay = node.Attributes["iTimeDay"] == null ? 0 : int.Parse(node.Attributes["iTimeDay"].Value);
+			    kData.iTime = node.Attributes["iTime"] == null ? 0 : int.Parse(node.Attributes["iTime"].Value);
 			    kData.uItemID1 = node.Attributes["uItemID1"] == null ? (uint)0 : uint.Parse(node.Attributes["uItemID1"].Value);
-			    kData.iNum1 = node.Attributes["iNum1"] == null ? (int)0 : int.Parse(node.Attributes["iNum1"].Value);
+			    kData.iNum1 = node.Attributes["iNum1"] == null ? 0 : int.Parse(node.Attributes["iNum1"].Value);
  
 			    m_kDatas.Add(kData);
 			    if ( !m_kMapDatas.ContainsKey(kData.iID) )

@@ -60,10 +60,10 @@ namespace Table
 		// Parse throw and aborts the whole load.
 		data.uID = (node.Attributes["uID"] == null ? (uint)0:uint.Parse(node.Attributes["uID"].Value));
 		data.uMapID = (node.Attributes["uMapID"] == null ? (uint)0:uint.Parse(node.Attributes["uMapID"].Value));
-		data.iPlayerNum = (node.Attributes["iPlayerNum"] == null ? (int)0:int.Parse(node.Attributes["iPlayerNum"].Value));
-		data.iTimes = (node.Attributes["iTimes"] == null ? (int)0:int.Parse(node.Attributes["iTimes"].Value));
-		data.iCD = (node.Attributes["iCD"] == null ? (int)0:int.Parse(node.Attributes["iCD"].Value));
-		data.iAddedCD = (node.Attributes["iAddedCD"] == null ? (int)0:int.Parse(node.Attributes["iAddedCD"].Value));
+		data.iPlayerNum = (node.Attributes["iPlayerNum"] == null ? 0:int.Parse(node.Attributes["iPlayerNum"].Value));
+		data.iTimes = (node.Attributes["iTimes"] == null ? 0:int.Parse(node.Attributes["iTimes"].Value));
+		data.iCD = (node.Attributes["iCD"] == null ? 0:int.Parse(node.Attributes["iCD"].Value));
+		data.iAddedCD = (node.Attributes["iAddedCD"] == null ? 0:int.Parse(node.Attributes["iAddedCD"].Value));
 		string listStackawardCgn = node.Attributes["auAwardRanlibIDs"] ==null ?string.Empty : node.Attributes["auAwardRanlibIDs"].Value; 
 		// Split on an empty string yields one empty piece, which the check below skips.
 		string[] strListStackawardCgn = listStackawardCgn.Split('|');
@@ -75,13 +75,13 @@ namespace Table
 		    }
 		    data.auAwardRanlibIDs.Add(uint.Parse(listValue));
             }
-		data.iStartWeekDay = (node.Attributes["iStartWeekDay"] == null ? (int)0:int.Parse(node.Attributes["iStartWeekDay"].Value));
-		data.iStartHour = (node.Attributes["iStartHour"] == null ? (int)0:int.Parse(node.Attributes["iStartHour"].Value));
-		data.iDuration = (node.Attributes["iDuration"] == null ? (int)0:int.Parse(node.Attributes["iDuration"].Value));
-		data.iBossPerHp = (node.Attributes["iBossPerHp"] == null ? (int)0:int.Parse(node.Attributes["iBossPerHp"].Value));
-		data.iBossHP = (node.Attributes["iBossHP"] == null ? (int)0:int.Parse(node.Attributes["iBossHP"].Value));
-		data.iCostDiamond = (node.Attributes["iCostDiamond"] == null ? (int)0:int.Parse(node.Attributes["iCostDiamond"].Value));
-		data.iAddCostDiamond = (node.Attributes["iAddCostDiamond"] == null ? (int)0:int.Parse(node.Attributes["iAddCostDiamond"].Value));
+		data.iStartWeekDay = (node.Attributes["iStartWeekDay"] == null ? 0:int.Parse(node.Attributes["iStartWeekDay"].Value));
+		data.iStartHour = (node.Attributes["iStartHour"] == null ? 0:int.Parse(node.Attributes["iStartHour"].Value));
+		data.iDuration = (node.Attributes["iDuration"] == null ? 0:int.Parse(node.Attributes["iDuration"].Value));
+		data.iBossPerHp = (node.Attributes["iBossPerHp"] == null ? 0:int.Parse(node.Attributes["iBossPerHp"].Value));
+		data.iBossHP = (node.Attributes["iBossHP"] == null ? 0:int.Parse(node.Attributes["iBossHP"].Value));
+		data.iCostDiamond = (node.Attributes["iCostDiamond"] == null ? 0:int.Parse(node.Attributes["iCostDiamond"].Value));
+		data.iAddCostDiamond = (node.Attributes["iAddCostDiamond"] == null ? 0:int.Parse(node.Attributes["iAddCostDiamond"].Value));
 
   		m_kDatas.Add(data);
 

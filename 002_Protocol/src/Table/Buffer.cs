@@ -47,13 +47,13 @@ namespace Table
             foreach (XmlElement node in nodeList)
             {
 		Buffer data = new Buffer();
-		data.iBufferTypeID = (node.Attributes["iBufferTypeID"] == null ? (int)0:int.Parse(node.Attributes["iBufferTypeID"].Value));
-		data.iBufferTime = (node.Attributes["iBufferTime"] == null ? (int)0:int.Parse(node.Attributes["iBufferTime"].Value));
-		data.iBuffType = (node.Attributes["iBuffType"] == null ? (int)0:int.Parse(node.Attributes["iBuffType"].Value));
+		data.iBufferTypeID = (node.Attributes["iBufferTypeID"] == null ? 0:int.Parse(node.Attributes["iBufferTypeID"].Value));
+		data.iBufferTime = (node.Attributes["iBufferTime"] == null ? 0:int.Parse(node.Attributes["iBufferTime"].Value));
+		data.iBuffType = (node.Attributes["iBuffType"] == null ? 0:int.Parse(node.Attributes["iBuffType"].Value));
 		data.sBufferComm = (node.Attributes["sBufferComm"]  == null ? string.Empty : node.Attributes["sBufferComm"].Value);
-		data.iBufferNumType = (node.Attributes["iBufferNumType"] == null ? (int)0:int.Parse(node.Attributes["iBufferNumType"].Value));
-		data.iBufferDamage = (node.Attributes["iBufferDamage"] == null ? (int)0:int.Parse(node.Attributes["iBufferDamage"].Value));
-		data.iMaxAddNum = (node.Attributes["iMaxAddNum"] == null ? (int)0:int.Parse(node.Attributes["iMaxAddNum"].Value));
+		data.iBufferNumType = (node.Attributes["iBufferNumType"] == null ? 0:int.Parse(node.Attributes["iBufferNumType"].Value));
+		data.iBufferDamage = (node.Attributes["iBufferDamage"] == null ? 0:int.Parse(node.Attributes["iBufferDamage"].Value));
+		data.iMaxAddNum = (node.Attributes["iMaxAddNum"] == null ? 0:int.Parse(node.Attributes["iMaxAddNum"].Value));
 		data.sBufferEffect = (node.Attributes["sBufferEffect"]  == null ? string.Empty : node.Attributes["sBufferEffect"].Value);
 		data.sBufferEP = (node.Attributes["sBufferEP"]  == null ? string.Empty : node.Attributes["sBufferEP"].Value);
 		data.sBufferIcon = (node.Attributes["sBufferIcon"]  == null ? string.Empty : node.Attributes["sBufferIcon"].Value);

@@ -39,11 +39,11 @@ namespace Table
             foreach (XmlElement node in nodeList)
             {
 		Economic data = new Economic();
-		data.iID = (node.Attributes["iID"] == null ? (int)0:int.Parse(node.Attributes["iID"].Value));
-		data.iGoldMax = (node.Attributes["iGoldMax"] == null ? (int)0:int.Parse(node.Attributes["iGoldMax"].Value));
-		data.iGoldUp = (node.Attributes["iGoldUp"] == null ? (int)0:int.Parse(node.Attributes["iGoldUp"].Value));
-		data.iLevelGold = (node.Attributes["iLevelGold"] == null ? (int)0:int.Parse(node.Attributes["iLevelGold"].Value));
-		data.iLevelTime = (node.Attributes["iLevelTime"] == null ? (int)0:int.Parse(node.Attributes["iLevelTime"].Value));
+		data.iID = (node.Attributes["iID"] == null ? 0:int.Parse(node.Attributes["iID"].Value));
+		data.iGoldMax = (node.Attributes["iGoldMax"] == null ? 0:int.Parse(node.Attributes["iGoldMax"].Value));
+		data.iGoldUp = (node.Attributes["iGoldUp"] == null ? 0:int.Parse(node.Attributes["iGoldUp"].Value));
+		data.iLevelGold = (node.Attributes["iLevelGold"] == null ? 0:int.Parse(node.Attributes["iLevelGold"].Value));
+		data.iLevelTime = (node.Attributes["iLevelTime"] == null ? 0:int.Parse(node.Attributes["iLevelTime"].Value));
 
   		m_kDatas.Add(data);
 

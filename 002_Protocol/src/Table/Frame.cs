@@ -38,10 +38,10 @@ namespace Table
             foreach (XmlElement node in nodeList)
             {
 		Frame data = new Frame();
-		data.iID = (node.Attributes["iID"] == null ? (int)0:int.Parse(node.Attributes["iID"].Value));
-		data.iFrameID = (node.Attributes["iFrameID"] == null ? (int)0:int.Parse(node.Attributes["iFrameID"].Value));
+		data.iID = (node.Attributes["iID"] == null ? 0:int.Parse(node.Attributes["iID"].Value));
+		data.iFrameID = (node.Attributes["iFrameID"] == null ? 0:int.Parse(node.Attributes["iFrameID"].Value));
 		data.sFuncName = (node.Attributes["sFuncName"]  == null ? string.Empty : node.Attributes["sFuncName"].Value);
-		data.iType = (node.Attributes["iType"] == null ? (int)0:int.Parse(node.Attributes["iType"].Value));
+		data.iType = (node.Attributes["iType"] == null ? 0:int.Parse(node.Attributes["iType"].Value));
 
   		m_kDatas.Add(data);
 

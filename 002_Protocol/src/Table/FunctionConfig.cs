@@ -31,9 +31,9 @@ namespace Table
             {
 		Function data = new Function();
 		data.uID = (node.Attributes["uID"] == null ? (uint)0:uint.Parse(node.Attributes["uID"].Value));
-		data.iIndex = (node.Attributes["iIndex"] == null ? (int)0:int.Parse(node.Attributes["iIndex"].Value));
+		data.iIndex = (node.Attributes["iIndex"] == null ? 0:int.Parse(node.Attributes["iIndex"].Value));
 		data.uItemID = (node.Attributes["uItemID"] == null ? (uint)0:uint.Parse(node.Attributes["uItemID"].Value));
-		data.iItemNum = (node.Attributes["iItemNum"] == null ? (int)0:int.Parse(node.Attributes["iItemNum"].Value));
+		data.iItemNum = (node.Attributes["iItemNum"] == null ? 0:int.Parse(node.Attributes["iItemNum"].Value));
 
   		m_kDatas.Add(data);
 

@@ -47,16 +47,16 @@ namespace Table
 		Gameassist data = new Gameassist();
 		// A negative or non-numeric uID makes uint.Parse throw.
 		data.uID = (node.Attributes["uID"] == null ? (uint)0:uint.Parse(node.Attributes["uID"].Value));
-		data.iWeight = (node.Attributes["iWeight"] == null ? (int)0:int.Parse(node.Attributes["iWeight"].Value));
-		data.iWarnType = (node.Attributes["iWarnType"] == null ? (int)0:int.Parse(node.Attributes["iWarnType"].Value));
-		data.iWarnInterval = (node.Attributes["iWarnInterval"] == null ? (int)0:int.Parse(node.Attributes["iWarnInterval"].Value));
+		data.iWeight = (node.Attributes["iWeight"] == null ? 0:int.Parse(node.Attributes["iWeight"].Value));
+		data.iWarnType = (node.Attributes["iWarnType"] == null ? 0:int.Parse(node.Attributes["iWarnType"].Value));
+		data.iWarnInterval = (node.Attributes["iWarnInterval"] == null ? 0:int.Parse(node.Attributes["iWarnInterval"].Value));
 		data.sSoundName = (node.Attributes["sSoundName"]  == null ? string.Empty : node.Attributes["sSoundName"].Value);
-		data.iShowType = (node.Attributes["iShowType"] == null ? (int)0:int.Parse(node.Attributes["iShowType"].Value));
+		data.iShowType = (node.Attributes["iShowType"] == null ? 0:int.Parse(node.Attributes["iShowType"].Value));
 		data.sLabelDes = (node.Attributes["sLabelDes"]  == null ? string.Empty : node.Attributes["sLabelDes"].Value);
 		data.sText = (node.Attributes["sText"]  == null ? string.Empty : node.Attributes["sText"].Value);
-		data.iParam1 = (node.Attributes["iParam1"] == null ? (int)0:int.Parse(node.Attributes["iParam1"].Value));
-		data.iParam2 = (node.Attributes["iParam2"] == null ? (int)0:int.Parse(node.Attributes["iParam2"].Value));
-		data.iParam3 = (node.Attributes["iParam3"] == null ? (int)0:int.Parse(node.Attributes["iParam3"].Value));
+		data.iParam1 = (node.Attributes["iParam1"] == null ? 0:int.Parse(node.Attributes["iParam1"].Value));
+		data.iParam2 = (node.Attributes["iParam2"] == null ? 0:int.Parse(node.Attributes["iParam2"].Value));
+		data.iParam3 = (node.Attributes["iParam3"] == null ? 0:int.Parse(node.Attributes["iParam3"].Value));
 
   		m_kDatas.Add(data);
 

@@ -39,7 +39,7 @@ namespace Table
             {
                 Randlib data = new Randlib();
                 data.uID = element.Attributes["uID"] == null ? (uint)0 : uint.Parse(element.Attributes["uID"].Value);
-                data.iIndex = element.Attributes["iIndex"] == null ? (int)0 : int.Parse(element.Attributes["iIndex"].Value);
+                data.iIndex = element.Attributes["iIndex"] == null ? 0 : int.Parse(element.Attributes["iIndex"].Value);
                 data.uType = element.Attributes["uType"] == null ? (ushort)0 : ushort.Parse(element.Attributes["uType"].Value);
                 data.uAwardType = element.Attributes["uAwardType"] == null ? (ushort)0 : ushort.Parse(element.Attributes["uAwardType"].Value);
                 byte[] uHeroIDbytes = element.Attributes["uHeroID"] == null ? new byte[0] : Encoding.UTF8.GetBytes(element.Attributes["uHeroID"].Value);
@@ -66,9 +66,9 @@ namespace Table
                 {
                     data.uUnitID = 0;
                 }
-                data.uItemID = element.Attributes["uItemID"] == null ? (int)0 : int.Parse(element.Attributes["uItemID"].Value);
-                data.iItemCount = element.Attributes["iItemCount"] == null ? (int)0 : int.Parse(element.Attributes["iItemCount"].Value);
-                data.iProbability = element.Attributes["iProbability"] == null ? (int)0 : int.Parse(element.Attributes["iProbability"].Value);
+                data.uItemID = element.Attributes["uItemID"] == null ? 0 : int.Parse(element.Attributes["uItemID"].Value);
+                data.iItemCount = element.Attributes["iItemCount"] == null ? 0 : int.Parse(element.Attributes["iItemCount"].Value);
+                data.iProbability = element.Attributes["iProbability"] == null ? 0 : int.Parse(element.Attributes["iProbability"].Value);
                 data.cTips = element.Attributes["cTips"] == null ? string.Empty : element.Attributes["cTips"].Value;
                 data.cTips2 = element.Attributes["cTips2"] == null ? string.Empty : element.Attributes["cTips2"].Value;
 

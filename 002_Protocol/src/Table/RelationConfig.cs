@@ -48,10 +48,10 @@ namespace Table
             foreach (XmlElement element in root)
             {
                 Relation data = new Relation();
-                data.iID = element.Attributes["iID"] == null ? (int)0 : int.Parse(element.Attributes["iID"].Value);
+                data.iID = element.Attributes["iID"] == null ? 0 : int.Parse(element.Attributes["iID"].Value);
                 data.sName = element.Attributes["sName"] == null ? string.Empty : element.Attributes["sName"].Value;
                 data.sDesc = element.Attributes["sDesc"] == null ? string.Empty : element.Attributes["sDesc"].Value;
-                data.iBuffID = element.Attributes["iBuffID"] == null ? (int)0 : int.Parse(element.Attributes["iBuffID"].Value);
+                data.iBuffID = element.Attributes["iBuffID"] == null ? 0 : int.Parse(element.Attributes["iBuffID"].Value);
                 string temp_sFeatureTarget = element.Attributes["sFeatureTarget"] == null ? string.Empty : element.Attributes["sFeatureTarget"].Value;
                 // Values are split on '|'. An absent or empty attribute still yields a single
                 // empty word, so the list holds one 0 rather than being empty.
@@ -73,7 +73,7 @@ namespace Table
                     }
                 }
                 data.sUnLockDesc = element.Attributes["sUnLockDesc"] == null ? string.Empty : element.Attributes["sUnLockDesc"].Value;
-                data.iStar = element.Attributes["iStar"] == null ? (int)0 : int.Parse(element.Attributes["iStar"].Value);
+                data.iStar = element.Attributes["iStar"] == null ? 0 : int.Parse(element.Attributes["iStar"].Value);
                 byte[] iTargetbytes = element.Attributes["iTarget"] == null ? new byte[0] : Encoding.UTF8.GetBytes(element.Attributes["iTarget"].Value);
                 // Same four-byte rule as sFeatureTarget; any other length stores 0.
                 if (iTargetbytes.Length == 4)

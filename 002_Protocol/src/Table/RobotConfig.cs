@@ -52,7 +52,7 @@ namespace Table
             foreach (XmlElement element in root)
             {
                 Robot data = new Robot();
-                data.iUnitLibID = element.Attributes["iUnitLibID"] == null ? (int)0 : int.Parse(element.Attributes["iUnitLibID"].Value);
+                data.iUnitLibID = element.Attributes["iUnitLibID"] == null ? 0 : int.Parse(element.Attributes["iUnitLibID"].Value);
                 data.sLibPower = element.Attributes["sLibPower"] == null ? string.Empty : element.Attributes["sLibPower"].Value;
                 // Four UTF-8 bytes become one int, most significant first: "ABCD" gives
                 // 0x41424344. Any other byte length, or an absent attribute, stores 0.
@@ -65,7 +65,7 @@ namespace Table
                 {
                     data.uArmyType1 = 0;
                 }
-                data.iArmyNum1 = element.Attributes["iArmyNum1"] == null ? (int)0 : int.Parse(element.Attributes["iArmyNum1"].Value);
+                data.iArmyNum1 = element.Attributes["iArmyNum1"] == null ? 0 : int.Parse(element.Attributes["iArmyNum1"].Value);
                 byte[] uArmyType2bytes = element.Attributes["uArmyType2"] == null ? new byte[0] : Encoding.UTF8.GetBytes(element.Attributes["uArmyType2"].Value);
                 if (uArmyType2bytes.Length == 4)
                 {
@@ -75,7 +75,7 @@ namespace Table
                 {
                     data.uArmyType2 = 0;
                 }
-                data.iArmyNum2 = element.Attributes["iArmyNum2"] == null ? (int)0 : int.Parse(element.Attributes["iArmyNum2"].Value);
+                data.iArmyNum2 = element.Attributes["iArmyNum2"] == null ? 0 : int.Parse(element.Attributes["iArmyNum2"].Value);
                 byte[] uArmyType3bytes = element.Attributes["uArmyType3"] == null ? new byte[0] : Encoding.UTF8.GetBytes(element.Attributes["uArmyType3"].Value);
                 if (uArmyType3bytes.Length == 4)
                 {
@@ -85,7 +85,7 @@ namespace Table
                 {
                     data.uArmyType3 = 0;
                 }
-                data.iArmyNum3 = element.Attributes["iArmyNum3"] == null ? (int)0 : int.Parse(element.Attributes["iArmyNum3"].Value);
+                data.iArmyNum3 = element.Attributes["iArmyNum3"] == null ? 0 : int.Parse(element.Attributes["iArmyNum3"].Value);
                 // The same packing as the army types; a hero text that is not exactly four bytes
                 // gives 0.
                 byte[] uHeroIDbytes = element.Attributes["uHeroID"] == null ? new byte[0] : Encoding.UTF8.GetBytes(element.Attributes["uHeroID"].Value);
@@ -99,8 +99,8 @@ namespace Table
                 }
                 // Parsed as a decimal uint; a negative or non-numeric text throws.
                 data.uMagiceID = element.Attributes["uMagiceID"] == null ? (uint)0 : uint.Parse(element.Attributes["uMagiceID"].Value);
-                data.iGoldPerSec = element.Attributes["iGoldPerSec"] == null ? (int)0 : int.Parse(element.Attributes["iGoldPerSec"].Value);
-                data.iProbability = element.Attributes["iProbability"] == null ? (int)0 : int.Parse(element.Attributes["iProbability"].Value);
+                data.iGoldPerSec = element.Attributes["iGoldPerSec"] == null ? 0 : int.Parse(element.Attributes["iGoldPerSec"].Value);
+                data.iProbability = element.Attributes["iProbability"] == null ? 0 : int.Parse(element.Attributes["iProbability"].Value);
 
                 m_kDatas.Add(data);
                 // The first row per iUnitLibID wins; duplicates are left out of the map but kept

@@ -55,13 +55,13 @@ namespace Table
                 data.acScienceName = element.Attributes["acScienceName"] == null ? string.Empty : element.Attributes["acScienceName"].Value;
                 data.acScienceDesc = element.Attributes["acScienceDesc"] == null ? string.Empty : element.Attributes["acScienceDesc"].Value;
                 data.acScienceIcon = element.Attributes["acScienceIcon"] == null ? string.Empty : element.Attributes["acScienceIcon"].Value;
-                data.iScienceType = element.Attributes["iScienceType"] == null ? (int)0 : int.Parse(element.Attributes["iScienceType"].Value);
-                data.iScienceFrontStar = element.Attributes["iScienceFrontStar"] == null ? (int)0 : int.Parse(element.Attributes["iScienceFrontStar"].Value);
+                data.iScienceType = element.Attributes["iScienceType"] == null ? 0 : int.Parse(element.Attributes["iScienceType"].Value);
+                data.iScienceFrontStar = element.Attributes["iScienceFrontStar"] == null ? 0 : int.Parse(element.Attributes["iScienceFrontStar"].Value);
                 data.uScienceFrontId = element.Attributes["uScienceFrontId"] == null ? (uint)0 : uint.Parse(element.Attributes["uScienceFrontId"].Value);
-                data.iScienceStar = element.Attributes["iScienceStar"] == null ? (int)0 : int.Parse(element.Attributes["iScienceStar"].Value);
-                data.iScienceTakeType = element.Attributes["iScienceTakeType"] == null ? (int)0 : int.Parse(element.Attributes["iScienceTakeType"].Value);
-                data.iScienceBuffID = element.Attributes["iScienceBuffID"] == null ? (int)0 : int.Parse(element.Attributes["iScienceBuffID"].Value);
-                data.iSciencelist = element.Attributes["iSciencelist"] == null ? (int)0 : int.Parse(element.Attributes["iSciencelist"].Value);
+                data.iScienceStar = element.Attributes["iScienceStar"] == null ? 0 : int.Parse(element.Attributes["iScienceStar"].Value);
+                data.iScienceTakeType = element.Attributes["iScienceTakeType"] == null ? 0 : int.Parse(element.Attributes["iScienceTakeType"].Value);
+                data.iScienceBuffID = element.Attributes["iScienceBuffID"] == null ? 0 : int.Parse(element.Attributes["iScienceBuffID"].Value);
+                data.iSciencelist = element.Attributes["iSciencelist"] == null ? 0 : int.Parse(element.Attributes["iSciencelist"].Value);
 
                 m_kDatas.Add(data);
                 // A duplicate uScienceID keeps the first row in the map; the later one is

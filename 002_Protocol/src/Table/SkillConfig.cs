@@ -77,39 +77,39 @@ namespace Table
             foreach (XmlElement element in root)
             {
                 Skill data = new Skill();
-                data.iSkillTypeID = element.Attributes["iSkillTypeID"] == null ? (int)0 : int.Parse(element.Attributes["iSkillTypeID"].Value);
+                data.iSkillTypeID = element.Attributes["iSkillTypeID"] == null ? 0 : int.Parse(element.Attributes["iSkillTypeID"].Value);
                 data.sSkillName = element.Attributes["sSkillName"] == null ? string.Empty : element.Attributes["sSkillName"].Value;
                 data.sSkillDesc = element.Attributes["sSkillDesc"] == null ? string.Empty : element.Attributes["sSkillDesc"].Value;
                 data.sSkillClass = element.Attributes["sSkillClass"] == null ? string.Empty : element.Attributes["sSkillClass"].Value;
-                data.iSkillCdTime = element.Attributes["iSkillCdTime"] == null ? (int)0 : int.Parse(element.Attributes["iSkillCdTime"].Value);
-                data.iSkillEnterCdTime = element.Attributes["iSkillEnterCdTime"] == null ? (int)0 : int.Parse(element.Attributes["iSkillEnterCdTime"].Value);
-                data.iCastPoint = element.Attributes["iCastPoint"] == null ? (int)0 : int.Parse(element.Attributes["iCastPoint"].Value);
-                data.iSkillActionTime = element.Attributes["iSkillActionTime"] == null ? (int)0 : int.Parse(element.Attributes["iSkillActionTime"].Value);
-                data.iSkillSpellDis = element.Attributes["iSkillSpellDis"] == null ? (int)0 : int.Parse(element.Attributes["iSkillSpellDis"].Value);
-                data.iSkillScope = element.Attributes["iSkillScope"] == null ? (int)0 : int.Parse(element.Attributes["iSkillScope"].Value);
-                data.iSkillDamageType = element.Attributes["iSkillDamageType"] == null ? (int)0 : int.Parse(element.Attributes["iSkillDamageType"].Value);
-                data.iSkillDamageNum = element.Attributes["iSkillDamageNum"] == null ? (int)0 : int.Parse(element.Attributes["iSkillDamageNum"].Value);
-                data.iSkillDamageComm = element.Attributes["iSkillDamageComm"] == null ? (int)0 : int.Parse(element.Attributes["iSkillDamageComm"].Value);
+                data.iSkillCdTime = element.Attributes["iSkillCdTime"] == null ? 0 : int.Parse(element.Attributes["iSkillCdTime"].Value);
+                data.iSkillEnterCdTime = element.Attributes["iSkillEnterCdTime"] == null ? 0 : int.Parse(element.Attributes["iSkillEnterCdTime"].Value);
+                data.iCastPoint = element.Attributes["iCastPoint"] == null ? 0 : int.Parse(element.Attributes["iCastPoint"].Value);
+                data.iSkillActionTime = element.Attributes["iSkillActionTime"] == null ? 0 : int.Parse(element.Attributes["iSkillActionTime"].Value);
+                data.iSkillSpellDis = element.Attributes["iSkillSpellDis"] == null ? 0 : int.Parse(element.Attributes["iSkillSpellDis"].Value);
+                data.iSkillScope = element.Attributes["iSkillScope"] == null ? 0 : int.Parse(element.Attributes["iSkillScope"].Value);
+                data.iSkillDamageType = element.Attributes["iSkillDamageType"] == null ? 0 : int.Parse(element.Attributes["iSkillDamageType"].Value);
+                data.iSkillDamageNum = element.Attributes["iSkillDamageNum"] == null ? 0 : int.Parse(element.Attributes["iSkillDamageNum"].Value);
+                data.iSkillDamageComm = element.Attributes["iSkillDamageComm"] == null ? 0 : int.Parse(element.Attributes["iSkillDamageComm"].Value);
                 data.sSkillEffect = element.Attributes["sSkillEffect"] == null ? string.Empty : element.Attributes["sSkillEffect"].Value;
                 data.sSkillMissile = element.Attributes["sSkillMissile"] == null ? string.Empty : element.Attributes["sSkillMissile"].Value;
-                data.iSkillMissileSpeed = element.Attributes["iSkillMissileSpeed"] == null ? (int)0 : int.Parse(element.Attributes["iSkillMissileSpeed"].Value);
+                data.iSkillMissileSpeed = element.Attributes["iSkillMissileSpeed"] == null ? 0 : int.Parse(element.Attributes["iSkillMissileSpeed"].Value);
                 // The attribute name is matched case-sensitively, so the spelling with "SKill"
                 // must agree with the XML.
-                data.iSKillMissileHeight = element.Attributes["iSKillMissileHeight"] == null ? (int)0 : int.Parse(element.Attributes["iSKillMissileHeight"].Value);
+                data.iSKillMissileHeight = element.Attributes["iSKillMissileHeight"] == null ? 0 : int.Parse(element.Attributes["iSKillMissileHeight"].Value);
                 data.sSkillIcon = element.Attributes["sSkillIcon"] == null ? string.Empty : element.Attributes["sSkillIcon"].Value;
                 data.sSkillSound = element.Attributes["sSkillSound"] == null ? string.Empty : element.Attributes["sSkillSound"].Value;
-                data.iSoundNum = element.Attributes["iSoundNum"] == null ? (int)0 : int.Parse(element.Attributes["iSoundNum"].Value);
+                data.iSoundNum = element.Attributes["iSoundNum"] == null ? 0 : int.Parse(element.Attributes["iSoundNum"].Value);
                 data.sSkillVoice = element.Attributes["sSkillVoice"] == null ? string.Empty : element.Attributes["sSkillVoice"].Value;
-                data.iSkillkind = element.Attributes["iSkillkind"] == null ? (int)0 : int.Parse(element.Attributes["iSkillkind"].Value);
-                data.iSkillBufferTypeID = element.Attributes["iSkillBufferTypeID"] == null ? (int)0 : int.Parse(element.Attributes["iSkillBufferTypeID"].Value);
-                data.iSkillStopTarget = element.Attributes["iSkillStopTarget"] == null ? (int)0 : int.Parse(element.Attributes["iSkillStopTarget"].Value);
+                data.iSkillkind = element.Attributes["iSkillkind"] == null ? 0 : int.Parse(element.Attributes["iSkillkind"].Value);
+                data.iSkillBufferTypeID = element.Attributes["iSkillBufferTypeID"] == null ? 0 : int.Parse(element.Attributes["iSkillBufferTypeID"].Value);
+                data.iSkillStopTarget = element.Attributes["iSkillStopTarget"] == null ? 0 : int.Parse(element.Attributes["iSkillStopTarget"].Value);
                 data.sSkillActionName = element.Attributes["sSkillActionName"] == null ? string.Empty : element.Attributes["sSkillActionName"].Value;
                 // The "Tatget" spelling here and in the next line must also match the XML
                 // attribute names exactly.
-                data.iSkillTatgetCamp = element.Attributes["iSkillTatgetCamp"] == null ? (int)0 : int.Parse(element.Attributes["iSkillTatgetCamp"].Value);
-                data.iSkillTatgetType = element.Attributes["iSkillTatgetType"] == null ? (int)0 : int.Parse(element.Attributes["iSkillTatgetType"].Value);
-                data.iSkillTargetNum = element.Attributes["iSkillTargetNum"] == null ? (int)0 : int.Parse(element.Attributes["iSkillTargetNum"].Value);
-                data.iSkillEffectTime = element.Attributes["iSkillEffectTime"] == null ? (int)0 : int.Parse(element.Attributes["iSkillEffectTime"].Value);
+                data.iSkillTatgetCamp = element.Attributes["iSkillTatgetCamp"] == null ? 0 : int.Parse(element.Attributes["iSkillTatgetCamp"].Value);
+                data.iSkillTatgetType = element.Attributes["iSkillTatgetType"] == null ? 0 : int.Parse(element.Attributes["iSkillTatgetType"].Value);
+                data.iSkillTargetNum = element.Attributes["iSkillTargetNum"] == null ? 0 : int.Parse(element.Attributes["iSkillTargetNum"].Value);
+                data.iSkillEffectTime = element.Attributes["iSkillEffectTime"] == null ? 0 : int.Parse(element.Attributes["iSkillEffectTime"].Value);
 
                 m_kDatas.Add(data);
                 // The first row per iSkillTypeID wins in the map; later duplicates stay in

@@ -55,17 +55,17 @@ namespace Table
             {
                 Slot data = new Slot();
                 data.uID = element.Attributes["uID"] == null ? (uint)0 : uint.Parse(element.Attributes["uID"].Value);
-                data.iLevel = element.Attributes["iLevel"] == null ? (int)0 : int.Parse(element.Attributes["iLevel"].Value);
+                data.iLevel = element.Attributes["iLevel"] == null ? 0 : int.Parse(element.Attributes["iLevel"].Value);
                 data.acName = element.Attributes["acName"] == null ? string.Empty : element.Attributes["acName"].Value;
-                data.iGlodPrice = element.Attributes["iGlodPrice"] == null ? (int)0 : int.Parse(element.Attributes["iGlodPrice"].Value);
-                data.iDiamond = element.Attributes["iDiamond"] == null ? (int)0 : int.Parse(element.Attributes["iDiamond"].Value);
+                data.iGlodPrice = element.Attributes["iGlodPrice"] == null ? 0 : int.Parse(element.Attributes["iGlodPrice"].Value);
+                data.iDiamond = element.Attributes["iDiamond"] == null ? 0 : int.Parse(element.Attributes["iDiamond"].Value);
                 data.uCostItemID = element.Attributes["uCostItemID"] == null ? (uint)0 : uint.Parse(element.Attributes["uCostItemID"].Value);
-                data.iDiscountTimes = element.Attributes["iDiscountTimes"] == null ? (int)0 : int.Parse(element.Attributes["iDiscountTimes"].Value);
-                data.iDiscount = element.Attributes["iDiscount"] == null ? (int)0 : int.Parse(element.Attributes["iDiscount"].Value);
-                data.uRandLibID = element.Attributes["uRandLibID"] == null ? (int)0 : int.Parse(element.Attributes["uRandLibID"].Value);
-                data.uMultiRandLibID = element.Attributes["uMultiRandLibID"] == null ? (int)0 : int.Parse(element.Attributes["uMultiRandLibID"].Value);
-                data.iMaxTimePerDay = element.Attributes["iMaxTimePerDay"] == null ? (int)0 : int.Parse(element.Attributes["iMaxTimePerDay"].Value);
-                data.iFreeInterval = element.Attributes["iFreeInterval"] == null ? (int)0 : int.Parse(element.Attributes["iFreeInterval"].Value);
+                data.iDiscountTimes = element.Attributes["iDiscountTimes"] == null ? 0 : int.Parse(element.Attributes["iDiscountTimes"].Value);
+                data.iDiscount = element.Attributes["iDiscount"] == null ? 0 : int.Parse(element.Attributes["iDiscount"].Value);
+                data.uRandLibID = element.Attributes["uRandLibID"] == null ? 0 : int.Parse(element.Attributes["uRandLibID"].Value);
+                data.uMultiRandLibID = element.Attributes["uMultiRandLibID"] == null ? 0 : int.Parse(element.Attributes["uMultiRandLibID"].Value);
+                data.iMaxTimePerDay = element.Attributes["iMaxTimePerDay"] == null ? 0 : int.Parse(element.Attributes["iMaxTimePerDay"].Value);
+                data.iFreeInterval = element.Attributes["iFreeInterval"] == null ? 0 : int.Parse(element.Attributes["iFreeInterval"].Value);
 
                 m_kDatas.Add(data);
                 if (!m_kMapDatas.ContainsKey(data.uID))

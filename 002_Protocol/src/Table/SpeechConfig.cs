@@ -42,9 +42,9 @@ namespace Table
             foreach (XmlElement element in root)
             {
                 Speech data = new Speech();
-                data.iID = element.Attributes["iID"] == null ? (int)0 : int.Parse(element.Attributes["iID"].Value);
+                data.iID = element.Attributes["iID"] == null ? 0 : int.Parse(element.Attributes["iID"].Value);
                 data.sText = element.Attributes["sText"] == null ? string.Empty : element.Attributes["sText"].Value;
-                data.iType = element.Attributes["iType"] == null ? (int)0 : int.Parse(element.Attributes["iType"].Value);
+                data.iType = element.Attributes["iType"] == null ? 0 : int.Parse(element.Attributes["iType"].Value);
                 data.spicture = element.Attributes["spicture"] == null ? string.Empty : element.Attributes["spicture"].Value;
 
                 m_kDatas.Add(data);

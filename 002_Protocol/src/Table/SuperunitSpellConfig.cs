@@ -44,7 +44,7 @@ namespace Table
             foreach (XmlElement element in root)
             {
                 SuperunitSpell data = new SuperunitSpell();
-                data.iID = element.Attributes["iID"] == null ? (int)0 : int.Parse(element.Attributes["iID"].Value);
+                data.iID = element.Attributes["iID"] == null ? 0 : int.Parse(element.Attributes["iID"].Value);
                 data.sName = element.Attributes["sName"] == null ? string.Empty : element.Attributes["sName"].Value;
                 data.sIcon = element.Attributes["sIcon"] == null ? string.Empty : element.Attributes["sIcon"].Value;
                 data.sDesc = element.Attributes["sDesc"] == null ? string.Empty : element.Attributes["sDesc"].Value;
