@@ -45,7 +45,7 @@ public class UnityObjectPool
 
         if (m_objectStack.Count > 0)
         {
-            kObject = (UnityObjectWrap)m_objectStack.Pop();
+            kObject = m_objectStack.Pop();
             kObject.Reset(kPosition, kQuaternion);
 
             return kObject;
@@ -62,7 +62,7 @@ public class UnityObjectPool
 
         if (m_objectStack.Count > 0)
         {
-            kObject = (UnityObjectWrap)m_objectStack.Pop();
+            kObject = m_objectStack.Pop();
             kObject.Reset();
 
             return kObject;
@@ -84,7 +84,7 @@ public class UnityObjectPool
 
         if (m_objectStack.Count > 0)
         {
-            kObject = (UnityObjectWrap)m_objectStack.Pop();
+            kObject = m_objectStack.Pop();
 
             if (bReset)
             {

@@ -204,7 +204,7 @@ public class UpdateControllerEx : MonoBehaviour
 
     public T AddUpdateAction<T>(object param = null) where T : UpdateAction
     {
-        T updateAction = (T)mInst.gameObject.AddComponent<T>();
+        T updateAction = mInst.gameObject.AddComponent<T>();
         updateAction.Init(param);
         return updateAction;
     }
