@@ -13,7 +13,7 @@ public class IPveStop : UIBaseInterface
         // After a win the next level is uNextID of the current entry; without a table entry for it,
         // the player is told that every level is cleared.
         if (Singleton<LevelDataMgr>.Instance.CurrentResultType != GAMERESULT.GameWin ||
-            StaticData.KBarrierTableInfo.Get((uint)StaticData.KBarrierTableInfo.
+            StaticData.KBarrierTableInfo.Get(StaticData.KBarrierTableInfo.
                 Get((uint)Singleton<LevelDataMgr>.Instance.ICurLevelID).uNextID) != null)
         {
             if (Singleton<LevelDataMgr>.Instance.CurrentResultType == GAMERESULT.GameWin)
@@ -22,7 +22,7 @@ public class IPveStop : UIBaseInterface
                 {
                     // After a win the next level comes from uNextID of the current entry;
                     // otherwise the same level is offered again.
-                    UISystem.GetUI<LevelChooseUI>().OnPveLevelHandler((uint)StaticData.KBarrierTableInfo.
+                    UISystem.GetUI<LevelChooseUI>().OnPveLevelHandler(StaticData.KBarrierTableInfo.
                         Get((uint)Singleton<LevelDataMgr>.Instance.ICurLevelID).uNextID);
                 }
             }
