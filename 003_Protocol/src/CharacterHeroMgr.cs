@@ -118,28 +118,28 @@ public class CharacterHeroMgr : Singleton<CharacterHeroMgr> {
         }
     }
     public int GetHeroCnt() {
-        return (int)this.m_HeroList.Count;
+        return this.m_HeroList.Count;
     }
     /// <summary>
     /// Negative indexes are not guarded against; only the upper bound is checked, returning 0 past
     /// the end.
     /// </summary>
     public uint GetHeroIDByIndex(int index) {
-        if (index < (int)this.m_HeroList.Count) {
+        if (index < this.m_HeroList.Count) {
             return this.m_HeroList[index].HeroID;
         }
         return 0;
     }
     public uint GetHeroTypeIDByIndex(int index)
     {
-        if (index < (int)this.m_HeroList.Count)
+        if (index < this.m_HeroList.Count)
         {
             return this.m_HeroList[index].HeroTypeID;
         }
         return 0;
     }
     public PlayerHeroData GetHeroDataByIndex(int index) {
-        if (index < (int)this.m_HeroList.Count) {
+        if (index < this.m_HeroList.Count) {
             return this.m_HeroList[index];
         }
         return null;
