@@ -470,8 +470,8 @@ class NetSend : SeLCProtocol
     {
         SeCA_PlayerRelogin kCmd = new SeCA_PlayerRelogin ();
 
-        kCmd.uAccountID = (uint)CharacterDataMgr.Instance.GetAccountID();
-        kCmd.uRandCode = (uint)CharacterDataMgr.Instance.GetRandCode();
+        kCmd.uAccountID = CharacterDataMgr.Instance.GetAccountID();
+        kCmd.uRandCode = CharacterDataMgr.Instance.GetRandCode();
 
         // Relogin identifies the player by the account ID and random code held in
         // CharacterDataMgr, both narrowed to uint. It goes through SendProtocolImmediate, as the
