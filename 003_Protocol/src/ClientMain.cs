@@ -333,7 +333,7 @@ public class ClientMain : Singleton<ClientMain>
         }
         else
         {
-            Table.Map map = StaticData.KMapTableInfo.Get((int)iLevelID);
+            Table.Map map = StaticData.KMapTableInfo.Get(iLevelID);
             if (null != map)
             {
                 string mapMusic = map.sMapMusic;
