@@ -49,7 +49,7 @@ public class ExpeditionMap : UIBase
             levelObj.transform.parent = m_LevelParent.transform;
             levelObj.transform.localScale = Vector3.one;
 			// Positions come from the barrier table, with y shifted up by 150.
-			levelObj.transform.localPosition = new Vector3((int)Logic.StaticData.KBarrierTableInfo.Get(uMapid).iMapXPos, (int)Logic.StaticData.KBarrierTableInfo.Get(uMapid).iMapYPos + 150, 0);
+			levelObj.transform.localPosition = new Vector3(Logic.StaticData.KBarrierTableInfo.Get(uMapid).iMapXPos, Logic.StaticData.KBarrierTableInfo.Get(uMapid).iMapYPos + 150, 0);
 			levelObj.gameObject.name = "Level" + i;
 
             levelObj.GetComponent<UIButton>().ButtonSound = "UISound/BigButton";
