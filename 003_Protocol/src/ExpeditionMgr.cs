@@ -316,7 +316,7 @@ public class ExpeditionMgr : Singleton<ExpeditionMgr>
                 // A missing drop library stops the whole loop, so later chest stages get no entry.
                 break;
             }
-            int ItemLength = (int)StaticData.KRandlibInfo.Get(RanLibID).Count;
+            int ItemLength = StaticData.KRandlibInfo.Get(RanLibID).Count;
             for (int itemindex = 0; itemindex < ItemLength; ++itemindex)
             {
                 uint ItemID = (uint)StaticData.KRandlibInfo.Get(RanLibID, itemindex).uItemID;
