@@ -83,7 +83,7 @@ public class GameScience : MonoBehaviour
     {
         if (m_State == ScienceState.Enum_InCD)
         {
-            Int32 iCurSecond = (Int32)(BeMain.KLogicMain.IGameTime / 1000);
+            Int32 iCurSecond = BeMain.KLogicMain.IGameTime / 1000;
             // Example: start 100, end 130, now 110 gives fill 1 - 10/30 ≈ 0.67 and label "20". If
             // start equals end, the division is by zero and the fill is not a number.
             if (iCurSecond <= m_CurrentCDTime)
