@@ -732,7 +732,7 @@ public class HeroEquipmentUI : MonoBehaviour
             {
                 // The owned count is clamped for display. For example, owning 12 of a required 5
                 // shows "5/5".
-                itemNum = (int)oldEquip.iCostItem1Num;
+                itemNum = oldEquip.iCostItem1Num;
                 m_isCaiLiaoEnough = true;
             }
             else
@@ -760,7 +760,7 @@ public class HeroEquipmentUI : MonoBehaviour
 
             if (itemNum >= oldEquip.iCostItem2Num)
             {
-                itemNum = (int)oldEquip.iCostItem2Num;
+                itemNum = oldEquip.iCostItem2Num;
                 m_isCaiLiaoEnough = m_isCaiLiaoEnough ? true : false;
             }
             else
@@ -788,7 +788,7 @@ public class HeroEquipmentUI : MonoBehaviour
 
             if (itemNum >= oldEquip.iCostItem3Num)
             {
-                itemNum = (int)oldEquip.iCostItem3Num;
+                itemNum = oldEquip.iCostItem3Num;
                 m_isCaiLiaoEnough = m_isCaiLiaoEnough ? true : false;
             }
             else
@@ -816,7 +816,7 @@ public class HeroEquipmentUI : MonoBehaviour
 
             if (itemNum >= oldEquip.iCostItem4Num)
             {
-                itemNum = (int)oldEquip.iCostItem4Num;
+                itemNum = oldEquip.iCostItem4Num;
                 m_isCaiLiaoEnough = m_isCaiLiaoEnough ? true : false;
             }
             else
