@@ -460,7 +460,7 @@ public class HeroEquipmentUI : MonoBehaviour
      
         // The attack tween is added without removing the previous one, so components accumulate on
         // the label. Only the HP tween below is destroyed first.
-        m_CurAttTween = m_attackAddLabel.gameObject.AddComponent<TweenPosition>() as TweenPosition;
+        m_CurAttTween = m_attackAddLabel.gameObject.AddComponent<TweenPosition>();
         m_CurAttTween.from = attackTween.from;
         m_CurAttTween.to = attackTween.to;
         m_CurAttTween.duration = attackTween.duration;
@@ -475,7 +475,7 @@ public class HeroEquipmentUI : MonoBehaviour
         }
    
         m_hpAddLabel.text = "+" + (prop.iHp - m_CurHpNum);
-        m_CurHpTween = m_hpAddLabel.gameObject.AddComponent<TweenPosition>() as TweenPosition;
+        m_CurHpTween = m_hpAddLabel.gameObject.AddComponent<TweenPosition>();
         m_CurHpTween.from = hpTween.from;
         m_CurHpTween.to = hpTween.to;
         m_CurHpTween.duration = hpTween.duration;
