@@ -300,8 +300,7 @@ public class BarracksCard : UICardBase
                 uint iItemIndex = table.uUnlockItemID;
 
                 iNeedSuiPianNum = table.uUnlockItemNum;
-                iOwnSuiPianNum = Client.ItemDataManager.GetItemNumFromIID((uint)
-                    iItemIndex);
+                iOwnSuiPianNum = Client.ItemDataManager.GetItemNumFromIID(iItemIndex);
             }
             else
             {
@@ -341,8 +340,7 @@ public class BarracksCard : UICardBase
             {
                 uint iItemIndex = table.uUnlockItemID;
                 iNeedSuiPianNum = table.uUnlockItemNum;
-                iOwnSuiPianNum = Client.ItemDataManager.GetItemNumFromIID((uint)
-                    iItemIndex);
+                iOwnSuiPianNum = Client.ItemDataManager.GetItemNumFromIID(iItemIndex);
             }
             else
             {
