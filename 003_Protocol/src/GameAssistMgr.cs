@@ -124,11 +124,11 @@ public class GameAssistMgr : Singleton<GameAssistMgr>
         // Table row 2 holds the gold threshold. Rows 8 and 9 hold the window seconds and spawn
         // limits for own units and enemy units; CreateUnit and UpdateOtherOnSecond read them by
         // position 0 to 3.
-        m_iGoldParam1 = (Logic.StaticData.KGameassist.Get(2) as Table.Gameassist).iParam1;
-        Table.Gameassist kGameassist = Logic.StaticData.KGameassist.Get(8) as Table.Gameassist;
+        m_iGoldParam1 = Logic.StaticData.KGameassist.Get(2).iParam1;
+        Table.Gameassist kGameassist = Logic.StaticData.KGameassist.Get(8);
         m_UnitCountParam.Add(kGameassist.iParam1);
         m_UnitCountParam.Add(kGameassist.iParam2);
-        kGameassist = Logic.StaticData.KGameassist.Get(9) as Table.Gameassist;
+        kGameassist = Logic.StaticData.KGameassist.Get(9);
         m_UnitCountParam.Add(kGameassist.iParam1);
         m_UnitCountParam.Add(kGameassist.iParam2);
     }
@@ -428,7 +428,7 @@ public class GameAssistMgr : Singleton<GameAssistMgr>
     
     private void HeroOnShowPlaySound(KeyValuePair<int,GameAssistParam> kTemp)
     {
-        Table.Unit kUnitAttribute = Logic.StaticData.KUnitTableInfo.Get(kTemp.Value.m_iHeroShowID) as Table.Unit;
+        Table.Unit kUnitAttribute = Logic.StaticData.KUnitTableInfo.Get(kTemp.Value.m_iHeroShowID);
         if (kUnitAttribute == null)
             return;
         if (kUnitAttribute.iShowSound <= 0 || kUnitAttribute.sShowSound == null)

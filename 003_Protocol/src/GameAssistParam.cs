@@ -49,7 +49,7 @@ public class GameAssistParam
     /// </summary>
     public void SetGameAssistParam(int iIndex)
     {
-        Table.Gameassist kGameassist = Logic.StaticData.KGameassist.Get((uint)iIndex) as Table.Gameassist;
+        Table.Gameassist kGameassist = Logic.StaticData.KGameassist.Get((uint)iIndex);
         if (kGameassist == null)
         {
             // On a missing row the fields keep their defaults: the weight and interval stay at
