@@ -104,7 +104,7 @@ public class LoadRealization : SingletonBehaviourGO<LoadRealization>
 
                     // The arguments stored by LoadUI at request time reach the UI here, because
                     // LoadUI returned null to its caller.
-                    goUsed.GetComponent<UIBase>().InitWhenLateLoad(item.Key, item.Value.LoadUIArg as object[]);
+                    goUsed.GetComponent<UIBase>().InitWhenLateLoad(item.Key, item.Value.LoadUIArg);
 
                     m_LateLoadDic.Add(item.Key, item.Value);
                     m_nowWWWloaderDic.Remove(item.Key);
