@@ -231,7 +231,7 @@ public class LevelChooseUI : UIBase
 		m_PrePageBtn = FindChild<UIButton>("BtnPrePage");
 		m_Return_BTN = FindChild<UIButton>("Btn_Return");
 
-        m_LevelRootRenderQueue = (int)FindChild<UIPanel>("LevelRoot").startingRenderQueue;
+        m_LevelRootRenderQueue = FindChild<UIPanel>("LevelRoot").startingRenderQueue;
 
 		m_EasyLevelBtn = FindChild<UIButton>("EasyLevelBtn");
 		m_EasyLevelBtn.ButtonSound = "UISound/BigButton";
