@@ -500,7 +500,7 @@ public class BuddySystemUI : UIBase
     }
 
 
-    public void InitPlayerCard(List<FriendInfo> temp, Enum_Buddy_Type type, int iStart = 0, int iEnd = 10)
+    public void InitPlayerCard(List<FriendInfo> temp, Enum_Buddy_Type type, int iStart = 0, int iEnd = UPdateNum)
     {
         playerCardTemp.SetActive(false);
         // m_CurrentTotal always follows the list passed last, which UpdateDragOn uses to decide
