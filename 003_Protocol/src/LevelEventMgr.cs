@@ -59,7 +59,7 @@ internal static class LevelEventMgr
     {
         // The mouse challenge guide (step 23) only restarts when level 106 is cleared and level
         // 70103 is not, and the whole guide is not finished.
-        if (Singleton<LevelDataMgr>.Instance.GetLevelSuccess(106) && !Singleton<LevelDataMgr>.Instance.GetLevelSuccess(70103))
+        if (Singleton<LevelDataMgr>.Instance.GetLevelSuccess(GameDefine.I_PreMOUSELEVEL_ID) && !Singleton<LevelDataMgr>.Instance.GetLevelSuccess(GameDefine.I_MouseLevel_ID))
         {
             if (!GuideManager.Instance.BFinish)
             {
@@ -147,9 +147,9 @@ internal static class LevelEventMgr
 
         // Same level 106 and 70103 test as in ClickMouseLevel; here step 23 jumps to sub-step 2
         // and the level-up popup is hidden so it does not cover the guide.
-        if (Singleton<LevelDataMgr>.Instance.GetLevelSuccess(106))
+        if (Singleton<LevelDataMgr>.Instance.GetLevelSuccess(GameDefine.I_PreMOUSELEVEL_ID))
         {
-            if (!Singleton<LevelDataMgr>.Instance.GetLevelSuccess(70103))
+            if (!Singleton<LevelDataMgr>.Instance.GetLevelSuccess(GameDefine.I_MouseLevel_ID))
             {
                 if (!GuideManager.Instance.BFinish)
                 {
@@ -220,7 +220,7 @@ internal static class LevelEventMgr
         GuideManager.Instance.ForceCall(18, 7, true, false, true);
         GuideManager.Instance.ForceCall(21, 4, true, false, true);
         // Step 23 only starts from the result screen of level 106.
-        if (Singleton<LevelDataMgr>.Instance.ICurLevelID == 106)
+        if (Singleton<LevelDataMgr>.Instance.ICurLevelID == GameDefine.I_PreMOUSELEVEL_ID)
         {
             GuideManager.Instance.ForceCall(23, 0, true, false, true);
         }
