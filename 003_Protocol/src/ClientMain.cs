@@ -670,7 +670,7 @@ public class ClientMain : Singleton<ClientMain>
         }
 
         Singleton<ArmsDataMgr>.Instance.SetSecondGuideInfo();
-        Singleton<LevelDataMgr>.Instance.ICurLevelID = 10001;
+        Singleton<LevelDataMgr>.Instance.ICurLevelID = GameDefine.SECONDTEACHID;
         Singleton<ClientMain>.Instance.ETownState = TownState.TS_PVE_CHOOSE;
         GeMain.Instance.eGameSubState = GeMain.GameSubState.GS_TEACH;
         UISystem.ClearAllUI();
@@ -699,7 +699,7 @@ public class ClientMain : Singleton<ClientMain>
             Log.Debug("新手关卡数据怎么会没有英雄呢");
         }
 
-        Singleton<LevelDataMgr>.Instance.ICurLevelID = 10000;
+        Singleton<LevelDataMgr>.Instance.ICurLevelID = GameDefine.ILEVELTEACHID;
         Singleton<ClientMain>.Instance.ETownState = TownState.TS_PVE_CHOOSE;
         GeMain.Instance.eGameSubState = GeMain.GameSubState.GS_TEACH;
         UISystem.ClearAllUI();
