@@ -372,7 +372,7 @@ public class BattleResultUIPVE : UIBase
             UISystem.HideUI<TownUI>();
             if (UISystem.IsUIExist<PlayerDateUI>())
             {
-                UISystem.GetUI<PlayerDateUI>().MoveHead(0);
+                UISystem.GetUI<PlayerDateUI>().MoveHead(TargetUI.TARGET_CAMP);
             }
         }
 

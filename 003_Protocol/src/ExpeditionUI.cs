@@ -126,7 +126,7 @@ public class ExpeditionUI : UIBase
         UISystem.ShowUI<TownUI>(null);
         UISystem.ShowUI<PlayerDateUI>(null);
         Singleton<ClientMain>.Instance.ETownState = TownState.TS_NONE;
-        UISystem.GetUI<PlayerDateUI>().MoveHead(1);
+        UISystem.GetUI<PlayerDateUI>().MoveHead(TargetUI.TARGET_TOWN);
         UISystem.DestroyUI<ExpeditionUI>();
     }
     void ClickResetBtn(GameObject go)

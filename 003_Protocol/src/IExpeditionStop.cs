@@ -41,7 +41,7 @@ public class IExpeditionStop : UIBaseInterface
         AudioManager.instance.CloseExp_Growth();
         UISystem.ShowUI<ExpeditionUI>();
         if (UISystem.IsUIExist<PlayerDateUI>())
-            UISystem.GetUI<PlayerDateUI>().MoveHead(0);
+            UISystem.GetUI<PlayerDateUI>().MoveHead(TargetUI.TARGET_CAMP);
         GameObject uiCameraGo = new GameObject();
         SingletonBehaviourGO<LoadRealization>.Instance.UnLoadLevel();
         UnitPopMGR.Instance.ClearUnitPop();
