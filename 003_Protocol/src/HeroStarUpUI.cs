@@ -117,7 +117,7 @@ public class HeroStarUpUI : MonoBehaviour
         }
         int starCount = 0;
         // Rank 5 is treated as the top star: cost, button and bond text are hidden.
-        if (playerHeroData.Rank >= 5)
+        if (playerHeroData.Rank >= GameDefine.MAX_HEROSTAR)
         {
             Log.Debug("最大星级");
             m_HpLabel.text = "已经达到最大星级";
