@@ -94,7 +94,7 @@ public class HeroGetWayUI : MonoBehaviour {
             Table.Itemdetaildesc desc = m_getways[i];
             // Only entries with uType 2 become rows. If none qualify, the list is empty but the
             // no-source marker stays hidden.
-            if (desc.uType != 2)
+            if (desc.uType != (uint)SourceType.SourceType_Chapter)
             {
                 continue;
             }

@@ -58,7 +58,7 @@ public class HeroUnLockUI : MonoBehaviour
         {
             Itemdetaildesc kItemDes = listdetail[i];
             // Only source entries of type 2 are listed; all others are skipped.
-            if(kItemDes.uType != 2)
+            if(kItemDes.uType != (uint)SourceType.SourceType_Chapter)
             {
                 continue;
             }
