@@ -158,10 +158,10 @@ public class MopUpButton : UIBase
     }
 
     /// <summary>
-    /// Despite its name, true means too few attempts remain: with cap 5, 3 used and 3 requested, 2
-    /// is less than 3, so it returns true and the sweep is blocked.
+    /// True means too few attempts remain: with cap 5, 3 used and 3 requested, 2 is less than 3, so
+    /// it returns true and the sweep is blocked.
     /// </summary>
-    bool bMopUpCanClick(int MopUpCount)
+    bool bMopUpCountNotEnough(int MopUpCount)
     {
         int iCount = Singleton<MopUpDataMgr>.Instance.GetMopUpCount(uLevelID);
         if (iMopUpMaxCount - iCount < MopUpCount)
@@ -186,7 +186,7 @@ public class MopUpButton : UIBase
             if (Singleton<LevelDataMgr>.Instance.BarrierData[uLevelID].iStar != 7 
                 ||  Client.ItemDataManager.GetItemNumFromIID(MopUpCardId) < 1 
                 ||  iNeedPowerCount > Singleton<CharacterDataMgr>.Instance.GetPower()
-                || bMopUpCanClick(1))
+                || bMopUpCountNotEnough(1))
             {
                 ChangeButtonColor(m_MopUpBtn, false);
             }
@@ -208,7 +208,7 @@ public class MopUpButton : UIBase
             if (Singleton<LevelDataMgr>.Instance.BarrierData[uLevelID].iStar != 7
                 || Client.ItemDataManager.GetItemNumFromIID(MopUpCardId) < iMopUpTenCount
                 || iNeedPowerCount * iMopUpTenCount > Singleton<CharacterDataMgr>.Instance.GetPower() 
-                || bMopUpCanClick(iMopUpTenCount))
+                || bMopUpCountNotEnough(iMopUpTenCount))
             {
                 ChangeButtonColor(m_MopUpTenBtn, false);
             }
@@ -289,7 +289,7 @@ public class MopUpButton : UIBase
                 return;
             }
 
-            if (bMopUpCanClick(iCount))
+            if (bMopUpCountNotEnough(iCount))
             {
                 TextTip.Instance.ShowTextTips("当前关卡剩余挑战次数不足，请等待次日刷新！！");
                 return;

@@ -34,7 +34,7 @@ public class MopUpDataMgr : Singleton<MopUpDataMgr>
 
     /// <summary>
     /// True while at least MopUpCount attempts remain today; the reverse sense of
-    /// MopUpButton.bMopUpCanClick.
+    /// MopUpButton.bMopUpCountNotEnough.
     /// </summary>
     public bool bBarrierCanStart(uint uLevelID, int MopUpCount = 1)
     {
