@@ -298,7 +298,7 @@ internal partial class NetReceive : SeLCProtocol
         }
         playerUnitData.iLevel = (int)data.kData.iLevel;
         playerUnitData.iRankLevel = (int)data.kData.iRank;
-        playerUnitData.uNextLevelBeginTime = (uint)data.kData.uNextLevelBeginTime;
+        playerUnitData.uNextLevelBeginTime = data.kData.uNextLevelBeginTime;
         playerUnitData.uUnitID = data.kData.uUnitID;
         playerUnitData.iFeatureIndex = (int)data.kData.iFeatureIndex;
         Singleton<PlayerUnitDataMgr>.Instance.UpdateUnitData(playerUnitData);
@@ -360,7 +360,7 @@ internal partial class NetReceive : SeLCProtocol
             {
                 PlayerUnitData playerUnitData = new PlayerUnitData();
                 playerUnitData.iLevel = (int)data.kUnits[i].iLevel;
-                playerUnitData.uNextLevelBeginTime = (uint)data.kUnits[i].uNextLevelBeginTime;
+                playerUnitData.uNextLevelBeginTime = data.kUnits[i].uNextLevelBeginTime;
                 playerUnitData.uUnitID = data.kUnits[i].uUnitID;
                 playerUnitData.iFeatureIndex = (int)data.kUnits[i].iFeatureIndex;
                 playerUnitData.iRankLevel = (int)data.kUnits[i].iRank;
@@ -861,7 +861,7 @@ internal partial class NetReceive : SeLCProtocol
         ChatData.SetCheckPlayerInfo(new CheckPlayerInfo
         {
             uAccountID = data.uAccountID,
-            uHeadID = (uint)data.uHeadID,
+            uHeadID = data.uHeadID,
             acPlayerName = data.acPlayerName,
             iExp = (int)data.iExp,
             iLevel = (int)data.iLevel
@@ -885,7 +885,7 @@ internal partial class NetReceive : SeLCProtocol
             PVPInviteInfo pVPInviteInfo = new PVPInviteInfo();
             pVPInviteInfo.uPVPID = data.uChallengeID;
             pVPInviteInfo.uAccountID = data.uAccountID;
-            pVPInviteInfo.uHeadID = (uint)data.uHeadID;
+            pVPInviteInfo.uHeadID = data.uHeadID;
             pVPInviteInfo.acPlayerName = data.acPlayerName;
             pVPInviteInfo.ePvpType = Enum_PVPTYPE._TPYE_PK;
             UISystem.GetUI<TownUI>().ShowPVPchallageInvite(true);
@@ -910,7 +910,7 @@ internal partial class NetReceive : SeLCProtocol
         PVPInviteInfo pVPInviteInfo = new PVPInviteInfo();
         pVPInviteInfo.uAccountID = data.uAccountID;
         pVPInviteInfo.uPVPID = data.uChallengeID;
-        pVPInviteInfo.uHeadID = (uint)data.uHeadID;
+        pVPInviteInfo.uHeadID = data.uHeadID;
         pVPInviteInfo.acPlayerName = data.acPlayerName;
         SysNoticeMgr.DoNotice(24, new MessageBoxInfo.CloseHandler(FriendsData.FirendShowErr), false, new object[]
         {

@@ -43,8 +43,8 @@ public class RotationModel : MonoBehaviour
 
         if (null != goModel && null != goModel.GetComponent<AnimationControl>())
         {
-            System.Enum actionType = Logic.UnitActionType.Show;
-            goModel.GetComponent<AnimationControl>().PlayAction((Logic.UnitActionType)actionType, false);
+            Logic.UnitActionType actionType = Logic.UnitActionType.Show;
+            goModel.GetComponent<AnimationControl>().PlayAction(actionType, false);
             PlayModelShowSound();
             // Effects are turned on only for the first show of a cycle; bPlayFinish stays true
             // until Update sees ShowIdle end.
@@ -146,8 +146,8 @@ public class RotationModel : MonoBehaviour
             // children are hidden again.
             if (bPlayFinish && null != goModel && null != goModel.GetComponent<Animation>() && (!goModel.GetComponent<Animation>().IsPlaying(Logic.UnitActionType.Show.ToString())))
             {
-                System.Enum actionType = Logic.UnitActionType.Stand;
-                goModel.GetComponent<AnimationControl>().PlayAction((Logic.UnitActionType)actionType, true);
+                Logic.UnitActionType actionType = Logic.UnitActionType.Stand;
+                goModel.GetComponent<AnimationControl>().PlayAction(actionType, true);
                 bPlayFinish = false;
 
                 HideOrShowEffect(false);

@@ -133,7 +133,7 @@ public class UIChat : UIBase
 
     private void AddMessageRow(ChatMessageInfo temp)
     {
-        GameObject go = Instantiate(m_MsgTemplate) as GameObject;
+        GameObject go = Instantiate(m_MsgTemplate);
         go.SetActive(true);
         go.transform.parent = m_MsgGrid.transform;
         go.transform.localPosition = Vector3.zero;

@@ -88,7 +88,7 @@ public class WorldBossUI : UIBase
         List<PlayerPVPData> list = Singleton<PVPRankDataMrg>.Instance.PVPFightListData;
         for (int i = 0; i < list.Count && i < RankShowNum; i++)
         {
-            GameObject go = Instantiate(m_RankTemp) as GameObject;
+            GameObject go = Instantiate(m_RankTemp);
             go.SetActive(true);
             go.name = "Rank" + i;
             go.transform.parent = m_RankGrid.transform;
