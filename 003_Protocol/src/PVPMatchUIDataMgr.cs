@@ -234,7 +234,7 @@ public class PVPMatchUIDataMgr : Singleton<PVPMatchUIDataMgr>
             // captain.
             if (!m_dictTeamPlayer.ContainsKey(Singleton<CharacterDataMgr>.Instance.GetAccountID())) return false;
 
-            if (m_dictTeamPlayer[(uint)Singleton<CharacterDataMgr>.Instance.GetAccountID()].PlayerRootName == TeamMatePlayer[0])
+            if (m_dictTeamPlayer[Singleton<CharacterDataMgr>.Instance.GetAccountID()].PlayerRootName == TeamMatePlayer[0])
             {
                 return true;
             }

@@ -121,7 +121,7 @@ public class SuperUnitDataMgr : Singleton<SuperUnitDataMgr>
                 kData = new SuperUnitData();
                 kData.uUintID = (uint)iUintID;
                 kData.iLevel = 1;
-                m_UnitTable.Add(iUintID, (SuperUnitData)kData);
+                m_UnitTable.Add(iUintID, kData);
             }
         }
     }

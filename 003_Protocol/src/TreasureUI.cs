@@ -539,7 +539,7 @@ public class TreasureUI : UIBase
 
             BeInitLogicParam kParam = new BeInitLogicParam();
             kParam.iMap = iMap; 
-			kParam.iSeed = (int)PvpDataMgr.Instance.GetPVPRandomSeed();
+			kParam.iSeed = PvpDataMgr.Instance.GetPVPRandomSeed();
             kParam.akPlayer = kInfos;            
             kParam.iPlayerRank = Singleton<CharacterDataMgr>.Instance.GetLevel();
 
@@ -576,7 +576,7 @@ public class TreasureUI : UIBase
             kInfos[0] = data.kPlayers[0];
             BeInitLogicParam kParam = new BeInitLogicParam();
             kParam.iMap = iMap; 
-            kParam.iSeed = (int)PvpDataMgr.Instance.GetPVPRandomSeed();
+            kParam.iSeed = PvpDataMgr.Instance.GetPVPRandomSeed();
             kParam.akPlayer = kInfos;
             kParam.uBID = (uint)PvpDataMgr.Instance.GetPlayerID(1);
             kParam.iPlayerRank = Singleton<CharacterDataMgr>.Instance.GetLevel();

@@ -19,7 +19,7 @@ public class UICardList : MonoBehaviour
 
         for (int i = 0; i < maxPerPage; ++i)
         {
-            GameObject cardObj = ((GameObject)GameObject.Instantiate(cardTemplate)) as GameObject;
+            GameObject cardObj = (GameObject)GameObject.Instantiate(cardTemplate);
             if (cardObj != null)
             {
                 cardObj.transform.parent = gameObject.transform;

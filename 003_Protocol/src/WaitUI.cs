@@ -46,8 +46,8 @@ public class WaitUI : UIBase
     protected override void Init()
     {
         base.Init();
-        m_Text_lb   = (UILabel)FindChild<UILabel>("lb_Message");
-        m_Return_btn = (UIButton)FindChild<UIButton>("Btn_Return");
+        m_Text_lb   = FindChild<UILabel>("lb_Message");
+        m_Return_btn = FindChild<UIButton>("Btn_Return");
 
         m_Return_btn.gameObject.SetActive(false);
         UIEventListener.Get(m_Return_btn.gameObject).onClick = OnClickReturn;

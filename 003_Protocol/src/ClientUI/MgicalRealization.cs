@@ -77,7 +77,7 @@ namespace ClientUI
         {
             // Looks up the magic row by id and level to get its skill id, then reads that skill's
             // scope.
-            int iSkillID = StaticData.KMagicalTableInfo.Get((uint)kMagicID.uMagicID, kMagicID.iLevel).iMagicskill;
+            int iSkillID = StaticData.KMagicalTableInfo.Get(kMagicID.uMagicID, kMagicID.iLevel).iMagicskill;
             iDis = StaticData.KSkillTableInfo.Get(iSkillID).iSkillScope;
         }
 

@@ -452,7 +452,7 @@ namespace Logic
         {
             int iCamp = BeMain.KLogicMain.GetPlayerCamp(m_iPlayerIndex);
 
-            FreeList kUnitList = BeMain.KLogicMain.GetAllUnitList() as FreeList;
+            FreeList kUnitList = BeMain.KLogicMain.GetAllUnitList();
 
             for (int i = 0, iCount = kUnitList.Count; i < iCount; ++i)
             {
@@ -476,7 +476,7 @@ namespace Logic
 			if (m_kRandUnitList.Count != 0)
 			{
 				int iIndex = PvpDataMgr.Instance.PvpRandom.RandInt(0, m_kRandUnitList.Count);
-				BeUnit kUnit = m_kRandUnitList[iIndex] as BeUnit;
+				BeUnit kUnit = m_kRandUnitList[iIndex];
 				iHeroPosX = kUnit.KAttr.iPosX;
 				iHeroPosY = kUnit.KAttr.iPosY;
 				m_kRandUnitList.Clear();

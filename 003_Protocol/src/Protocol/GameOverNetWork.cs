@@ -36,7 +36,7 @@ namespace Protocol
 
             ClientMain.Instance.m_UIMain.ReturnToTown();
 
-            (LoadRealization.Instance as LoadRealization).UnLoadLevel();
+            LoadRealization.Instance.UnLoadLevel();
 
             UnitPopMGR.Instance.ClearUnitPop();
 
