@@ -350,7 +350,7 @@ public class MagicCardInfo : MonoBehaviour
         magicData.uMagicID = m_magicId;
         magicData.iLevel = m_level;
         Singleton<GameUIDataMgr>.Instance.SetCurrentMagicData(magicData);
-        Singleton<PersistenceDataMgr>.Instance.WriteUserData((WriteDateType)0);
+        Singleton<PersistenceDataMgr>.Instance.WriteUserData(WriteDateType.WDT_Magic);
     }
 
     void UpLevelMagic( GameObject go )

@@ -136,7 +136,7 @@ internal partial class NetReceive : SeLCProtocol
             SeGamePlayerInfo seGamePlayerInfo = data.kPlayers[i];
             // Type 1 is keyed by its real player ID. Every other type goes to the else branch and
             // is driven by the PC AI.
-            bool flag2 = data.kPlayers[i].iPlayerType == 1;
+            bool flag2 = data.kPlayers[i].iPlayerType == (int)SeGamePlayerType.SGPT_PLAYER;
             if (flag2)
             {
                 gePlayerInfo.uPlayerID = seGamePlayerInfo.uPlayerID;
@@ -170,7 +170,7 @@ internal partial class NetReceive : SeLCProtocol
         array = new SeGamePlayerInfo[data.iPlayerCnt];
         for (int i = 0; i < (int)data.iPlayerCnt; i++)
         {
-            bool flag3 = data.kPlayers[i].iPlayerType == 2;
+            bool flag3 = data.kPlayers[i].iPlayerType == (int)SeGamePlayerType.SGPT_ROBOT;
             if (flag3)
             {
                 // Army level at index 0 sets the level used to prepare the AI data. A zero there
@@ -761,7 +761,7 @@ internal partial class NetReceive : SeLCProtocol
     /// </summary>
     public void OnTcpChat(SeLC_Chat msg)
     {
-        bool flag = msg.uType == 5;
+        bool flag = msg.uType == (ushort)Enum_Chat_Type.room;
         if (flag)
         {
             // Wraps the sender's name in a colour markup tag and closes it with [-] before the
@@ -778,7 +778,7 @@ internal partial class NetReceive : SeLCProtocol
                 ChatMessageInfo chatMessageInfo = new ChatMessageInfo();
                 chatMessageInfo.uAccountID = msg.uAccountID;
                 chatMessageInfo.uType = msg.uType;
-                bool flag3 = msg.uType == 3;
+                bool flag3 = msg.uType == (ushort)Enum_Chat_Type.System;
                 if (flag3)
                 {
                     chatMessageInfo.acPlayerName = "系统";
@@ -808,7 +808,7 @@ internal partial class NetReceive : SeLCProtocol
                 {
                     ChatMessageInfo chatMessageInfo2 = new ChatMessageInfo();
                     chatMessageInfo2.uAccountID = 0u;
-                    chatMessageInfo2.uType = 3;
+                    chatMessageInfo2.uType = (ushort)Enum_Chat_Type.System;
                     chatMessageInfo2.acPlayerName = "系统";
                     chatMessageInfo2.acMsg = msg.acMsg;
                     ChatData.AddMessageList(chatMessageInfo2);
@@ -835,12 +835,12 @@ internal partial class NetReceive : SeLCProtocol
     {
         ChatMessageInfo chatMessageInfo = new ChatMessageInfo();
         chatMessageInfo.uAccountID = msg.uAccountID;
-        chatMessageInfo.uType = 0;
+        chatMessageInfo.uType = (ushort)Enum_Chat_Type.Private;
         chatMessageInfo.acPlayerName = msg.acPlayerName;
         chatMessageInfo.acMsg = msg.acMsg;
         ChatData.IsSendOrReceive = true;
         ChatData.AddMessageList(chatMessageInfo);
-        ChatData.MessageNum[0]++;
+        ChatData.MessageNum[(int)Enum_Chat_Type.Private]++;
         bool flag = UISystem.IsUIExist<UIChat>();
         if (flag)
         {

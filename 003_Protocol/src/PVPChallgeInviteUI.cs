@@ -221,7 +221,7 @@ public class PVPChallgeInviteUI : UIBase
         {
             if (challengeList[i].TimeShow > 30)
             {
-                if ((int)challengeList[i].m_pvpType == 0)
+                if (challengeList[i].m_pvpType == Enum_PVPTYPE._TPYE_PK)
                 {
                     NetSend.Instance.SendDisAgreeChallenge(challengeList[i].challengeID);
                 }

@@ -102,7 +102,7 @@ public class UnitMissionGrp : CardInfoPageUI
         for (int i = 0; i < list.Count; i++)
         {
             Table.Itemdetaildesc itemdesc = list[i];
-            if (itemdesc.uType != 2)
+            if (itemdesc.uType != (uint)SourceType.SourceType_Chapter)
             {
                 continue;
             }

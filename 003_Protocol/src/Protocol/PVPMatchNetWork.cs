@@ -384,7 +384,7 @@ namespace Protocol
 
                     List<int> iArray = new List<int>();
 
-                    if (data.kRaces[count].kPlayers[i].iPlayerType == 1)//玩家数据
+                    if (data.kRaces[count].kPlayers[i].iPlayerType == (int)SeGamePlayerType.SGPT_PLAYER)//玩家数据
                     {
                         for (int j = 0; j < data.kRaces[count].kPlayers[i].kInitData.iArmy.Length; j++)
                         {
@@ -461,7 +461,7 @@ namespace Protocol
                 }
                 // Battle type 0 keeps only match IDs 1 and 2; any other type keeps only 11 and 12.
                 // Other IDs fill nothing, and the list stays empty.
-                if ((int)PVPMatchUIDataMgr.Instance.PVPMathBattleType == 0)
+                if (PVPMatchUIDataMgr.Instance.PVPMathBattleType == PVPBattleType.BalanceBattle)
                 {
                     if (data.uMatchID == 1u || data.uMatchID == 2u)
                     {
