@@ -57,8 +57,7 @@ internal partial class NetReceive : SeLCProtocol
         {
             // Creates the instance on first access. The check has no lock, so two threads arriving
             // together could each build one.
-            bool flag = NetReceive.m_NetReceive == null;
-            if (flag)
+            if (NetReceive.m_NetReceive == null)
             {
                 NetReceive.m_NetReceive = new NetReceive();
             }
@@ -123,8 +122,7 @@ internal partial class NetReceive : SeLCProtocol
         for (int i = 0; i < (int)data.iPlayerCnt; i++)
         {
             Singleton<PvpDataMgr>.Instance.SetPvpPlayerInfo(i, data.kPlayers[i]);
-            bool flag = data.kPlayers[i].uPlayerID == Singleton<CharacterDataMgr>.Instance.GetPlayerID();
-            if (flag)
+            if (data.kPlayers[i].uPlayerID == Singleton<CharacterDataMgr>.Instance.GetPlayerID())
             {
                 GeMain.Instance.iPvPLocalIndex = i;
                 BeMain.KLogicMain.SetControlPlayer(i);
@@ -136,8 +134,7 @@ internal partial class NetReceive : SeLCProtocol
             SeGamePlayerInfo seGamePlayerInfo = data.kPlayers[i];
             // Type 1 is keyed by its real player ID. Every other type goes to the else branch and
             // is driven by the PC AI.
-            bool flag2 = data.kPlayers[i].iPlayerType == (int)SeGamePlayerType.SGPT_PLAYER;
-            if (flag2)
+            if (data.kPlayers[i].iPlayerType == (int)SeGamePlayerType.SGPT_PLAYER)
             {
                 gePlayerInfo.uPlayerID = seGamePlayerInfo.uPlayerID;
                 gePlayerInfo.iPlayerIndex = i;
@@ -170,24 +167,21 @@ internal partial class NetReceive : SeLCProtocol
         array = new SeGamePlayerInfo[data.iPlayerCnt];
         for (int i = 0; i < (int)data.iPlayerCnt; i++)
         {
-            bool flag3 = data.kPlayers[i].iPlayerType == (int)SeGamePlayerType.SGPT_ROBOT;
-            if (flag3)
+            if (data.kPlayers[i].iPlayerType == (int)SeGamePlayerType.SGPT_ROBOT)
             {
                 // Army level at index 0 sets the level used to prepare the AI data. A zero there
                 // skips the army-level copy further down.
-                int num2 = (int)data.kPlayers[i].kAddedData.iArmyLevel[0];
-                array[i] = Singleton<ClientMain>.Instance.PrepareRaceDataForAI(Singleton<PvpDataMgr>.Instance.GetPlayerID(i), num2);
+                int iPlayerArmyAvgLv = (int)data.kPlayers[i].kAddedData.iArmyLevel[0];
+                array[i] = Singleton<ClientMain>.Instance.PrepareRaceDataForAI(Singleton<PvpDataMgr>.Instance.GetPlayerID(i), iPlayerArmyAvgLv);
                 array[i].kAddedData.iHeroLevel = data.kPlayers[i].kAddedData.iHeroLevel;
                 // The server's rank and level arrays replace the prepared ones only when their
                 // first element is non-zero. A zero first element is taken to mean "not supplied",
                 // so the generated values are kept.
-                bool flag4 = data.kPlayers[i].kAddedData.iArmyRank[0] != 0;
-                if (flag4)
+                if (data.kPlayers[i].kAddedData.iArmyRank[0] != 0)
                 {
                     array[i].kAddedData.iArmyRank = data.kPlayers[i].kAddedData.iArmyRank;
                 }
-                bool flag5 = data.kPlayers[i].kAddedData.iArmyLevel[0] != 0;
-                if (flag5)
+                if (data.kPlayers[i].kAddedData.iArmyLevel[0] != 0)
                 {
                     array[i].kAddedData.iArmyLevel = data.kPlayers[i].kAddedData.iArmyLevel;
                 }
@@ -226,8 +220,7 @@ internal partial class NetReceive : SeLCProtocol
         UISystem.GetUI<MessageBoxUI>().Hide();
         // Level-up effects fire only when the level actually changes. A repeated message with the
         // same level only refreshes the data.
-        bool flag = (int)data.kData.iLevel != Singleton<CharacterDataMgr>.Instance.GetLevel();
-        if (flag)
+        if ((int)data.kData.iLevel != Singleton<CharacterDataMgr>.Instance.GetLevel())
         {
             Singleton<CharacterDataMgr>.Instance.SetOldLevel(Singleton<CharacterDataMgr>.Instance.GetLevel());
             Singleton<CharacterDataMgr>.Instance.SetLevel((int)data.kData.iLevel);
@@ -246,13 +239,11 @@ internal partial class NetReceive : SeLCProtocol
         Singleton<ShowNewContentMgr>.Instance.InitData();
         Singleton<GameGuideSystemMgr>.Instance.UpdataEquipData();
         // Only existing UIs are refreshed. If TownUI is not open, it is not created here.
-        bool flag2 = UISystem.IsUIExist<TownUI>();
-        if (flag2)
+        if (UISystem.IsUIExist<TownUI>())
         {
             UISystem.GetUI<TownUI>().ShowNewContent.SetInfo();
         }
-        bool flag3 = DelegateM.kUpdatePlayerInfoHandler != null;
-        if (flag3)
+        if (DelegateM.kUpdatePlayerInfoHandler != null)
         {
             DelegateM.kUpdatePlayerInfoHandler();
         }
@@ -269,32 +260,29 @@ internal partial class NetReceive : SeLCProtocol
     /// </summary>
     public void SeLC_UnitDataUpdate(SeLC_UnitDataUpdate data)
     {
-        bool flag = false;
-        bool flag2 = false;
-        bool flag3 = false;
+        bool bLevelChanged = false;
+        bool bFeatureChanged = false;
+        bool bRankChanged = false;
         PlayerUnitData playerUnitData = new PlayerUnitData();
         // GetUnitDataById is read with no null check, so the unit is expected to exist already,
         // for example from an earlier full unit list.
-        bool flag4 = Singleton<PlayerUnitDataMgr>.Instance.GetUnitDataById(data.kData.uUnitID).iLevel != (int)data.kData.iLevel;
-        if (flag4)
+        if (Singleton<PlayerUnitDataMgr>.Instance.GetUnitDataById(data.kData.uUnitID).iLevel != (int)data.kData.iLevel)
         {
-            flag = true;
+            bLevelChanged = true;
         }
-        bool flag5 = Singleton<PlayerUnitDataMgr>.Instance.GetUnitDataById(data.kData.uUnitID).iFeatureIndex != (int)data.kData.iFeatureIndex;
-        if (flag5)
+        if (Singleton<PlayerUnitDataMgr>.Instance.GetUnitDataById(data.kData.uUnitID).iFeatureIndex != (int)data.kData.iFeatureIndex)
         {
-            flag2 = true;
+            bFeatureChanged = true;
         }
         // A rank change counts only for units that are already unlocked. The first unlock is
         // handled below instead of being treated as a rank-up.
-        bool flag6 = Singleton<PlayerUnitDataMgr>.Instance.GetUnitDataById(data.kData.uUnitID).iRankLevel != (int)data.kData.iRank && Singleton<ArmsDataMgr>.Instance.IsUnitUnLock((int)data.kData.uUnitID);
-        if (flag6)
+        if (Singleton<PlayerUnitDataMgr>.Instance.GetUnitDataById(data.kData.uUnitID).iRankLevel != (int)data.kData.iRank && Singleton<ArmsDataMgr>.Instance.IsUnitUnLock((int)data.kData.uUnitID))
         {
             // The old rank and unit ID are stored on the manager for the rank-upgrade popup to
             // read later.
             Singleton<PlayerUnitDataMgr>.Instance.UnitOldRankLevel = Singleton<PlayerUnitDataMgr>.Instance.GetUnitDataById(data.kData.uUnitID).iRankLevel;
             Singleton<PlayerUnitDataMgr>.Instance.UpgradeRankID = data.kData.uUnitID;
-            flag3 = true;
+            bRankChanged = true;
         }
         playerUnitData.iLevel = (int)data.kData.iLevel;
         playerUnitData.iRankLevel = (int)data.kData.iRank;
@@ -305,20 +293,17 @@ internal partial class NetReceive : SeLCProtocol
         Singleton<GameGuideSystemMgr>.Instance.RemoveCanUnlockUnitFeatures((int)playerUnitData.uUnitID);
         // A unit that is not yet unlocked becomes unlocked on any update for it, and listeners are
         // told through "UnLockUnit".
-        bool flag7 = !Singleton<ArmsDataMgr>.Instance.IsUnitUnLock((int)playerUnitData.uUnitID);
-        if (flag7)
+        if (!Singleton<ArmsDataMgr>.Instance.IsUnitUnLock((int)playerUnitData.uUnitID))
         {
             Singleton<ArmsDataMgr>.Instance.AddUnLockCardData(playerUnitData.uUnitID);
             Messenger.Broadcast<int>("UnLockUnit", (int)playerUnitData.uUnitID);
         }
-        bool flag8 = UISystem.IsUIExist<BarracksUI>();
-        if (flag8)
+        if (UISystem.IsUIExist<BarracksUI>())
         {
             UISystem.GetUI<BarracksUI>().ChooseArmInfoUI.SetUpdateComplate();
             // If the diamond confirmation dialog is open, it is cancelled and the level, feature
             // and rank notifications are all skipped for this update.
-            bool flag9 = UISystem.IsUIExist<UseDiamondConfirmationUI>();
-            if (flag9)
+            if (UISystem.IsUIExist<UseDiamondConfirmationUI>())
             {
                 // A new empty GameObject is passed only to fill the parameter CancelConFirmation
                 // needs. It is never destroyed here.
@@ -327,18 +312,15 @@ internal partial class NetReceive : SeLCProtocol
             }
             else
             {
-                bool flag10 = flag;
-                if (flag10)
+                if (bLevelChanged)
                 {
                     Messenger.Broadcast<int>("UpdateUnitLevel", (int)playerUnitData.uUnitID);
                 }
-                bool flag11 = flag2;
-                if (flag11)
+                if (bFeatureChanged)
                 {
                     UISystem.GetUI<BarracksUI>().UnLockUnitFeature((int)playerUnitData.uUnitID);
                 }
-                bool flag12 = flag3;
-                if (flag12)
+                if (bRankChanged)
                 {
                     Messenger.Broadcast<int>("UpdateUnitRank", (int)playerUnitData.uUnitID);
                     TownCmdMrg.Instance.AddCmd(TownCmdMrg.PriorityEnum.UnitRankLevel, new Action(SingletonBehaviourGO<UpdateUI>.Instance.ShowUnitRankLevelUpgrade));
@@ -355,8 +337,7 @@ internal partial class NetReceive : SeLCProtocol
     {
         for (int i = 0; i < (int)data.iUnitCnt; i++)
         {
-            bool flag = data.kUnits[i] == null;
-            if (!flag)
+            if (data.kUnits[i] != null)
             {
                 PlayerUnitData playerUnitData = new PlayerUnitData();
                 playerUnitData.iLevel = (int)data.kUnits[i].iLevel;
@@ -381,8 +362,7 @@ internal partial class NetReceive : SeLCProtocol
     {
         this.BarrierDateUpdate = data;
         Singleton<LevelNetWork>.Instance.UpdateBarrierData(data.kData);
-        bool flag = DelegateM.kBarrierDataUpdate != null;
-        if (flag)
+        if (DelegateM.kBarrierDataUpdate != null)
         {
             DelegateM.kBarrierDataUpdate();
         }
@@ -394,8 +374,7 @@ internal partial class NetReceive : SeLCProtocol
     public void MatchAbort(SeLC_MatchAbort data)
     {
         PvpMatchMgr.Instance.CancelMatch();
-        bool flag = UISystem.IsUIExist<PVPWaitingUI>();
-        if (flag)
+        if (UISystem.IsUIExist<PVPWaitingUI>())
         {
             UISystem.DestroyUI<PVPWaitingUI>();
         }
@@ -414,8 +393,7 @@ internal partial class NetReceive : SeLCProtocol
     {
         for (int i = 0; i < (int)data.iMagicCnt; i++)
         {
-            bool flag = data.kMagics[i] == null;
-            if (!flag)
+            if (data.kMagics[i] != null)
             {
                 PlayerMagicData playerMagicData = new PlayerMagicData();
                 playerMagicData.iLevel = (int)data.kMagics[i].iLevel;
@@ -431,8 +409,7 @@ internal partial class NetReceive : SeLCProtocol
         playerMagicData.iLevel = (int)data.kData.iLevel;
         playerMagicData.uMagicID = data.kData.uMagicID;
         Singleton<CharacterMagicMgr>.Instance.UpdateMagicData(playerMagicData, false);
-        bool flag = UISystem.IsUIExist<MagicPageUI>();
-        if (flag)
+        if (UISystem.IsUIExist<MagicPageUI>())
         {
             UISystem.GetUI<MagicPageUI>().UpdateMagic(playerMagicData.uMagicID);
         }
@@ -455,24 +432,19 @@ internal partial class NetReceive : SeLCProtocol
         // This condition is false only when the level counts as both the first and the second
         // guide level. In every other case, and unless the result is a surrender, there is a 2 s
         // pause before the result appears.
-        bool flag = !GuideManager.Instance.IsFirstLevel() || !GuideManager.Instance.IsSecondLevel();
-        if (flag)
+        if (!GuideManager.Instance.IsFirstLevel() || !GuideManager.Instance.IsSecondLevel())
         {
-            bool flag2 = Singleton<LevelDataMgr>.Instance.CurrentResultType != GAMERESULT.GameSurrender;
-            if (flag2)
+            if (Singleton<LevelDataMgr>.Instance.CurrentResultType != GAMERESULT.GameSurrender)
             {
                 yield return new WaitForSeconds(2f);
             }
         }
-        bool flag3 = Singleton<ClientMain>.Instance.EGameState == GameState.GS_TREASURE_BARRIER || Singleton<ClientMain>.Instance.EGameState == GameState.GS_TREASURE_PLAYER;
-        if (flag3)
+        if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_TREASURE_BARRIER || Singleton<ClientMain>.Instance.EGameState == GameState.GS_TREASURE_PLAYER)
         {
-            bool flag4 = UIMain.Instance.EUIState == UIMain.UIState.US_GAME;
-            if (flag4)
+            if (UIMain.Instance.EUIState == UIMain.UIState.US_GAME)
             {
                 BattleResultMgr.Instance.ClearDropGood();
-                bool flag5 = data.iPlayerCnt != 0;
-                if (flag5)
+                if (data.iPlayerCnt != 0)
                 {
                     // Treasure and PVE rewards always read slot 0. The PVP branch reads the local
                     // player's slot instead.
@@ -492,22 +464,19 @@ internal partial class NetReceive : SeLCProtocol
         }
         else
         {
-            bool flag6 = Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVP;
-            if (flag6)
+            if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVP)
             {
                 BattleResultMgr.Instance.ClearDropGood();
                 // The local player's reward is picked by the slot index set when the match
                 // succeeded.
                 SeGameEndAward seGameEndAward = data.kPlayers[GeMain.Instance.iPvPLocalIndex];
-                bool flag7 = seGameEndAward != null;
-                if (flag7)
+                if (seGameEndAward != null)
                 {
                     int iDrgonCount = 0;
                     // The first item's count is passed separately as the extra award value.
                     // Reading kItems[0] assumes the array has at least one slot, even when
                     // iItemCnt is 0.
-                    bool flag8 = seGameEndAward.kItems[0] != null;
-                    if (flag8)
+                    if (seGameEndAward.kItems[0] != null)
                     {
                         iDrgonCount = (int)seGameEndAward.kItems[0].iCount;
                     }
@@ -521,17 +490,14 @@ internal partial class NetReceive : SeLCProtocol
             }
             else
             {
-                bool flag9 = Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVE;
-                if (flag9)
+                if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVE)
                 {
-                    bool flag10 = UIMain.Instance.EUIState == UIMain.UIState.US_GAME;
-                    if (flag10)
+                    if (UIMain.Instance.EUIState == UIMain.UIState.US_GAME)
                     {
                         BattleResultMgr.Instance.BRewardReveived = true;
                         // PVE rewards are shown only when exactly one player entry is present. The
                         // result type is still set when there are none.
-                        bool flag11 = data.iPlayerCnt == 1;
-                        if (flag11)
+                        if (data.iPlayerCnt == 1)
                         {
                             BattleResultMgr.Instance.ClearDropGood();
                             for (int i = 0; i < (int)data.kPlayers[0].iItemCnt; i++)
@@ -553,19 +519,16 @@ internal partial class NetReceive : SeLCProtocol
                 }
                 else
                 {
-                    bool flag12 = Singleton<ClientMain>.Instance.EGameState == GameState.GS_EXPEDION;
-                    if (flag12)
+                    if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_EXPEDION)
                     {
-                        bool flag13 = UIMain.Instance.EUIState == UIMain.UIState.US_GAME;
-                        if (flag13)
+                        if (UIMain.Instance.EUIState == UIMain.UIState.US_GAME)
                         {
                             Singleton<ExpeditionNetwork>.Instance.RecvGameEnd(data);
                         }
                     }
                     else
                     {
-                        bool flag14 = Singleton<ClientMain>.Instance.EGameState == GameState.GS_WORLDBOSS;
-                        if (flag14)
+                        if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_WORLDBOSS)
                         {
                             BattleResultMgr.Instance.SetResultType(Enum_ResultType.ER_TREASURE);
                             UISystem.GetUI<WorldBossBattleResultUI>().InitReslutInfo();
@@ -586,8 +549,7 @@ internal partial class NetReceive : SeLCProtocol
     {
         UISystem.GetUI<WaitUI>().ClearWatiUIState();
         Info info = KInfoTable.Get(iError);
-        bool flag = info == null;
-        if (flag)
+        if (info == null)
         {
             SysNoticeMgr.DoNotice(15, null, null, false, new object[]
             {
@@ -601,8 +563,7 @@ internal partial class NetReceive : SeLCProtocol
                 (SeErrorCode)iError
             });
             Log.Warning("错误代码 = " + info.sText, new object[0]);
-            bool flag2 = info.bShow == 0;
-            if (!flag2)
+            if (info.bShow != 0)
             {
                 switch (iError)
                 {
@@ -678,8 +639,7 @@ internal partial class NetReceive : SeLCProtocol
 
     public void CheckVersion()
     {
-        bool flag = UpdateManager.instance.m_bCheckUpdate;
-        if (flag)
+        if (UpdateManager.instance.m_bCheckUpdate)
         {
             UpdateControllerEx.instance.CheckVersion(new UpdateControllerEx.FNOnUpdateEnd(this.CheckVersionEnd));
         }
@@ -693,8 +653,7 @@ internal partial class NetReceive : SeLCProtocol
 
     public void CheckVersionEnd(UpdateError eError)
     {
-        bool flag = eError == UpdateError.UpdateError_OK;
-        if (flag)
+        if (eError == UpdateError.UpdateError_OK)
         {
             Log.Debug("bNeedUpdate " + UpdateControllerEx.instance.bNeedUpdate.ToString(), new object[0]);
             bool bNeedUpdate = UpdateControllerEx.instance.bNeedUpdate;
@@ -711,15 +670,13 @@ internal partial class NetReceive : SeLCProtocol
     /// </summary>
     private void ReBackToLogin()
     {
-        bool flag = UISystem.IsUIExist<LogInUI>();
-        if (flag)
+        if (UISystem.IsUIExist<LogInUI>())
         {
             Application.Quit();
         }
         else
         {
-            bool flag2 = UIMain.Instance.EUIState == UIMain.UIState.US_GAME;
-            if (flag2)
+            if (UIMain.Instance.EUIState == UIMain.UIState.US_GAME)
             {
                 GeMain.Instance.SetGameOver(true);
                 NetReceive.Instance.IReConnectT = 0;
@@ -744,8 +701,7 @@ internal partial class NetReceive : SeLCProtocol
     {
         Singleton<PVPCmdDelay>.Instance.Matching();
         PvpMatchMgr.Instance.SetShowPvpMatch((int)data.iPlayerNum);
-        bool flag = UISystem.IsUIExist<PlayerDateUI>();
-        if (flag)
+        if (UISystem.IsUIExist<PlayerDateUI>())
         {
             UISystem.GetUI<PlayerDateUI>().SetTeamInfo(false);
             UISystem.GetUI<PlayerDateUI>().MoveHead(1);
@@ -761,8 +717,7 @@ internal partial class NetReceive : SeLCProtocol
     /// </summary>
     public void OnTcpChat(SeLC_Chat msg)
     {
-        bool flag = msg.uType == (ushort)Enum_Chat_Type.room;
-        if (flag)
+        if (msg.uType == (ushort)Enum_Chat_Type.room)
         {
             // Wraps the sender's name in a colour markup tag and closes it with [-] before the
             // message text.
@@ -772,14 +727,12 @@ internal partial class NetReceive : SeLCProtocol
         }
         else
         {
-            bool flag2 = msg.uType != 4;
-            if (flag2)
+            if (msg.uType != 4)
             {
                 ChatMessageInfo chatMessageInfo = new ChatMessageInfo();
                 chatMessageInfo.uAccountID = msg.uAccountID;
                 chatMessageInfo.uType = msg.uType;
-                bool flag3 = msg.uType == (ushort)Enum_Chat_Type.System;
-                if (flag3)
+                if (msg.uType == (ushort)Enum_Chat_Type.System)
                 {
                     chatMessageInfo.acPlayerName = "系统";
                 }
@@ -789,22 +742,18 @@ internal partial class NetReceive : SeLCProtocol
                 }
                 chatMessageInfo.acMsg = msg.acMsg;
                 ChatData.AddMessageList(chatMessageInfo);
-                List<int> messageNum = ChatData.MessageNum;
-                List<int> list = messageNum;
                 // The unread counter is indexed by the message type, so MessageNum needs one entry
                 // for each type value that can arrive.
                 int uType = (int)msg.uType;
-                list[uType]++;
-                bool flag4 = UISystem.IsUIExist<UIChat>();
-                if (flag4)
+                ChatData.MessageNum[uType]++;
+                if (UISystem.IsUIExist<UIChat>())
                 {
                     UISystem.GetUI<UIChat>().SetMessageNumber();
                 }
             }
             else
             {
-                bool flag5 = msg.uType == 4;
-                if (flag5)
+                if (msg.uType == 4)
                 {
                     ChatMessageInfo chatMessageInfo2 = new ChatMessageInfo();
                     chatMessageInfo2.uAccountID = 0u;
@@ -812,12 +761,9 @@ internal partial class NetReceive : SeLCProtocol
                     chatMessageInfo2.acPlayerName = "系统";
                     chatMessageInfo2.acMsg = msg.acMsg;
                     ChatData.AddMessageList(chatMessageInfo2);
-                    List<int> messageNum2 = ChatData.MessageNum;
-                    List<int> list2 = messageNum2;
                     int uType = (int)chatMessageInfo2.uType;
-                    list2[uType]++;
-                    bool flag6 = UISystem.GetUI<UIChat>() != null;
-                    if (flag6)
+                    ChatData.MessageNum[uType]++;
+                    if (UISystem.GetUI<UIChat>() != null)
                     {
                         UISystem.GetUI<UIChat>().SetMessageNumber();
                     }
@@ -841,15 +787,13 @@ internal partial class NetReceive : SeLCProtocol
         ChatData.IsSendOrReceive = true;
         ChatData.AddMessageList(chatMessageInfo);
         ChatData.MessageNum[(int)Enum_Chat_Type.Private]++;
-        bool flag = UISystem.IsUIExist<UIChat>();
-        if (flag)
+        if (UISystem.IsUIExist<UIChat>())
         {
             UISystem.GetUI<UIChat>().SetMessageNumber();
         }
         else
         {
-            bool flag2 = UISystem.IsUIExist<PlayerDateUI>();
-            if (flag2)
+            if (UISystem.IsUIExist<PlayerDateUI>())
             {
                 UISystem.GetUI<PlayerDateUI>().SetMessageSign();
             }
@@ -866,8 +810,7 @@ internal partial class NetReceive : SeLCProtocol
             iExp = (int)data.iExp,
             iLevel = (int)data.iLevel
         });
-        bool flag = UISystem.GetUI<UIChat>() != null;
-        if (flag)
+        if (UISystem.GetUI<UIChat>() != null)
         {
             UISystem.GetUI<UIChat>().OpPlayerInfomationWnd();
         }
@@ -879,8 +822,7 @@ internal partial class NetReceive : SeLCProtocol
     /// </summary>
     public void OnChallenge(SeLC_ChallengeRequest data)
     {
-        bool flag = UISystem.IsUIExist<TreasureUI>() && UISystem.GetUI<TreasureUI>().IsStartWork();
-        if (!flag)
+        if (!(UISystem.IsUIExist<TreasureUI>() && UISystem.GetUI<TreasureUI>().IsStartWork()))
         {
             PVPInviteInfo pVPInviteInfo = new PVPInviteInfo();
             pVPInviteInfo.uPVPID = data.uChallengeID;
@@ -889,8 +831,7 @@ internal partial class NetReceive : SeLCProtocol
             pVPInviteInfo.acPlayerName = data.acPlayerName;
             pVPInviteInfo.ePvpType = Enum_PVPTYPE._TPYE_PK;
             UISystem.GetUI<TownUI>().ShowPVPchallageInvite(true);
-            bool flag2 = !UISystem.IsUIExist<BattleResultUIPVE>() && !UISystem.IsUIExist<BattleResultUIPVP>();
-            if (flag2)
+            if (!UISystem.IsUIExist<BattleResultUIPVE>() && !UISystem.IsUIExist<BattleResultUIPVP>())
             {
                 UISystem.GetUI<PVPChallgeInviteUI>().SetChallengeWnd(pVPInviteInfo);
             }
@@ -926,8 +867,7 @@ internal partial class NetReceive : SeLCProtocol
     public void SeLC_EatLaunchInfoRsp(SeLC_EatLaunchInfoRsp data)
     {
         EatChickenUI.m_LastState = data.iInfo;
-        bool flag = UISystem.IsUIExist<EatChickenUI>();
-        if (flag)
+        if (UISystem.IsUIExist<EatChickenUI>())
         {
             UISystem.GetUI<EatChickenUI>().UpdateStateInfo();
         }
@@ -941,8 +881,7 @@ internal partial class NetReceive : SeLCProtocol
             // cover the highest level sent.
             VIPUI.m_vipGiftState[(int)data.kVipGiftAry[i].iVipLevel] = data.kVipGiftAry[i].iState;
         }
-        bool flag = UISystem.IsUIExist<VIPUI>();
-        if (flag)
+        if (UISystem.IsUIExist<VIPUI>())
         {
             UISystem.GetUI<VIPUI>().UpdateVIPPanel();
         }
