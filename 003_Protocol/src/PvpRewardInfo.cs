@@ -65,8 +65,7 @@ public class PvpRewardInfo : MonoBehaviour {
     void OnDrag(Vector2 delta) {
         // Requires a UIDragScrollView on the same object; a drag that moves the scroll view
         // cancels or hides the tip.
-        bool a = this.gameObject.GetComponent<UIDragScrollView>().scrollView.isDragging;
-        if (a) {
+        if (this.gameObject.GetComponent<UIDragScrollView>().scrollView.isDragging) {
             // Started by name in OnPress, so it must be stopped by the same name.
             this.StopCoroutine("OnTips");
             if (m_itemTip != null) {

@@ -384,8 +384,7 @@ public class ResPreLoad
             Log.Debug("资源加载传进来的ID有问题");
             return;
         }
-        string z = Logic.StaticData.KUnitTableInfo.Get(iID).sModelFile;
-        ltCharacterSource.Add(z);
+        ltCharacterSource.Add(Logic.StaticData.KUnitTableInfo.Get(iID).sModelFile);
     }
 
     private void AddEffectSource(string str)
