@@ -694,7 +694,7 @@ internal partial class NetReceive : SeLCProtocol
     }
 
     /// <summary>
-    /// A matching progress message moves the game state to PVP win, which is the state
+    /// A matching progress message moves the game state to GS_PVP, which is the state
     /// OnRecvGameEnd later uses to pick the PVP result branch.
     /// </summary>
     public void RecSeLC_Matching(SeLC_Matching data)

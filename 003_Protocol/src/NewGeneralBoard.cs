@@ -330,7 +330,7 @@ public class NewGeneralBoard : UIBase
             InitObjectPoolDic();
         }
 
-        // Types other than SameSide and OppositeSide get no sprite, which leaves it null.
+        // Types other than Friend and Enemy get no sprite, which leaves it null.
         Sprite temspName = null;
         UnityObjectWrap go = null;
 

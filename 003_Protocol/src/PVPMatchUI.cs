@@ -749,7 +749,7 @@ public class PVPMatchUI : UIBase
         }
 
         // The leave button shows only when teamed, which ReBuild marks by setting the town state
-        // to BIGWORLD.
+        // to TS_PVP_TEAM.
         if (ClientMain.Instance.ETownState == TownState.TS_PVP_TEAM)
         {   
             m_QuitTeam.SetActive(true);

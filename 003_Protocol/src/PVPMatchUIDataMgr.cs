@@ -138,8 +138,8 @@ public class PVPMatchUIDataMgr : Singleton<PVPMatchUIDataMgr>
     //是否是pvp平衡赛的数值强制开放模式
     public bool IsArmsBalPVP
     {
-      // && binds tighter than ||, so this is true in the PVE town state whatever the battle type,
-      // or in the PVPBal town state when the type is NextBattle.
+      // && binds tighter than ||, so this is true in the TS_PVP_TEAM town state whatever the
+      // battle type, or in the TS_PVP_CHOOSE town state when the type is BalanceBattle.
       get { return Singleton<ClientMain>.Instance.ETownState == TownState.TS_PVP_CHOOSE
                    && Singleton<PVPMatchUIDataMgr>.Instance.PVPMathBattleType == PVPBattleType.BalanceBattle
                    || Singleton<ClientMain>.Instance.ETownState == TownState.TS_PVP_TEAM; }

@@ -146,7 +146,7 @@ public class PVPPlayerInfoUI : UIBase
             BluePlayer[1].gameObject.SetActive(false);
             BluePlayer[2].gameObject.SetActive(false);
         }
-        // In a boss hunt the red panel shows the gate from PlayerInfo[1] with no grade. This runs
+        // In a barrier hunt the red panel shows the gate from PlayerInfo[1] with no grade. This runs
         // before the count check, so it assumes at least 2 entries.
         if (Singleton<PvpDataMgr>.Instance.GetTreasureHuntType() == Protocol.SeTreasureHuntType.STHT_BARRIER)
         {

@@ -57,7 +57,7 @@ public class PVPStopUI : UIBase
     public override void Show()
     {
         base.Show();
-        // The game is paused only while a match or its movie is running, so opening this screen in
+        // The game is paused only in the two treasure-hunt battle states, so opening this screen in
         // any other state does not pause anything.
         if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_TREASURE_BARRIER || Singleton<ClientMain>.Instance.EGameState == GameState.GS_TREASURE_PLAYER)
         {

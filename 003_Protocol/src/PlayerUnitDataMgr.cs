@@ -102,8 +102,8 @@ public class PlayerUnitDataMgr : Singleton<PlayerUnitDataMgr>
     }
 
     /// <summary>
-    /// On the battle floor, free-week units report level 30 whatever the player owns. -1 means no
-    /// record.
+    /// In the TS_PVP_CHOOSE town state, free-week units report level 30 whatever the player owns.
+    /// -1 means no record.
     /// </summary>
     public int GetLevelById(uint id)
     {
@@ -171,7 +171,7 @@ public class PlayerUnitDataMgr : Singleton<PlayerUnitDataMgr>
     }
 
     /// <summary>
-    /// On the battle floor, free-week units report feature 2. -1 means no record.
+    /// In the TS_PVP_CHOOSE town state, free-week units report feature 2. -1 means no record.
     /// </summary>
     public int GetUnitFeature(uint id)
     {

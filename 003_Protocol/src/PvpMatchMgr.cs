@@ -98,8 +98,8 @@ public class PvpMatchMgr
     {
         UISystem.GetUI<TownUI>().ShowPVPMatchUI();
         m_bOnMatching = false;
-        // Two or more team members means a team is still formed, so the town goes back to card
-        // preview instead of the idle state.
+        // Two or more team members means a team is still formed, so the town goes back to
+        // TS_PVP_TEAM instead of TS_NONE.
         if (Singleton<PVPMatchUIDataMgr>.Instance.DictTeamPlayers.Count < 2)
             Singleton<ClientMain>.Instance.ETownState = TownState.TS_NONE;
         else

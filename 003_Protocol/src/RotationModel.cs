@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Rotates a barracks unit model by touch and plays its ShowIdle action on tap, showing
+/// Rotates a barracks unit model by touch and plays its Show action on tap, showing
 /// "ShowEffect"/"ShowModel" children only while that action runs.
 /// </summary>
 public class RotationModel : MonoBehaviour
@@ -34,7 +34,7 @@ public class RotationModel : MonoBehaviour
 
     void PlayModleShow()
     {
-        // A tap during ShowIdle does nothing, so the show sound and effects cannot restart
+        // A tap during Show does nothing, so the show sound and effects cannot restart
         // mid-animation.
         if (null != goModel && null != goModel.GetComponent<Animation>() && goModel.GetComponent<Animation>().IsPlaying(Logic.UnitActionType.Show.ToString()))
         {
@@ -47,7 +47,7 @@ public class RotationModel : MonoBehaviour
             goModel.GetComponent<AnimationControl>().PlayAction(actionType, false);
             PlayModelShowSound();
             // Effects are turned on only for the first show of a cycle; bPlayFinish stays true
-            // until Update sees ShowIdle end.
+            // until Update sees Show end.
             if (!bPlayFinish)
             {
                 HideOrShowEffect(true);
@@ -58,7 +58,7 @@ public class RotationModel : MonoBehaviour
             Log.Error(string.Format("模型{0}缺少脚本AnimationControl", goModel.name));
         }
         // Set even when AnimationControl is missing, so Update may later hit the missing component
-        // when switching back to Idle.
+        // when switching back to Stand.
         bPlayFinish = true;
     }
 
@@ -142,7 +142,7 @@ public class RotationModel : MonoBehaviour
                 }
             }
 
-            // Once ShowIdle stops after a show, the model goes back to looping Idle and the show
+            // Once Show stops after a show, the model goes back to looping Stand and the show
             // children are hidden again.
             if (bPlayFinish && null != goModel && null != goModel.GetComponent<Animation>() && (!goModel.GetComponent<Animation>().IsPlaying(Logic.UnitActionType.Show.ToString())))
             {

@@ -184,7 +184,7 @@ public class SetUnitInfoUI : UIBase {
 	/// </summary>
 	public void SetUnitData()
 	{
-		// Expedition shows its own troop list; PVP matching and level-up use the PVP list, and on
+		// Expedition shows its own troop list; PVP choosing and the PVP team use the PVP list, and on
 		// first use that list is seeded with a copy of the regular selection so the two can
 		// diverge afterwards.
 		if (Singleton<ClientMain>.Instance.ETownState == TownState.TS_EXPEDION_CHOOSE)

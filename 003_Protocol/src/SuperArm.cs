@@ -129,7 +129,7 @@ public class SuperArm : MonoBehaviour
             return;
         }
         // Once the cooldown has passed, the overlay is left as it is; it clears when the state
-        // returns to CanUse.
+        // returns to Ready.
         if (Singleton<ClientMain>.Instance.m_mLogic.IGameTime - m_iMagicStartTime >= m_iCDTime)
         {
             m_iMagicStartTime = -1;

@@ -1153,8 +1153,8 @@ public class TownUI : UIBase {
             return;
         }
 
-        // The town state switches to PVP only outside the BP phase and when the team has fewer
-        // than two players.
+        // The town state switches to TS_PVP_CHOOSE only outside a PVP battle and when the team has
+        // fewer than two players.
         if (Singleton<ClientMain>.Instance.EGameState != GameState.GS_PVP && Singleton<PVPMatchUIDataMgr>.Instance.DictTeamPlayers.Count < 2)
         {
             Singleton<ClientMain>.Instance.ETownState = TownState.TS_PVP_CHOOSE;

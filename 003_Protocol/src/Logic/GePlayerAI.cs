@@ -256,8 +256,8 @@ namespace Logic
             {
                 return;
             }
-            // The hero skill is tried only once its previous use has reached FINISH, and the skill
-            // itself decides whether it is worth using now.
+            // The hero skill is tried only while it is SS_READY, and the skill itself decides
+            // whether it is worth using now.
             if (kPlayerData.kHeroSkill.eSkillState != BeSkill.SkillState.SS_READY)
             {
                 return;

@@ -136,7 +136,7 @@ namespace Logic
                     }
                 }
 
-                // Units in the winning camp turn to face 3PI/2 and play Stand02. Towers only lose
+                // Units in the winning camp turn to face 3PI/2 and play Stand_A. Towers only lose
                 // their board.
                 if (v.Value.KAttr.ICamp != Singleton< LevelDataMgr>.Instance.IWinCamp)
                     continue;
@@ -201,12 +201,12 @@ namespace Logic
 	        {
                 if (Singleton<ClientMain>.Instance.EGameState == GameState.GS_PVP)
                 {
-                    // In PvP, boards are coloured relative to the local player: Camp1 for the
-                    // local camp and Camp2 for the others.
+                    // In PvP, boards are coloured relative to the local player: Friend for the
+                    // local camp and Enemy for the others.
                     type = (BeMain.KLogicMain.GetPlayerCamp(GeMain.Instance.iPvPLocalIndex) == kAttr.ICamp ? UnitType.Friend : UnitType.Enemy);
                 }
 
-                // In the second and third tutorial states, soldiers get no board.
+                // In the two treasure-hunt battle states, U_Ani units get no board.
                 if (!((Singleton<ClientMain>.Instance.EGameState == GameState.GS_TREASURE_BARRIER
                     || Singleton<ClientMain>.Instance.EGameState == GameState.GS_TREASURE_PLAYER)
                     && kAttr.uUnitRace == UnitRaceType.U_Ani))

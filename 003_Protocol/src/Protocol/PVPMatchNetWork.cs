@@ -37,8 +37,8 @@ namespace Protocol
         {
             SeCL_TeamCancel _kGetMsg = new SeCL_TeamCancel();
 
-            // Leaving mid scene change keeps the town state as it is; otherwise the town returns
-            // to plain PVP.
+            // Leaving during a PVP battle keeps the town state as it is; otherwise the town returns
+            // to TS_PVP_CHOOSE.
             if (ClientMain.Instance.EGameState != GameState.GS_PVP)
             {
 
