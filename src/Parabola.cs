@@ -39,8 +39,8 @@ public class Parabola : MonoBehaviour
 		yield return base.StartCoroutine(this.Shoot());
 		if (!this.move)
 		{
-			this.kTweenPalyOK = null;
 			this.PlayAfterTween();
+			this.kTweenPalyOK = null;
 			// Waits 0.7 seconds after arrival before deactivating the object and returning it to
 			// its pool.
 			yield return new WaitForSeconds(0.7f);
