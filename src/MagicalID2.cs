@@ -6,6 +6,7 @@ using Logic;
 public class MagicalID2 : ClientUI.MgicalRealization
 {
     GameObject goEffect;
+    UnityObjectWrap goEffectWrap;
     
     Enum_MagicState m_MagicState;
 
@@ -50,6 +51,7 @@ public class MagicalID2 : ClientUI.MgicalRealization
             {
                 return;
             }
+            goEffectWrap = a;
             goEffect = a.m_kGO;
             if (goEffect == null)
             {
@@ -95,7 +97,11 @@ public class MagicalID2 : ClientUI.MgicalRealization
         {
             MagicUsingState = Enum_MagicState.Enum_Normal;
             bQieXiGua = false;
-            GameObject.DestroyImmediate(goEffect);
+            if (goEffectWrap != null)
+            {
+                goEffectWrap.Despawn();
+                goEffectWrap = null;
+            }
         }
     }
 

@@ -11,6 +11,7 @@ using DG.Tweening;
 public class MagicalID3 : MgicalRealization
 {
     private GameObject goMagicRing;
+    private UnityObjectWrap goMagicRingWrap;
     private GameObject goEffect;
     private bool bRingDrag = false;
     private bool bRingCreate = false;
@@ -49,7 +50,8 @@ public class MagicalID3 : MgicalRealization
         GoCancelButton.SetActive(false);
         if (goMagicRing != null)
         {
-            GameObject.DestroyImmediate(goMagicRing);
+            goMagicRingWrap.Despawn();
+            goMagicRing = null;
         }
     }
 
@@ -65,7 +67,11 @@ public class MagicalID3 : MgicalRealization
 
     public void CancelOnClick()
     {
-        GameObject.DestroyImmediate(goMagicRing);
+        if (goMagicRing != null)
+        {
+            goMagicRingWrap.Despawn();
+            goMagicRing = null;
+        }
         bScenceDrag = true;
         CameraControlMgr.Instance.SetDragState(CameraControlMgr.MapDragType.DRAG_MAGIC, true);
         bPressEnabled = true;
@@ -86,7 +92,10 @@ public class MagicalID3 : MgicalRealization
             bRingDrag = false;
             bRingCreate = false;
             if (goMagicRing != null)
-                GameObject.DestroyImmediate(goMagicRing);
+            {
+                goMagicRingWrap.Despawn();
+                goMagicRing = null;
+            }
         }
     }
 
@@ -226,6 +235,7 @@ public class MagicalID3 : MgicalRealization
                 return;
             }
 
+            goMagicRingWrap = SkillWrap;
             goMagicRing = SkillWrap.m_kGO;
 
             if (null == goMagicRing)

@@ -11,6 +11,7 @@ using DG.Tweening;
 public class MagicalID4 : MgicalRealization
 {
     private GameObject goMagicRing;
+    private UnityObjectWrap goMagicRingWrap;
     private GameObject goEffect;
     private bool bRingDrag = false;
 
@@ -49,7 +50,8 @@ public class MagicalID4 : MgicalRealization
         bRingDrag = false;
         if (goMagicRing != null)
         {
-            GameObject.DestroyImmediate(goMagicRing);
+            goMagicRingWrap.Despawn();
+            goMagicRing = null;
         }
     }
 
@@ -71,6 +73,7 @@ public class MagicalID4 : MgicalRealization
                 return;
             }
 
+            goMagicRingWrap = SkillWrap;
             goMagicRing = SkillWrap.m_kGO;
 
             if (null == goMagicRing)
@@ -133,7 +136,7 @@ public class MagicalID4 : MgicalRealization
     }
 
     /// <summary>
-    /// true leaves aiming: clears highlights and destroys the ring; false enters aiming: disables
+    /// true leaves aiming: clears highlights and releases the ring; false enters aiming: disables
     /// camera drag, shows cancel and creates the ring.
     /// </summary>
     public void DataSet(bool bState = true)
@@ -172,7 +175,7 @@ public class MagicalID4 : MgicalRealization
         }
         // Needs goMagicRing to exist; the target is its local x and z.
         Logic.GeMain.Instance.SendUseMagic(Logic.GeMain.Instance.iPvpLocalID, goMagicRing.transform.localPosition.x, goMagicRing.transform.localPosition.z, -1);
-        // Reset must come after the send, since it destroys the ring whose position is read.
+        // Reset must come after the send, since it releases the ring whose position is read.
         DataSet();
         GuideEventMgr.FinishUseMagic();
     }
