@@ -102,7 +102,10 @@ public class BaseDistortionShock : MonoBehaviour
                 TimeX = 0;
             }
             else if (f2 > Thresholdvalue)
+            {
+                TimeX = 1f;
                 gameObject.GetComponent<BaseDistortionShock>().enabled = false;
+            }
             else
             {
                 m_strength = StrengthCurve.Evaluate(TimeX);
