@@ -81,12 +81,12 @@ public class PveLevelMapUI : UIBase
     {
         m_ChapterName.Clear();
 
-        //判断当前类型是否初始化
+        //记录当前类型，每次都清空旧关卡再重建
         if (LevelChooseMgr.Instance.MapLevelType != type)
         { 
             LevelChooseMgr.Instance.MapLevelType = type;
-            ClearMapLevel();
         }
+        ClearMapLevel();
 
         //初始化地图
         InitMap(type);

@@ -217,4 +217,20 @@ public class PveTests
         Click(UISystem.GetUI<PlayerPowerInfoUI>().FindChild("CloseBtn"));
         BackToTown();
     }
+
+    [Fact]
+    public void F_MapBuiltAgainForTheSameDifficultyHoldsEachLevelOnce()
+    {
+        Click(UISystem.GetUI<TownUI>().FindChild("Btn_Adventure"));
+        Assert.True(NetworkFixture.RunUntil(Shown<LevelChooseUI>));
+        LevelChooseUI map = UISystem.GetUI<LevelChooseUI>();
+        int levels = map.FindChild("MapRoot").GetComponentsInChildren<PVELevel>().Length;
+
+        map.PveMapUI.Initialization(LevelChooseMgr.Instance.MapLevelType);
+
+        PVELevel[] built = map.FindChild("MapRoot").GetComponentsInChildren<PVELevel>();
+        Assert.Equal(levels, built.Length);
+        Assert.DoesNotContain(built, l => l.Level == 0);
+        BackToTown();
+    }
 }
