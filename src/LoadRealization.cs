@@ -87,6 +87,12 @@ public class LoadRealization : SingletonBehaviourGO<LoadRealization>
             {
                 if (item.Value.isDone)
                 {
+                    // A download without a usable screen is dropped, so the wait closes and the UI can be asked for again.
+                    if (item.Value.MainAsset as GameObject == null)
+                    {
+                        m_nowWWWloaderDic.Remove(item.Key);
+                        break;
+                    }
                     GameObject goUsed = GameObject.Instantiate(item.Value.MainAsset as GameObject) as GameObject;
 
                     GameObject prefab = item.Value.MainAsset as GameObject;

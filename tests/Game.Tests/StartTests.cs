@@ -79,4 +79,23 @@ public class StartTests : IClassFixture<StartFixture>
         Assert.False(UISystem.GetUI<WaitUI>().ContainsWaitType(WaitUI.WaitType.WAIT_LOGIN));
         Assert.True(start.LogIn.goLogIn.activeSelf);
     }
+
+    // A late screen whose download brings no screen (no file for it) ends the wait, and a second ask downloads again.
+    [Fact]
+    public void LateUIDownloadWithoutScreenClosesTheWait()
+    {
+        WaitUI wait = UISystem.GetUI<WaitUI>();
+        UISystem.LateUIList.Add("NoSuchLateUI");
+        for (int n = 0; n < 2; n++)
+        {
+            Assert.Null(LoadRealization.Instance.LoadUI("NoSuchLateUI"));
+            Assert.True(wait.ContainsWaitType(WaitUI.WaitType.WAIT_LOADUI));
+            for (int i = 0; i < 300 && wait.ContainsWaitType(WaitUI.WaitType.WAIT_LOADUI); i++)
+            {
+                PlayerLoop.RunFrame();
+            }
+            Assert.False(wait.ContainsWaitType(WaitUI.WaitType.WAIT_LOADUI));
+        }
+        UISystem.LateUIList.Remove("NoSuchLateUI");
+    }
 }
