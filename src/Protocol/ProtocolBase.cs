@@ -142,11 +142,11 @@ namespace Protocol
             if (0 < str_len)
             {
                 Write(str_arr);
-                if (bFixed && (nMax - str_len) > 0)
-                {
-                    str_arr = new byte[nMax - str_len];
-                    Write(str_arr);
-                }
+            }
+            if (bFixed && (nMax - str_len) > 0)
+            {
+                str_arr = new byte[nMax - str_len];
+                Write(str_arr);
             }
         }
         public void WriteString(string str, ushort nMax)

@@ -99,6 +99,19 @@ public class ProtocolTests
     }
 
     [Fact]
+    public void EmptyStringInFixedSlot_IsPaddedAndLaterFieldsStayAligned()
+    {
+        MemoryStream kStream = new MemoryStream();
+        ProtocolWriter w = new ProtocolWriter(kStream);
+        w.WriteString(string.Empty, 16, true);
+        w.Write(42);
+
+        ProtocolReader r = new ProtocolReader(new MemoryStream(kStream.ToArray()));
+        Assert.Equal(string.Empty, r.ReadString(16, true));
+        Assert.Equal(42, r.ReadInt32());
+    }
+
+    [Fact]
     public void Table_IsLoadedFromShippedXml_ThroughStaticData()
     {
         Environment.CurrentDirectory = Path.GetDirectoryName(Application.dataPath);
