@@ -509,9 +509,8 @@ namespace Protocol
         public static void OnQueryPvpDoubleTime(System.Object fTime)
         {
             float fTime1 = System.Convert.ToSingle(fTime);
-            // Only the millisecond part (0-999) of the current time is subtracted, not a full
-            // timestamp.
-            int iTime2 = (int)fTime1 - TimeManager.Now.Millisecond;
+            // The server sends the end of double time (seconds since 1970); what is left is that less now.
+            int iTime2 = (int)fTime1 - (int)TimeManager.NowSecs;
             if (UISystem.IsUIExist<PVPMatchUI>())
                 UISystem.GetUI<PVPMatchUI>().OnQueryPvpDoubleTime(iTime2);
         }

@@ -103,7 +103,7 @@ partial class Session
                 TakeActivityReward(ids[0], ids[1]);
                 break;
             case "OnQueryPvpDoubleTime":
-                CallLua("PVPMatchNetWorkLua.OnQueryPvpDoubleTime", Math.Max(0L, (long)m_kPlayer.PvpDoubleTimeEnd - Now()).ToString());
+                CallLua("PVPMatchNetWorkLua.OnQueryPvpDoubleTime", m_kPlayer.PvpDoubleTimeEnd.ToString());
                 break;
             case "SaveExpeditionData":
                 m_kPlayer.Expedition = data.acParam;

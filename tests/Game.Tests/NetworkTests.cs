@@ -239,4 +239,23 @@ public class NetworkTests : IClassFixture<NetworkFixture>
         Assert.Equal(3, Singleton<PVPRankDataMrg>.Instance.PVPRankSelfValue[(uint)SeToplistType.STT_LEVEL]);
         NetworkFixture.Click(UISystem.GetUI<PVPBattleRank>().FindChild("MaskingBG"));
     }
+
+    // The double-time query's answer is the end of double time: one that ended ten minutes ago shows no buff.
+    [Fact]
+    public void D_PvpDoubleTimeThatHasEndedShowsNoBuff()
+    {
+        NetworkFixture.Click(UISystem.GetUI<TownUI>().FindChild("Btn_PVP"));
+        Assert.True(RunUntil(() => UISystem.IsUIExist<PVPMatchUI>() && UISystem.GetUI<PVPMatchUI>().IsVisible()));
+        PVPMatchUI match = UISystem.GetUI<PVPMatchUI>();
+        GameObject buff = match.FindChild("BuffEffect");
+        Assert.True(RunUntil(() => buff.activeSelf));
+        buff.SetActive(false);
+
+        PVPMatchNetWork.OnQueryPvpDoubleTime((long)TimeManager.NowSecs - 600);
+        Assert.False(buff.activeSelf);
+        PVPMatchNetWork.OnQueryPvpDoubleTime((long)TimeManager.NowSecs + 600);
+        Assert.True(buff.activeSelf);
+        NetworkFixture.Click(match.FindChild("BTN_Close"));
+        Assert.True(RunUntil(() => UISystem.GetUI<TownUI>().IsVisible()));
+    }
 }
