@@ -2795,6 +2795,12 @@ namespace Logic
                 Dictionary<int, Dictionary<int, UnitFeature>> kAllFeatures = StaticData.KUnitFeatureTableInfo.Get(kPair.iOrgUnitTypeID);
                 if (kAllFeatures != null)
                 {
+                    // Column i is card i's: an earlier empty slot or unit without features keeps an empty column.
+                    while (kPlayerData.kAllFeatureData.Count < i)
+                    {
+                        kPlayerData.kAllFeatureData.Add(new Dictionary<int, FeatureData>());
+                        kPlayerData.kUnitScienceForChoose.Add(new FeatureData());
+                    }
                     Dictionary<int, FeatureData> kFeatureMap = new Dictionary<int, FeatureData>();
                     kPlayerData.kAllFeatureData.Add(kFeatureMap);
                     FeatureData kFeature;
@@ -2816,8 +2822,8 @@ namespace Logic
                             break;
                         }
                     }
+                    RebuildFeatureTree(kPlayerData, i);
                 }
-                RebuildFeatureTree(kPlayerData, i);
             }
 
             if (kRecord != null)

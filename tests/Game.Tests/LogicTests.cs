@@ -179,6 +179,21 @@ public class LogicTests : IDisposable
     }
 
     [Fact]
+    public void Battle_PlayerWithACardWhoseUnitHasNoFeatures_StartsAndUpgradesTheOtherCard()
+    {
+        // Unit_Feature.xml has no row for UA04; UA02's column stays column 1, its card's.
+        SeGamePlayerInfo kPlayer = Player();
+        kPlayer.kInitData.iArmy[0] = BeSupport.IDStrToInt("UA04");
+        BeMain kMain = new BeMain();
+
+        Begin(kMain, kPlayer);
+        kMain.GetPlayerData(0).iCurPlayerMoney = 1000;
+        kMain.OnChooseUnitScience(0, (1 << 16) | 1);
+
+        Assert.Equal(BeSupport.IDStrToInt("UA12"), kMain.GetPlayerData(0).kCards[1].iUnitTypeID);
+    }
+
+    [Fact]
     public void Waves_OfMapArmy_SpawnForTheEnemyAtTheirSecond()
     {
         // Row iSec 1 of MapArmy 201 comes one second after the 4 s wait: 3 UE01.
