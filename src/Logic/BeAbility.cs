@@ -51,8 +51,7 @@ namespace Logic
             m_kTimeInfo = kTimeInfo;
 
             m_kTriggerInfo = kTriggerInfo;
-            // Event abilities subscribe to the static delegates here and never unsubscribe in this
-            // class, so the handlers stay reachable while the delegates are.
+            // Event abilities subscribe to the static delegates here; Destroy unsubscribes them.
             if(m_kTriggerInfo.style == BeTriggerStyle.Event)
                 AddEventListener(m_kTriggerInfo.triggerEvent);
 
@@ -141,6 +140,14 @@ namespace Logic
                 default:
                     break;
             }
+        }
+
+        // Called when the caster's unit is cleared; removing a handler never added does nothing.
+        public void Destroy()
+        {
+            DelegateMethod.kDelegateOnUnitAfterDamage -= new DelegateMethod.OnUnitAfterDamage(OnAfterHit);
+            DelegateMethod.kDelegateOnUnitPreDamage -= new DelegateMethod.OnUnitPreDamage(OnBeforeHit);
+            DelegateMethod.kDelegateUnitDead -= new DelegateMethod.OnUnitDead(OnUnitDead);
         }
 
         #endregion

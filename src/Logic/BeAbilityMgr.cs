@@ -135,6 +135,14 @@ namespace Logic
             }
         }
 
+        public override void Destroy()
+        {
+            for (int i = 0; i < m_kActiveAbilities.Count; i++)
+                m_kActiveAbilities[i].Destroy();
+            for (int i = 0; i < m_kPassiveAbilities.Count; i++)
+                m_kPassiveAbilities[i].Destroy();
+        }
+
         private void SetCasting(bool bIsCasting)
         {
             if (bIsCasting) m_kCaster.AddUnitBuff(m_kCaster, KCastingBuff);

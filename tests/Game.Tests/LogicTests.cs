@@ -262,6 +262,37 @@ public class LogicTests : IDisposable
         Assert.InRange(kArcher.PosX, 6400, 6600);
     }
 
+    [Fact]
+    public void EventAbility_OfAUnitRemovedAfterItsDeath_LeavesTheDamageEvent()
+    {
+        // UnitSkill_300201 earns money through an after-hit ability.
+        BeUnit kUnit = m_kMain.ActCreateUnit("UA01", 3000, 4800, 0, 0);
+        Bind<UnitSkill_300201>(kUnit, 300201);
+        Assert.True(Subscribed(DelegateMethod.kDelegateOnUnitAfterDamage, o => o is BeAbility a && a.caster == kUnit));
+
+        kUnit.KAttr.IUnitHp = 0;
+        m_kMain.UpdateLogic(33);
+
+        Assert.Null(m_kMain.ActGetUnitByID(kUnit.ActGetUnitID()));
+        Assert.False(Subscribed(DelegateMethod.kDelegateOnUnitAfterDamage, o => o is BeAbility a && a.caster == kUnit));
+    }
+
+    // Gives the unit a skill as BeUnit.CreateSkill does, from a row the shipped Skill.xml lacks:
+    // a 400 range and radius, a 5 s cast.
+    static T Bind<T>(BeUnit kUnit, int iSkillTypeID) where T : BeSkill, new()
+    {
+        T kSkill = new T();
+        kSkill.SetRes(new Table.Skill { iSkillTypeID = iSkillTypeID, sSkillName = "", sSkillEffect = "", iSkillSpellDis = 400, iSkillScope = 400, iSkillEnterCdTime = 5000 });
+        kSkill.SetBaseUnit(kUnit);
+        kUnit.AttachSkill(kSkill);
+        return kSkill;
+    }
+
+    static bool Subscribed(Delegate kEvent, Predicate<object> fnOwner)
+    {
+        return kEvent != null && Array.Exists(kEvent.GetInvocationList(), d => fnOwner(d.Target));
+    }
+
     BeUnit FindUnit(int iCamp, string sUnitType)
     {
         FreeList kUnits = m_kMain.GetAllUnitList();
