@@ -26,6 +26,11 @@ namespace Logic
 			DelegateMethod.kDelegateOnMissileHitTarget += new DelegateMethod.OnMissileHitTarget(OnMissileHit);
 		}
 
+		public override void Destroy()
+		{
+			DelegateMethod.kDelegateOnMissileHitTarget -= new DelegateMethod.OnMissileHitTarget(OnMissileHit);
+		}
+
 		protected override void UpdateOther(int iDeltaTime){
 		
 

@@ -49,6 +49,12 @@ namespace Logic
                 new DelegateMethod.OnUnitAfterDamage(OnAfterHit);
         }
 
+        public override void Destroy()
+        {
+            DelegateMethod.kDelegateOnUnitAfterDamage -=
+                new DelegateMethod.OnUnitAfterDamage(OnAfterHit);
+        }
+
         protected void OnAfterHit(BeUnit kSrcUnit, BeUnit kTarUnit, 
                     int iDamage, int iFlag = 0)
         {

@@ -277,6 +277,18 @@ public class LogicTests : IDisposable
         Assert.False(Subscribed(DelegateMethod.kDelegateOnUnitAfterDamage, o => o is BeAbility a && a.caster == kUnit));
     }
 
+    [Fact]
+    public void SplashSkill_OfAUnitRemovedAfterItsDeath_LeavesTheDamageEvent()
+    {
+        BeUnit kUnit = m_kMain.ActCreateUnit("UA01", 3000, 4800, 0, 0);
+        BeSkill kSkill = Bind<UnitSkill_304703>(kUnit, 304703);
+
+        kUnit.KAttr.IUnitHp = 0;
+        m_kMain.UpdateLogic(33);
+
+        Assert.False(Subscribed(DelegateMethod.kDelegateOnUnitAfterDamage, o => o == kSkill));
+    }
+
     // Gives the unit a skill as BeUnit.CreateSkill does, from a row the shipped Skill.xml lacks:
     // a 400 range and radius, a 5 s cast.
     static T Bind<T>(BeUnit kUnit, int iSkillTypeID) where T : BeSkill, new()
