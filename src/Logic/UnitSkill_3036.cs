@@ -24,8 +24,8 @@ namespace Logic
 
         protected virtual void OnUnitDead(BeUnit kDeadUnit, BeUnit kKillerUnit, int iSkillTypeID = -1)
         {
-            // If the held target dies, its entry in the target list is cleared.
-            if (kDeadUnit.ActGetUnitID() == m_iSkillTarget)
+            // If the held target dies, or the caster dies mid-cast, the target is released.
+            if (kDeadUnit.ActGetUnitID() == m_iSkillTarget || (kDeadUnit == m_kBaseUnit && m_eSkillState == SkillState.SS_CASTING))
             {
                 ReleaseEnemy();
             }
@@ -57,6 +57,7 @@ namespace Logic
             }
             else
             {
+                AddToTargetList(m_iSkillTarget);
                 AddUnitBuff(m_kBaseUnit, kTarUnit, m_iStunID);
                 AddUnitBuff(m_kBaseUnit, kTarUnit, m_iDotID);
             }

@@ -263,6 +263,22 @@ public class LogicTests : IDisposable
     }
 
     [Fact]
+    public void StunSkill_EnemyHeldByOneCaster_IsNotTakenByAnother()
+    {
+        BeUnit kFirst = m_kMain.ActCreateUnit("UA01", 3000, 4800, 0, 0);
+        BeUnit kSecond = m_kMain.ActCreateUnit("UA01", 3000, 4900, 0, 0);
+        m_kMain.ActCreateUnit("UE01", 3200, 4800, Math.PI, 1);
+        BeSkill kHolder = Bind<UnitSkill_303601>(kFirst, 303601);
+        BeSkill kOther = Bind<UnitSkill_303601>(kSecond, 303601);
+
+        kHolder.Update(33);
+        kOther.Update(33);
+
+        Assert.Equal(BeSkill.SkillState.SS_CASTING, kHolder.eSkillState);
+        Assert.Equal(BeSkill.SkillState.SS_READY, kOther.eSkillState);
+    }
+
+    [Fact]
     public void EventAbility_OfAUnitRemovedAfterItsDeath_LeavesTheDamageEvent()
     {
         // UnitSkill_300201 earns money through an after-hit ability.
