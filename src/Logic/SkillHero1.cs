@@ -460,8 +460,7 @@ namespace Logic
 		
         protected override bool ShouldCast()
         {
-            // This casts whenever any friendly unit is in range.
-            List<BeUnit> list = BeSkill.FindFriendUnitAtUnit(m_kBaseUnit, m_iAffectRadius);
+            List<BeUnit> list = BeSkill.FindEnemyUnitAtUnit(m_kBaseUnit, m_iAffectRadius);
             return list.Count > 0;
         }
 
@@ -474,7 +473,7 @@ namespace Logic
 
         protected override void EndCast()
         {
-            List<BeUnit> list1 = BeSkill.FindFriendUnitAtUnit(m_kBaseUnit, m_iAffectRadius);
+            List<BeUnit> list1 = BeSkill.FindEnemyUnitAtUnit(m_kBaseUnit, m_iAffectRadius);
             for (int i = 0; i < list1.Count; i++)
             {
                 AddUnitBuff(m_kBaseUnit, list1[i], m_iBuffID);

@@ -263,6 +263,18 @@ public class LogicTests : IDisposable
     }
 
     [Fact]
+    public void WeaknessSkill_CastsOnlyWithAnEnemyInRange()
+    {
+        BeUnit kHero = m_kMain.ActCreateUnit("UA01", 3000, 4800, 0, 0);
+        m_kMain.ActCreateUnit("UA01", 3100, 4800, 0, 0);
+        UA08_skill_1 kSkill = Bind<UA08_skill_1>(kHero, 2008);
+
+        Assert.False(kSkill.ShouldUseSkill());
+        m_kMain.ActCreateUnit("UE01", 3200, 4800, Math.PI, 1);
+        Assert.True(kSkill.ShouldUseSkill());
+    }
+
+    [Fact]
     public void StunSkill_EnemyHeldByOneCaster_IsNotTakenByAnother()
     {
         BeUnit kFirst = m_kMain.ActCreateUnit("UA01", 3000, 4800, 0, 0);
