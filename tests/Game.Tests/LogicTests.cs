@@ -179,6 +179,21 @@ public class LogicTests : IDisposable
     }
 
     [Fact]
+    public void Battle_PlayerWithACardWhoseUnitHasNoFeatures_StartsAndUpgradesTheOtherCard()
+    {
+        // Unit_Feature.xml has no row for UA04; UA02's column stays column 1, its card's.
+        SeGamePlayerInfo kPlayer = Player();
+        kPlayer.kInitData.iArmy[0] = BeSupport.IDStrToInt("UA04");
+        BeMain kMain = new BeMain();
+
+        Begin(kMain, kPlayer);
+        kMain.GetPlayerData(0).iCurPlayerMoney = 1000;
+        kMain.OnChooseUnitScience(0, (1 << 16) | 1);
+
+        Assert.Equal(BeSupport.IDStrToInt("UA12"), kMain.GetPlayerData(0).kCards[1].iUnitTypeID);
+    }
+
+    [Fact]
     public void Waves_OfMapArmy_SpawnForTheEnemyAtTheirSecond()
     {
         // Row iSec 1 of MapArmy 201 comes one second after the 4 s wait: 3 UE01.
@@ -245,6 +260,77 @@ public class LogicTests : IDisposable
 
         Assert.True(kTower.CurHp < kTower.KAttr.iUnitMaxHp);
         Assert.InRange(kArcher.PosX, 6400, 6600);
+    }
+
+    [Fact]
+    public void WeaknessSkill_CastsOnlyWithAnEnemyInRange()
+    {
+        BeUnit kHero = m_kMain.ActCreateUnit("UA01", 3000, 4800, 0, 0);
+        m_kMain.ActCreateUnit("UA01", 3100, 4800, 0, 0);
+        UA08_skill_1 kSkill = Bind<UA08_skill_1>(kHero, 2008);
+
+        Assert.False(kSkill.ShouldUseSkill());
+        m_kMain.ActCreateUnit("UE01", 3200, 4800, Math.PI, 1);
+        Assert.True(kSkill.ShouldUseSkill());
+    }
+
+    [Fact]
+    public void StunSkill_EnemyHeldByOneCaster_IsNotTakenByAnother()
+    {
+        BeUnit kFirst = m_kMain.ActCreateUnit("UA01", 3000, 4800, 0, 0);
+        BeUnit kSecond = m_kMain.ActCreateUnit("UA01", 3000, 4900, 0, 0);
+        m_kMain.ActCreateUnit("UE01", 3200, 4800, Math.PI, 1);
+        BeSkill kHolder = Bind<UnitSkill_303601>(kFirst, 303601);
+        BeSkill kOther = Bind<UnitSkill_303601>(kSecond, 303601);
+
+        kHolder.Update(33);
+        kOther.Update(33);
+
+        Assert.Equal(BeSkill.SkillState.SS_CASTING, kHolder.eSkillState);
+        Assert.Equal(BeSkill.SkillState.SS_READY, kOther.eSkillState);
+    }
+
+    [Fact]
+    public void EventAbility_OfAUnitRemovedAfterItsDeath_LeavesTheDamageEvent()
+    {
+        // UnitSkill_300201 earns money through an after-hit ability.
+        BeUnit kUnit = m_kMain.ActCreateUnit("UA01", 3000, 4800, 0, 0);
+        Bind<UnitSkill_300201>(kUnit, 300201);
+        Assert.True(Subscribed(DelegateMethod.kDelegateOnUnitAfterDamage, o => o is BeAbility a && a.caster == kUnit));
+
+        kUnit.KAttr.IUnitHp = 0;
+        m_kMain.UpdateLogic(33);
+
+        Assert.Null(m_kMain.ActGetUnitByID(kUnit.ActGetUnitID()));
+        Assert.False(Subscribed(DelegateMethod.kDelegateOnUnitAfterDamage, o => o is BeAbility a && a.caster == kUnit));
+    }
+
+    [Fact]
+    public void SplashSkill_OfAUnitRemovedAfterItsDeath_LeavesTheDamageEvent()
+    {
+        BeUnit kUnit = m_kMain.ActCreateUnit("UA01", 3000, 4800, 0, 0);
+        BeSkill kSkill = Bind<UnitSkill_304703>(kUnit, 304703);
+
+        kUnit.KAttr.IUnitHp = 0;
+        m_kMain.UpdateLogic(33);
+
+        Assert.False(Subscribed(DelegateMethod.kDelegateOnUnitAfterDamage, o => o == kSkill));
+    }
+
+    // Gives the unit a skill as BeUnit.CreateSkill does, from a row the shipped Skill.xml lacks:
+    // a 400 range and radius, a 5 s cast.
+    static T Bind<T>(BeUnit kUnit, int iSkillTypeID) where T : BeSkill, new()
+    {
+        T kSkill = new T();
+        kSkill.SetRes(new Table.Skill { iSkillTypeID = iSkillTypeID, sSkillName = "", sSkillEffect = "", iSkillSpellDis = 400, iSkillScope = 400, iSkillEnterCdTime = 5000 });
+        kSkill.SetBaseUnit(kUnit);
+        kUnit.AttachSkill(kSkill);
+        return kSkill;
+    }
+
+    static bool Subscribed(Delegate kEvent, Predicate<object> fnOwner)
+    {
+        return kEvent != null && Array.Exists(kEvent.GetInvocationList(), d => fnOwner(d.Target));
     }
 
     BeUnit FindUnit(int iCamp, string sUnitType)
