@@ -8,7 +8,7 @@ public class EatChickenUI : UIBase
     /// <summary>
     /// Last state the button was drawn for; UpdateStateInfo skips the redraw when unchanged.
     /// </summary>
-    public static int m_PreState = 0;
+    public int m_PreState = 0;
     private UILabel m_TitleLabel;
     private GameObject m_MaskingBg;
 
@@ -82,8 +82,6 @@ public class EatChickenUI : UIBase
 
     public void UpdateStateInfo()
     {
-        // Static, so it survives closing and reopening the popup; a reopened popup keeps the label
-        // the prefab started with until the state changes.
         if(m_PreState == m_LastState)
         {
             return;
@@ -100,7 +98,7 @@ public class EatChickenUI : UIBase
         else if(m_LastState == 2)
         {
             m_GoEatBtn.transform.FindChild("Label").GetComponent<UILabel>().text = "已补充";
-            // The claimed-amount toast shows only on a change to state 2.
+            // The claimed-amount toast shows only when this popup's drawn state changes to 2.
             TextTip.Instance.ShowTextTips("已补充" + Logic.StaticData.KGlobalTableInfo.At(0).iPowercomplementary);
         }
 

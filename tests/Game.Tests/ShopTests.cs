@@ -340,5 +340,11 @@ public class ShopTests
         Assert.Equal(1, net.Server.Received().Count(id => id == (ushort)SeCLCmd.CMD_CL_EATLAUNCH));
         Click(meal.FindChild("ClolseBtn"));
         Assert.True(RunUntil(() => !UISystem.IsUIExist<EatChickenUI>()));
+
+        // Reopened, the popup shows the meal as claimed.
+        meal = Open<EatChickenUI>(() => ClickInTown("Btn_EatChicken"));
+        Assert.Equal("已补充", meal.FindChild("ChongzhiBtn").transform.Find("Label").GetComponent<UILabel>().text);
+        Click(meal.FindChild("ClolseBtn"));
+        Assert.True(RunUntil(() => !UISystem.IsUIExist<EatChickenUI>()));
     }
 }
