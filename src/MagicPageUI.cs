@@ -302,8 +302,8 @@ public class MagicPageUI : UIBase
             bIsTrunRight = false;
         //设置当前的页面标记
         m_curIndex = m_EnhancelScrollView.GetCenterPageIdex > 0 ? m_EnhancelScrollView.GetCenterPageIdex % m_MagicIdList.Count : (m_EnhancelScrollView.GetCenterPageIdex + m_MagicIdList.Count) % m_MagicIdList.Count;
-        // Abs covers negative centre values below -Count, where the sum is still negative.
-        m_curIndex = Mathf.Abs(m_curIndex);
+        // Centre values below -Count leave the sum negative; adding Count again wraps it.
+        m_curIndex = (m_curIndex + m_MagicIdList.Count) % m_MagicIdList.Count;
         for (int i = 0; i < m_PageTag.Count; i++)
         {
             if (i != m_curIndex)

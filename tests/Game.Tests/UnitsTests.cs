@@ -263,6 +263,25 @@ public class UnitsTests
         Assert.True(NetworkFixture.RunUntil(() => !UISystem.IsUIExist<MagicPageUI>()));
     }
 
+    // Three skills: four turns left come a full round past one turn, to the same page marker.
+    [Fact]
+    public void H_MagicPageTurnedLeftAFullRoundMoreMarksWhatOneTurnMarked()
+    {
+        Click(UISystem.GetUI<TownUI>().FindChild("Btn_Magic"));
+        MagicPageUI page = Shown<MagicPageUI>();
+        System.Func<string> marked = () => string.Join(",", page.FindChild("PageTagRoot").GetComponentsInChildren<UISprite>().Select(t => t.color == Color.white));
+        Click(page.FindChild("LeftBtn"));
+        string once = marked();
+        for (int i = 0; i < 3; i++)
+        {
+            Click(page.FindChild("LeftBtn"));
+        }
+        Assert.Equal(once, marked());
+
+        Click(page.FindChild("CloseBtn"));
+        Assert.True(NetworkFixture.RunUntil(() => !UISystem.IsUIExist<MagicPageUI>()));
+    }
+
     [Fact]
     public void I_SuperUnitOpenedFromTownIsUnlockedWithItsShards()
     {
