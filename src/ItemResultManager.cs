@@ -67,12 +67,11 @@ public class ItemResultManager : SingletonBehaviour<ItemResultManager> {
         }
         if (m_iDia > 0)
         {
-            // The clamp also changes the number in the text tip, so 20 diamonds show as × 8.
-            m_iDia = Mathf.Min(m_iDia, 8);
+            int num = Mathf.Min(m_iDia, 8);
             StartCoroutine(InsteSpriteTip("icon_diamond", m_iDia));
             DelayTime += 0.25f;
             if (m_from != null)
-                ItemTweenMgr.Instance.ShowTweenAction(ItemTweenMgr.Enum_TweenItemType.EIR_DiaITEM, m_from, m_iDia);
+                ItemTweenMgr.Instance.ShowTweenAction(ItemTweenMgr.Enum_TweenItemType.EIR_DiaITEM, m_from, num);
         }
         if (m_iExp > 0)
         {
