@@ -413,6 +413,7 @@ public class HeroInfoBtn : MonoBehaviour
         }
         // The colour name is kept for the star-up warning text.
         m_NeedEquipColor = GetColorStr((int)m_heroRankInfo.uEquipColor);
+        m_IsEquipColorOk = true;
         for (int i = 0; i < 4; i++)
         {
             uint equipId = m_heroData.Skills[i];
@@ -437,6 +438,10 @@ public class HeroInfoBtn : MonoBehaviour
                         
 			m_equipmentBtn[i].transform.GetComponent<UISprite>().spriteName = Logic.StaticData.KHeroEquipTableInfo.Get(equipId).acIcon;
             m_equipmentBtn[i].normalSprite = Logic.StaticData.KHeroEquipTableInfo.Get(equipId).acIcon;
+            if (Logic.StaticData.KHeroEquipTableInfo.Get(equipId).uColor < m_heroRankInfo.uEquipColor)
+            {
+                m_IsEquipColorOk = false;
+            }
 
             if (!(m_heroData.HeroID == 0) && Singleton<CharacterHeroMgr>.Instance.IsEquipCanLevelUp(equipId, m_heroData.HeroID))
             {
